@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty subclass; all behaviour comes from CoreBase.
+/// </summary>
+public class Core : CoreBase
+{
+}

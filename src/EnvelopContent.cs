@@ -1,0 +1,35 @@
+using UnityEngine;
+
+[RequireComponent(typeof(UIWidget))]
+[AddComponentMenu("NGUI/Examples/Envelop Content")]
+public class EnvelopContent : MonoBehaviour
+{
+	/// <summary>
+	/// All pads are added to the measured edges. Positive padLeft/padBottom shrink the rect;
+	/// positive padRight/padTop grow it.
+	/// </summary>
+	public int padLeft, padRight, padBottom, padTop;
+
+	/// <summary>
+	/// Runs once on start. The context menu entry runs it again after the content changes.
+	/// </summary>
+	private void Start()
+	{
+		Execute();
+	}
+
+	[ContextMenu("Execute")]
+	public void Execute()
+	{
+
+		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform.parent, transform);
+
+		float x0 = b.min.x + padLeft;
+		float y0 = b.min.y + padBottom;
+		float x1 = b.max.x + padRight;
+		float y1 = b.max.y + padTop;
+
+		UIWidget w = GetComponent<UIWidget>();
+		w.SetRect(x0, y0, x1 - x0, y1 - y0);
+	}
+}

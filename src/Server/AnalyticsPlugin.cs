@@ -1,0 +1,23 @@
+using System.Runtime.CompilerServices;
+
+
+
+
+
+using System;
+using UnityEngine;
+
+using Object = UnityEngine.Object;
+
+namespace Server
+{
+    public class AnalyticsPlugin
+
+    {
+        public AnalyticsPlugin()
+        {
+        }
+
+
+    }
+}

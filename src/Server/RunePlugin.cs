@@ -1,0 +1,16 @@
+namespace Server {
+	using Data;
+	using MiniJSON;
+	using UnityEngine;
+	using Plarium.Vikings.Server.API;
+	using Plarium.Vikings.Server.API.Dictionary;
+
+	/// <summary>
+	/// Takes the server controller but registers no listeners and has no members.
+	/// </summary>
+	public class RunePlugin {
+
+		public RunePlugin(ServerController server) {
+		}
+	}
+}

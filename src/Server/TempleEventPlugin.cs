@@ -1,0 +1,14 @@
+namespace Server {
+	using Data;
+	using MiniJSON;
+	using Utils;
+
+	/// <summary>
+	/// Takes the server controller but registers no listeners and has no members.
+	/// </summary>
+	public class TempleEventPlugin {
+
+		public TempleEventPlugin(ServerController server) {
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Concrete input component; all behaviour comes from UIInputBase so it can be added to objects.
+/// </summary>
+public class UIInput : UIInputBase {}
