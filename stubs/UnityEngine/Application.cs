@@ -1,0 +1,95 @@
+// Stand-in for the Unity engine: Application. There are no scenes to load; paths come from EngineHost.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
+
+        public static string temporaryCachePath
+        {
+            get
+            {
+                var path = Path.Combine(Path.GetTempPath(), "unity-standin", "cache");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+
+        public static string streamingAssetsPath { get { return EngineHost.ResourcesPath; } }
+
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+
+        public static bool isEditor { get { return false; } }
+
+        public static bool isPlaying { get { return true; } }
+
+        public static bool isMobilePlatform
+        {
+            get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
+        }
+
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static bool runInBackground { get; set; }
+
+        public static string version { get; set; } = "1.0";
+
+        public static string bundleIdentifier { get; set; } = string.Empty;
+
+        public static string identifier { get { return bundleIdentifier; } }
+
+        public static string unityVersion { get { return "stand-in"; } }
+
+        public static bool internetReachability { get { return false; } }
+
+        // The host's hook for OpenURL (nothing opens a browser here).
+        public static event Action<string> UrlOpened;
+
+        public static void OpenURL(string url)
+        {
+            var handler = UrlOpened;
+            if (handler != null) handler(url);
+        }
+
+        public static event Action Quitting;
+
+        public static void Quit()
+        {
+            var handler = Quitting;
+            if (handler != null) handler();
+        }
+
+        // Scenes are not rebuilt: nothing is loaded, the operation is done at once.
+        public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return new AsyncOperation(); }
+
+        public static AsyncOperation LoadLevelAdditiveAsync(int index) { return new AsyncOperation(); }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        LinuxEditor = 16,
+        WebGLPlayer = 17
+    }
+
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
+        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
+        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
+        Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
+    }
+}

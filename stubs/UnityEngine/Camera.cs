@@ -1,0 +1,113 @@
+// Stand-in for the Unity engine: Camera. Nothing is drawn; the screen, viewport and world conversions are
+// computed for real for an orthographic camera (a perspective one is treated the same way).
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float orthographicSize { get; set; } = 5f;
+        public bool orthographic { get; set; } = true;
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public Color backgroundColor { get; set; }
+        public CameraClearFlags clearFlags { get; set; }
+        public TransparencySortMode transparencySortMode { get; set; }
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+        public RenderTexture targetTexture { get; set; }
+        public bool useOcclusionCulling { get; set; }
+
+        public Rect pixelRect
+        {
+            get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
+        }
+
+        public float aspect
+        {
+            get
+            {
+                var r = pixelRect;
+                return r.height == 0f ? 1f : r.width / r.height;
+            }
+        }
+
+        public int pixelWidth { get { return (int)pixelRect.width; } }
+        public int pixelHeight { get { return (int)pixelRect.height; } }
+
+        // The first enabled camera tagged "MainCamera".
+        public static Camera main
+        {
+            get
+            {
+                foreach (var o in EngineHost.LiveObjects(typeof(Camera), true))
+                {
+                    var c = (Camera)o;
+                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                }
+                return null;
+            }
+        }
+
+        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
+
+        public Vector3 ScreenToViewportPoint(Vector3 p)
+        {
+            var r = pixelRect;
+            return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z);
+        }
+
+        public Vector3 ViewportToScreenPoint(Vector3 p)
+        {
+            var r = pixelRect;
+            return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z);
+        }
+
+        // Viewport (0..1) to world: the view is 2*orthographicSize high and aspect times as wide, centred on the camera.
+        public Vector3 ViewportToWorldPoint(Vector3 p)
+        {
+            var local = new Vector3((p.x - 0.5f) * 2f * orthographicSize * aspect, (p.y - 0.5f) * 2f * orthographicSize, p.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            var h = 2f * orthographicSize;
+            return new Vector3(local.x / (h * aspect) + 0.5f, local.y / h + 0.5f, local.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
+
+        public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
+
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            var origin = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
+            return new Ray(origin, transform.forward);
+        }
+
+        public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }
+
+        public void Render() { }
+    }
+
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public enum TransparencySortMode { Default = 0, Perspective = 1, Orthographic = 2 }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public static RenderTexture active { get; set; }
+
+        public bool Create() { return true; }
+
+        public void Release() { }
+    }
+}

@@ -1,0 +1,260 @@
+// Stand-in for the Unity engine: GameObject, which holds a Transform and other components.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> Components = new List<Component>();
+        private bool _activeSelf = true;
+        private string _tag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name) : this(name, new Type[0]) { }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            var t = new Transform();
+            t.Owner = this;
+            Components.Add(t);
+            EngineHost.Register(this);
+            foreach (var type in components) AddComponent(type);
+        }
+
+        // Used by Instantiate: a GameObject that gets its components from the original.
+        internal GameObject(string name, bool active)
+        {
+            this.name = name;
+            _activeSelf = active;
+            EngineHost.Register(this);
+        }
+
+        public Transform transform { get { return (Transform)Components[0]; } }
+
+        public GameObject gameObject { get { return this; } }
+
+        public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
+
+        public int layer { get; set; }
+
+        public bool isStatic { get; set; }
+
+        public bool activeSelf { get { return _activeSelf; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (!_activeSelf) return false;
+                var parent = transform.parent;
+                return parent == null || parent.gameObject.activeInHierarchy;
+            }
+        }
+
+        [Obsolete("Use activeSelf / SetActive")]
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        public void SetActive(bool value)
+        {
+            if (_activeSelf == value || IsDestroyed) return;
+            var before = activeInHierarchy;
+            _activeSelf = value;
+            EngineHost.ActiveChanged(this, before);
+        }
+
+        internal void SetActiveSelf(bool value) { _activeSelf = value; }
+
+        public bool CompareTag(string tag) { return _tag == tag; }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == typeof(Transform)) return transform;
+            // Components named by RequireComponent come first, as in the engine.
+            foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var required in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                    if (required != null && !required.IsAbstract && GetComponent(required) == null) AddComponent(required);
+            var c = (Component)Activator.CreateInstance(componentType, true);
+            c.Owner = this;
+            Components.Add(c);
+            EngineHost.ComponentAdded(c);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (var c in Components) if (c is T && !c.IsDestroyed) return (T)(object)c;
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in Components) if (type.IsInstanceOfType(c) && !c.IsDestroyed) return c;
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (var c in Components) if (c.GetType().Name == type && !c.IsDestroyed) return c;
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            GetComponents(list);
+            return list.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (var c in Components) if (c is T && !c.IsDestroyed) results.Add((T)(object)c);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            var list = new List<Component>();
+            foreach (var c in Components) if (type.IsInstanceOfType(c) && !c.IsDestroyed) list.Add(c);
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var c = GetComponentInChildren(typeof(T), includeInactive);
+            return c == null ? default(T) : (T)(object)c;
+        }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (var c in EngineHost.ComponentsInChildren(this, type, includeInactive)) return c;
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            GetComponentsInChildren(includeInactive, list);
+            return list.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            foreach (var c in EngineHost.ComponentsInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            return new List<Component>(EngineHost.ComponentsInChildren(this, type, includeInactive)).ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            var c = GetComponentInParent(typeof(T));
+            return c == null ? default(T) : (T)(object)c;
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                if (!t.gameObject.activeInHierarchy) continue;
+                var c = t.gameObject.GetComponent(type);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            for (var t = transform; t != null; t = t.parent)
+            {
+                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+                list.AddRange(t.gameObject.GetComponents<T>());
+            }
+            return list.ToArray();
+        }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            var received = false;
+            foreach (var c in Components.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                if (mb == null || mb.IsDestroyed) continue;
+                var m = MonoBehaviour.FindMethod(mb.GetType(), methodName, 1);
+                if (m != null) { m.Invoke(mb, new[] { value }); received = true; continue; }
+                m = MonoBehaviour.FindMethod(mb.GetType(), methodName, 0);
+                if (m != null) { m.Invoke(mb, null); received = true; }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            for (var t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            if (!activeInHierarchy) return;
+            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+            foreach (var child in transform.Children.ToArray())
+                child.gameObject.BroadcastMessage(methodName, parameter, options);
+        }
+
+        public static GameObject Find(string name)
+        {
+            if (name == null) return null;
+            var path = name.TrimStart('/');
+            var slash = path.IndexOf('/');
+            var first = slash < 0 ? path : path.Substring(0, slash);
+            foreach (var go in EngineHost.GameObjects.ToArray())
+            {
+                if (go.IsDestroyed || !go.activeInHierarchy) continue;
+                if (slash < 0)
+                {
+                    if (go.name == first) return go;
+                }
+                else if (go.transform.parent == null && go.name == first)
+                {
+                    var child = go.transform.Find(path.Substring(slash + 1));
+                    if (child != null && child.gameObject.activeInHierarchy) return child.gameObject;
+                }
+            }
+            return null;
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var go in EngineHost.GameObjects.ToArray())
+                if (!go.IsDestroyed && go.activeInHierarchy && go.CompareTag(tag)) return go;
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (var go in EngineHost.GameObjects.ToArray())
+                if (!go.IsDestroyed && go.activeInHierarchy && go.CompareTag(tag)) list.Add(go);
+            return list.ToArray();
+        }
+    }
+}

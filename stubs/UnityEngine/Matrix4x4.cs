@@ -1,0 +1,181 @@
+// Stand-in for the Unity engine: Matrix4x4, a 4x4 transformation matrix (column vectors, mRowColumn).
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Matrix4x4
+    {
+        public float m00, m01, m02, m03;
+        public float m10, m11, m12, m13;
+        public float m20, m21, m22, m23;
+        public float m30, m31, m32, m33;
+
+        public float this[int row, int column]
+        {
+            get { return this[row + column * 4]; }
+            set { this[row + column * 4] = value; }
+        }
+
+        // Column-major index, as the engine's.
+        public float this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return m00; case 1: return m10; case 2: return m20; case 3: return m30;
+                    case 4: return m01; case 5: return m11; case 6: return m21; case 7: return m31;
+                    case 8: return m02; case 9: return m12; case 10: return m22; case 11: return m32;
+                    case 12: return m03; case 13: return m13; case 14: return m23; case 15: return m33;
+                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
+                }
+            }
+            set
+            {
+                switch (index)
+                {
+                    case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
+                    case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
+                    case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
+                    case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; case 15: m33 = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
+                }
+            }
+        }
+
+        public static Matrix4x4 zero { get { return new Matrix4x4(); } }
+
+        public static Matrix4x4 identity
+        {
+            get
+            {
+                var m = new Matrix4x4();
+                m.m00 = m.m11 = m.m22 = m.m33 = 1f;
+                return m;
+            }
+        }
+
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            float x = q.x, y = q.y, z = q.z, w = q.w;
+            var m = new Matrix4x4();
+            m.m00 = (1f - 2f * (y * y + z * z)) * s.x;
+            m.m10 = 2f * (x * y + w * z) * s.x;
+            m.m20 = 2f * (x * z - w * y) * s.x;
+            m.m01 = 2f * (x * y - w * z) * s.y;
+            m.m11 = (1f - 2f * (x * x + z * z)) * s.y;
+            m.m21 = 2f * (y * z + w * x) * s.y;
+            m.m02 = 2f * (x * z + w * y) * s.z;
+            m.m12 = 2f * (y * z - w * x) * s.z;
+            m.m22 = (1f - 2f * (x * x + y * y)) * s.z;
+            m.m03 = pos.x;
+            m.m13 = pos.y;
+            m.m23 = pos.z;
+            m.m33 = 1f;
+            return m;
+        }
+
+        public static Matrix4x4 Translate(Vector3 v) { return TRS(v, Quaternion.identity, Vector3.one); }
+        public static Matrix4x4 Scale(Vector3 v) { return TRS(Vector3.zero, Quaternion.identity, v); }
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            var r = new Matrix4x4();
+            for (var i = 0; i < 4; i++)
+                for (var j = 0; j < 4; j++)
+                {
+                    var sum = 0f;
+                    for (var k = 0; k < 4; k++) sum += a[i, k] * b[k, j];
+                    r[i, j] = sum;
+                }
+            return r;
+        }
+
+        public static Vector4 operator *(Matrix4x4 m, Vector4 v)
+        {
+            return new Vector4(
+                m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
+                m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
+                m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
+                m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
+        }
+
+        public Vector3 MultiplyPoint(Vector3 p)
+        {
+            var v = this * new Vector4(p.x, p.y, p.z, 1f);
+            var w = v.w == 0f ? 1f : 1f / v.w;
+            return new Vector3(v.x * w, v.y * w, v.z * w);
+        }
+
+        public Vector3 MultiplyPoint3x4(Vector3 p)
+        {
+            return new Vector3(
+                m00 * p.x + m01 * p.y + m02 * p.z + m03,
+                m10 * p.x + m11 * p.y + m12 * p.z + m13,
+                m20 * p.x + m21 * p.y + m22 * p.z + m23);
+        }
+
+        public Vector3 MultiplyVector(Vector3 v)
+        {
+            return new Vector3(
+                m00 * v.x + m01 * v.y + m02 * v.z,
+                m10 * v.x + m11 * v.y + m12 * v.z,
+                m20 * v.x + m21 * v.y + m22 * v.z);
+        }
+
+        public Vector4 GetColumn(int i) { return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]); }
+        public Vector4 GetRow(int i) { return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]); }
+
+        public void SetColumn(int i, Vector4 v) { this[0, i] = v.x; this[1, i] = v.y; this[2, i] = v.z; this[3, i] = v.w; }
+        public void SetRow(int i, Vector4 v) { this[i, 0] = v.x; this[i, 1] = v.y; this[i, 2] = v.z; this[i, 3] = v.w; }
+
+        public Matrix4x4 transpose
+        {
+            get
+            {
+                var r = new Matrix4x4();
+                for (var i = 0; i < 4; i++)
+                    for (var j = 0; j < 4; j++) r[i, j] = this[j, i];
+                return r;
+            }
+        }
+
+        // Gauss-Jordan elimination with partial pivoting; a singular matrix gives zero.
+        public Matrix4x4 inverse
+        {
+            get
+            {
+                var a = new double[4, 8];
+                for (var i = 0; i < 4; i++)
+                {
+                    for (var j = 0; j < 4; j++) a[i, j] = this[i, j];
+                    a[i, i + 4] = 1.0;
+                }
+                for (var c = 0; c < 4; c++)
+                {
+                    var pivot = c;
+                    for (var r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[pivot, c])) pivot = r;
+                    if (Math.Abs(a[pivot, c]) < 1e-12) return zero;
+                    if (pivot != c)
+                        for (var j = 0; j < 8; j++) { var t = a[c, j]; a[c, j] = a[pivot, j]; a[pivot, j] = t; }
+                    var d = a[c, c];
+                    for (var j = 0; j < 8; j++) a[c, j] /= d;
+                    for (var r = 0; r < 4; r++)
+                    {
+                        if (r == c) continue;
+                        var f = a[r, c];
+                        if (f == 0.0) continue;
+                        for (var j = 0; j < 8; j++) a[r, j] -= f * a[c, j];
+                    }
+                }
+                var m = new Matrix4x4();
+                for (var i = 0; i < 4; i++)
+                    for (var j = 0; j < 4; j++) m[i, j] = (float)a[i, j + 4];
+                return m;
+            }
+        }
+
+        public static Matrix4x4 Inverse(Matrix4x4 m) { return m.inverse; }
+    }
+}
