@@ -431,6 +431,15 @@ namespace UnityEngine
             Routines.Remove(r);
         }
 
+        // A coroutine that ran to its end resumes at once those that yielded it.
+        private static void Complete(Routine r)
+        {
+            Finish(r);
+            foreach (var waiter in Routines.ToArray())
+                if (!waiter.Done && waiter.Wait == (object)r.Handle && !waiter.Owner.IsDestroyed && waiter.Owner.gameObject.activeInHierarchy)
+                    Step(waiter);
+        }
+
         private static void Step(Routine r)
         {
             r.Wait = null;
@@ -454,7 +463,7 @@ namespace UnityEngine
                 if (!moved)
                 {
                     r.Stack.Pop();
-                    if (r.Stack.Count == 0) Finish(r);
+                    if (r.Stack.Count == 0) Complete(r);
                     continue;
                 }
                 var current = top.Current;
