@@ -1,0 +1,2 @@
+// Stand-in for NGUI: UISlider, a progress bar the player drags.
+public class UISlider : UIProgressBar { }
