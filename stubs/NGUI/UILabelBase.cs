@@ -175,10 +175,4 @@ public class UILabelBase : UIWidget
 		return new Vector2(0f, -line * lineHeight);
 	}
 
-	/// <summary>The map point of the [mp] link printed at the world position. The stand-in lays
-	/// out no glyphs, so no link is found there.</summary>
-	public Point GetPointAtPosition(Vector3 worldPos)
-	{
-		return null;
-	}
 }
