@@ -14,7 +14,7 @@ internal class WorldSendAssaultPanel : WorldSendUnitsPanel {
     /// Assault being created or joined; read from panel data in CreateControls before the base
     /// builds its controls.
     /// </summary>
-    private Data.AssaultData _assaultData;
+    private AssaultData _assaultData;
     /// <summary>
     /// Set once a send request goes out so repeated clicks cannot issue a second create or join;
     /// cleared on any server error and in Clean.
@@ -47,7 +47,7 @@ internal class WorldSendAssaultPanel : WorldSendUnitsPanel {
     protected override void CreateControls() {
         // Loaded before base.CreateControls, which may call GetMaxMarchUnit and needs the assault
         // data already set.
-        _assaultData = Data.Get<Data.AssaultData>("assaultData");
+        _assaultData = Data.Get<AssaultData>("assaultData");
 
         base.CreateControls();
         CoreBase.Server.Error.Error += HandleError;
@@ -245,7 +245,7 @@ internal class WorldSendAssaultPanel : WorldSendUnitsPanel {
         PanelManager.Close(this);
     }
 
-    private void AssaultUpdateHandler(Data.AssaultData v) {
+    private void AssaultUpdateHandler(AssaultData v) {
         if (_assaultData == null || _assaultData.Id != v.Id) {
             return;
         }

@@ -1,4 +1,4 @@
-using Server.Data;
+using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 namespace Server

@@ -6,7 +6,7 @@ using SimpleJson;
 using UnityEngine;
 using Braredex.Vikings.GameCore.Plugin;
 using Braredex.Vikings.GameCore.View.Forge;
-using Server.Data;
+using Data;
 
 namespace Server
 {
