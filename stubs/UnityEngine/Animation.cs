@@ -16,8 +16,6 @@ namespace UnityEngine
         public float weight { get; set; }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
-        public float normalizedTime { get; set; }
-        public WrapMode wrapMode { get; set; }
         public float length { get { return clip == null ? 0f : clip.length; } }
     }
 
@@ -26,7 +24,6 @@ namespace UnityEngine
         private readonly List<AnimationState> _states = new List<AnimationState>();
 
         public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
         public AnimationClip clip { get; set; }
         public bool isPlaying { get { return _states.Exists(s => s.enabled); } }
 
@@ -34,18 +31,10 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return _states.ToArray().GetEnumerator(); }
 
-        public int GetClipCount() { return _states.Count; }
-
         public AnimationClip GetClip(string name)
         {
             var s = this[name];
             return s == null ? null : s.clip;
-        }
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            RemoveClip(newName);
-            _states.Add(new AnimationState { clip = clip, name = newName });
         }
 
         public void RemoveClip(string clipName) { _states.RemoveAll(s => s.name == clipName); }
@@ -99,10 +88,8 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; }
 
-        public void SetTrigger(string name) { }
         public void SetBool(string name, bool value) { }
         public void SetFloat(string name, float value) { }
-        public void SetInteger(string name, int value) { }
     }
 
     [Serializable]

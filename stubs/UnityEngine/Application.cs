@@ -18,10 +18,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-
-        public static string streamingAssetsPath { get { return EngineHost.ResourcesPath; } }
-
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
         public static bool isEditor { get { return false; } }
@@ -37,27 +33,12 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
-        public static bool runInBackground { get; set; }
-
         public static string version { get; set; } = "1.0";
 
-        public static string bundleIdentifier { get; set; } = string.Empty;
+        // Nothing opens a browser here.
+        public static void OpenURL(string url) { }
 
-        public static string identifier { get { return bundleIdentifier; } }
-
-        public static string unityVersion { get { return "stand-in"; } }
-
-        public static bool internetReachability { get { return false; } }
-
-        // The host's hook for OpenURL (nothing opens a browser here).
-        public static event Action<string> UrlOpened;
-
-        public static void OpenURL(string url)
-        {
-            var handler = UrlOpened;
-            if (handler != null) handler(url);
-        }
-
+        // The host's hook for Quit.
         public static event Action Quitting;
 
         public static void Quit()

@@ -2,7 +2,6 @@
 // one asset, a TextAsset (mainAsset). Caching is the engine's versioned cache: files are read, nothing is kept.
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -19,43 +18,6 @@ namespace UnityEngine
         public Object mainAsset { get { return _asset; } }
 
         public static AssetBundle LoadFromMemory(byte[] binary) { return binary == null ? null : new AssetBundle(binary, string.Empty); }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            return new AssetBundleCreateRequest { Bundle = LoadFromMemory(binary) };
-        }
-
-        public static AssetBundle LoadFromFile(string path)
-        {
-            return File.Exists(path) ? new AssetBundle(File.ReadAllBytes(path), Path.GetFileNameWithoutExtension(path)) : null;
-        }
-
-        public bool Contains(string name) { return _asset != null && _asset.name == name; }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
-
-        // The bundle holds one asset: it answers any name with it when the type fits.
-        public Object LoadAsset(string name, Type type)
-        {
-            return _asset != null && type.IsInstanceOfType(_asset) ? _asset : null;
-        }
-
-        public AssetBundleRequest LoadAssetAsync(string name, Type type)
-        {
-            var asset = LoadAsset(name, type);
-            return new AssetBundleRequest { Asset = asset, Assets = asset == null ? new Object[0] : new[] { asset } };
-        }
-
-        public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
-
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in LoadAllAssets(typeof(T))) list.Add((T)o);
-            return list.ToArray();
-        }
 
         public Object[] LoadAllAssets(Type type)
         {

@@ -10,13 +10,8 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; }
         public TransparencySortMode transparencySortMode { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public RenderTexture targetTexture { get; set; }
-        public bool useOcclusionCulling { get; set; }
 
         public Rect pixelRect
         {
@@ -32,8 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
 
         // The first enabled camera tagged "MainCamera".
         public static Camera main
@@ -48,8 +41,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
 
         public Vector3 ScreenToViewportPoint(Vector3 p)
         {
@@ -92,22 +83,5 @@ namespace UnityEngine
         public void Render() { }
     }
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public enum TransparencySortMode { Default = 0, Perspective = 1, Orthographic = 2 }
-
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        public static RenderTexture active { get; set; }
-
-        public bool Create() { return true; }
-
-        public void Release() { }
-    }
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
             set { Owner.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return Owner.CompareTag(tag); }
-
         public T GetComponent<T>() { return Owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return Owner.GetComponent(type); }
         public Component GetComponent(string type) { return Owner.GetComponent(type); }
@@ -52,15 +50,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { Owner.SendMessage(methodName, null, options); }
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Owner.SendMessageUpwards(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Owner.BroadcastMessage(methodName, parameter, options);
-        }
     }
 
     public enum SendMessageOptions

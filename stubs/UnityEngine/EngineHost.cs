@@ -65,7 +65,6 @@ namespace UnityEngine
 
             RunRoutines(true);
             RunDestroys();
-            Input.EndFrame();
         }
 
         public static void Reset()

@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool isStatic { get; set; }
-
         public bool activeSelf { get { return _activeSelf; } }
 
         public bool activeInHierarchy
@@ -205,19 +203,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy) return;
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in transform.Children.ToArray())
-                child.gameObject.BroadcastMessage(methodName, parameter, options);
-        }
-
         public static GameObject Find(string name)
         {
             if (name == null) return null;
@@ -246,8 +231,6 @@ namespace UnityEngine
                 if (!go.IsDestroyed && go.activeInHierarchy && go.CompareTag(tag)) return go;
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

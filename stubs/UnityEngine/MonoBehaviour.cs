@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool Started;
         internal bool EnabledOn;
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineHost.StartCoroutine(this, routine, null);
@@ -31,8 +29,6 @@ namespace UnityEngine
             return EngineHost.StartCoroutine(this, routine, methodName);
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, routine, false); }
 
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine, false); }
@@ -42,16 +38,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null, true); }
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
-
-        public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
 
         public static void print(object message) { Debug.Log(message); }
 

@@ -16,10 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return _name; } set { _name = value; } }
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() { return _id; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public override bool Equals(object other)
@@ -97,18 +93,6 @@ namespace UnityEngine
         {
             foreach (var o in EngineHost.LiveObjects(type, true)) return o;
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in EngineHost.LiveObjects(typeof(T), true)) list.Add((T)o);
-            return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(EngineHost.LiveObjects(type, true)).ToArray();
         }
 
         // A plain copy of an asset (Material, Texture ...); GameObjects and components go through EngineHost.Clone.

@@ -5,7 +5,6 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
@@ -16,23 +15,9 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-    }
-
-    public class MeshCollider : Collider { }
-
     public abstract class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
-        public bool isTrigger { get; set; }
-    }
-
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size { get; set; } = Vector2.one;
     }
 
     public class CircleCollider2D : Collider2D
@@ -47,15 +32,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
-    }
-
-    public class Rigidbody2D : Component
-    {
-        public bool isKinematic { get; set; }
-        public Vector2 velocity { get; set; }
     }
 
     public struct Ray
@@ -111,8 +87,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
 
         public float distance { get; set; }
-
-        public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(normal, point) + distance; }
 
         // Distance along the ray to the plane; false when the ray runs parallel to it or points away.
         public bool Raycast(Ray ray, out float enter)

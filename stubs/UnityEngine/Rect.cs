@@ -39,8 +39,6 @@ namespace UnityEngine
         public float xMax { get { return _x + _width; } set { _width = value - _x; } }
         public float yMax { get { return _y + _height; } set { _height = value - _y; } }
 
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
-
         public void Set(float x, float y, float width, float height) { _x = x; _y = y; _width = width; _height = height; }
 
         public bool Contains(Vector2 point)
@@ -49,11 +47,6 @@ namespace UnityEngine
         }
 
         public bool Contains(Vector3 point) { return Contains((Vector2)point); }
-
-        public bool Overlaps(Rect other)
-        {
-            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-        }
 
         public static bool operator ==(Rect a, Rect b) { return a._x == b._x && a._y == b._y && a._width == b._width && a._height == b._height; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }

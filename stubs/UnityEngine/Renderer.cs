@@ -7,10 +7,8 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
-        public Material[] sharedMaterials { get; set; } = new Material[0];
         public Material[] materials { get; set; } = new Material[0];
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
         public int sortingOrder { get; set; }
         public bool useLightProbes { get; set; }
         public bool receiveShadows { get; set; }
@@ -50,8 +48,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public class MeshFilter : Component
@@ -63,15 +59,7 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public LightType type { get; set; }
-        public float shadowStrength { get; set; } = 1f;
-        public LightShadows shadows { get; set; }
     }
-
-    public enum LightType { Spot = 0, Directional = 1, Point = 2 }
-
-    public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
 }
 
 namespace UnityEngine.Rendering

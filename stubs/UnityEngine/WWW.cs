@@ -55,10 +55,6 @@ namespace UnityEngine
 
         public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return LoadFromCacheOrDownload(url, version); }
 
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-
         public string url { get; private set; }
 
         public override bool keepWaiting { get { return false; } }
@@ -67,13 +63,9 @@ namespace UnityEngine
 
         public float progress { get { return 1f; } }
 
-        public float uploadProgress { get { return 1f; } }
-
         public string error { get { return _error; } }
 
         public byte[] bytes { get { return _bytes ?? new byte[0]; } }
-
-        public int bytesDownloaded { get { return bytes.Length; } }
 
         public string text
         {
