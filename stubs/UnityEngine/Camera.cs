@@ -36,7 +36,7 @@ namespace UnityEngine
                 foreach (var o in EngineHost.LiveObjects(typeof(Camera), true))
                 {
                     var c = (Camera)o;
-                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                    if (c.enabled && c.gameObject.CompareTag("MainCamera")) return c;
                 }
                 return null;
             }

@@ -12,11 +12,11 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { isPlaying = true; isPaused = false; }
+        public void Play(bool withChildren) { isPlaying = true; }
         public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { isPlaying = false; isPaused = true; }
+        public void Pause(bool withChildren) { isPlaying = false; }
         public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { isPlaying = false; isPaused = false; time = 0f; }
+        public void Stop(bool withChildren) { isPlaying = false; time = 0f; }
         public void Clear() { }
         public void Clear(bool withChildren) { }
     }
