@@ -95,6 +95,16 @@ public class UIWidget : UIRect
 		set { mColor.a = value; }
 	}
 
+	/// <summary>Depth used to pick the widget under a tap: the panel's depth counts above the widget's.</summary>
+	public int raycastDepth
+	{
+		get
+		{
+			UIPanel p = panel;
+			return p != null ? mDepth + p.depth * 1000 : mDepth;
+		}
+	}
+
 	public Pivot pivot
 	{
 		get { return mPivot; }
