@@ -175,9 +175,10 @@ public class UILabelBase : UIWidget
 		return new Vector2(0f, -line * lineHeight);
 	}
 
-	/// <summary>The map point of the [mp] link printed at the world position. The stand-in lays
-	/// out no glyphs, so no link is found there.</summary>
-	public Point GetPointAtPosition(Vector3 worldPos)
+	/// <summary>The map point (the project's Point) of the [mp] link printed at the world position.
+	/// It is typed dynamic because the stand-in builds without the project's files. The stand-in
+	/// lays out no glyphs, so no link is found there.</summary>
+	public dynamic GetPointAtPosition(Vector3 worldPos)
 	{
 		return null;
 	}
