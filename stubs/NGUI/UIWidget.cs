@@ -38,6 +38,9 @@ public class UIWidget : UIRect
 	public bool mIgnoreRect = false;
 
 	public bool autoResizeBoxCollider = false;
+
+	/// <summary>Whether a list may give this widget a UIDragScrollView.</summary>
+	public bool mAllowAddDragScrollView = true;
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
 	public float aspectRatio = 1f;
 
@@ -120,6 +123,11 @@ public class UIWidget : UIRect
 	{
 		get { return mDrawRegion; }
 		set { mDrawRegion = value; }
+	}
+
+	public bool hasBoxCollider
+	{
+		get { return GetComponent<BoxCollider>() != null; }
 	}
 
 	public bool isVisible
