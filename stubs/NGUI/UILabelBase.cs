@@ -175,4 +175,11 @@ public class UILabelBase : UIWidget
 		return new Vector2(0f, -line * lineHeight);
 	}
 
+	/// <summary>The map point (the project's Point) of the [mp] link printed at the world position.
+	/// It is typed dynamic because the stand-in builds without the project's files. The stand-in
+	/// lays out no glyphs, so no link is found there.</summary>
+	public dynamic GetPointAtPosition(Vector3 worldPos)
+	{
+		return null;
+	}
 }
