@@ -1,4 +1,4 @@
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Same comment dialog as for contacts, but the save goes to the blocklist and refreshes the

@@ -1,6 +1,6 @@
 using EZData;
 
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 using UnityEngine;
 

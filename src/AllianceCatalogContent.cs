@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Lists items grouped by ItemGroup. _substate 1 shows the catalogue; subclasses set 0 for the

@@ -163,7 +163,7 @@ public class AllianceManager : BaseManager
     private void AllianceRemovedHandler()
     {
         User.Alliance = null;
-        User.AllianceRole = Plarium.Vikings.Server.API.AllianceMemberRoleType.None;
+        User.AllianceRole = Braredex.Vikings.Server.API.AllianceMemberRoleType.None;
         User.AllianceMembersCount = 0;
         User.AssaultCount = null;
         User.AllianceMarketItems.Clear();
@@ -516,11 +516,11 @@ public class AllianceManager : BaseManager
     /// </summary>
     public void LeaveAlliance(bool isAlliancePanel = true)
     {
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.None)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.None)
         {
             return;
         }
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.Leader)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader)
         {
             LeaveAllianceAsLeader(isAlliancePanel);
         }
@@ -536,11 +536,11 @@ public class AllianceManager : BaseManager
     /// </summary>
     public void LeaveAllianceWithoutDialog()
     {
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.None)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.None)
         {
             return;
         }
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.Leader)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader)
         {
             if (Game.User.AllianceMembersCount <= 1)
             {

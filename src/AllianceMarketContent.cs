@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Clan store: shows only items the user holds in AllianceMarketItems with a non-zero count.

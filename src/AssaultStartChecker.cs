@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Tracks one assault's arriving parties and decides whether it may start early; raises the change

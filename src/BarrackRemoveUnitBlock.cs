@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using EZData;
 
 using Server;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 
 using UnityEngine;
 
-using Dictionary = Plarium.Vikings.Server.API.Dictionary;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 
 /// <summary>

@@ -1,9 +1,9 @@
 using Server;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 using UnityEngine;
 
-using Dictionary = Plarium.Vikings.Server.API.Dictionary;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Requirement list for a barrack unit; it re-runs the unit checks on every control update so it

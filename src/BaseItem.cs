@@ -590,7 +590,7 @@ public class BaseItem : DynamicControl
     protected bool CheckPointsForSet()
     {
         bool result = true;
-        if (Item.Type == Plarium.Vikings.Server.API.Dictionary.ItemType.HeroSets && CoreBase.Game.User.CurrentCity.Hero.SetsPoints >= CoreBase.Game.Dictionary.HeroSets[CoreBase.Game.Dictionary.HeroSets.Count].RequeredPoints)
+        if (Item.Type == Braredex.Vikings.Server.API.Dictionary.ItemType.HeroSets && CoreBase.Game.User.CurrentCity.Hero.SetsPoints >= CoreBase.Game.Dictionary.HeroSets[CoreBase.Game.Dictionary.HeroSets.Count].RequeredPoints)
         {
             result = false;
             PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.YouAlreadyUnlockedMaximumSlots, PanelManager.Back, Language.Common.Close);
@@ -604,7 +604,7 @@ public class BaseItem : DynamicControl
     /// </summary>
     private bool UseReturnToKingdomItem()
     {
-        if (Item.Type != Plarium.Vikings.Server.API.Dictionary.ItemType.ReturnToKingdomItem) return false;
+        if (Item.Type != Braredex.Vikings.Server.API.Dictionary.ItemType.ReturnToKingdomItem) return false;
 
         // A null CityPhantom means the city is already in its home kingdom.
         if (CoreBase.Game.User.CurrentCity.CityPhantom == null)
@@ -642,7 +642,7 @@ public class BaseItem : DynamicControl
     /// </summary>
     private bool UseRefreshAllianceTasks()
     {
-        var ClanMembershipItem = DataHelper.GetItemInfo(Plarium.Vikings.Server.API.Dictionary.ItemType.AllianceJoin, false);
+        var ClanMembershipItem = DataHelper.GetItemInfo(Braredex.Vikings.Server.API.Dictionary.ItemType.AllianceJoin, false);
         if (Item.Id != ClanMembershipItem.Id)
             return false;
 
@@ -666,7 +666,7 @@ public class BaseItem : DynamicControl
     /// </summary>
     private bool UseCitySkin()
     {
-        if (Item.Type == Plarium.Vikings.Server.API.Dictionary.ItemType.CitySkin
+        if (Item.Type == Braredex.Vikings.Server.API.Dictionary.ItemType.CitySkin
             && CoreBase.Game.User.CurrentCity.BoostSkin != null
             && CoreBase.Game.User.CurrentCity.BoostSkin.Skin.Id != Item.Value)
         {
@@ -1128,7 +1128,7 @@ public class BaseItem : DynamicControl
 
         // The type test reads the card's own Item while the skin comparison uses the item
         // argument.
-        if (Item.Type == Plarium.Vikings.Server.API.Dictionary.ItemType.CitySkin &&
+        if (Item.Type == Braredex.Vikings.Server.API.Dictionary.ItemType.CitySkin &&
             CoreBase.Game.User.CurrentCity.BoostSkin != null && CoreBase.Game.User.CurrentCity.BoostSkin.Skin.Id != item.Value)
         {
             PanelManager.ShowHasAlreadyActivatedBoostDialog(item, () => Helper.WaitFrame(2, yesAction));
@@ -1150,7 +1150,7 @@ public class BaseItem : DynamicControl
         }
         // Speedups opened from a SpeedupPanel use that panel's inline block instead of the generic
         // dialog.
-        if (Item.Type == Plarium.Vikings.Server.API.Dictionary.ItemType.Speedup || Item.Type == Plarium.Vikings.Server.API.Dictionary.ItemType.AllianceSpeedup)
+        if (Item.Type == Braredex.Vikings.Server.API.Dictionary.ItemType.Speedup || Item.Type == Braredex.Vikings.Server.API.Dictionary.ItemType.AllianceSpeedup)
         {
             if (ParentPanel is SpeedupPanel)
             {
@@ -1175,7 +1175,7 @@ public class BaseItem : DynamicControl
         if (CoreBase.Game.User.Money < Item.RealMoney)
         {
             StartLongTapClearingCoroutine(true);
-            BillingStatistics.SetTriggerType(Plarium.Vikings.Server.API.TriggerType.Items, new[] { Item.Id.ToString() });
+            BillingStatistics.SetTriggerType(Braredex.Vikings.Server.API.TriggerType.Items, new[] { Item.Id.ToString() });
             var isNeedWaitDelay = Item.RealMoney;
             PanelManager.OpenNotEnoughtMoneyDialog(null, null, isNeedWaitDelay);
             return false;

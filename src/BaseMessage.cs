@@ -1,6 +1,6 @@
 using System.Text;
 using Data;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using EZData;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
-using LocationType = Plarium.Vikings.Server.API.Dictionary.LocationType;
+using LocationType = Braredex.Vikings.Server.API.Dictionary.LocationType;
 
 /// <summary>
 /// One bookmark row in the list, with edit, delete and go (or add-to-mail) actions and a kingdom

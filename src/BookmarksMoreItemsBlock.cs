@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using EZData;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
-using Dictionary = Plarium.Vikings.Server.API.Dictionary;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 using Item = DictionaryInfo.Item;
 
 public class BookmarksMoreItemsBlock : DynamicControl

@@ -122,7 +122,7 @@ public class BuildBarracksTutorialStage : TutorialStage
         {
             // The level is 1 and the obtain type is cash purchase, with the building id taken from
             // the panel data.
-            CoreBase.Server.Building.Build(_data.CityId, _data.Get<DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, Plarium.Vikings.Server.API.Dictionary.ObtainType.CashPurchase);
+            CoreBase.Server.Building.Build(_data.CityId, _data.Get<DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, Braredex.Vikings.Server.API.Dictionary.ObtainType.CashPurchase);
             TutorialManager.Instance.BuildQueueChanged += ShowProgressBlock;
         }
     }

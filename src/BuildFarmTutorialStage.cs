@@ -89,7 +89,7 @@ public class BuildFarmTutorialStage : TutorialStage
         {
             // Same request as the Barracks stage: level 1, cash purchase, building id and
             // placement taken from the store panel data.
-            CoreBase.Server.Building.Build(_data.CityId, _data.Get<DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, Plarium.Vikings.Server.API.Dictionary.ObtainType.CashPurchase);
+            CoreBase.Server.Building.Build(_data.CityId, _data.Get<DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, Braredex.Vikings.Server.API.Dictionary.ObtainType.CashPurchase);
             TutorialManager.Instance.BuildQueueChanged += ShowProgressBlock;
         }
     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DictionaryInfo = Plarium.Vikings.Server.API.Dictionary;
+using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 
 public abstract class BuildingStoreContent : VerticalDynamicContent
 {

@@ -1,4 +1,4 @@
-using DictionaryInfo = Plarium.Vikings.Server.API.Dictionary;
+using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
 using System;
@@ -223,7 +223,7 @@ public class ChangeTownNameBlock : DynamicControl
 		// instead of a request.
 		if (CoreBase.Game.User.Money < renameItem.RealMoney)
 		{
-			BillingStatistics.SetTriggerType(Plarium.Vikings.Server.API.TriggerType.BuyItem, renameItem.Id.ToString());
+			BillingStatistics.SetTriggerType(Braredex.Vikings.Server.API.TriggerType.BuyItem, renameItem.Id.ToString());
 			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.ImpossibleToPerformActionNotEnoughGoldGoToBankToBuyGold, OpenBankClick, Language.Common.Yes, PanelManager.Back, Language.Common.Noo);
 			return;
 		}

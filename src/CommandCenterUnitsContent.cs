@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Command centre tab with two blocks: the player's own forces and reinforcements received, each

@@ -1,6 +1,6 @@
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
-using ArmorCategory = Plarium.Vikings.Server.API.Dictionary.ArmorCategory;
+using Braredex.Vikings.Server.API.Dictionary;
+using ArmorCategory = Braredex.Vikings.Server.API.Dictionary.ArmorCategory;
 
 /// <summary>
 /// A clickable row for one armour category (player or monster) under a protection type. It can also

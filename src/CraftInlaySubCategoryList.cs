@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
-using ArmorCategory = Plarium.Vikings.Server.API.Dictionary.ArmorCategory;
+using Braredex.Vikings.Server.API.Dictionary;
+using ArmorCategory = Braredex.Vikings.Server.API.Dictionary.ArmorCategory;
 
 /// <summary>
 /// Vertical list of the player and monster sub-categories for one protection type. It forwards

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API.Dictionary;
-using ArmorCategory = Plarium.Vikings.Server.API.Dictionary.ArmorCategory;
+using Braredex.Vikings.Server.API.Dictionary;
+using ArmorCategory = Braredex.Vikings.Server.API.Dictionary.ArmorCategory;
 
 using CraftQueigType = System.Collections.Generic.Dictionary<string, Data.CraftData>;
 using CraftArmorItemType = CraftArmorItem;

@@ -2,8 +2,8 @@ using CraftItemsCategoryType = CraftItemsCategory;
 using CraftInlaySubCategoryListType = CraftInlaySubCategoryList;
 using EZData;
 using UnityEngine;
-using Plarium.Vikings.Server.API.Dictionary;
-using ArmorCategory = Plarium.Vikings.Server.API.Dictionary.ArmorCategory;
+using Braredex.Vikings.Server.API.Dictionary;
+using ArmorCategory = Braredex.Vikings.Server.API.Dictionary.ArmorCategory;
 
 /// <summary>
 /// Expandable protection-type entry in the forge list. When open, it holds the sub-category list

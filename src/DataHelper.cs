@@ -5,8 +5,8 @@ using System.Reflection;
 
 using UnityEngine;
 
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 
 using Veltelix.Framework;
 
@@ -3864,7 +3864,7 @@ public static class DataHelper
         return unit != null ? GetUnitName((int)unit.Id, fraction) : null;
     }
 
-    public static string GetUnitName(this Plarium.Vikings.Server.API.Dictionary.UnitId unit, int fraction = 0)
+    public static string GetUnitName(this Braredex.Vikings.Server.API.Dictionary.UnitId unit, int fraction = 0)
     {
         return GetUnitName((int)unit, fraction);
     }
@@ -3884,7 +3884,7 @@ public static class DataHelper
         return unit != null ? unit.Id.GetUnitDescription(fraction) : null;
     }
 
-    public static string GetUnitDescription(this Plarium.Vikings.Server.API.Dictionary.UnitId unit, int fraction = 0)
+    public static string GetUnitDescription(this Braredex.Vikings.Server.API.Dictionary.UnitId unit, int fraction = 0)
     {
         return GetUnitDescription((int)unit, fraction);
     }
@@ -3904,7 +3904,7 @@ public static class DataHelper
         return unit != null ? unit.Id.GetUnitDescriptionShort(fraction) : null;
     }
 
-    public static string GetUnitDescriptionShort(this Plarium.Vikings.Server.API.Dictionary.UnitId unit, int fraction = 0)
+    public static string GetUnitDescriptionShort(this Braredex.Vikings.Server.API.Dictionary.UnitId unit, int fraction = 0)
     {
         return GetUnitDescriptionShort((int)unit, fraction);
     }

@@ -153,13 +153,13 @@ public abstract class DetailResourcesStatistics : DetailStatistics
         CreateSeparatorTile(groupType, Language.Stronghold_Statistics_AnyResourse_Screen.Bonuses);
         bool isSeparatorAdded = false;
 
-        Plarium.Vikings.Server.API.Dictionary.BoostType type;
+        Braredex.Vikings.Server.API.Dictionary.BoostType type;
 
         if (Type == StatisticsItemType.Food)
         {
             // Food gets an extra item boost row before the generic production boost for the
             // resource.
-            type = Plarium.Vikings.Server.API.Dictionary.BoostType.PigsProduction;
+            type = Braredex.Vikings.Server.API.Dictionary.BoostType.PigsProduction;
             if (DataHelper.GetBoostBonus(type) > 0)
             {
                 DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -182,7 +182,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                 false);
         }
 
-        type = Plarium.Vikings.Server.API.Dictionary.BoostType.RandomResourceProduction;
+        type = Braredex.Vikings.Server.API.Dictionary.BoostType.RandomResourceProduction;
         if (DataHelper.GetBoostBonus(type) > 0)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -220,7 +220,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                     .Titles_Name[(int)CoreBase.Game.User.AssignedDignity.DignityId]);
         }
 
-        type = Plarium.Vikings.Server.API.Dictionary.BoostType.TitleProductionBoost;
+        type = Braredex.Vikings.Server.API.Dictionary.BoostType.TitleProductionBoost;
         if (DataHelper.GetBoostBonus(type) > 0)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -232,7 +232,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                 "+" + Helper.FormatNumberWithSeparator(value, ",", true), false,
                 false);
         }
-        type = Plarium.Vikings.Server.API.Dictionary.BoostType.TitleLevelBoost;
+        type = Braredex.Vikings.Server.API.Dictionary.BoostType.TitleLevelBoost;
         if (DataHelper.GetBoostBonus(type) > 0)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -244,7 +244,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
         }
 
 
-        type = Plarium.Vikings.Server.API.Dictionary.BoostType.FoodProductionDecrease;
+        type = Braredex.Vikings.Server.API.Dictionary.BoostType.FoodProductionDecrease;
         if (Type == StatisticsItemType.Food && DataHelper.GetBoostBonus(type) > 0)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -254,7 +254,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                 "-" + Helper.FormatNumberWithSeparator(value, ",", true), true, false);
         }
 
-        type = Plarium.Vikings.Server.API.Dictionary.BoostType.SilverProductionBoost;
+        type = Braredex.Vikings.Server.API.Dictionary.BoostType.SilverProductionBoost;
         if (Type == StatisticsItemType.Silver && DataHelper.GetBoostBonus(type) > 0)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -265,7 +265,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                 false);
         }
 
-        type = Plarium.Vikings.Server.API.Dictionary.BoostType.SilverProductionDecrease;
+        type = Braredex.Vikings.Server.API.Dictionary.BoostType.SilverProductionDecrease;
         if (Type == StatisticsItemType.Silver && DataHelper.GetBoostBonus(type) > 0)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -275,13 +275,13 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                 false);
         }
 
-        Plarium.Vikings.Server.API.Dictionary.BoostType vipType = GetBoostTypeVip(Type);
+        Braredex.Vikings.Server.API.Dictionary.BoostType vipType = GetBoostTypeVip(Type);
         // VIP rows need an active status, loaded VIP data with a positive Id, and a VIP boost
         // mapped for this resource. The separator is drawn before the value is checked, so it can
         // appear with no row after it.
         if (CoreBase.Game.User.VipStatus == VipStatusType.Active &&
             CoreBase.Game.User.VipStatusData != null && CoreBase.Game.User.VipStatusData.Id > 0 &&
-            vipType != Plarium.Vikings.Server.API.Dictionary.BoostType.None)
+            vipType != Braredex.Vikings.Server.API.Dictionary.BoostType.None)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
             // VIP bonuses are shown as percentages, while item and title boosts are shown as plain
@@ -297,19 +297,19 @@ public abstract class DetailResourcesStatistics : DetailStatistics
 
             if (Type == StatisticsItemType.Food)
             {
-                value = DataHelper.GetBoostBonus(Plarium.Vikings.Server.API.Dictionary.BoostType.ReduceResourceConsumptionByUnits);
+                value = DataHelper.GetBoostBonus(Braredex.Vikings.Server.API.Dictionary.BoostType.ReduceResourceConsumptionByUnits);
                 if (value > 0)
                 {
                     DrawSeparatorLine(groupType, ref isSeparatorAdded);
                     CreateItemTile(groupType,
                         string.Format(Language.Stronghold_Statistics_Miscellaneous_Screen.VIPStatistics,
-                            Language.Vip_Bonuses_Screen.BonusList[(int)Plarium.Vikings.Server.API.Dictionary.BoostType.ReduceResourceConsumptionByUnits]),
+                            Language.Vip_Bonuses_Screen.BonusList[(int)Braredex.Vikings.Server.API.Dictionary.BoostType.ReduceResourceConsumptionByUnits]),
                         string.Format("-{0}", Helper.FormatPercent(value.ToString())), false, false);
                 }
             }
         }
 
-        Plarium.Vikings.Server.API.Dictionary.HeroSkillsType heroSkillType = GetHeroSkillsType(Type);
+        Braredex.Vikings.Server.API.Dictionary.HeroSkillsType heroSkillType = GetHeroSkillsType(Type);
         // The total hero bonus gates the group, then each contributing skill gets its own row.
         if (DataHelper.GetHeroBonusValue(heroSkillType) > 0f)
         {
@@ -330,7 +330,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
         if (Type == StatisticsItemType.Food)
         {
             // Food decreases from hero skills are listed without the total-bonus check used above.
-            Dictionary<int, float> bonusDict = DataHelper.GetHeroSkillsBonusListByType(Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.FoodProductionDecrease);
+            Dictionary<int, float> bonusDict = DataHelper.GetHeroSkillsBonusListByType(Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.FoodProductionDecrease);
             if (bonusDict != null)
             {
                 foreach (var bonus in bonusDict)
@@ -346,7 +346,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
 
         // GetResearchType has no Silver mapping, so silver uses the separate SilverProduction
         // research block below.
-        Plarium.Vikings.Server.API.Dictionary.ResearchType researchType = GetResearchType(Type);
+        Braredex.Vikings.Server.API.Dictionary.ResearchType researchType = GetResearchType(Type);
         if (DataHelper.GetUserResearchValue(researchType) > 0f)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -358,7 +358,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
         }
 
         // This row is checked for every resource type, not only silver.
-        researchType = Plarium.Vikings.Server.API.Dictionary.ResearchType.SilverProduction;
+        researchType = Braredex.Vikings.Server.API.Dictionary.ResearchType.SilverProduction;
         if (DataHelper.GetUserResearchValue(researchType) > 0f)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -369,7 +369,7 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                 false);
         }
 
-        Plarium.Vikings.Server.API.Dictionary.CharacterType characterType = GetCharacterType(Type);
+        Braredex.Vikings.Server.API.Dictionary.CharacterType characterType = GetCharacterType(Type);
         if (DataHelper.GetArmorBonus(characterType) > 0)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
@@ -442,8 +442,8 @@ public abstract class DetailResourcesStatistics : DetailStatistics
     private float GetUnitCunsumptionReduceValue()
     {
         float res = 0f;
-        res += (DataHelper.GetBoostBonus(Plarium.Vikings.Server.API.Dictionary.BoostType.ReduceResourceConsumptionByUnits)) * 0.01f;
-        res += DataHelper.GetHeroBonusValue(Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.FoodProductionDecrease) * 0.01f;
+        res += (DataHelper.GetBoostBonus(Braredex.Vikings.Server.API.Dictionary.BoostType.ReduceResourceConsumptionByUnits)) * 0.01f;
+        res += DataHelper.GetHeroBonusValue(Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.FoodProductionDecrease) * 0.01f;
         res = Mathf.Min(res, 1f);
         return res;
     }
@@ -528,110 +528,110 @@ public abstract class DetailResourcesStatistics : DetailStatistics
     }
 
 
-    private static Plarium.Vikings.Server.API.Dictionary.ResourceType GetResourceType(StatisticsItemType type)
+    private static Braredex.Vikings.Server.API.Dictionary.ResourceType GetResourceType(StatisticsItemType type)
     {
         switch (type)
         {
             case StatisticsItemType.Food:
-                return Plarium.Vikings.Server.API.Dictionary.ResourceType.Food;
+                return Braredex.Vikings.Server.API.Dictionary.ResourceType.Food;
             case StatisticsItemType.Metal:
-                return Plarium.Vikings.Server.API.Dictionary.ResourceType.Metal;
+                return Braredex.Vikings.Server.API.Dictionary.ResourceType.Metal;
             case StatisticsItemType.Stone:
-                return Plarium.Vikings.Server.API.Dictionary.ResourceType.Stone;
+                return Braredex.Vikings.Server.API.Dictionary.ResourceType.Stone;
             case StatisticsItemType.Wood:
-                return Plarium.Vikings.Server.API.Dictionary.ResourceType.Wood;
+                return Braredex.Vikings.Server.API.Dictionary.ResourceType.Wood;
             case StatisticsItemType.Silver:
-                return Plarium.Vikings.Server.API.Dictionary.ResourceType.Silver;
+                return Braredex.Vikings.Server.API.Dictionary.ResourceType.Silver;
 
         }
-        return Plarium.Vikings.Server.API.Dictionary.ResourceType.Undefined;
+        return Braredex.Vikings.Server.API.Dictionary.ResourceType.Undefined;
     }
 
-    private static Plarium.Vikings.Server.API.Dictionary.BoostType GetBoostType(StatisticsItemType type)
+    private static Braredex.Vikings.Server.API.Dictionary.BoostType GetBoostType(StatisticsItemType type)
     {
         switch (type)
         {
             case StatisticsItemType.Food:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.FoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.FoodProductionIncrease;
             case StatisticsItemType.Wood:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.WoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.WoodProductionIncrease;
             case StatisticsItemType.Stone:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.StoneProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.StoneProductionIncrease;
             case StatisticsItemType.Metal:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.MetalProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.MetalProductionIncrease;
             case StatisticsItemType.Silver:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.SilverProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.SilverProductionIncrease;
         }
-        return Plarium.Vikings.Server.API.Dictionary.BoostType.None;
+        return Braredex.Vikings.Server.API.Dictionary.BoostType.None;
     }
 
-    private static Plarium.Vikings.Server.API.Dictionary.BoostType GetBoostTypeVip(StatisticsItemType type)
+    private static Braredex.Vikings.Server.API.Dictionary.BoostType GetBoostTypeVip(StatisticsItemType type)
     {
         switch (type)
         {
             case StatisticsItemType.Food:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.VipFoodProduction;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.VipFoodProduction;
             case StatisticsItemType.Wood:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.VipWoodProduction;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.VipWoodProduction;
             case StatisticsItemType.Stone:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.VipStoneProduction;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.VipStoneProduction;
             case StatisticsItemType.Metal:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.VipMetalProduction;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.VipMetalProduction;
             case StatisticsItemType.Silver:
-                return Plarium.Vikings.Server.API.Dictionary.BoostType.VipSilverProduction;
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.VipSilverProduction;
         }
-        return Plarium.Vikings.Server.API.Dictionary.BoostType.None;
+        return Braredex.Vikings.Server.API.Dictionary.BoostType.None;
     }
 
-    private static Plarium.Vikings.Server.API.Dictionary.HeroSkillsType GetHeroSkillsType(StatisticsItemType type)
+    private static Braredex.Vikings.Server.API.Dictionary.HeroSkillsType GetHeroSkillsType(StatisticsItemType type)
     {
         switch (type)
         {
             case StatisticsItemType.Food:
-                return Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.FoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.FoodProductionIncrease;
             case StatisticsItemType.Wood:
-                return Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.WoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.WoodProductionIncrease;
             case StatisticsItemType.Stone:
-                return Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.StoneProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.StoneProductionIncrease;
             case StatisticsItemType.Metal:
-                return Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.MetalProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.MetalProductionIncrease;
             case StatisticsItemType.Silver:
-                return Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.SilverProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.SilverProductionIncrease;
         }
-        return Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.Undefined;
+        return Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.Undefined;
     }
-    private static Plarium.Vikings.Server.API.Dictionary.ResearchType GetResearchType(StatisticsItemType type)
+    private static Braredex.Vikings.Server.API.Dictionary.ResearchType GetResearchType(StatisticsItemType type)
     {
         switch (type)
         {
             case StatisticsItemType.Food:
-                return Plarium.Vikings.Server.API.Dictionary.ResearchType.FoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.ResearchType.FoodProductionIncrease;
             case StatisticsItemType.Wood:
-                return Plarium.Vikings.Server.API.Dictionary.ResearchType.WoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.ResearchType.WoodProductionIncrease;
             case StatisticsItemType.Stone:
-                return Plarium.Vikings.Server.API.Dictionary.ResearchType.StoneProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.ResearchType.StoneProductionIncrease;
             case StatisticsItemType.Metal:
-                return Plarium.Vikings.Server.API.Dictionary.ResearchType.MetalProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.ResearchType.MetalProductionIncrease;
         }
-        return Plarium.Vikings.Server.API.Dictionary.ResearchType.Undefined;
+        return Braredex.Vikings.Server.API.Dictionary.ResearchType.Undefined;
     }
 
-    private static Plarium.Vikings.Server.API.Dictionary.CharacterType GetCharacterType(StatisticsItemType type)
+    private static Braredex.Vikings.Server.API.Dictionary.CharacterType GetCharacterType(StatisticsItemType type)
     {
         switch (type)
         {
             case StatisticsItemType.Food:
-                return Plarium.Vikings.Server.API.Dictionary.CharacterType.FoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.CharacterType.FoodProductionIncrease;
             case StatisticsItemType.Silver:
-                return Plarium.Vikings.Server.API.Dictionary.CharacterType.SilverProduction;
+                return Braredex.Vikings.Server.API.Dictionary.CharacterType.SilverProduction;
             case StatisticsItemType.Wood:
-                return Plarium.Vikings.Server.API.Dictionary.CharacterType.WoodProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.CharacterType.WoodProductionIncrease;
             case StatisticsItemType.Stone:
-                return Plarium.Vikings.Server.API.Dictionary.CharacterType.StoneProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.CharacterType.StoneProductionIncrease;
             case StatisticsItemType.Metal:
-                return Plarium.Vikings.Server.API.Dictionary.CharacterType.MetalProductionIncrease;
+                return Braredex.Vikings.Server.API.Dictionary.CharacterType.MetalProductionIncrease;
         }
-        return Plarium.Vikings.Server.API.Dictionary.CharacterType.Undefined;
+        return Braredex.Vikings.Server.API.Dictionary.CharacterType.Undefined;
     }
 
 

@@ -1,4 +1,4 @@
-using DictionaryInfo = Plarium.Vikings.Server.API.Dictionary;
+using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using EZData;
 

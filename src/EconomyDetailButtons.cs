@@ -20,13 +20,13 @@ public class EconomyDetailButtons : DynamicControl
         }
     }
 
-    private static readonly Plarium.Vikings.Server.API.Dictionary.ResourceType[] ResourceTypes =
+    private static readonly Braredex.Vikings.Server.API.Dictionary.ResourceType[] ResourceTypes =
     {
-        Plarium.Vikings.Server.API.Dictionary.ResourceType.Food,
-        Plarium.Vikings.Server.API.Dictionary.ResourceType.Wood,
-        Plarium.Vikings.Server.API.Dictionary.ResourceType.Ore,
-        Plarium.Vikings.Server.API.Dictionary.ResourceType.Marble,
-        Plarium.Vikings.Server.API.Dictionary.ResourceType.Shard
+        Braredex.Vikings.Server.API.Dictionary.ResourceType.Food,
+        Braredex.Vikings.Server.API.Dictionary.ResourceType.Wood,
+        Braredex.Vikings.Server.API.Dictionary.ResourceType.Ore,
+        Braredex.Vikings.Server.API.Dictionary.ResourceType.Marble,
+        Braredex.Vikings.Server.API.Dictionary.ResourceType.Shard
     };
 
     public override Transform ContentTransform
@@ -50,7 +50,7 @@ public class EconomyDetailButtons : DynamicControl
     /// A fresh detail view is resolved for each click and its ResourceType is set before it is
     /// opened, so the view knows which resource to show.
     /// </summary>
-    private void ResourceStatisticsTileClickedHandler(Plarium.Vikings.Server.API.Dictionary.ResourceType resourceType)
+    private void ResourceStatisticsTileClickedHandler(Braredex.Vikings.Server.API.Dictionary.ResourceType resourceType)
     {
         var detalis = IoCSetup.Resolve<ResourceDetailStatistics>();
         detalis.ResourceType = resourceType;

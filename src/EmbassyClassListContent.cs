@@ -165,7 +165,7 @@ public class EmbassyClassListContent : DynamicControl
         var spyUnitsCount = 0;
         foreach (var unit in Data.Get<ReinforceEventData>("reinforce").LeaderAllDefence.Units.List)
         {
-            if (CoreBase.Game.Dictionary.Units[unit.Id].Type == Plarium.Vikings.Server.API.Dictionary.UnitType.Spy)
+            if (CoreBase.Game.Dictionary.Units[unit.Id].Type == Braredex.Vikings.Server.API.Dictionary.UnitType.Spy)
                 spyUnitsCount += unit.Survived;
             else
                 battleUnitsCount += unit.Survived;

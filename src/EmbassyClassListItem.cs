@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 /// <summary>

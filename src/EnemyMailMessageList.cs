@@ -2,7 +2,7 @@ using System;
 
 using Data;
 
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 using UI;
 using UnityEngine;

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using EZData;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 
 /// <summary>

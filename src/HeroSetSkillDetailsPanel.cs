@@ -1,5 +1,5 @@
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Panel captioned with the skill name; TopBorder is a hook for subclasses to add a border before

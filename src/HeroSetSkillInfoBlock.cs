@@ -84,8 +84,8 @@ public class HeroSetSkillInfoBlock : DynamicControl
                                          levelToShowTooltip);
         
         // Chronography skills show the raw bonus; all other types are formatted as a percentage.
-        if (skillDictionary.Type == Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.Chronography || 
-            skillDictionary.Type == Plarium.Vikings.Server.API.Dictionary.HeroSkillsType.ChronographyUnit)
+        if (skillDictionary.Type == Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.Chronography || 
+            skillDictionary.Type == Braredex.Vikings.Server.API.Dictionary.HeroSkillsType.ChronographyUnit)
         {
             CurrentLevelBonusText = string.Format("{0}", bonus);
         }

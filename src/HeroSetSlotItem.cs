@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.ScrollBoxView;
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 /// <summary>
@@ -132,7 +132,7 @@ public class HeroStatisticTab : TownStatisticTab<UserCityStatisticHelper>
         value = helper.ResearchValue(ResearchType.ResearchSpellCostII, group, valueInfo, value, false);
         value = helper.HeroSkillValues(HeroSkillsType.ActAssaultSpellCostBonus, group, valueInfo, value, false);
         value = helper.ArmorValues(CharacterType.SpellCost, group, valueInfo, value, false);
-        value = helper.CompetitionValue(Plarium.Vikings.Server.API.BonusType.SpellCostBonus, group, valueInfo, value, false);
+        value = helper.CompetitionValue(Braredex.Vikings.Server.API.BonusType.SpellCostBonus, group, valueInfo, value, false);
         head.Value = StatisticItemHelper.FormatValue(value, valueInfo);
     }
 

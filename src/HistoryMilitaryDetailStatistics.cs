@@ -1,5 +1,5 @@
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
 
 /// <summary>

@@ -20,9 +20,9 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 
 	private int _selectedUnitsNumber = 0;
 
-	private Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem> _hospitalUnitItems;
+	private Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem> _hospitalUnitItems;
 
-	private Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int> _selectedUnits;
+	private Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int> _selectedUnits;
 
 	private List<DictionaryInfo.Unit> _unitsSortingOrder;
 
@@ -94,8 +94,8 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 	{
 		this.IsFlexibleWidth = this.IsFlexibleHeight = true;
 		base.CreateControls();
-		this._hospitalUnitItems = new Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem>();
-		this._selectedUnits = new Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int>();
+		this._hospitalUnitItems = new Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem>();
+		this._selectedUnits = new Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int>();
 		this.AddTopBorder();
 		this._hospitalCapacityBlock = new HospitalCapacityBlock();
 		this._hospitalCapacityBlock.SelectAllUnitsChanged += this.SelectAllUnitsChangedHandler;
@@ -121,7 +121,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 			this.Data.Set("queueKey", DataHelper.GetRecoveryQueueData(this.Data.CityId).QueueKey);
 		}
 		this._unitsSortingOrder = new List<DictionaryInfo.Unit>();
-		foreach (KeyValuePair<Plarium.Vikings.Server.API.Dictionary.UnitId, DictionaryInfo.Unit> unitPair in CoreBase.Game.Dictionary.Units)
+		foreach (KeyValuePair<Braredex.Vikings.Server.API.Dictionary.UnitId, DictionaryInfo.Unit> unitPair in CoreBase.Game.Dictionary.Units)
 		{
 			this._unitsSortingOrder.Add(unitPair.Value);
 		}
@@ -218,7 +218,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 		// Counts above an item's maximum are clamped in SelectUnitsFromPanelData.
 		if (this.Data.Contain("selectedUnits"))
 		{
-			this.SelectUnitsFromPanelData(this.Data.Get<Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int>>("selectedUnits"));
+			this.SelectUnitsFromPanelData(this.Data.Get<Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int>>("selectedUnits"));
 		}
 		this.ChangeVisibilityHandler();
 		this.UpdatePlusIcon();
@@ -235,7 +235,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 		this.AddScrollSpacing(this._scroll);
 		if (!isQueueListEmpty)
 		{
-			Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int> queueUnits = DataHelper.GetRecoveryQueueData(this.Data.CityId).Units;
+			Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int> queueUnits = DataHelper.GetRecoveryQueueData(this.Data.CityId).Units;
 			// While a queue runs, the list combines units still wounded with units being treated,
 			// both in tier order.
 			foreach (DictionaryInfo.Unit unit in this._unitsSortingOrder)
@@ -318,7 +318,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 		this._hospitalCapacityBlock.IsAvailable = isQueueListEmpty;
 	}
 
-	private void UnitsValueChangeHandler(Plarium.Vikings.Server.API.Dictionary.UnitId unitId, int value)
+	private void UnitsValueChangeHandler(Braredex.Vikings.Server.API.Dictionary.UnitId unitId, int value)
 	{
 		// Removes this unit's previous count before the new value is checked, so the check
 		// compares the other units' total plus the new value against the cap.
@@ -359,7 +359,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 		// items of 12 and 15, the first is set to its maximum of 12 and the second to 8. Any later
 		// items get 0.
 		int remaining = this._availableUnitsNumber >= this._hospitalCapacity ? this._hospitalCapacity : this._availableUnitsNumber;
-		foreach (KeyValuePair<Plarium.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem> itemPair in this._hospitalUnitItems)
+		foreach (KeyValuePair<Braredex.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem> itemPair in this._hospitalUnitItems)
 		{
 			HospitalUnitItem item = itemPair.Value;
 			if (item.MaxRecoverUnitsNumber <= remaining)
@@ -381,15 +381,15 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 		{
 			return;
 		}
-		foreach (KeyValuePair<Plarium.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem> itemPair in this._hospitalUnitItems)
+		foreach (KeyValuePair<Braredex.Vikings.Server.API.Dictionary.UnitId, HospitalUnitItem> itemPair in this._hospitalUnitItems)
 		{
 			itemPair.Value.Slider.ClearSelected();
 		}
 	}
 
-	private void SelectUnitsFromPanelData(Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int> selectedUnits)
+	private void SelectUnitsFromPanelData(Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int> selectedUnits)
 	{
-		foreach (KeyValuePair<Plarium.Vikings.Server.API.Dictionary.UnitId, int> unitPair in selectedUnits)
+		foreach (KeyValuePair<Braredex.Vikings.Server.API.Dictionary.UnitId, int> unitPair in selectedUnits)
 		{
 			if (!this._hospitalUnitItems.ContainsKey(unitPair.Key))
 			{
@@ -423,7 +423,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 		this.Update();
 	}
 
-	private void RecoveryChangedHandler(UpdateTypes type, int cityId, List<Plarium.Vikings.Server.API.Dictionary.UnitId> unitsList)
+	private void RecoveryChangedHandler(UpdateTypes type, int cityId, List<Braredex.Vikings.Server.API.Dictionary.UnitId> unitsList)
 	{
 		if (cityId != this.Data.CityId)
 		{
@@ -482,7 +482,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 	/// Duplicate unit ids are ignored, so each unit gets one item and its count is added to the
 	/// available total only once.
 	/// </summary>
-	private void CreateListItem(Plarium.Vikings.Server.API.Dictionary.UnitId unitId, int count)
+	private void CreateListItem(Braredex.Vikings.Server.API.Dictionary.UnitId unitId, int count)
 	{
 		if (this._hospitalUnitItems.ContainsKey(unitId))
 		{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Assets.Scripts.NGUIScripts.Dynamic.Controls.Common.Hint.Craft;
 

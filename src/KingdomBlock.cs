@@ -288,8 +288,8 @@ public class KingdomBlock : MonoBehaviour
                         continue;
 
                     if (wmp.Data == null ||
-                        wmp.Data.Type == Plarium.Vikings.Server.API.Dictionary.LocationType.GARRISON ||
-                        wmp.Data.Type == Plarium.Vikings.Server.API.Dictionary.LocationType.GARRISON_TEMP)
+                        wmp.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.GARRISON ||
+                        wmp.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.GARRISON_TEMP)
                         continue;
 
                     realiblePoint = true;
@@ -323,8 +323,8 @@ public class KingdomBlock : MonoBehaviour
         if (!CoreBase.Game.User.WorldLocations.TryGetValue(new Point(mX, mY, kingdomData.KingdomId), out wmp))
             return false;
 
-        if (wmp.Data.Type == Plarium.Vikings.Server.API.Dictionary.LocationType.GARRISON ||
-            wmp.Data.Type == Plarium.Vikings.Server.API.Dictionary.LocationType.GARRISON_TEMP)
+        if (wmp.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.GARRISON ||
+            wmp.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.GARRISON_TEMP)
             return false;
 
         return true;

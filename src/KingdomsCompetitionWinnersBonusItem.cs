@@ -76,7 +76,7 @@ public class KingdomsCompetitionWinnersBonusItem : DynamicControl
 			}
 			// Competition type 9 gets its own caption and icon. All other types share the gold
 			// variant.
-			if (competitionData.CompetitionsType == (Plarium.Vikings.Server.API.Dictionary.CompetitionsType)9)
+			if (competitionData.CompetitionsType == (Braredex.Vikings.Server.API.Dictionary.CompetitionsType)9)
 			{
 				this.Text = Language.KingdomsWar.NewLocations_GiftsOfGods;
 				this.SetImageFromResource(this.ItemIconProperty, "kvk_revenge", false, false);

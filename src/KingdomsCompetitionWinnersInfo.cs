@@ -81,7 +81,7 @@ public class KingdomsCompetitionWinnersInfo : DynamicControl
 			return;
 		}
 		// Competition type 9 shows the revenge title; every other type uses the default title.
-		if (this._competitionData.CompetitionsType == (Plarium.Vikings.Server.API.Dictionary.CompetitionsType)9)
+		if (this._competitionData.CompetitionsType == (Braredex.Vikings.Server.API.Dictionary.CompetitionsType)9)
 		{
 			this.Title = Language.DailyCompetitions_Dialog.BonusesForKingdomsBattleRevenge;
 		}

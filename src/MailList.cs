@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
 
 public class MailList : DynamicControl

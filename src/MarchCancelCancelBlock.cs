@@ -3,7 +3,7 @@ using EZData;
 using DictionaryInfo;
 using Data;
 using Server;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using Veltelix.Framework;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using EZData;
 using Data;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Recalls a march that is collecting or finishing. It needs no item.

@@ -1,7 +1,7 @@
 using EZData;
 using UnityEngine;
 using Data;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Shows the remaining time and a direction-specific description. It closes the dialog when the

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.DTO;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.DTO;
 using XSpot;
-using MarchDirection = Plarium.Vikings.Server.API.MarchDirection;
+using MarchDirection = Braredex.Vikings.Server.API.MarchDirection;
 
 /// <summary>
 /// Speedup panel for a march; it follows march queue changes and alliance removal, and shows return

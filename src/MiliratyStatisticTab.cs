@@ -1,5 +1,5 @@
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Summary tab: common army figures plus three buttons, each opening a detail page through the

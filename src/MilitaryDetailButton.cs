@@ -1,5 +1,5 @@
 using EZData;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 public class MilitaryDetailButton : DynamicControl
 {

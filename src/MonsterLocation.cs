@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Data;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
 
 /// <summary>
@@ -223,7 +223,7 @@ public class MonsterLocation : SentinelLocation
         // last one wins.
         foreach (KeyValuePair<int, CompetitionData> competitionData in CoreBase.Game.User.Competitions)
         {
-            if (competitionData.Value.CompetitionsType == Plarium.Vikings.Server.API.Dictionary.CompetitionsType.Monster && competitionData.Value.TimerId == WorldLocationData.Data.MonsterTimeId)
+            if (competitionData.Value.CompetitionsType == Braredex.Vikings.Server.API.Dictionary.CompetitionsType.Monster && competitionData.Value.TimerId == WorldLocationData.Data.MonsterTimeId)
             {
                 _monsterCompetitionData = competitionData.Value;
             }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Code.Core.EventArguments;
 using Code.Data;
 using Code.Properties;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Paged news list: pages arrive through the news manager, each page appends item blocks below the

@@ -1,6 +1,6 @@
 using System;
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Content block of the not-enough-energy dialog. It compares the energy one attack needs with the

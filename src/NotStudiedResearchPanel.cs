@@ -1,4 +1,4 @@
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Block that tells the player to go to research or hero skills when the hero lacks energy to

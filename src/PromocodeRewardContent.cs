@@ -133,7 +133,7 @@ public class PromocodeRewardContent : DynamicControl
         {
             Data.PresentData presentData = CoreBase.Game.User.PromoAwardPresents[i];
 
-            if (presentData.Type != Plarium.Vikings.Server.API.Dictionary.PresentType.UserCoin)
+            if (presentData.Type != Braredex.Vikings.Server.API.Dictionary.PresentType.UserCoin)
             {
                 // The item is added to the row here and again below; what the second AddChild does
                 // depends on the layout code.

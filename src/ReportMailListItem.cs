@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using EZData;
 using UnityEngine;
-using Plarium.Vikings.Server.API.Dictionary;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// List row for one report: a coloured title, an icon index, the target line and the date.

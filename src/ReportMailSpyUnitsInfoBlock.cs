@@ -85,9 +85,9 @@ public class ReportMailSpyUnitsInfoBlock : ReportMailBattlePartyBlock
     _units = new List<UnitData>();
     foreach (UnitData unitData in units)
       _units.Add(unitData);
-    Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int> reinforceUnits = new Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int>();
+    Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int> reinforceUnits = new Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int>();
     // Reinforcement troops are merged only on a won battle with at least one reinforcing party.
-    if (Battle.ResultType == Plarium.Vikings.Server.API.BattleResultType.Win && Battle.Reinforces.Count > 0)
+    if (Battle.ResultType == Braredex.Vikings.Server.API.BattleResultType.Win && Battle.Reinforces.Count > 0)
       reinforceUnits = AddReinforceUnits(_units);
     // The second sort keys on Id alone, so the order left by the first sort does not decide the
     // final order.
@@ -104,7 +104,7 @@ public class ReportMailSpyUnitsInfoBlock : ReportMailBattlePartyBlock
       int unitLost = unitData.Lost;
       // A kind the reinforcement list already appended as its own entry is skipped for the party
       // that supplied it, so its numbers are not added twice.
-      if (Battle.ResultType == Plarium.Vikings.Server.API.BattleResultType.Win && Battle.Reinforces.Count > 0)
+      if (Battle.ResultType == Braredex.Vikings.Server.API.BattleResultType.Win && Battle.Reinforces.Count > 0)
       {
         for (int key = 0; key < Battle.Reinforces.Count; ++key)
         {
@@ -161,9 +161,9 @@ public class ReportMailSpyUnitsInfoBlock : ReportMailBattlePartyBlock
   /// Appends to units each reinforcement kind whose Unit.Id is not already present and maps its Id
   /// to the index of the first party that supplied it.
   /// </summary>
-  private Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int> AddReinforceUnits(List<UnitData> units)
+  private Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int> AddReinforceUnits(List<UnitData> units)
   {
-    Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int> dictionary = new Dictionary<Plarium.Vikings.Server.API.Dictionary.UnitId, int>();
+    Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int> dictionary = new Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, int>();
     if (Battle == null)
       return dictionary;
     int reinforceIndex = 0;

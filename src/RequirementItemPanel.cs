@@ -6,7 +6,7 @@ using Code.Paging;
 using Code.Core.Ioc;
 using Code.Core.Ioc.Interface;
 using Code.Managers;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Captioned panel listing items for an item group. The caption and filters come from the panel

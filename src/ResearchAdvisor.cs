@@ -263,7 +263,7 @@ public class ResearchAdvisor : Advisor
         Stop();
     }
 
-    private void ResearchChangedHandler(UpdateTypes v1, List<Plarium.Vikings.Server.API.Dictionary.ResearchType> v2)
+    private void ResearchChangedHandler(UpdateTypes v1, List<Braredex.Vikings.Server.API.Dictionary.ResearchType> v2)
     {
         Stop();
     }

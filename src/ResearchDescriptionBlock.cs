@@ -1,5 +1,5 @@
 using System;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Shared description for a research: current value, gain at the next level, and level info text

@@ -1,4 +1,4 @@
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Detail page for one research: description, cost, progress, requirements and bonuses in a scroll.

@@ -1,5 +1,5 @@
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 
 /// <summary>

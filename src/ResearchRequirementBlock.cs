@@ -1,4 +1,4 @@
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Lists unmet requirements for the next level and hides itself when the research is queued or has

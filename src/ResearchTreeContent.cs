@@ -1,4 +1,4 @@
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Tab content showing the research tree for one research class and passing on clicks on research

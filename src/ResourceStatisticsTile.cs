@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DictionaryInfo = Plarium.Vikings.Server.API.Dictionary;
+using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 
 public class ResourceStatisticsTile : StatisticsTile
 {

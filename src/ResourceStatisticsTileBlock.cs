@@ -2,7 +2,7 @@ using Assets.Core.Scripts.Helpers.ResourcesHelpers;
 using Assets.Scripts.Controllers;
 using Data;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityCore.NGUIScripts;
 
 /// <summary>
@@ -19,9 +19,9 @@ public class ResourceStatisticsTileBlock : DynamicControl
 
     private readonly EZData.Property<bool> _privateClickEffectEnableProperty = new EZData.Property<bool>();
 
-    private readonly Plarium.Vikings.Server.API.Dictionary.ResourceType _resourceType;
+    private readonly Braredex.Vikings.Server.API.Dictionary.ResourceType _resourceType;
 
-    public event ParameterHandler<Plarium.Vikings.Server.API.Dictionary.ResourceType> Clicked;
+    public event ParameterHandler<Braredex.Vikings.Server.API.Dictionary.ResourceType> Clicked;
 
     public EZData.Property<string> ImageProperty { get { return _privateImageProperty; } }
 
@@ -39,7 +39,7 @@ public class ResourceStatisticsTileBlock : DynamicControl
 
     public bool ClickEffectEnable { get { return ClickEffectEnableProperty.GetValue(); } set { ClickEffectEnableProperty.SetValue(value); } }
 
-    public ResourceStatisticsTileBlock(Plarium.Vikings.Server.API.Dictionary.ResourceType resourceType) : base("BuildingsPanel/Castle/StatisticItems/Economy/ResourceStatisticsTile")
+    public ResourceStatisticsTileBlock(Braredex.Vikings.Server.API.Dictionary.ResourceType resourceType) : base("BuildingsPanel/Castle/StatisticItems/Economy/ResourceStatisticsTile")
     {
         _resourceType = resourceType;
     }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Search filter for a level range, which links back to the group that holds it.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
 
 /// <summary>
@@ -206,7 +206,7 @@ public class SentinelLocation : DynamicControl
         {
             // Capitals at city level 5 or below get a Yes/No confirmation before the send panel
             // opens.
-            if (WorldLocationData.Data.Type == Plarium.Vikings.Server.API.Dictionary.LocationType.Capital &&
+            if (WorldLocationData.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Capital &&
                 WorldLocationData.Data.User.CityLevel <= 5)
             {
                 PanelManager.OpenAlertDialog(Language.Message.Attention,

@@ -1,6 +1,6 @@
 using EZData;
 using UnityEngine;
-using DictionaryInfo = Plarium.Vikings.Server.API.Dictionary;
+using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 
 public class StatisticsTile : DynamicControl
 {

@@ -1,4 +1,4 @@
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Mail content panel for the system group; wires a SystemMailList to a SystemMailDialog and

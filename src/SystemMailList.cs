@@ -1,4 +1,4 @@
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Mail list bound to the system group; mail arriving from the server is merged into it sorted.

@@ -1,6 +1,6 @@
 using System;
 using EZData;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using Data;
 
 /// <summary>
@@ -167,8 +167,8 @@ public class SystemMailListItem : MailListItem
             // text, Protect shows the protection text, and any other state shows the open text.
             case SystemMailType.BuyingNaturalResourceCave:
                 var resource = Language.Locations_Dialog.Open;
-                if (container.WonderState == Plarium.Vikings.Server.API.Dictionary.WonderLocationState.Construct) resource = Language.Locations_Dialog.Siege;
-                else if (container.WonderState == Plarium.Vikings.Server.API.Dictionary.WonderLocationState.Protect) resource = Language.Locations_Dialog.UnderProtection;
+                if (container.WonderState == Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Construct) resource = Language.Locations_Dialog.Siege;
+                else if (container.WonderState == Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Protect) resource = Language.Locations_Dialog.UnderProtection;
                 template = string.Format(template, resource);
                 break;
             case SystemMailType.CreatedStrongholdDignity:    

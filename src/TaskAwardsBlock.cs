@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Data;
 using UnityEngine;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 #if NGUI
 using reIU2D.NGUI;

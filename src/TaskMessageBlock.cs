@@ -1,6 +1,6 @@
 using Data;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 #if NGUI

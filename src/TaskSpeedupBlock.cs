@@ -1,7 +1,7 @@
 using System;
 using Data;
-using Plarium.Vikings.Server.API.DTO;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.DTO;
+using Braredex.Vikings.Server.API.Dictionary;
 using XSpot;
 
 using Data.Quests;

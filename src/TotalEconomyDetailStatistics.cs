@@ -1,6 +1,6 @@
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.ScrollBoxView;
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// General economy statistics: speed bonuses for construction, research, crafting and gem fusing,
@@ -51,7 +51,7 @@ public class TotalEconomyDetailStatistics : StatisticDetails<UserCityStatisticHe
         // The trailing false is passed only here and in the cost and energy-cost groups; it
         // changes how the helper handles this source.
         value = helper.DignityValue(BoostType.CraftRuniStoneBonus, group, valueInfo, value, false);
-        value = helper.CompetitionValue(Plarium.Vikings.Server.API.BonusType.UpgradingSpeedBonus, group, valueInfo, value);
+        value = helper.CompetitionValue(Braredex.Vikings.Server.API.BonusType.UpgradingSpeedBonus, group, valueInfo, value);
         value = helper.CitySkinValue(BoostType.UpgradingTimeBonuses, group, valueInfo, value);
         // Shows whether a QueueBonus boost is active, as a checkbox; it does not change the summed
         // percentage.
@@ -70,7 +70,7 @@ public class TotalEconomyDetailStatistics : StatisticDetails<UserCityStatisticHe
         value = helper.ArmorValues(CharacterType.ResearchSpeed, group, valueInfo, value);
         value = helper.ItemValue(BoostType.LearningSpeedBonus, group, valueInfo, value);
         value = helper.DignityValue(BoostType.UnsealingRuneSpeedBonus, group, valueInfo, value);
-        value = helper.CompetitionValue(Plarium.Vikings.Server.API.BonusType.LearningSpeedBonus, group, valueInfo, value);
+        value = helper.CompetitionValue(Braredex.Vikings.Server.API.BonusType.LearningSpeedBonus, group, valueInfo, value);
         value = helper.CitySkinValue(BoostType.LearningSpeedBonuses, group, valueInfo, value);
 
         // Shows whether a FreeResearchOn boost is active, as a checkbox; it is not added to the

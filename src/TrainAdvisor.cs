@@ -9,7 +9,7 @@ using Data.Helpers;
 /// </summary>
 public class TrainAdvisor : Advisor
 {
-    public Plarium.Vikings.Server.API.Dictionary.UnitId Unit;
+    public Braredex.Vikings.Server.API.Dictionary.UnitId Unit;
 
     public override void Start()
     {
@@ -214,7 +214,7 @@ public class TrainAdvisor : Advisor
         Ngui.gui.InputBlockerPanel.ArrowSpriteGameObject.SetActive(true);
     }
 
-    private void UnitsManagerChangedHandler(UpdateTypes type, int cityId, List<Plarium.Vikings.Server.API.Dictionary.UnitId> list)
+    private void UnitsManagerChangedHandler(UpdateTypes type, int cityId, List<Braredex.Vikings.Server.API.Dictionary.UnitId> list)
     {
         Stop();
     }

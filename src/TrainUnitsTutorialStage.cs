@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
 
 /// <summary>

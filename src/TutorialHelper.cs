@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public static class TutorialHelper
 {
@@ -646,7 +646,7 @@ public static class TutorialHelper
         TutorialScreenManager.Show(TutorialScreenManager.SpotRectBorderScreen);
     }
 
-    public static void FocusOnResearchFreeBoostInProgressWidget(Plarium.Vikings.Server.API.Dictionary.ResearchType type)
+    public static void FocusOnResearchFreeBoostInProgressWidget(Braredex.Vikings.Server.API.Dictionary.ResearchType type)
     {
         TutorialScreenManager.Show(TutorialScreenManager.ShadedTutorialScreen);
         UIWidget freeBoostWidget = null;
@@ -677,7 +677,7 @@ public static class TutorialHelper
         TutorialScreenManager.Show(TutorialScreenManager.SpotRectBorderScreen);
     }
 
-    public static void FocusOnUnitTrainFreeBoostInProgressWidget(Plarium.Vikings.Server.API.Dictionary.UnitType type)
+    public static void FocusOnUnitTrainFreeBoostInProgressWidget(Braredex.Vikings.Server.API.Dictionary.UnitType type)
     {
         Ngui.gui.InputBlockerPanel.TargetObject = null;
         UIWidget freeBoostWidget = null;

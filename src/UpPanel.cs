@@ -6,7 +6,7 @@ using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Language;
 using MovementEffects;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UI;
 using UnityEngine;
 

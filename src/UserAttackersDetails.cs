@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using Data;
 using Data.Extension;
 using EZData;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using DictionaryInfo;
 
 /// <summary>

@@ -2,8 +2,8 @@ using System.Collections;
 using Data;
 using DictionaryInfo;
 using EZData;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 using UnityEngine;
 

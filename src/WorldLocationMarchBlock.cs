@@ -1,6 +1,6 @@
 using UnityEngine;
 using UI.Tooltip;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using System;
 
@@ -243,7 +243,7 @@ public class WorldLocationMarchBlock : DialogControl
 
         var locationData = Data.WorldLocation;
 
-        var marchByPoint = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Plarium.Vikings.Server.API.MarchDirection.Mining);
+        var marchByPoint = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Braredex.Vikings.Server.API.MarchDirection.Mining);
         // The block stays visible on the player's own resource location even with no mining march,
         // but it only fills in values when a march exists.
         if (CoreBase.Game.KingdomManager.IsMyResourceLocation(locationData, Data.CityId))
@@ -295,7 +295,7 @@ public class WorldLocationMarchBlock : DialogControl
         // Gold locations never show the mining-speed bonus, so their value is forced to 0.
         _competitionMiningSpeed = DataHelper.IsGoldLocation(Data.WorldLocation.Data.Type)
             ? 0
-            : CoreBase.Game.CompetitionsManager.GetCurrentAndEqualBonusesValue(Plarium.Vikings.Server.API.BonusType.Competition_BonusType__KingdomMiningSpeed);
+            : CoreBase.Game.CompetitionsManager.GetCurrentAndEqualBonusesValue(Braredex.Vikings.Server.API.BonusType.Competition_BonusType__KingdomMiningSpeed);
 
         // The icon appears only after the tutorial is finished and only for a positive bonus.
         CompetitionBonusTime = TutorialManager.Instance.ForceTutorialFinished && _competitionMiningSpeed > 0;

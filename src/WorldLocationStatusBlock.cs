@@ -80,7 +80,7 @@ public class WorldLocationStatusBlock : DialogControl
             Text = Helper.CoordToUIString(locationData.Point, true);
             return;
         }
-        if (locationData.Data.Type == Plarium.Vikings.Server.API.Dictionary.LocationType.Capital)
+        if (locationData.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Capital)
         {
             Visible = locationData.IsMyLocation;
             Text = Language.Locations_Dialog.ThisCityBelongsToYou;
@@ -89,7 +89,7 @@ public class WorldLocationStatusBlock : DialogControl
 
         // Any march of the player's at this point, other than one in the Died direction, means the
         // player's own forces are involved, and that takes priority over ownership text.
-        var marchByPoint = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Plarium.Vikings.Server.API.MarchDirection.Died);
+        var marchByPoint = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Braredex.Vikings.Server.API.MarchDirection.Died);
         if (marchByPoint != null)
         {
             if (CoreBase.Game.KingdomManager.IsMyResourceLocation(locationData, Data.CityId))
@@ -98,8 +98,8 @@ public class WorldLocationStatusBlock : DialogControl
             }
             else
             {
-                var attackMarch = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Plarium.Vikings.Server.API.MarchDirection.ToLocation);
-                var helpMarch = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Plarium.Vikings.Server.API.MarchDirection.ToPlayerCityHelp);
+                var attackMarch = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Braredex.Vikings.Server.API.MarchDirection.ToLocation);
+                var helpMarch = DataHelper.GetMarchByPoint(locationData.Data.Point, Data.CityId, Braredex.Vikings.Server.API.MarchDirection.ToPlayerCityHelp);
 
                 // An outbound attack or help march counts as attacking; any other march is taken
                 // to be leaving.

@@ -1,5 +1,5 @@
 using System;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Troop selection panel for sending a march: count, capacity, travel time, select and unselect
@@ -519,8 +519,8 @@ public class WorldSendBlock : DynamicControl
         var competitionMarshLoadIncrease = CoreBase.Game.CompetitionsManager.GetCurrentAndEqualBonusesValue(BonusType.Competition_BonusType__MarshLoadIncrease);
         // The load bonus is never shown for reinforce or city-help marches.
         CompetitionBonusMarchLoad = TutorialManager.Instance.ForceTutorialFinished &&
-                                    marchType != Plarium.Vikings.Server.API.MarchType.CityHelpAndReinforce &&
-                                    marchType != Plarium.Vikings.Server.API.MarchType.Reinforce && 
+                                    marchType != Braredex.Vikings.Server.API.MarchType.CityHelpAndReinforce &&
+                                    marchType != Braredex.Vikings.Server.API.MarchType.Reinforce && 
                                     competitionMarshLoadIncrease > 0;
 
         // Find(...).gameObject throws if the prefab lacks these child names.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using SimpleJson;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using System;
 using Server;
 

@@ -1,7 +1,7 @@
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
-using LocationType = Plarium.Vikings.Server.API.Dictionary.LocationType;
+using LocationType = Braredex.Vikings.Server.API.Dictionary.LocationType;
 
 namespace Data
 {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 
-using AllianceBuildingType = Plarium.Vikings.Server.API.Dictionary.AllianceBuildingType;
+using AllianceBuildingType = Braredex.Vikings.Server.API.Dictionary.AllianceBuildingType;
 
 namespace DictionaryInfo
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 
 namespace DictionaryInfo

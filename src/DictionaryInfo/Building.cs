@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 using UnityEngine;
 

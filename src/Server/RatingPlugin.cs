@@ -1,5 +1,5 @@
 using Data;
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using UnityEngine;
 
 namespace Server {

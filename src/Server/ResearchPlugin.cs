@@ -1,8 +1,8 @@
 namespace Server {
 	using Data;
 	using MiniJSON;
-	using Plarium.Vikings.Server.API;
-	using Plarium.Vikings.Server.API.Dictionary;
+	using Braredex.Vikings.Server.API;
+	using Braredex.Vikings.Server.API.Dictionary;
 
 	/// <summary>
 	/// Sends research requests and raises change events for researched items and the research

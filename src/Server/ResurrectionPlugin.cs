@@ -2,7 +2,7 @@ namespace Server {
 	using System.Collections.Generic;
 	using Data;
 	using MiniJSON;
-	using Plarium.Vikings.Server.API.Dictionary;
+	using Braredex.Vikings.Server.API.Dictionary;
 
 	/// <summary>
 	/// Sends unit revival and removal requests, and raises events for revival messages.

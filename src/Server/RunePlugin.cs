@@ -2,8 +2,8 @@ namespace Server {
 	using Data;
 	using MiniJSON;
 	using UnityEngine;
-	using Plarium.Vikings.Server.API;
-	using Plarium.Vikings.Server.API.Dictionary;
+	using Braredex.Vikings.Server.API;
+	using Braredex.Vikings.Server.API.Dictionary;
 
 	/// <summary>
 	/// Takes the server controller but registers no listeners and has no members.

@@ -1,7 +1,7 @@
 namespace Server {
 	using System.Collections.Generic;
 	using Data;
-	using Plarium.Vikings.Server.API;
+	using Braredex.Vikings.Server.API;
 
 	using MiniJSON;
 	using Data.Social;

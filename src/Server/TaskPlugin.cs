@@ -1,6 +1,6 @@
 namespace Server {
 	using MiniJSON;
-	using Plarium.Vikings.Server.API.Dictionary;
+	using Braredex.Vikings.Server.API.Dictionary;
 	using Data;
 
 	/// <summary>

@@ -2,7 +2,7 @@ namespace Server {
 	using System.Collections.Generic;
 	using Data;
 	using MiniJSON;
-	using Plarium.Vikings.Server.API.Dictionary;
+	using Braredex.Vikings.Server.API.Dictionary;
 
 	/// <summary>
 	/// Sends unit buy, speed-up, queue delete, hide, unhide and remove requests. It also raises

@@ -228,11 +228,11 @@ namespace Social
         {
             switch (social.Service)
             {
-                case Plarium.Vikings.Server.API.BindingService.Facebook:
+                case Braredex.Vikings.Server.API.BindingService.Facebook:
                     return "fb";
-                case Plarium.Vikings.Server.API.BindingService.GameCenter:
+                case Braredex.Vikings.Server.API.BindingService.GameCenter:
                     return "gc";
-                case Plarium.Vikings.Server.API.BindingService.PlayGames:
+                case Braredex.Vikings.Server.API.BindingService.PlayGames:
                     return "gp";
                 default: 
                     return "fb";

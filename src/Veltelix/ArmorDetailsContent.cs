@@ -1,6 +1,6 @@
 using NguiWidget = NGUI.Meshing.NguiWidget;
 using UI;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix
 {

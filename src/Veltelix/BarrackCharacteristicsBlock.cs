@@ -2,7 +2,7 @@ using System;
 using Data;
 using Common;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using NguiWidget = NGUI.Meshing.NguiWidget;
 
 namespace Veltelix

@@ -18,8 +18,8 @@ namespace Veltelix
 
             var city = CoreBase.Game.User.CurrentCity;
 
-            var unitId = this.Data.Get<Plarium.Vikings.Server.API.Dictionary.UnitId>("unitId");
-            if (unitId == Plarium.Vikings.Server.API.Dictionary.UnitId.NONE)
+            var unitId = this.Data.Get<Braredex.Vikings.Server.API.Dictionary.UnitId>("unitId");
+            if (unitId == Braredex.Vikings.Server.API.Dictionary.UnitId.NONE)
                 return;
 
             var info = CoreBase.Game.Dictionary.Units[unitId];

@@ -1,7 +1,7 @@
 using Common;
 using EZData;
 using UI;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using ResourceController = NGUI.Meshing.ResourceController;
 

@@ -1,7 +1,7 @@
 using System.Security.Policy;
 using Common;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix
 {

@@ -1,6 +1,6 @@
 using Common;
 using Data;
-using Plarium.Vikings.Server.API.Packets.Request;
+using Braredex.Vikings.Server.API.Packets.Request;
 
 namespace Veltelix
 {

@@ -1,7 +1,7 @@
 namespace Veltelix
 {
     using Data;
-    using Plarium.Vikings.Server.API.Dictionary;
+    using Braredex.Vikings.Server.API.Dictionary;
     using System.Runtime.CompilerServices;
 
     public class ReportPresentItem : global::ReportPresentItem

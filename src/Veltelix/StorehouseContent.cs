@@ -1,7 +1,7 @@
 using Common;
 using NguiWidget = NGUI.Meshing.NguiWidget;
 using UI;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 namespace Veltelix

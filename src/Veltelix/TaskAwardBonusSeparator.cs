@@ -3,7 +3,7 @@ using NguiWidget = NGUI.Meshing.NguiWidget;
 using UnityEngine;
 using System.Collections.Generic;
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class TaskAwardBonusSeparator : DynamicControl
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UI;
 using Common;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using ResourceController = NGUI.Meshing.ResourceController;
 
 namespace Veltelix

@@ -1,7 +1,7 @@
 using System.Linq;
 using Common;
 using Data;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 namespace Veltelix
