@@ -1,0 +1,9 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum AllianceStatisticsType
+    {
+        RatePoints,
+        RateWin,
+        RateLoose
+    }
+}

@@ -1,0 +1,10 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum BindingService
+    {
+        Facebook,
+        GameCenter,
+        PlayGames,
+        GooglePlay
+    }
+}

@@ -1,0 +1,15 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum ChatRoomType
+    {
+        Common = 1,
+        Alliance = 2,
+        Public = 3,
+        Kingdom = 4,
+        AllianceLeaders = 5,
+        Private = 6,
+        Competition = 7,
+        EnemyCity = 8,
+        Enemy = 9
+    }
+}

@@ -1,0 +1,7 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum AllianceBuildingType
+    {
+        Nothing
+    }
+}

@@ -1,0 +1,12 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum AllianceResourceType
+    {
+        None,
+        Food,
+        Wood,
+        Metal,
+        Stone,
+        Silver
+    }
+}

@@ -1,0 +1,9 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum ArmorCategory
+    {
+        Monster,
+        Player,
+        Standart
+    }
+}

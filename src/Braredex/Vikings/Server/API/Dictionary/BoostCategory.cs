@@ -1,0 +1,11 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum BoostCategory
+    {
+        CityResourcesBonus,
+        AllianceOrCitySkin,
+        Permanent,
+        SkinsForCity,
+        Skins
+    }
+}

@@ -1,0 +1,13 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum CityType
+    {
+        MainCity,
+        Stronghold,
+        Neutral,
+        Player,
+        CityType_Stronghold,
+        Base,
+        City
+    }
+}

@@ -1,0 +1,12 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum HelpType
+    {
+        Building,
+        Research,
+        Construct,
+        ConstructBuilding,
+        ResearchUpgrade,
+        Recovery
+    }
+}

@@ -1,0 +1,30 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum ProposalType
+    {
+        Shaman,
+        Trigger,
+        PremiumOffer,
+        PackageOffer,
+        Special,
+        ExclusivePrice,
+        ExpPack,
+        Hero,
+        Gold,
+        Main,
+        Sale,
+        EventTrigger,
+        TriggerOffer,
+        EventTriggerOffer,
+        SpecialOffer,
+        SimpleOffer,
+        ForSale,
+        Free,
+        WiseJarl,
+        Cash,
+        Discount,
+        BigPack,
+        Supplemental,
+        Regular
+    }
+}

@@ -1,0 +1,32 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum ProtectionType
+    {
+        Chest,
+        Legs,
+        Head,
+        Weapon,
+        Amulet,
+        Torso,
+        OneHandedWeapon,
+        Accessory,
+        Body,
+        Feet,
+        Hands,
+        Neck,
+        Armor,
+        Perishable,
+        Perishable2,
+        Perishable3,
+        Secret,
+        Helmet,
+        Chains,
+        Boots,
+        Gloves,
+        Helm,
+        Breastplate,
+        Shield,
+        Shoes,
+        Ring
+    }
+}

@@ -1,0 +1,30 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum ResourceType
+    {
+        None = 0,
+        Undefined = None,
+        Unknown = None,
+        Wood = 1,
+        wood = Wood,
+        Metal = 2,
+        Ore = Metal,
+        Iron = Metal,
+        stone = Metal,
+        Stone = 3,
+        Marble = Stone,
+        rock = Stone,
+        Crystal = Stone,
+        Food = 4,
+        bread = Food,
+        Meat = Food,
+        Silver = 5,
+        Shard = Silver,
+        Gold = Silver,
+        silver = Silver,
+        Mithril = Silver,
+        Money = 6,
+        Coins = Money,
+        Jewel = 7
+    }
+}

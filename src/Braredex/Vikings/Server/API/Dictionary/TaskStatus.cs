@@ -1,0 +1,14 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    public enum TaskStatus
+    {
+        Completed,
+        Current,
+        Doing,
+        Done,
+        Waiting,
+        Active,
+        Complete,
+        InProgress
+    }
+}

@@ -1,0 +1,10 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum HeroStateType
+    {
+        None,
+        OnMarch,
+        March,
+        Home
+    }
+}

@@ -1,0 +1,15 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum MailGroup
+    {
+        Friends,
+        UserMessages,
+        All,
+        Read,
+        Private,
+        Inbox,
+        Reports,
+        System,
+        Battle
+    }
+}

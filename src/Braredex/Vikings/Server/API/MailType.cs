@@ -1,0 +1,39 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum MailType
+    {
+        Battle,
+        ReinforceAction,
+        ResourceCollection,
+        ResourceSupport,
+        Monster,
+        Action,
+        Battle_Action,
+        Reinforce_Action,
+        Thief_Action,
+        Monster_Action,
+        Reinforce,
+        Attack,
+        Assault,
+        Espionage,
+        Harvest,
+        ResourceDelivery,
+        MonsterAttack,
+        ChallengeAttack,
+        CampAttack,
+        Present,
+        MonsterFail,
+        ReinforceFail,
+        AttackFail,
+        SpyFail,
+        ResourceCollect,
+        AssaultFail,
+        User,
+        Spot,
+        Loot,
+        COLLECT,
+        MonsterLairCaptured,
+        MonsterLairFailed,
+        System
+    }
+}

@@ -1,0 +1,8 @@
+namespace Braredex.Vikings.Server.API.Model
+{
+    public enum BankViewMode
+    {
+        List,
+        Tile
+    }
+}

@@ -1,0 +1,8 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum RatingPeriodType
+    {
+        Day,
+        _1
+    }
+}

@@ -1,0 +1,10 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum ReinforceDirection
+    {
+        ToRelocation,
+        Show,
+        Outgoing,
+        ToDefender
+    }
+}

@@ -1,0 +1,12 @@
+namespace Braredex.Vikings.Server.API
+{
+    public enum UnitGroup
+    {
+        Infantry,
+        Rangers,
+        Cavalry,
+        Killers,
+        Siege,
+        Scouts
+    }
+}
