@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
-using Data = Braredex.Vikings.Server.API.DataPackage;
 
 /// <summary>
 /// Alliance room. It shows a warning when the user has no alliance and builds the chat only after

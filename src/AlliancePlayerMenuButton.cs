@@ -2,7 +2,6 @@ using Data;
 using EZData;
 using Firebase.Analytics;
 using Braredex.Vikings.Server.API;
-using EnumExtensions = Braredex.Vikings.Server.API.EnumExtensions;
 
 /// <summary>
 /// One action in a member's sheet; the id picks its icon, its label and whether it can be used.

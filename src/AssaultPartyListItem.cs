@@ -3,7 +3,6 @@ using System.Text;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.CommonResponse;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

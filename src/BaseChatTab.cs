@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Braredex.Vikings.Server.API;
-using Data = Braredex.Vikings.Server.API.DataPackage;
-using PointD = Braredex.Vikings.Server.API.Point;
+using PointD = Point;
 
 /// <summary>
 /// Base for one chat room tab. Each subclass fixes the room type, and only messages of that room

@@ -1,6 +1,5 @@
 using Logic;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.BrokerDataRequest;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

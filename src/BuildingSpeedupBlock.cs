@@ -3,7 +3,6 @@ using Data;
 using Data.QuestSystem;
 using Dict;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.DTO;
 using XSpot;
 using CraftType = Dict.CraftType;
 using Math = System.Math;

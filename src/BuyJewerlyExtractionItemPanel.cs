@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Server;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Lists the jewel items that can be used to pull a gem out of armour. Using one sends the remove

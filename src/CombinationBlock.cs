@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CoreBase;
 using CoreBase.Game;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Panel block that merges four materials of one class into one material of the next class. Its

@@ -1,5 +1,6 @@
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Info block for the result state, built from PanelData keys "type" (jewel index) and "result"

@@ -1,5 +1,4 @@
 using Braredex.Vikings.Server.API;
-using Data = Braredex.Vikings.Server.API.DataPackage;
 
 /// <summary>
 /// General room, built right away with no preconditions.

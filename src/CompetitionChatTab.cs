@@ -1,7 +1,6 @@
 using UnityEngine;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Data = Braredex.Vikings.Server.API.DataPackage;
 
 
 /// <summary>

@@ -1,5 +1,6 @@
 using Assets.Scripts.NGUIScripts.Dynamic.Controls.Common.Hint.Craft;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Armor recipe entry. It expands each required material into one slot per unit, fills each slot

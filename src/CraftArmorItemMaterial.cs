@@ -1,6 +1,7 @@
 using EZData;
 using SimpleJson;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// One material slot of an armor recipe: the name, the icon and whether an owned material fills it.

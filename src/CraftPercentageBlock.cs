@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Shows how likely each material grade is to come out of a craft, plus one bonus row per material

@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// One slot's state. Enabled and Present select the click and display paths in the block; a
 /// ClassType of None leaves the slot out of the chart.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// A single combination slot. It shows the chosen jewel and its class colour, or red tinting when

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Braredex.Vikings.Server.API;
-using Data = Braredex.Vikings.Server.API.DataPackage;
 
 
 /// <summary>

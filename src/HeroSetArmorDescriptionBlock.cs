@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Armor description card reused from the blacksmith prefab, filled from the armor stored in the

@@ -67,7 +67,7 @@ public class HeroSetChangeNameBlock : DynamicControl
 		CoreBase.Game.HeroManager.HeroSetChanged += HeroSetChangedHandler;
 	}
 
-	private void HeroSetChangedHandler(Braredex.Vikings.Server.API.UpdateTypes type, System.Collections.Generic.List<int> keys)
+	private void HeroSetChangedHandler(UpdateTypes type, System.Collections.Generic.List<int> keys)
 	{
 		int setId = this.Data.Get<int>("setId");
 

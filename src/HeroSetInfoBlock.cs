@@ -391,7 +391,7 @@ public class HeroSetInfoBlock : DynamicControl
 		UpdateButtons();
 	}
 
-	private void ArmorChangedHandler(Braredex.Vikings.Server.API.UpdateTypes v1, Data.ArmorData v2)
+	private void ArmorChangedHandler(UpdateTypes v1, Data.ArmorData v2)
 	{
 		UpdateSlots();
 		UpdateButtons();
@@ -403,7 +403,7 @@ public class HeroSetInfoBlock : DynamicControl
 		UpdateButtons();
 	}
 
-	private void HeroSetChangedHandler(Braredex.Vikings.Server.API.UpdateTypes v1, List<int> v2)
+	private void HeroSetChangedHandler(UpdateTypes v1, List<int> v2)
 	{
 		Data.HeroSetData setData = CoreBase.Game.User.CurrentCity.Hero.Sets[_setId];
 		FreePoints = setData.FreePoints;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Entry;
 using EZData;
 using Braredex.Vikings.Common;
 using UnityEngine;

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
-using Data = Braredex.Vikings.Server.API.Data;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
-using Game = Braredex.Vikings.Server.API.Game;
-using Map = Braredex.Vikings.Server.API.Map;
 using Server = Braredex.Vikings.Server.API;
 
 /// <summary>

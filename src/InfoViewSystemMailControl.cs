@@ -1,7 +1,6 @@
 using UnityEngine;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 using Server = Braredex.Vikings.Server.API;
-using Data = Braredex.Vikings.Server.API.Data;
 
 /// <summary>
 /// Info block with a review button that opens the player's own alliance wall or another alliance's

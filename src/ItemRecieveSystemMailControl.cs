@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Data = Braredex.Vikings.Server.API.Data;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 using Server = Braredex.Vikings.Server.API;
 

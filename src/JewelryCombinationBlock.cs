@@ -4,6 +4,7 @@ using Data;
 using Braredex.CityBuilder.UI;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Combines four jewels of one class into one jewel of the next class. Every price, time and icon

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Progress block for one running jewel combination; it reads time from the craft data it was given

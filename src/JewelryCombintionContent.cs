@@ -1,4 +1,5 @@
 using Data.Crafting;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Jewellery combination tab: jewel list, combination slot and an info block whose state follows

@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 public class JewelryInformationContent : VerticalDynamicContent
 {
 	public JewelryInformationContent() : base("EmptyControlWithBackgroundAndBorder", 768)

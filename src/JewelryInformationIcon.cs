@@ -2,6 +2,7 @@ using Data;
 using EZData;
 using Helpers;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Gem icon with name, class label, class colour and an optional owned count that updates on jewel

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Safe panel that shows the stored gems as tiles in rows, grouped by rarity, or a warning when

@@ -2,6 +2,7 @@ using Data;
 using EZData;
 using Helpers;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Shop entry that removes the jewel in the given armour slot and closes the panel.

@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 public class JewerlyExtractionShopItem : ShopItem
 {
 	public EZData.Property<bool> UseWarningVisibleProperty

@@ -4,6 +4,7 @@ using Data;
 using EZData;
 using Helpers;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Fuse button block for one jewel of one material class; the red button opens the combination tab

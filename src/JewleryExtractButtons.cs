@@ -1,6 +1,7 @@
 using Data;
 using EZData;
 using Helpers;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Remove button block for an inserted jewel; it passes the slot context on to the extraction item

@@ -1,6 +1,7 @@
 using Data;
 using EZData;
 using Helpers;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Insert button block; the insert button is disabled when the gem class is above the armour class

@@ -1,5 +1,6 @@
 using System.Linq;
 using EZData;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Info block saying which workshop level is needed to reach the quality given by PanelData key

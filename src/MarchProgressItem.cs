@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Logic;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.BrokerDataRequest;
-using Braredex.Vikings.Server.API.Exception;
 
 /// <summary>
 /// Progress entry for a troop march; marches tied to an assault track assault changes to keep their

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.DTO;
 using XSpot;
 using MarchDirection = Braredex.Vikings.Server.API.MarchDirection;
 

@@ -1,4 +1,3 @@
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary.Database.Data;
 
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

@@ -1,4 +1,5 @@
 using EZData;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Bulk combine: every 4 materials of the class below classType make 1 of classType. The slider

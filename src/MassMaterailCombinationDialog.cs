@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Hosts a MassMaterailCombinationBlock. The opener must put the material id, class and callback
 /// into Data under these keys.

@@ -1,5 +1,6 @@
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Display data for one material at one quality class: its icon, a class background and a coloured

@@ -1,4 +1,5 @@
 using CoreBase.Game;
+using Braredex.Vikings.Server.API.Dictionary;
 
 
 /// <summary>

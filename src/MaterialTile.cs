@@ -1,4 +1,5 @@
 using EZData;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Tile for one material at one quality, showing its count and a name tinted by quality. Built

@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Fixed-size slot that keeps a material's data and builds or drops the visible MaterialTile on
 /// demand. This lets the scroll free tiles that are off screen.

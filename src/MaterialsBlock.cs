@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Scrollable grid of every owned material and quality pair, sorted by count, GetLineCapacity per

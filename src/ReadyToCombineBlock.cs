@@ -1,5 +1,6 @@
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Info block showing the input and output stones before combining, built from PanelData keys

@@ -1,7 +1,6 @@
 using Data;
 using EZData;
 using Ngui.Data;
-using Braredex.Vikings.Server.API.Core;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

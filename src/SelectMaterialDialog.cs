@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Dialog for picking the quality tier of the material in one crafting slot; it reads and writes

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using Braredex.Vikings.Server.API.Command;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using UnityEngine;
 
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary.Database.Data;
 
 /// <summary>
 /// Lists the refill items of one item type, read from Data "itemType", that can be used from the

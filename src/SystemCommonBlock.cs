@@ -1,9 +1,6 @@
 using UnityEngine;
-using Data = Braredex.Vikings.Server.API.Data;
-using Game = Braredex.Vikings.Server.API.Game;
 using Server = Braredex.Vikings.Server.API;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
-using Map = Braredex.Vikings.Server.API.Map;
 
 /// <summary>
 /// Base for system mail blocks; loads its prefab from "Mail/System/Block/" and reads the mail from

@@ -1,7 +1,6 @@
 using EZData;
 using UnityEngine;
 using Course;
-using Game = Braredex.Vikings.Server.API.Game;
 
 /// <summary>
 /// Block with a competition icon loaded from a web address.

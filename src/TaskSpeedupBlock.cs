@@ -1,6 +1,5 @@
 using System;
 using Data;
-using Braredex.Vikings.Server.API.DTO;
 using Braredex.Vikings.Server.API.Dictionary;
 using XSpot;
 

@@ -2,7 +2,6 @@ using EZData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Data = Braredex.Vikings.Server.API.Data;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 using Server = Braredex.Vikings.Server.API;
 

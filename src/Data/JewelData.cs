@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Server;
 using SimpleJson;
+using Braredex.Vikings.Server.API.Dictionary;
 
 #endregion
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SimpleJson;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Data
 {

@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 namespace DictionaryInfo
 {
     using SimpleJson;

@@ -8,7 +8,6 @@ using Task = Server.Data.Task;
 using Server.Exceptions;
 using Server.Requests;
 using Server.Configs;
-using Braredex.Vikings.Server.API.Dictionary.Rewards;
 using Braredex.Vikings.Server.API.Dictionary;
 using DignityId = Braredex.Vikings.Server.API.Dictionary.DignityId;
 using Server.Map;

@@ -1,6 +1,5 @@
 using Common;
 using Data;
-using Braredex.Vikings.Server.API.Packets.Request;
 
 namespace Veltelix
 {

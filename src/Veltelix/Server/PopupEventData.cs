@@ -1,5 +1,6 @@
 using Braredex.Vikings.Server.API;
 using Server;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix.Server
 {
