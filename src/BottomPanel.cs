@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using UnityEngine;
-using Scene;
 using Braredex.Vikings.Server.API;
 
 public class BottomPanel : OutdoorMapControl
@@ -448,7 +447,7 @@ public class BottomPanel : OutdoorMapControl
 	{
 		// IsCity follows the view actually shown, so the toggle stays correct whatever caused the
 		// switch.
-		IsCity = (ViewSwitcher.Instance.CurrentViewType == Scene.GUILocationType.City);
+		IsCity = (ViewSwitcher.Instance.CurrentViewType == GUILocationType.City);
 		UpdateButtons();
 		// A view change can happen while a button is held, so every highlight is cleared.
 		TurnOffBottomButtonsAnimation();
@@ -465,7 +464,7 @@ public class BottomPanel : OutdoorMapControl
 	{
 		if (!CoreBase.Game.IsStarted) return;
 
-		CoreBase.GuiManager.ChangeLocation(Scene.GUILocationType.City);
+		CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
 	}
 
 	private void OpenWorld()
@@ -477,7 +476,7 @@ public class BottomPanel : OutdoorMapControl
 		// The target point must be set before ChangeLocation, so the world view opens centred on
 		// the current city.
 		KingdomView_v2.Instance.TargetLocationPoint = CoreBase.Game.User.CurrentCity.Point;
-		CoreBase.GuiManager.ChangeLocation(Scene.GUILocationType.World);
+		CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 	}
 
 	protected override Vector3 GetHidePosition()

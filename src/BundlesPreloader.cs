@@ -16,7 +16,6 @@ using BundleCaching;
 using Debug = UnityEngine.Debug;
 using Time = UnityEngine.Time;
 using SimpleJson;
-using Logger = LogHelper.Logger;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using Client.IoC;
 using Data;
 using Braredex.Vikings.Server.API;
 using UnityCommon;

@@ -1,4 +1,3 @@
-using Client.IoC;
 using UnityCommon;
 using UnityEngine;
 
@@ -161,7 +160,7 @@ public abstract class CommandCenterMarchItem : MarchInfoBase
     {
         // Removal always drops the row. An update also drops it unless the march is a player
         // support or slot delivery; the list adds a fresh row when it no longer finds the key.
-        if (type == Client.IoC.UpdateTypes.Remove || (type == Client.IoC.UpdateTypes.Update && March.Direction != Braredex.Vikings.Server.API.MarchDirection.PlayerSupport
+        if (type == UpdateTypes.Remove || (type == UpdateTypes.Update && March.Direction != Braredex.Vikings.Server.API.MarchDirection.PlayerSupport
             && March.Direction != Braredex.Vikings.Server.API.MarchDirection.SlotsDelivery))
         {
             Clean();

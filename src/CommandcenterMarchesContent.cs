@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AssemblyCSharp;
-using Client.IoC;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Client.IoC;
 using Data;
 using Braredex.Vikings.Server.API;
 using UnityCommon;

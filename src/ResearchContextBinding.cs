@@ -232,7 +232,7 @@ public abstract class ResearchContextBinding : NguiCommandBinding
     // held.
     Bundles.Textures.UnloadAsset(this._lastIconPath, UnloadType.Normal);
     this._lastIconPath = researchIcon;
-    Bundles.Textures.Load<Texture2D>(new LoadWaiter<Texture2D>()
+    Bundles.Textures.Load(new LoadWaiter<Texture2D>()
     {
       Preload = false,
       sender = ((object) this),

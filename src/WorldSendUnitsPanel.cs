@@ -712,7 +712,7 @@ public class WorldSendUnitsPanel : CaptionPanel
         else
         {
             message =
-            String.Format(Language.Message.Warnings[(int)UserWarning.NoToMuchUnitsForBoss],
+            String.Format(Language.Message.Warnings[(int)UserWarning.NoToMuchUnitsForBoss - 1000],
                 _helper.FormatUnitsNumber(Helper.FormatNumberWithSeparator(maxUnits)));
         }
         PanelManager.OpenAlertDialog(

@@ -1,0 +1,7 @@
+/// <summary>
+/// What happened to a quest, handed with it by the quest manager's Changed event.
+/// </summary>
+public enum QuestChangedType
+{
+    Completed
+}

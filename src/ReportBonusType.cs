@@ -1,0 +1,46 @@
+/// <summary>
+/// A line of the bonus summary of a battle report; it indexes
+/// Language.ReportsStatisticsDialog.ReportBonusType.
+/// </summary>
+public enum ReportBonusType
+{
+    DamageMelee,
+    DamageRange,
+    DamageCavalry,
+    DamageKiller,
+    DamageSiege,
+    DamageSpy,
+    DamageAll,
+    DefenceMelee,
+    DefenceRange,
+    DefenceCavalry,
+    DefenceKiller,
+    DefenceSiege,
+    DefenceSpy,
+    DefenceAll,
+    HealthAll,
+    AssaultCapacity,
+    RestoreSpellPower,
+    HeroMarchSpeed,
+    HeroCriticalDamage,
+    ConsumptionSpellPower,
+    AttackSeriesCount,
+    AttackIncreaseMonstr,
+    MaximumSpellPower,
+    MonstrDefenceDecrease,
+    HealthMelee,
+    HealthRange,
+    HealthCavalry,
+    HealthKiller,
+    HealthSiege,
+    HealthSpy,
+    EnemyDefenceDecr,
+    EnemyAttackDecr,
+    EnemyHealthDecr,
+    MarchQuantity,
+    HeroMaximumSpellPower,
+    HeroAttackSeriesCount,
+    Train3,
+    LazaretRecoverSpeedup,
+    AttackUnits
+}
