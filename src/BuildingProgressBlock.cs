@@ -186,7 +186,7 @@ public class BuildingProgressBlock : ProgressBlock
     {
         // One-shot handler: it unsubscribes itself on the first call, even when the command is not
         // yet finished.
-        CoreBase.Server.BasePlugin.Waiting -= WaitCancelCommandHandler;
+        Server.BasePlugin.Waiting -= WaitCancelCommandHandler;
 
         if (command != CommandWaitingType.End)
         {

@@ -80,7 +80,7 @@ public class BuildingRemoveBlock : BaseBlock
     {
         // Clicks are ignored while a server command is pending or a panel is still opening, to
         // avoid duplicate requests.
-        if (CoreBase.Server.BasePlugin.IsWaitCommand || PanelManager.Instance.IsPanelOpening)
+        if (Server.BasePlugin.IsWaitCommand || PanelManager.Instance.IsPanelOpening)
         {
             return;
         }

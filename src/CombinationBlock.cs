@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CoreBase;
-using CoreBase.Game;
 using UnityEngine;
 
 /// <summary>

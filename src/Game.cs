@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
-using Bundles;
+using static Bundles;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

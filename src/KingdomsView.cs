@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Analytics;
 using Data;
-using Bundles;
 using Utilities.Http;
 
 public partial class KingdomsView : MapView {

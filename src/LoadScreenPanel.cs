@@ -12,6 +12,11 @@ public class LoadScreenPanel : PanelControl
 
     private const Int32 Speed = 10;
 
+    /// <summary>
+    /// Picks the loading steps' progress values; nothing in the client sets it.
+    /// </summary>
+    public static bool gui_hasLaunch;
+
     #region ProgressProperty
 
     private readonly Property<float> _privateProgressProperty = new Property<float>();

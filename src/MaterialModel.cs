@@ -1,4 +1,3 @@
-using CoreBase.Game;
 
 
 /// <summary>

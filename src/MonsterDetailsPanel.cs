@@ -4,8 +4,6 @@ using EZData;
 using Color = UnityEngine.Color;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
-using CoreBase.Game;
-using CoreBase.Game.Properties.Item;
 
 /// <summary>
 /// Monster detail block with a horizontal layout. Its reward icons show a hint text when clicked.

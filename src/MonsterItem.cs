@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CoreBase.Game;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;

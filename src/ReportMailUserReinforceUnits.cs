@@ -1,5 +1,4 @@
 using Data;
-using CoreBase;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using ArabicSupport;
-using CoreBase;
-using CoreBase.Logger;
 
 using Data;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CoreBase;
-using CoreBase.Logger;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

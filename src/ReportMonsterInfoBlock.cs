@@ -182,7 +182,7 @@ public class ReportMonsterInfoBlock : ReportMailBattlePartyBlock
 	
 	public override void Clean()
 	{
-		Braredex.Vikings.Network.CoreBase.Server.Kingdom.KingdomLocationsUpdateEvent -= MonsterLocationDataRecieved;
+		CoreBase.Server.Kingdom.KingdomLocationsUpdateEvent -= MonsterLocationDataRecieved;
 		base.Clean();
 	}
 	
@@ -191,7 +191,7 @@ public class ReportMonsterInfoBlock : ReportMailBattlePartyBlock
 		base.CreateControls();
 		// Subscribed here and removed in Clean; the handler runs for every kingdom locations
 		// update while the block exists.
-		Braredex.Vikings.Network.CoreBase.Server.Kingdom.KingdomLocationsUpdateEvent += MonsterLocationDataRecieved;
+		CoreBase.Server.Kingdom.KingdomLocationsUpdateEvent += MonsterLocationDataRecieved;
 		ActionText = Language.ReportsMoreDetailed_Dialogs.Defended;
 		MonsterName = (Monster.DictionaryInfo.Names.ContainsKey(LanguageInitializer.currentLang)) ? Monster.DictionaryInfo.Names[LanguageInitializer.currentLang] : string.Empty;
 		MonsterLevel = Monster.DictionaryInfo.Level;

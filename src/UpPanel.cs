@@ -1,5 +1,4 @@
 using System.Collections;
-using CoreBase;
 using Data;
 using EZData;
 using GooglePlayGames;

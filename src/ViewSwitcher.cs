@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using BundleCaching;
-using Ngui;
-using Ngui.gui;
+using static Ngui;
 using UnityEngine;
 
 /// <summary>

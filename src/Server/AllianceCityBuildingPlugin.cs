@@ -12,7 +12,7 @@ namespace Server
 		public const string BUILDING_SPEEDUP = "act.abp";
 		public const string BUILDING_CANCEL = "act.cab";
 
-		public AllianceCityBuildingPlugin(ServerController server) : base(server)
+		public AllianceCityBuildingPlugin(ServerController server)
 		{
 		}
 

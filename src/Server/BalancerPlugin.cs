@@ -2,7 +2,7 @@ using System;
 using Data;
 using SimpleJson;
 using UnityEngine;
-using Ngui.gui;
+using HSServer;
 using System.Collections.Generic;
 
 namespace Server
@@ -62,7 +62,7 @@ namespace Server
 			}
 
 			if (CoreBase.Params.IsDebug)
-				LoadScreenPanel.DebugText = "5. Authenticating on login server";
+				Ngui.gui.LoadScreenPanel.DebugText = "5. Authenticating on login server";
 			
 			JSONClass j = new JSONClass();
 			j["e"] = BalancerLoginSuccess;
