@@ -1,7 +1,6 @@
 using Braredex.Vikings.Server.API;
 using EZData;
 
-using UI;
 
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.Ngui.Scripts;
 using Braredex.Vikings.Server.API.Dictionary;
 using Space.Unity;
 using TypeConverter = Space.Unity.TypeConverter;

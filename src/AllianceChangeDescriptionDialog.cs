@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using EZData;
-using Engine.Input;
 
 public class AllianceChangeDescriptionDialog : DynamicDialog
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using Braredex.Vikings.Server.API;
 using EZData;
-using Engine.EMath;
 
 public class AllianceChangeNameDialog : DynamicDialog
 {

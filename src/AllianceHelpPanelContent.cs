@@ -1,5 +1,4 @@
 using Data;
-using Events;
 
 /// <summary>
 /// Two-tab body of the help window. It keeps tab counters and contents in sync with manager events

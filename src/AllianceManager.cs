@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 
 using UnityEngine;
-using Language;
 
 /// <summary>
 /// Mirrors server-side clan state into User and re-raises each change as a local event; the

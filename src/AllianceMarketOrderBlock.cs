@@ -3,8 +3,6 @@ using UnityEngine;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.TheWest.Server;
-using Braredex.Vikings.TheWest.Server.Plugin;
 
 public class AllianceMarketOrderBlock : DynamicControl
 {

@@ -2,7 +2,6 @@
 
 using Data;
 using EZData;
-using UI.Dialogs;
 
 /// <summary>
 /// Help block for the clan store's "what's this" dialog. The constructor's substate picks which of

@@ -1,7 +1,6 @@
 //Alliance/Windows/ClanStore/Panels/AllianceMarketWhatThisPanel.cs
 
 using Data;
-using UI.Dialogs;
 using UnityEngine;
 
 /// <summary>

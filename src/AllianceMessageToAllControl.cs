@@ -3,7 +3,6 @@
 using System;
 using Data;
 using EZData;
-using UI.Dialogs;
 using UnityEngine;
 
 /// <summary>

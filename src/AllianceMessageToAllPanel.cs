@@ -2,7 +2,6 @@
 
 using Data;
 using Braredex.Vikings.Server.API;
-using UI.Dialogs;
 
 /// <summary>
 /// Captioned window that hosts the message-to-all form, which is resolved through IoC.

@@ -1,7 +1,6 @@
 //Alliance/Windows/Panels/AllianceMessageToAllPanelContent.cs
 
 using Data;
-using UI.Dialogs;
 
 /// <summary>
 /// Flexible container so the form can stretch, including when the keyboard takes up space.

@@ -4,7 +4,6 @@ using System;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using UI.Dialogs;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,6 @@
 using Common;
 using Data;
 using Braredex.Vikings.Server.API;
-using UI.Dialogs;
 
 #region in
 

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Game;
 using Server;
 using System;
 using System.Collections.Generic;

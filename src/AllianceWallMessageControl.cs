@@ -1,5 +1,4 @@
 using EZData;
-using Instances;
 
 /// <summary>
 /// Alliance wall message control.

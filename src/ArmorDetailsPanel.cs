@@ -1,5 +1,4 @@
 using Assets.Scripts.Common.UI;
-using Assets.Scripts.Engine.UI;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

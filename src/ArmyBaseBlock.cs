@@ -4,10 +4,7 @@ using System.Linq;
 using EZData;
 using UnityEngine;
 using Data;
-using EnemyManager;
-using Helpers;
 using Braredex.Vikings.Server.API.Dictionary;
-using State;
 using SoundManager = Managers.SoundManager;
 using Math = System.Math;
 

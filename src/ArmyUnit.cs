@@ -2,8 +2,6 @@ using Data;
 using DictionaryInfo;
 using EZData;
 using UnityEngine;
-using Helpers;
-using State;
 
 /// <summary>
 /// One troop tile: the troop's picture and its count shown exactly, as a rough range, or hidden.

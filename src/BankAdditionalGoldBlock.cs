@@ -1,5 +1,4 @@
 using Assets.Scripts.Common.UI;
-using Assets.Scripts.Engine.UI;
 
 /// <summary>
 /// Shop line showing the bonus gold amount as a "+" value.

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using EZGUI;
-using 太Data;
-using 太IO;
 
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -1,5 +1,4 @@
 using EZData;
-using Language;
 
 /// <summary>
 /// Bottom bar of the block list; it only tracks counts, and the owner decides which rows are

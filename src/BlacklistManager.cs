@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Utils;
 using Data;
 using UnityEngine;
 using Braredex.Vikings.Server.API;

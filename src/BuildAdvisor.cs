@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Ngui.Common.Controls.Anchor;
-using Assets.Scripts.Ngui.Scripts;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Enumerable = System.Linq.Enumerable;

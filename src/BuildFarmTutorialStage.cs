@@ -1,6 +1,5 @@
 using UnityEngine;
 using DictionaryInfo;
-using Data.Helpers;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using GreenSuns;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 using DictionaryInfo;

@@ -1,7 +1,6 @@
 using System;
 using Data;
 using EZData;
-using Language;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

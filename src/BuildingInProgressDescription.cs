@@ -1,5 +1,4 @@
 using EZData;
-using Language;
 using UnityEngine;
 
 /// <summary>

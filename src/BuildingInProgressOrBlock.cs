@@ -1,5 +1,4 @@
 using EZData;
-using Language;
 
 /// <summary>
 /// The "or" separator between the running-process block and the offer to hire a second builder.

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Ngui.Common.Controls.Anchor;
-using Assets.Scripts.Ngui.Scripts;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Logic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -1,9 +1,7 @@
 using System;
 using Data;
-using Data.QuestSystem;
 using Dict;
 using Braredex.Vikings.Server.API;
-using XSpot;
 using CraftType = Dict.CraftType;
 using Math = System.Math;
 

@@ -1,7 +1,4 @@
-using Game;
 using Game.Events;
-using Settings;
-using SocketIO;
 using Data;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Data;
 using DictionaryInfo;
 using EZData;
-using Language;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Parameters;
 
 /// <summary>
 /// Shop card that can be bought, or bought and used at once, singly or in bulk. Buy and BuyAndUse

@@ -3,7 +3,6 @@ using Data;
 using EZData;
 using Facebook.Unity;
 using JetBrains.Annotations;
-using Models.Stronghold;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 using UnityEngine;

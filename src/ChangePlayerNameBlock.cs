@@ -1,7 +1,6 @@
 using ClientResources.Languages;
 using Data;
 using EZData;
-using Models.Stronghold;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 

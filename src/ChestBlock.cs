@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Models.Common;
-using Assets.Scripts.models.dictionary;
 using Data;
 using EZData;
 using JetBrains.Annotations;

@@ -1,6 +1,4 @@
 using System;
-using Assets.Models.Common;
-using Assets.Scripts.models.dictionary;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API;
-using UnityCommon;
 
 /// <summary>
 /// Popup for reinforcements this city has sent; the player can call them home from here.

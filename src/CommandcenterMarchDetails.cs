@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings.Server.API;
-using UnityCommon;
 using UnityEngine;
 
 /// <summary>

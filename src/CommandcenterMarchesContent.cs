@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using AssemblyCSharp;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using UnityCommon;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using Data;
 using EZData;
-using GameServices;
 using UnityEngine;
 
 public class CommonPanel : Control

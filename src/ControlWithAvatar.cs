@@ -1,4 +1,3 @@
-using Helpers;
 using EZData;
 using UnityEngine;
 

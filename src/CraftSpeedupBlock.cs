@@ -1,6 +1,5 @@
 using System;
 using Data;
-using Data.QuestSystem;
 
 /// <summary>
 /// Speedup panel for an item being crafted in the current city.

@@ -1,5 +1,4 @@
 using Assets.Scripts.Common.UI;
-using Assets.Scripts.Engine.UI;
 
 /// <summary>
 /// Tab holding the form for creating an alliance in another kingdom inside a scroll, with 15-unit

@@ -1,5 +1,4 @@
 using Assets.Scripts.Common.UI;
-using Assets.Scripts.Engine.UI;
 
 /// <summary>
 /// Tab with the create-alliance menu inside a scroll and a confirm block below it.

@@ -1,5 +1,4 @@
 using EZData;
-using UI.Supports;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using EZData;
-using UI.Supports;
 using UnityEngine;
 
 /// <summary>

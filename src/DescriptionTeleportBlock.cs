@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Language;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Client.Shared.Common.extensions;
 using Data;
 using DictionaryInfo;
 using EZData;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Client.Shared.Common.extensions;
 using Data;
 using DictionaryInfo;
 using EZData;

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using UI.Supports;
 
 /// <summary>
 /// Embassy tab listing assault teams; selecting one opens the reinforcement details panel.

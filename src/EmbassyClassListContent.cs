@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using UI.Supports;
 using UnityEngine;
 using Object = System.Object;
 

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using UI.Supports;
 
 /// <summary>
 /// Embassy tab for reinforcements, or for wonder defenders when isWonderPanel is set.

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API;
-using UnityCommon;
-using AssemblyCSharp;
 
 /// <summary>
 /// Popup for a reinforcement stationed with the player. Flags in the data choose the top block, the

@@ -4,7 +4,6 @@ using Data;
 
 using Braredex.Vikings.Server.API;
 
-using UI;
 using UnityEngine;
 
 /// <summary>

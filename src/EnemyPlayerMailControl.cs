@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Data;
-using UI.TableCells;
 
 /// <summary>
 /// Only the name rule for "Mail" is suppressed.

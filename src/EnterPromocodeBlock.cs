@@ -1,7 +1,3 @@
-using Code.Data;
-using Code.Managers;
-using Code.Managers.Interface;
-using Code.Properties;
 using EZData;
 using UnityEngine;
 

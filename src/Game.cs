@@ -10,7 +10,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 using GooglePlayGames;
 using Social;
-using Candlelight.UI;
 using Firebase;
 using Firebase.Analytics;
 

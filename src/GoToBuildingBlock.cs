@@ -1,7 +1,6 @@
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using UnityCommon;
 
 public class GoToBuildingBlock : DynamicControl
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.ScrollBoxView;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Language;
 
 /// <summary>
 /// Offer block that opens the hire-second-builder panel for the current city.

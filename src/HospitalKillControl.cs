@@ -1,8 +1,5 @@
-using BorderCrossing;
 using Data;
 using EZData;
-using Helpers;
-using LivingObjects;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using EZData;
-using LBAssect;
 
 public class HospitalProgressContent : DynamicControl
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
-using Braredex.Vikings.Common;
 using UnityEngine;
 
 /// <summary>

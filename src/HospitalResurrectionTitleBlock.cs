@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Common;
 
 /// <summary>
 /// Title header of the resurrection screen; it only loads its prefab.

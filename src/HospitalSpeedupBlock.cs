@@ -1,6 +1,5 @@
 using System;
 using Data;
-using Data.QuestSystem;
 
 /// <summary>
 /// Speedup panel for wounded warriors healing in the current city.

@@ -1,6 +1,4 @@
-using BorderCrossing;
 using Data;
-using Helpers;
 using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Code.Properties;
 using EZData;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Parameters;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Data;
-using Helpers;
 
 /// <summary>
 /// Attention dialog whose message text is read from the panel data key "text" by the content

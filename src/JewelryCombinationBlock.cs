@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Braredex.CityBuilder.UI;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Braredex.Vikings.Server.API.Dictionary;

@@ -1,4 +1,3 @@
-using Data.Crafting;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Data;
-using Data.QuestSystem;
 
 /// <summary>
 /// Speedup panel for gems being combined in the current city.

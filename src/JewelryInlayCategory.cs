@@ -1,4 +1,3 @@
-using Data.Crafting;
 using EZData;
 using System.Linq;
 

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Helpers;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 

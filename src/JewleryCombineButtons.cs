@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Data;
 using EZData;
-using Helpers;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Helpers;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

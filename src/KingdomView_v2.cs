@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
-using TeamUtility.IO;
 using UnityEngine;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;

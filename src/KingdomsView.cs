@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Analytics;
 using Data;
-using Utilities.Http;
 
 public partial class KingdomsView : MapView {
 

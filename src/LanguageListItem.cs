@@ -1,5 +1,4 @@
 using Assets.Scripts.NGUIScripts.Dynamic.Controls.Settings;
-using Assets.SpriteStudio;
 using EZData;
 using UnityEngine;
 

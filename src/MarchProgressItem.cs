@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Logic;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using XSpot;
 using MarchDirection = Braredex.Vikings.Server.API.MarchDirection;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using DataCarriers;
 using EZDataBinding;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Common.UI;
-using Assets.Scripts.Engine.UI;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

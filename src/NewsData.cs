@@ -1,6 +1,5 @@
 using Data;
 using SimpleJson;
-using Utils;
 
 /// <summary>
 /// Новость

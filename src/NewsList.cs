@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Code.Core.EventArguments;
-using Code.Data;
-using Code.Properties;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

@@ -1,8 +1,5 @@
-using Code.Core.EventArguments;
 using Code.Core.Ioc;
 using Code.Core.Ioc.Interface;
-using Code.Managers.Interface;
-using Code.Properties;
 using EZData;
 
 /// <summary>

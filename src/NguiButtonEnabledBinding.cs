@@ -1,4 +1,3 @@
-using UIModels.Common;
 using UnityEngine;
 
 [RequireComponent(typeof(Collider))]

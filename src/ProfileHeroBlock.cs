@@ -1,4 +1,3 @@
-using Assets.Instruments.Scripts.General.Sound;
 using EZData;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using EZData;
-using Language;
 using UnityEngine;
 
 /// <summary>

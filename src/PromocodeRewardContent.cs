@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Code.Core.Ioc;
 using Code.Core.Ioc.Interface;
-using Code.Managers;
-using Code.Properties;
 using EZData;
 using UnityEngine;
 

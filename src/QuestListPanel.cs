@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Code.Core.Ioc;
 using Code.Core.Ioc.Interface;
-using Code.Data;
-using Code.Managers;
-using Code.Managers.Interface;
 using DictionaryInfo;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ArabicSupport;
 using Data;
 using System;
 using System.Collections.Generic;

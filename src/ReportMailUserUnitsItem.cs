@@ -3,7 +3,6 @@ using System;
 using Data;
 
 using EZData;
-using EZGUI.Behaviours;
 
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

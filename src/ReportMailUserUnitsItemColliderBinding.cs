@@ -1,8 +1,6 @@
 using System;
 
 using EZData;
-using EZGUI;
-using EZGUI.Translation;
 
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using EZData;
 using Braredex.Vikings.Network;
 using Braredex.Vikings.Server.API.Dictionary;
-using StrongholdDomain;
 using UnityEngine;
 
 /// <summary>

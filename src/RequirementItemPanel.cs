@@ -1,11 +1,5 @@
-using Code.Data;
-using Code.Data.Dictionaries;
-using Code.Data.Manipulators;
-using Code.Helpers;
-using Code.Paging;
 using Code.Core.Ioc;
 using Code.Core.Ioc.Interface;
-using Code.Managers;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

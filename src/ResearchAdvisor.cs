@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Data;
-using Data.Helpers;
 
 /// <summary>
 /// Guides the player from the city view into the Academy, to the class holding Research, then to

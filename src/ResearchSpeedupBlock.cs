@@ -1,6 +1,5 @@
 using System;
 using Data;
-using Data.QuestSystem;
 
 /// <summary>
 /// Speedup panel for a research, either the player's or the alliance's.

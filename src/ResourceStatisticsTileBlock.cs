@@ -1,9 +1,6 @@
-using Assets.Core.Scripts.Helpers.ResourcesHelpers;
-using Assets.Scripts.Controllers;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
-using UnityCore.NGUIScripts;
 
 /// <summary>
 /// Tile for one resource's hourly gain; it holds a subscription to CityManager.ResourcesChanged

@@ -1,4 +1,3 @@
-using Unity_Part.DynamicControls.FrameContainers;
 
 public class SentinelInfo : CommonBuildingContent
 {

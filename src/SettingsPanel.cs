@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LanguagePack.Enums;
 using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Dictionary;
 using BuildingInfo = Braredex.Vikings.SmartFox.Dictionary.BuildingInfo;

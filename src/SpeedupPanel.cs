@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using ProtoBuf;
 using Braredex.Vikings.Server.API.Dictionary;
-using Common.Models;
 using UnityEngine;
 using System;
 

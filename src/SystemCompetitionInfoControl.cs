@@ -1,6 +1,5 @@
 using EZData;
 using UnityEngine;
-using Course;
 
 /// <summary>
 /// Block with a competition icon loaded from a web address.

@@ -7,7 +7,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 #if NGUI
 using reIU2D.NGUI;
 #else
-using reIU2D.UGUI;
 #endif
 
 public abstract class TaskAwardsBlock : DynamicControl

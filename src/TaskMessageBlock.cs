@@ -6,7 +6,6 @@ using UnityEngine;
 #if NGUI
 using reIU2D.NGUI;
 #else
-using reIU2D.UGUI;
 #endif
 
 public abstract class TaskMessageBlock : DynamicControl

@@ -1,10 +1,7 @@
 using System;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using XSpot;
 
-using Data.Quests;
-using Data.QuestSystem;
 
 /// <summary>
 /// Speedup panel for a task; it closes once the task is gone or finished.

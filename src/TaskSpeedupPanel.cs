@@ -1,6 +1,4 @@
-using ProtoBuf;
 using Braredex.Vikings.Server.API.Dictionary;
-using Common.Models;
 using UnityEngine;
 using Game.Data;
 

@@ -1,4 +1,3 @@
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.ScrollBoxView;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 

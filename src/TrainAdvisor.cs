@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Data;
-using Data.Helpers;
 
 /// <summary>
 /// Guides the player into the Barracks, to the Garrison tab, to the item for Unit, and then to the

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Veltelix.Client.API;
 using UnityEngine;
-using Braredex.Common.Collections;
-using DataProxy;
     
 /// <summary>
 /// Singleton driver of the onboarding chain: it owns the ordered stage list, relays game events to

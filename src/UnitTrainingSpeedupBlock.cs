@@ -1,6 +1,5 @@
 using System;
 using Data;
-using Data.QuestSystem;
 using UnityEngine;
 
 /// <summary>

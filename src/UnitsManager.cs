@@ -4,7 +4,6 @@ using Data;
 using Unit = Braredex.Vikings.Server.API.Dictionary.UnitId;
 using Building = Braredex.Vikings.Server.API.Dictionary.BuildingId;
 using System.Linq;
-using Buildings;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -3,10 +3,7 @@ using Data;
 using EZData;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using Language;
-using MovementEffects;
 using Braredex.Vikings.Server.API.Dictionary;
-using UI;
 using UnityEngine;
 
 public abstract class UpPanel : OutdoorMapControl

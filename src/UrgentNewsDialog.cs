@@ -1,5 +1,3 @@
-using Code.Data;
-using Code.Properties;
 using EZData;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data.Extension;
 using EZData;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Data.Extension;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API.Model;
-using Src.Managers;
-using UI.UserProfile;
 using UnityEngine;
 using BoostType = Braredex.Vikings.Server.API.Dictionary.BoostType;
 

@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings;
-using Src.Managers.PanelManager.Panels;
 
 public class
     VipStatusManager : BaseManager {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Data;
-using CaveTemple.Data;
 
 /// <summary>
 /// Shows who holds the wonder location: name, clan, crest, kingdom and coordinates, with buttons

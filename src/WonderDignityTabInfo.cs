@@ -1,4 +1,3 @@
-using Client.Shared.Common.extensions;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;

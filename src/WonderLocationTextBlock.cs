@@ -1,5 +1,4 @@
 using UnityEngine;
-using CaveTemple.Utils;
 
 /// <summary>
 /// Fixed info text; its height follows the label so long translations still fit.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CaveTemple.Utils;
 using Data;
 using Api = Braredex.Vikings.Server.API;
 

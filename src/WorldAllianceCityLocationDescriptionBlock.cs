@@ -1,6 +1,5 @@
 using Data;
 using Api = Braredex.Vikings.Server.API;
-using CaveTemple.Utils;
 
 public class WorldAllianceCityLocationDescriptionBlock : WorldLocationDescriptionBlock
 {

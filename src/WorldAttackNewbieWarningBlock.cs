@@ -1,5 +1,4 @@
 using UnityEngine;
-using CaveTemple.Utils;
 
 public class WorldAttackNewbieWarningBlock : DynamicControl
 {

@@ -1,4 +1,3 @@
-using Braredex.Vikings.Game.Helpers;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 

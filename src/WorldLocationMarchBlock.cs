@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.Tooltip;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using System;

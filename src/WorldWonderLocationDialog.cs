@@ -1,6 +1,5 @@
 using UnityEngine;
 using Data;
-using Device;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using TabNamespace;
 using DictionaryInfo;
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Engine.Source.Settings;
 using BankPanelSwiped;
 using Braredex.Vikings.Server.API.Dictionary;
 using Game.UI;
@@ -9,7 +8,6 @@ using Game.UI;
 namespace BankPanelSwiped
 {
 	using Game.UI.Controls;
-	using Braredex.Vikings.Server.Dictionary;
 	using UnityEngine;
 
 	/// <summary>

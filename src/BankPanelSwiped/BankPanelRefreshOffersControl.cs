@@ -5,7 +5,6 @@ namespace BankPanelSwiped
 	using Data;
 	using EZData;
 	using Game.UI.Controls;
-	using UI.Dialogs;
 
 	/// <summary>
 	/// Refresh button with a countdown; the static event keeps every open instance in sync when

@@ -5,7 +5,6 @@ namespace BankPanelSwiped
 {
 	using Game.UI.Dialogs;
 	using Game.UI.Controls;
-	using Language;
 	using UnityEngine;
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using SimpleJson;
 using System.Collections.Generic;
-using Utility;
 
 namespace DictionaryInfo
 {

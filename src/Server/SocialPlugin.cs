@@ -3,7 +3,6 @@ namespace Server {
 	using Data;
 	using Braredex.Vikings.Server.API;
 
-	using MiniJSON;
 	using Data.Social;
 
 	/// <summary>

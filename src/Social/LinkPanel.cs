@@ -1,5 +1,4 @@
 using Common;
-using Model;
 using UnityEngine;
 
 namespace Social

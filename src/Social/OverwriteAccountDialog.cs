@@ -1,5 +1,4 @@
 using Data;
-using Model;
 using System;
 
 namespace Social

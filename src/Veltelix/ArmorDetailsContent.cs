@@ -1,5 +1,4 @@
 using NguiWidget = NGUI.Meshing.NguiWidget;
-using UI;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix

@@ -1,6 +1,5 @@
 using Common;
 using EZData;
-using UI;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using ResourceController = NGUI.Meshing.ResourceController;

@@ -1,5 +1,4 @@
 using NguiWidget = NGUI.Meshing.NguiWidget;
-using UI;
 using Common;
 using UnityEngine;
 

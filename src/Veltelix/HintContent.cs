@@ -1,4 +1,3 @@
-using Braredex.Common.HitTargetTutorial;
 
 namespace Veltelix
 {

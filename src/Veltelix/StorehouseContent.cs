@@ -1,6 +1,5 @@
 using Common;
 using NguiWidget = NGUI.Meshing.NguiWidget;
-using UI;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
