@@ -98,6 +98,8 @@ namespace UnityEngine
 
         public Vector2 mainTextureScale { get { return Get("_MainTex_Scale", Vector2.one); } set { _values["_MainTex_Scale"] = value; } }
 
+        public bool HasProperty(string propertyName) { return _values.ContainsKey(propertyName); }
+
         private T Get<T>(string key, T fallback)
         {
             object v;
@@ -110,6 +112,8 @@ namespace UnityEngine
         public void SetFloat(int nameID, float value) { _values[Key(nameID)] = value; }
         public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
         public float GetFloat(int nameID) { return Get(Key(nameID), 0f); }
+        public void SetVector(string propertyName, Vector4 value) { _values[propertyName] = value; }
+        public void SetVector(int nameID, Vector4 value) { _values[Key(nameID)] = value; }
         public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
         public void SetMatrix(string propertyName, Matrix4x4 value) { _values[propertyName] = value; }
 
