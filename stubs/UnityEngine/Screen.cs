@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: Screen and SystemInfo, plain values the host may change.
 using System;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -15,8 +17,18 @@ namespace UnityEngine
 
         public static string deviceUniqueIdentifier
         {
-            get { return _deviceUniqueIdentifier ?? (_deviceUniqueIdentifier = Guid.NewGuid().ToString("N")); }
+            get { return _deviceUniqueIdentifier ?? (_deviceUniqueIdentifier = MachineId()); }
             set { _deviceUniqueIdentifier = value; }
+        }
+
+        // Stays the same on one machine and user, as a device's id does.
+        private static string MachineId()
+        {
+            using (var sha = SHA1.Create())
+            {
+                var hash = sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+                return BitConverter.ToString(hash).Replace("-", string.Empty).ToLowerInvariant();
+            }
         }
 
         public static string deviceModel { get; set; } = "Stand-in";

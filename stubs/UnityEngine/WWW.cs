@@ -39,7 +39,7 @@ namespace UnityEngine
             if (q >= 0) url = url.Substring(0, q);
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
-                try { return Uri.UnescapeDataString(new Uri(url).LocalPath); }
+                try { return new Uri(url).LocalPath; }
                 catch (UriFormatException) { return Uri.UnescapeDataString(url.Substring(7)); }
             }
             if (url.Contains("://")) return null;
