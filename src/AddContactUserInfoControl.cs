@@ -1,7 +1,6 @@
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 using EZData;
 
-using UI;
 
 using UnityEngine;
 

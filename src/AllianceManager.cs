@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 
 using UnityEngine;
-using Language;
 
 /// <summary>
 /// Mirrors server-side clan state into User and re-raises each change as a local event; the
@@ -163,7 +162,7 @@ public class AllianceManager : BaseManager
     private void AllianceRemovedHandler()
     {
         User.Alliance = null;
-        User.AllianceRole = Plarium.Vikings.Server.API.AllianceMemberRoleType.None;
+        User.AllianceRole = Braredex.Vikings.Server.API.AllianceMemberRoleType.None;
         User.AllianceMembersCount = 0;
         User.AssaultCount = null;
         User.AllianceMarketItems.Clear();
@@ -516,11 +515,11 @@ public class AllianceManager : BaseManager
     /// </summary>
     public void LeaveAlliance(bool isAlliancePanel = true)
     {
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.None)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.None)
         {
             return;
         }
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.Leader)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader)
         {
             LeaveAllianceAsLeader(isAlliancePanel);
         }
@@ -536,11 +535,11 @@ public class AllianceManager : BaseManager
     /// </summary>
     public void LeaveAllianceWithoutDialog()
     {
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.None)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.None)
         {
             return;
         }
-        if (Game.User.AllianceRole == Plarium.Vikings.Server.API.AllianceMemberRoleType.Leader)
+        if (Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader)
         {
             if (Game.User.AllianceMembersCount <= 1)
             {

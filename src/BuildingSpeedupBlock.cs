@@ -1,10 +1,7 @@
 using System;
 using Data;
-using Data.QuestSystem;
 using Dict;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.DTO;
-using XSpot;
+using Braredex.Vikings.Server.API;
 using CraftType = Dict.CraftType;
 using Math = System.Math;
 

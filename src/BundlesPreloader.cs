@@ -4,9 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Core.Scripts.Helpers.Panels;
-using Assets.Core.Scripts.Helpers.ReportBonuses.Execute;
-using Assets.Scripts.Common.Threading;
 using Braredex.Vikings.Server.Packets.Ports.WorldResponse;
 using Braredex.Vikings.Server.Packets.Ports.WorldResponse.MissionMap;
 using UnityEngine;
@@ -16,7 +13,6 @@ using BundleCaching;
 using Debug = UnityEngine.Debug;
 using Time = UnityEngine.Time;
 using SimpleJson;
-using Logger = LogHelper.Logger;
 
 #endregion
 

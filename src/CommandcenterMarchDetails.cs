@@ -1,7 +1,5 @@
-using Client.IoC;
 using Data;
 using Braredex.Vikings.Server.API;
-using UnityCommon;
 using UnityEngine;
 
 /// <summary>

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using AssemblyCSharp;
-using Client.IoC;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using UnityCommon;
 using UnityEngine;
 
 /// <summary>

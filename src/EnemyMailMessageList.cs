@@ -2,9 +2,8 @@ using System;
 
 using Data;
 
-using Plarium.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
-using UI;
 using UnityEngine;
 
 /// <summary>

@@ -3,14 +3,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
-using Bundles;
+using static Bundles;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 using GooglePlayGames;
 using Social;
-using Candlelight.UI;
 using Firebase;
 using Firebase.Analytics;
 

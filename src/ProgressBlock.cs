@@ -1,7 +1,5 @@
 using System;
-using Core;
 using EZData;
-using Language;
 using UnityEngine;
 
 /// <summary>

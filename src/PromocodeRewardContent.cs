@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Code.Core.Ioc;
 using Code.Core.Ioc.Interface;
-using Code.Managers;
-using Code.Properties;
 using EZData;
 using UnityEngine;
 
@@ -133,7 +131,7 @@ public class PromocodeRewardContent : DynamicControl
         {
             Data.PresentData presentData = CoreBase.Game.User.PromoAwardPresents[i];
 
-            if (presentData.Type != Plarium.Vikings.Server.API.Dictionary.PresentType.UserCoin)
+            if (presentData.Type != Braredex.Vikings.Server.API.Dictionary.PresentType.UserCoin)
             {
                 // The item is added to the row here and again below; what the second AddChild does
                 // depends on the layout code.

@@ -1,6 +1,3 @@
-using ArabicSupport;
-using CoreBase;
-using CoreBase.Logger;
 
 using Data;
 

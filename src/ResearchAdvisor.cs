@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Data;
-using Data.Helpers;
 
 /// <summary>
 /// Guides the player from the city view into the Academy, to the class holding Research, then to
@@ -263,7 +262,7 @@ public class ResearchAdvisor : Advisor
         Stop();
     }
 
-    private void ResearchChangedHandler(UpdateTypes v1, List<Plarium.Vikings.Server.API.Dictionary.ResearchType> v2)
+    private void ResearchChangedHandler(UpdateTypes v1, List<Braredex.Vikings.Server.API.Dictionary.ResearchType> v2)
     {
         Stop();
     }

@@ -1,9 +1,6 @@
-using Assets.Core.Scripts.Helpers.ResourcesHelpers;
-using Assets.Scripts.Controllers;
 using Data;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
-using UnityCore.NGUIScripts;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Tile for one resource's hourly gain; it holds a subscription to CityManager.ResourcesChanged
@@ -19,9 +16,9 @@ public class ResourceStatisticsTileBlock : DynamicControl
 
     private readonly EZData.Property<bool> _privateClickEffectEnableProperty = new EZData.Property<bool>();
 
-    private readonly Plarium.Vikings.Server.API.Dictionary.ResourceType _resourceType;
+    private readonly Braredex.Vikings.Server.API.Dictionary.ResourceType _resourceType;
 
-    public event ParameterHandler<Plarium.Vikings.Server.API.Dictionary.ResourceType> Clicked;
+    public event ParameterHandler<Braredex.Vikings.Server.API.Dictionary.ResourceType> Clicked;
 
     public EZData.Property<string> ImageProperty { get { return _privateImageProperty; } }
 
@@ -39,7 +36,7 @@ public class ResourceStatisticsTileBlock : DynamicControl
 
     public bool ClickEffectEnable { get { return ClickEffectEnableProperty.GetValue(); } set { ClickEffectEnableProperty.SetValue(value); } }
 
-    public ResourceStatisticsTileBlock(Plarium.Vikings.Server.API.Dictionary.ResourceType resourceType) : base("BuildingsPanel/Castle/StatisticItems/Economy/ResourceStatisticsTile")
+    public ResourceStatisticsTileBlock(Braredex.Vikings.Server.API.Dictionary.ResourceType resourceType) : base("BuildingsPanel/Castle/StatisticItems/Economy/ResourceStatisticsTile")
     {
         _resourceType = resourceType;
     }

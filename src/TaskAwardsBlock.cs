@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using Data;
 using UnityEngine;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 #if NGUI
 using reIU2D.NGUI;
 #else
-using reIU2D.UGUI;
 #endif
 
 public abstract class TaskAwardsBlock : DynamicControl

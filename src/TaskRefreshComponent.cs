@@ -1,12 +1,11 @@
 using Data;
 using EZData;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 #if NGUI
 using reIU2D.NGUI;
 #else
-using reIU2D.UGUI;
 #endif
 
 public class TaskRefreshComponent : DynamicControl

@@ -1,11 +1,7 @@
 using System;
 using Data;
-using Plarium.Vikings.Server.API.DTO;
-using Plarium.Vikings.Server.API.Dictionary;
-using XSpot;
+using Braredex.Vikings.Server.API.Dictionary;
 
-using Data.Quests;
-using Data.QuestSystem;
 
 /// <summary>
 /// Speedup panel for a task; it closes once the task is gone or finished.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Data;
-using Data.Helpers;
 
 /// <summary>
 /// Guides the player into the Barracks, to the Garrison tab, to the item for Unit, and then to the
@@ -9,7 +8,7 @@ using Data.Helpers;
 /// </summary>
 public class TrainAdvisor : Advisor
 {
-    public Plarium.Vikings.Server.API.Dictionary.UnitId Unit;
+    public Braredex.Vikings.Server.API.Dictionary.UnitId Unit;
 
     public override void Start()
     {
@@ -214,7 +213,7 @@ public class TrainAdvisor : Advisor
         Ngui.gui.InputBlockerPanel.ArrowSpriteGameObject.SetActive(true);
     }
 
-    private void UnitsManagerChangedHandler(UpdateTypes type, int cityId, List<Plarium.Vikings.Server.API.Dictionary.UnitId> list)
+    private void UnitsManagerChangedHandler(UpdateTypes type, int cityId, List<Braredex.Vikings.Server.API.Dictionary.UnitId> list)
     {
         Stop();
     }

@@ -1,13 +1,9 @@
 using System.Collections;
-using CoreBase;
 using Data;
 using EZData;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using Language;
-using MovementEffects;
-using Plarium.Vikings.Server.API.Dictionary;
-using UI;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 public abstract class UpPanel : OutdoorMapControl

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Data.Extension;
 using EZData;
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using DictionaryInfo;
 
 /// <summary>

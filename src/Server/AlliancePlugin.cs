@@ -3,17 +3,9 @@ using SimpleJson;
 using System.Linq;
 using System.Collections;
 using Braredex.Vikings.Server.API;
-using Server.Data;
-using Task = Server.Data.Task;
-using Server.Exceptions;
-using Server.Requests;
-using Server.Configs;
-using Braredex.Vikings.Server.API.Dictionary.Rewards;
+using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using DignityId = Braredex.Vikings.Server.API.Dictionary.DignityId;
-using Server.Map;
-using Server.Entities;
-using Server.Battle;
 
 namespace Server
 {

@@ -1,9 +1,8 @@
 namespace Server {
 	using System.Collections.Generic;
 	using Data;
-	using Plarium.Vikings.Server.API;
+	using Braredex.Vikings.Server.API;
 
-	using MiniJSON;
 	using Data.Social;
 
 	/// <summary>

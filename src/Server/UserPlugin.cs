@@ -1,12 +1,9 @@
-using Braredex.Vikings.GameCore;
 using Braredex.Vikings.Server.API.Model;
 
 using SimpleJson;
 
 using UnityEngine;
-using Braredex.Vikings.GameCore.Plugin;
-using Braredex.Vikings.GameCore.View.Forge;
-using Server.Data;
+using Data;
 
 namespace Server
 {

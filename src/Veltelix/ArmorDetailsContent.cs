@@ -1,6 +1,5 @@
 using NguiWidget = NGUI.Meshing.NguiWidget;
-using UI;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix
 {
