@@ -2,9 +2,9 @@ namespace Braredex.Vikings.Server.API
 {
     public enum ReinforceDirection
     {
-        ToRelocation,
-        Show,
-        Outgoing,
-        ToDefender
+        Show = 0,
+        ToRelocation = Show,
+        Outgoing = 1,
+        ToDefender = 2
     }
 }

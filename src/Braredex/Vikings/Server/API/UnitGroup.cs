@@ -2,11 +2,11 @@ namespace Braredex.Vikings.Server.API
 {
     public enum UnitGroup
     {
-        Infantry,
-        Rangers,
-        Cavalry,
-        Killers,
-        Siege,
-        Scouts
+        Infantry = 1,
+        Rangers = 2,
+        Cavalry = 3,
+        Killers = 4,
+        Siege = 5,
+        Scouts = 6
     }
 }
