@@ -1,4 +1,3 @@
-using CoreBase.Game;
 using Braredex.Vikings.Server.API.Dictionary;
 
 
