@@ -1,5 +1,6 @@
 using Braredex.Vikings.Server.API;
 using System.Collections;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Controller for bank panel

@@ -1,6 +1,7 @@
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Tabbed chat window. The selected tab is stored in PlayerPrefs "activeChat" as room value = tab

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Helper's members that work with the game's own objects: avatars and web images bound to a

@@ -3,6 +3,7 @@ using EZData;
 using Braredex.Common;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Resurrection row for one unit: shows the unit price and the total for the selected count, and

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Base item for a location found by the sentinel search

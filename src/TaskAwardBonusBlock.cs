@@ -1,6 +1,7 @@
 using UnityEngine;
 using Data;
 using EZData;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// One reward row: title, amount, icon and, for materials and jewels, rarity colours.

@@ -1,5 +1,7 @@
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Offers to open an extra assault slot by spending an owned item or buying one with gold.

@@ -4,6 +4,7 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 using Object = System.Object;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Shows the single and multi attack buttons with their hit counts, energy costs, march time and

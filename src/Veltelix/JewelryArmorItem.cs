@@ -1,6 +1,7 @@
 using UnityEngine;
 using Data;
 using DictionaryInfo;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix
 {

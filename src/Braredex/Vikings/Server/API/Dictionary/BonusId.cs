@@ -1,7 +1,11 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
-    public enum BonusId
+    /// <summary>
+    /// Bonuses that the client looks for by id in a battle report's bonus list, whose ids are
+    /// BonusType values.
+    /// </summary>
+    public static class BonusId
     {
-        BlackCrowsForSpying
+        public const BonusType BlackCrowsForSpying = (BonusType)79;
     }
 }
