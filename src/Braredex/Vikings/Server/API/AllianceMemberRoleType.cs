@@ -1,5 +1,10 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// A clan rank, sent as its int value. 0 is no rank (default(AllianceMemberRoleType) shows no rank
+    /// icon); the ranks follow the headers of the member list, the other names are other screens'
+    /// spellings of the same ranks.
+    /// </summary>
     public enum AllianceMemberRoleType
     {
         None = 0,

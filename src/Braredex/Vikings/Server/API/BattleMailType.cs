@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// Kind of a battle report; the two spellings that the report screens give one kind are one value.
+    /// </summary>
     public enum BattleMailType
     {
         Attack = 0,

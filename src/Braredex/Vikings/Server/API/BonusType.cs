@@ -1,5 +1,9 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// A competition or battle bonus. TrainSpeed is the 86 that the barracks reads by number; 33, 87 and
+    /// 160 to 165, which the code casts without a name, are left free.
+    /// </summary>
     public enum BonusType
     {
         HeroMeleeDmgBoost = 0,

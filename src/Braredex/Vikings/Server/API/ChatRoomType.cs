@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// The chat mini panel maps its item i to room i + 1: Common first, Alliance second.
+    /// </summary>
     public enum ChatRoomType
     {
         Common = 1,

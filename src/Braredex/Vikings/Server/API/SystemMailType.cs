@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// Kind of a system mail; the two spellings that the two mail lists give one kind are one value.
+    /// </summary>
     public enum SystemMailType
     {
         KingdomVictoryInCompetition = 0,

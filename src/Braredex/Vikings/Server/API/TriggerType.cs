@@ -1,5 +1,9 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// What led to a purchase, for the billing statistics; NotEnoughGoldTrainUnits is the 6 the barracks
+    /// sends by number.
+    /// </summary>
     public enum TriggerType
     {
         ProposalDepositTriggerDisplayed,

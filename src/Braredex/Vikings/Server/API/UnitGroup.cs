@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// Index of Units_Dialog.UnitTypes (7 texts, 0 to 6).
+    /// </summary>
     public enum UnitGroup
     {
         Infantry = 1,

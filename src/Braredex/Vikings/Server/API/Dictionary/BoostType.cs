@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A boost. The training speed boosts are the 33, 45 and 57 that the barracks reads by number.
+    /// </summary>
     public enum BoostType
     {
         None = 0,

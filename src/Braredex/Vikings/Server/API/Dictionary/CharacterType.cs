@@ -1,5 +1,9 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A bonus of hero armour. ArmorSpawnSpeedIncrease is the 22 that the barracks reads by number; 39 to
+    /// 44, which the battle reports cast without a name, are left free.
+    /// </summary>
     public enum CharacterType
     {
         Undefined = 0,

@@ -1,5 +1,9 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// Keys of the dictionary's common constants; 52, which the clan rules editor reads by number, is left
+    /// free.
+    /// </summary>
     public enum CommonConstants
     {
         AllianceRuleTitleMaxLength,

@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// The league of a competition, League1 to League6 as 1 to 6; 0 is none.
+    /// </summary>
     public enum CompetitionLeagueType
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A kind of competition; 9, which the kingdom winners read by number, is left free. 0 is none.
+    /// </summary>
     public enum CompetitionsType
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A title of a place of power; 0 is no title.
+    /// </summary>
     public enum DignityId
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A hero skill. SpawnSpeedBonus is the 19 that the barracks reads by number; 33 is left free.
+    /// </summary>
     public enum HeroSkillsType
     {
         Undefined = 0,

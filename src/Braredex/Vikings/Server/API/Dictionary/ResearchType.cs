@@ -1,5 +1,9 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A research. The three training speed researches are the 10, 62 and 89 that the barracks reads by
+    /// number; 61 is left free. 0 is no research.
+    /// </summary>
     public enum ResearchType
     {
         Undefined = 0,

@@ -1,5 +1,10 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A resource or currency as the server numbers it. Wood 1, Metal 2, Stone 3, Food 4 and Silver 5 follow
+    /// the price order of the barracks and the hospital; the other names are other screens' spellings of
+    /// the same resource.
+    /// </summary>
     public enum ResourceType
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// A unit of the dictionary; 0 is no unit (the barracks test for (UnitId)0).
+    /// </summary>
     public enum UnitId
     {
         None = 0,

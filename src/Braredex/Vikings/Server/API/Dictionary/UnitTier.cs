@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// The tier of a unit, T1 to T4 as 1 to 4; 0 is none.
+    /// </summary>
     public enum UnitTier
     {
         None = 0,

@@ -1,5 +1,9 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// Index of Units_Dialog.UnitTypes (7 texts, 0 to 6) for the six unit kinds; the other names are
+    /// the other screens' spellings of the same kinds.
+    /// </summary>
     public enum UnitType
     {
         NONE = 0,
