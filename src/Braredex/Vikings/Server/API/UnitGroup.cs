@@ -1,12 +1,15 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// Index of Units_Dialog.UnitTypes (7 texts, 0 to 6).
+    /// </summary>
     public enum UnitGroup
     {
-        Infantry,
-        Rangers,
-        Cavalry,
-        Killers,
-        Siege,
-        Scouts
+        Infantry = 1,
+        Rangers = 2,
+        Cavalry = 3,
+        Killers = 4,
+        Siege = 5,
+        Scouts = 6
     }
 }
