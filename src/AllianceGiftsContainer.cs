@@ -1,7 +1,6 @@
 using Data;
 using EZData;
 using UnityEngine;
-using Zenject;
 
 /// <summary>
 /// Row for one clan gift. Each Property backs a binding of the same name on the

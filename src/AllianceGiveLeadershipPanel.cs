@@ -1,4 +1,3 @@
-using Zenject;
 
 /// <summary>
 /// Screen frame for choosing a new clan leader; the content is resolved through the container.

@@ -1,7 +1,6 @@
 using Data;
 using System;
 using System.Collections.Generic;
-using Zenject;
 
 /// <summary>
 /// Member list with name search. It rebuilds on member add and remove events, and those

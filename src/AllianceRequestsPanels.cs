@@ -1,6 +1,5 @@
 //Alliance/Windows/Panels/AllianceRequestsPanels.cs
 
-using Common;
 using Data;
 using Braredex.Vikings.Server.API;
 

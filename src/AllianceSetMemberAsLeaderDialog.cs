@@ -1,5 +1,4 @@
 using Server;
-using Zenject;
 
 /// <summary>
 /// Shaded confirmation dialog, 568×470 by default. It reads "caption" from its Data, and the

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.UI;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

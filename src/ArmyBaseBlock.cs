@@ -5,7 +5,6 @@ using EZData;
 using UnityEngine;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using SoundManager = Managers.SoundManager;
 using Math = System.Math;
 
 /// <summary>

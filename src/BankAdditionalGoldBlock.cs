@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.UI;
 
 /// <summary>
 /// Shop line showing the bonus gold amount as a "+" value.

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Firebase.Analytics;
-using Game.Constants;
-using Game.Utils;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using System;
 using Data;
-using Dict;
 using Braredex.Vikings.Server.API;
-using CraftType = Dict.CraftType;
 using Math = System.Math;
 
 /// <summary>

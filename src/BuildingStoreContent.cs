@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 
 public abstract class BuildingStoreContent : VerticalDynamicContent
 {

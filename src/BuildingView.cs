@@ -1,4 +1,3 @@
-using Game.Events;
 using Data;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Braredex.Vikings.Server.Packets.Ports.WorldResponse;
-using Braredex.Vikings.Server.Packets.Ports.WorldResponse.MissionMap;
 using UnityEngine;
 using Ionic;
 using Ionic.Zlib;

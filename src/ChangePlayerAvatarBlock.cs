@@ -1,4 +1,3 @@
-using ClientResources.Languages;
 using Data;
 using EZData;
 using Facebook.Unity;

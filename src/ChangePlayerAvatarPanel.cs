@@ -12,7 +12,7 @@ internal abstract class ChangePlayerAvatarPanel : CompactDialog
 	{
 		base.CreateControls();
 
-		this.AddCompactControl(this.AddChild(new DialogCaptionControl(ClientResources.Languages.Language.Stronghold_Dialog.Connected_Win_Name_ChangeIcon)));
+		this.AddCompactControl(this.AddChild(new DialogCaptionControl(Language.Stronghold_Dialog.Connected_Win_Name_ChangeIcon)));
 
 		ModalBackground modalBackground = this.AddChild(new ModalBackground());
 		AddBgTopBorder(modalBackground);

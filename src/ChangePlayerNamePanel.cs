@@ -1,4 +1,3 @@
-using ClientResources.Languages;
 
 /// <summary>
 /// Rename dialog shell. Subclasses provide the spacers above and below the resolved

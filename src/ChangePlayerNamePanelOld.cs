@@ -1,4 +1,3 @@
-using ClientResources.Languages;
 
 /// <summary>
 /// Simple rename dialog with a fixed caption that is not localized and a world background.

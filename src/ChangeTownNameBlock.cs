@@ -1,4 +1,4 @@
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
 using System;
@@ -217,7 +217,7 @@ public class ChangeTownNameBlock : DynamicControl
 			return;
 		}
 
-		var renameItem = DataHelper.GetItemInfo(DictionaryInfo.ItemType.RENAME_SERVER_CITY);
+		var renameItem = DataHelper.GetItemInfo(ItemType.RENAME_SERVER_CITY);
 
 		// When gold is short, the billing trigger is recorded and the player is offered the bank
 		// instead of a request.
@@ -267,8 +267,8 @@ public class ChangeTownNameBlock : DynamicControl
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		var item = DataHelper.GetItemInfo(DictionaryInfo.ItemType.RENAME_SERVER_CITY);
-		var userNameItem = DataHelper.GetUserItem(DictionaryInfo.ItemType.RENAME_SERVER_CITY);
+		var item = DataHelper.GetItemInfo(ItemType.RENAME_SERVER_CITY);
+		var userNameItem = DataHelper.GetUserItem(ItemType.RENAME_SERVER_CITY);
 		SetImage(ImageProperty, item.IconURL, false);
 		RenameTownItemDescription = "[461e1a]" + string.Format(Language.Stronghold_Dialog.WithHelpOfItemNYouAtAnyTimeCanChangeNameOfYourCity, "[6b3005][b]" + Language.Items.Name[item.Id] + "[/b][-]") + "[-]";
 		// A missing user item counts as zero, which hides the use-owned-item option through

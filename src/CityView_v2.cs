@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
+using Data;
 
 public abstract class CityView_v2 : MapView, ICityView {
 	#region Fields

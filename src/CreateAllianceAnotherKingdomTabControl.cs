@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.UI;
 
 /// <summary>
 /// Tab holding the form for creating an alliance in another kingdom inside a scroll, with 15-unit

@@ -1,5 +1,3 @@
-using Assets.Scripts.GameState.LanguageManager;
-using Braredex.Common.Localization;
 
 /// <summary>
 /// Form that founds a new clan. It collects name, tag, description, language and emblem, then asks
@@ -350,17 +348,17 @@ public class CreateAllianceMenuControl : AllianceItemWithCrest
 		AllyTag = string.Empty;
 		AllyDesc = string.Empty;
 		AllyCrest = string.Empty;
-		Caption = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.YouCanCreateYourOwnClan;
-		AllyNameCaption = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.ClanNameMax20;
+		Caption = Language.Alliance_PlayerNotIn_Dialog.YouCanCreateYourOwnClan;
+		AllyNameCaption = Language.Alliance_PlayerNotIn_Dialog.ClanNameMax20;
 		// Virtual so subclasses can change the tag and language captions.
 		SetAllianceTagCaption();
-		AllyDescriptionCaption = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.ClanDescriptionMax50;
+		AllyDescriptionCaption = Language.Alliance_PlayerNotIn_Dialog.ClanDescriptionMax50;
 		SetAllianceLanguageCaption();
-		CrestCaption = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.CreatingClanEmblem;
-		RandomCrestDesc = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.GeneratesRandomEmblem;
-		EditCrestDesc = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.EditEmblem;
-		RandomCrestButtonText = Braredex.Common.Localization.Language.Common.Random;
-		EditCrestButtonText = Braredex.Common.Localization.Language.Common.Edit;
+		CrestCaption = Language.Alliance_PlayerNotIn_Dialog.CreatingClanEmblem;
+		RandomCrestDesc = Language.Alliance_PlayerNotIn_Dialog.GeneratesRandomEmblem;
+		EditCrestDesc = Language.Alliance_PlayerNotIn_Dialog.EditEmblem;
+		RandomCrestButtonText = Language.Common.Random;
+		EditCrestButtonText = Language.Common.Edit;
 		// The first random emblem is drawn one second after the controls are built, not right
 		// away.
 		Helper.Wait(1f, RandomCrest);
@@ -372,12 +370,12 @@ public class CreateAllianceMenuControl : AllianceItemWithCrest
 
 	protected virtual void SetAllianceTagCaption()
 	{
-		AllyTagCaption = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.Tag3To5Symbols;
+		AllyTagCaption = Language.Alliance_PlayerNotIn_Dialog.Tag3To5Symbols;
 	}
 
 	protected virtual void SetAllianceLanguageCaption()
 	{
-		LanguageCaption = Braredex.Common.Localization.Language.Alliance_PlayerNotIn_Dialog.ChooseClanLanguage;
+		LanguageCaption = Language.Alliance_PlayerNotIn_Dialog.ChooseClanLanguage;
 	}
 
 	/// <summary>

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.UI;
 
 /// <summary>
 /// Tab with the create-alliance menu inside a scroll and a confirm block below it.

@@ -1,4 +1,3 @@
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using EZData;
 

@@ -8,8 +8,6 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 
-using Core = CoreBase;
-using DictionaryInfo = Braredex.Vikings.Common.Dictionary.DictionaryInfo;
 
 using ArmorClass = Braredex.Vikings.Server.API.Dictionary.MaterialClassType;
 

@@ -1,8 +1,6 @@
 using EZData;
 
 using UnityEngine;
-using Core = CoreBase;
-using DictionaryInfo = Braredex.Vikings.Common.Dictionary.DictionaryInfo;
 
 /// <summary>
 /// One gem slot: shows the stone inlaid at slot _id, or an empty or unavailable state, and opens

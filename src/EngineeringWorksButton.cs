@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using Data;
 using EZData;
-using Ngui.Data;
 using UnityEngine;
 
 /// <summary>

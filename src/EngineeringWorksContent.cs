@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Assets.Scripts.GameState.LanguageManager;
 using Data;
-using Braredex.Common.Localization;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using Assets.Scripts.GameState.LanguageManager;
-using Braredex.Common.Localization;
 
 /// <summary>
 /// Maintenance dialog. It shows the countdown when alert_time is present, otherwise the gift when

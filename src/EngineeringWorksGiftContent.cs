@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.GameState.LanguageManager;
 using Data;
-using Braredex.Common.Localization;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ClientResources.Languages;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Data;
 using Braredex.Vikings.Server.API;
+using EZData;
 
 /// <summary>
 /// Button in the city screen that counts foreign marches heading to the player and drives a pulsing

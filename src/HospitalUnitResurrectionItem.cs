@@ -1,6 +1,5 @@
 using System.Collections;
 using EZData;
-using Braredex.Common;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Braredex.Vikings.Server.API;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
-using Server = Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Shared text block for system mails; CreateControls picks a message template by mail subtype and
@@ -108,32 +108,32 @@ public class InfoSystemMailControl : SystemCommonBlock
 		base.CreateControls();
 		switch (Mail.System.SubType)
 		{
-			case Server.SystemMailType.AllianceRuleWarningLeader:
+			case SystemMailType.AllianceRuleWarningLeader:
 				// Template 14 takes two arguments: {0} the user name and {1} the alliance tag and
 				// name.
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[14],
 									   "\n" + "[c6c2c2]" + DataHelper.GetUserName(System.User) + "[-]\n",
                                        "\n" + "[c6c2c2][" + Alliance.Tag + "] " + Alliance.Name + "[-]" ) + "[-] ";
 				break;
-			case Server.SystemMailType.LeaderDeleteMember:// Leader throw player from alliance
+			case SystemMailType.LeaderDeleteMember:// Leader throw player from alliance
 				Info = FormatUserDeleteByLeaderInfo();
 				Comment = "[838181]" + Mail.System.MessageText + "[-]";
 				break;
-			case Server.SystemMailType.LeaderKickedNewMember:		// Ally event
+			case SystemMailType.LeaderKickedNewMember:		// Ally event
 
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[15], "\n" + "[c6c2c2]" + DataHelper.GetUserName(System.User) + "[-]\n") + "[-] ";
                 break;
-			case Server.SystemMailType.LeaderJoinFailed:// Ally event
+			case SystemMailType.LeaderJoinFailed:// Ally event
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[8], "\n" + "[c6c2c2][" + Alliance.Tag + "] " + Alliance.Name + "[-]\n") + "[-] ";
 				break;
-			case Server.SystemMailType.DeclineRequestToJoinAlliance:// Ally event
+			case SystemMailType.DeclineRequestToJoinAlliance:// Ally event
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[12], "\n" + "[c6c2c2][" + Alliance.Tag + "] " + Alliance.Name + "[-]") + "[-]";
 				break;
-			case Server.SystemMailType.LeaderForcedMemberJoin:		// Ally event
+			case SystemMailType.LeaderForcedMemberJoin:		// Ally event
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[13], "\n" + "[c6c2c2]" + DataHelper.GetUserName(System.User) + "[-]\n",
 											"\n" + "[c6c2c2][" + Alliance.Tag + "] " + Alliance.Name + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.KingdomChangedWarningToMember:
+			case SystemMailType.KingdomChangedWarningToMember:
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[28],
 									"\n" + "[c6c2c2]" + DataHelper.GetUserName(System.User) + "[-]\n",
 									"\n" + "[c6c2c2][" + Alliance.Tag + "] " + Alliance.Name + "[-]") + "[-] ";
@@ -144,20 +144,20 @@ public class InfoSystemMailControl : SystemCommonBlock
 				// subtype triggers it twice.
 				Helper.WaitFrame(2, Parent.Update);
 				break;
-			case Server.SystemMailType.PlayerRejectedInvitationToJoinClan:// Ally message
+			case SystemMailType.PlayerRejectedInvitationToJoinClan:// Ally message
 				Info = " [838181]" + String.Format(Language.MailMoreDetailed_Dialogs.PlayerDeniedInvitationToJoinYourClan, "\n" + "[c6c2c2]" + DataHelper.GetUserName(System.User) + "[-]\n") + "[-] ";
 				break;
-			case Server.SystemMailType.LeftMessageForClanMember:// Alliance message
+			case SystemMailType.LeftMessageForClanMember:// Alliance message
 				Info = " [838181]" + String.Format(Language.MailMoreDetailed_Dialogs.PlayerLeftNewMessageOnClanWall, "\n" + "[c6c2c2]" + DataHelper.GetUserName(System.User) + "[-]\n") + "[-] ";
 				break;
-			case Server.SystemMailType.CompetitionForPlaceInTop10Players:
+			case SystemMailType.CompetitionForPlaceInTop10Players:
 				// Points are rounded before thousand separators are added, so 1234.6 is shown as
 				// 1,235.
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[20],
 										"[c6c2c2]" + Mail.System.CompetitionMessage.GetCaption() + "[-]",
 										"[c6c2c2]" + Helper.FormatNumberWithSeparator(Math.Round(Mail.System.CompetitionMessage.Points)) + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.CompetitionTenthPlaceRewardTrackLose:
+			case SystemMailType.CompetitionTenthPlaceRewardTrackLose:
 				// The reward-track subtypes use darker brown colours than the grey used by the
 				// other notices.
 				Info = " [461e1a]" + String.Format((string)Language.Types_Of_System_Messages.Message[18], 
@@ -165,24 +165,24 @@ public class InfoSystemMailControl : SystemCommonBlock
 										"[6b3005]" + Mail.System.CompetitionMessage.Place + "[-]", 
 										"[6b3005]" + Mail.System.CompetitionMessage.GetCaption() + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.CompetitionForPlaceInTop10Alliances:
+			case SystemMailType.CompetitionForPlaceInTop10Alliances:
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[21],
 										"[c6c2c2]" + Mail.System.CompetitionMessage.GetCaption() + "[-]",
 										"[c6c2c2]" + Helper.FormatNumberWithSeparator(Math.Round(Mail.System.CompetitionMessage.Points)) + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.CompetitionTenthPlaceRewardTrackWin:
+			case SystemMailType.CompetitionTenthPlaceRewardTrackWin:
 				Info = " [461e1a]" + String.Format((string)Language.Types_Of_System_Messages.Message[19],
 										"[6b3005]" + Helper.FormatNumberWithSeparator(Math.Round(Mail.System.CompetitionMessage.Points)) + "[-]",
 										"[6b3005]" + Mail.System.CompetitionMessage.Place + "[-]",
 										"[6b3005]" + Mail.System.CompetitionMessage.GetCaption() + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.CompetitionForPlaceInTop10PlayersByKD:
+			case SystemMailType.CompetitionForPlaceInTop10PlayersByKD:
 				// This subtype shares template 21 with the alliance top-10 case.
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[21],
 										"[c6c2c2]" + Mail.System.CompetitionMessage.GetCaption() + "[-]",
 										"[c6c2c2]" + Helper.FormatNumberWithSeparator(Math.Round(Mail.System.CompetitionMessage.Points)) + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.CompetitionForPlaceInTop10AlliancesByDestroyPoints:
+			case SystemMailType.CompetitionForPlaceInTop10AlliancesByDestroyPoints:
 				// Argument order differs from the top-10 player case: points first, then place,
 				// then caption.
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[30],
@@ -190,30 +190,30 @@ public class InfoSystemMailControl : SystemCommonBlock
 										"[c6c2c2]" + Mail.System.CompetitionMessage.Place + "[-]",
 										"[c6c2c2]" + Mail.System.CompetitionMessage.GetCaption() + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.CompetitionForPlaceInTop10AlliancesByKD:
+			case SystemMailType.CompetitionForPlaceInTop10AlliancesByKD:
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[32],
 										"[c6c2c2]" + Helper.FormatNumberWithSeparator(Math.Round(Mail.System.CompetitionMessage.Points)) + "[-]",
 										"[c6c2c2]" + Mail.System.CompetitionMessage.Place + "[-]",
 										"[c6c2c2]" + Mail.System.CompetitionMessage.GetCaption() + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.MemberBecameOfficerInAnAlliance:
+			case SystemMailType.MemberBecameOfficerInAnAlliance:
 				// Unlike the other alliance cases, this reads the alliance from the mail's user,
 				// not from the shared Alliance property.
 				var alliance = Mail.System.User.Alliance;
 				var rangName =  "\n" + "[c6c2c2][" + alliance.Tag + "] " + alliance.Name + "[-]\n";
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[9], rangName) + "[-] ";
 				break;
-			case Server.SystemMailType.LeaderDeleteYourAlliance:	// Ally event
+			case SystemMailType.LeaderDeleteYourAlliance:	// Ally event
 				Info = FormatAllianceDeleteByLeaderInfo();
 				break;
-			case Server.SystemMailType.SocialInviteRejected:
+			case SystemMailType.SocialInviteRejected:
 				// The social service from the mail is turned into a display name for the template.
 				Info = " [c6c2c2]" + String.Format((string)Language.Types_Of_System_Messages.Message[29], CoreBase.Game.SocialManager.GetSocialName(Mail.System.SocialService)) + "[-] ";
 				break;
-			case Server.SystemMailType.SocialInviteMessageEmpty:
+			case SystemMailType.SocialInviteMessageEmpty:
 				Info = "[c6c2c2]" + (string)Language.Types_Of_System_Messages.Message[33] + "[-]";
 				break;
-			case Server.SystemMailType.AllianceRuleChanged:
+			case SystemMailType.AllianceRuleChanged:
 				Info = FormatAllianceRuleChanged();
 				break;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
-using Server = Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Info block with a review button that opens the player's own alliance wall or another alliance's

@@ -7,6 +7,7 @@ using Assets.Scripts.NGUIScripts.Dynamic.Controls.Common.Hint.Craft;
 
 using ArmorType = DictionaryInfo.Armor;
 using CraftItemType = CraftArmorItemMaterial;
+using Data;
 
 /// <summary>
 /// Detail view of one craftable armour: title, required hero level, silver price, material rows and

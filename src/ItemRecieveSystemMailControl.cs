@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
-using Server = Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Block that shows a title appointment or a received gift together with an item name and image.
@@ -61,7 +61,7 @@ public class ItemRecieveSystemMailControl : InfoSystemMailControl
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		if (this.System.SubType == Server.SystemMailType.MemberAppointedWithTitle)
+		if (this.System.SubType == SystemMailType.MemberAppointedWithTitle)
 		{
 			Info = FormatAllianceChangeRole();
 			// Both the position name and the icon are indexed by the member role's numeric value,

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.UI;
 using UnityEngine.Events;
 
 /// <summary>

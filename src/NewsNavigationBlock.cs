@@ -1,5 +1,3 @@
-using Code.Core.Ioc;
-using Code.Core.Ioc.Interface;
 using EZData;
 
 /// <summary>

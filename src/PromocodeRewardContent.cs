@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Code.Core.Ioc;
-using Code.Core.Ioc.Interface;
 using EZData;
 using UnityEngine;
 

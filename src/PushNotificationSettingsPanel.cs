@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.NGUIScripts.Dynamic.Controls.Settings;
 
 /// <summary>
 /// Screen that lists push notification groups: a hint, a spacer, then the list inside a scroll on a

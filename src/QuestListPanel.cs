@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Code.Core.Ioc;
-using Code.Core.Ioc.Interface;
 using DictionaryInfo;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Code.Core.Ioc.Interface;
 
 /// <summary>
 /// Captioned panel for a single quest: description, spacing and award block in a scroll between

@@ -4,6 +4,7 @@ using Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API;
 using System;
 using System.Collections.Generic;
+using Data;
 
 /// <summary>
 /// Rename dialog content: a free rename uses an owned rename item, BuyAndUse pays for it with real

@@ -1,6 +1,5 @@
 using System;
 using EZData;
-using Braredex.Vikings.Network;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using Code.Core.Ioc;
-using Code.Core.Ioc.Interface;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class ResourceStatisticsTile : StatisticsTile
 {
@@ -39,22 +39,22 @@ public class ResourceStatisticsTile : StatisticsTile
 		return CoreBase.Game.User.CurrentCity.Resources[GetResourceType()].GainHour;
 	}
 
-	private DictionaryInfo.ResourceType GetResourceType()
+	private ResourceType GetResourceType()
 	{
 		switch (ItemType)
 		{
 			case StatisticsItemType.Food:
-				return DictionaryInfo.ResourceType.Food;
+				return ResourceType.Food;
 			case StatisticsItemType.Wood:
-				return DictionaryInfo.ResourceType.Wood;
+				return ResourceType.Wood;
 			case StatisticsItemType.Metal:
-				return DictionaryInfo.ResourceType.Metal;
+				return ResourceType.Metal;
 			case StatisticsItemType.Stone:
-				return DictionaryInfo.ResourceType.Stone;
+				return ResourceType.Stone;
 			case StatisticsItemType.Silver:
-				return DictionaryInfo.ResourceType.Silver;
+				return ResourceType.Silver;
 			default:
-				return DictionaryInfo.ResourceType.Undefined;
+				return ResourceType.Undefined;
 		}
 	}
 }

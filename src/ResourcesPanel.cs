@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Ngui.Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Dictionary;
-using BuildingInfo = Braredex.Vikings.SmartFox.Dictionary.BuildingInfo;
+using DictionaryInfo;
 
 public abstract class ResourcesShopPanel : CaptionPanel
 {
@@ -199,7 +198,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
         foreach (var resourceItem in resourceItems)
         {
             // пока все редкие ресурсы будут пользоваться без подтверджения
-            if (resourceItem.Item.AccessType == DictionaryInfo.ItemAccessTypes.ByComboChances)
+            if (resourceItem.Item.AccessType == ItemAccessTypes.ByComboChances)
             {
                 resourceItem.BuyAndUseButtonVisible = false;
                 resourceItem.PriceVisible = false;
@@ -250,9 +249,9 @@ public abstract class ResourcesShopPanel : CaptionPanel
 
                     if (resources[resource.Key] > DataHelper.GetResourceCount(resource.Key, Data.CityId))
                     {
-                        DictionaryInfo.ItemType itemType = ConvertToItemType(resource.Key);
+                        ItemType itemType = ConvertToItemType(resource.Key);
 
-                        if (itemType != DictionaryInfo.ItemType.None)
+                        if (itemType != ItemType.None)
                         {
                             List<DictionaryInfo.Item> resourceItems = GetResourceItems(itemType);
                             DictionaryInfo.Item item = DataHelper.FindSuitableItem(resourceItems,
@@ -291,9 +290,9 @@ public abstract class ResourcesShopPanel : CaptionPanel
                     continue;
 
                 ResourcePrice resourcePrice = (ResourcePrice)price;
-                DictionaryInfo.ItemType itemType = ConvertToItemType(resourcePrice.ResourceType);
+                ItemType itemType = ConvertToItemType(resourcePrice.ResourceType);
 
-                if (itemType != DictionaryInfo.ItemType.None)
+                if (itemType != ItemType.None)
                 {
                     List<DictionaryInfo.Item> resourceItems = GetResourceItems(itemType);
                     DictionaryInfo.Item item = DataHelper.FindSuitableItem(resourceItems,
@@ -325,7 +324,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
         // scroll back to the top.
         Vector2 dragAmount = _scroll.DragAmount;
         _scroll.CleanChilds();
-        List<DictionaryInfo.ItemType> types = new List<DictionaryInfo.ItemType>(4);
+        List<ItemType> types = new List<ItemType>(4);
 
         // The first item of each type gets the suitable mark; only the very first item in the list
         // starts selected. This matches the order built by GetItems, suitable items first.
@@ -384,7 +383,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
 
     private List<DictionaryInfo.Item> GetItemsFromObtainsList()
     {
-        Dictionary<DictionaryInfo.ItemType, long> resources = new Dictionary<DictionaryInfo.ItemType, long>();
+        Dictionary<ItemType, long> resources = new Dictionary<ItemType, long>();
         Dictionary<UnitId, DictionaryInfo.RecoveryUnitObtainsData> obtainsList = Data.Get<Dictionary<UnitId, DictionaryInfo.RecoveryUnitObtainsData>>("obtainsList");
 
         foreach (var obtains in obtainsList)
@@ -447,9 +446,9 @@ public abstract class ResourcesShopPanel : CaptionPanel
                 continue;
 
             ResourcePrice resourcePrice = (ResourcePrice)price;
-            DictionaryInfo.ItemType itemType = ConvertToItemType(resourcePrice.ResourceType);
+            ItemType itemType = ConvertToItemType(resourcePrice.ResourceType);
 
-            if (itemType != DictionaryInfo.ItemType.None)
+            if (itemType != ItemType.None)
             {
                 var resourceItems = GetResourceItems(itemType);
                 DictionaryInfo.Item item = DataHelper.FindSuitableItem(resourceItems,
@@ -474,7 +473,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
     /// Only shop items of the given type; combo-chance items appear only if the user already owns
     /// some. The result is sorted by Value ascending.
     /// </summary>
-    private List<DictionaryInfo.Item> GetResourceItems(DictionaryInfo.ItemType type)
+    private List<DictionaryInfo.Item> GetResourceItems(ItemType type)
     {
         var resourceItems = new List<DictionaryInfo.Item>();
         foreach (var pair in CoreBase.Game.Dictionary.Items)
@@ -485,7 +484,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
             if (!pair.Value.IsUseShop)
                 continue;
 
-            if (pair.Value.AccessType == DictionaryInfo.ItemAccessTypes.ByComboChances)
+            if (pair.Value.AccessType == ItemAccessTypes.ByComboChances)
             {
                 if (!CoreBase.Game.User.Items.ContainsKey(pair.Value.Id))
                     continue;
@@ -522,38 +521,38 @@ public abstract class ResourcesShopPanel : CaptionPanel
     /// <summary>
     /// Resources outside the five mapped ones become None, which callers skip.
     /// </summary>
-    private static DictionaryInfo.ItemType ConvertToItemType(ResourceType resourceType)
+    private static ItemType ConvertToItemType(ResourceType resourceType)
     {
         switch (resourceType)
         {
             case ResourceType.Food:
-                return DictionaryInfo.ItemType.Food;
+                return ItemType.Food;
             case ResourceType.Gold:
-                return DictionaryInfo.ItemType.Gold;
+                return ItemType.Gold;
             case ResourceType.Iron:
-                return DictionaryInfo.ItemType.Iron;
+                return ItemType.Iron;
             case ResourceType.Stone:
-                return DictionaryInfo.ItemType.Stone;
+                return ItemType.Stone;
             case ResourceType.Wood:
-                return DictionaryInfo.ItemType.Wood;
+                return ItemType.Wood;
             default:
-                return DictionaryInfo.ItemType.None;
+                return ItemType.None;
         }
     }
 
-    private static ResourceType ConvertToResourceType(DictionaryInfo.ItemType itemType)
+    private static ResourceType ConvertToResourceType(ItemType itemType)
     {
         switch (itemType)
         {
-            case DictionaryInfo.ItemType.Food:
+            case ItemType.Food:
                 return ResourceType.Food;
-            case DictionaryInfo.ItemType.Gold:
+            case ItemType.Gold:
                 return ResourceType.Gold;
-            case DictionaryInfo.ItemType.Iron:
+            case ItemType.Iron:
                 return ResourceType.Iron;
-            case DictionaryInfo.ItemType.Stone:
+            case ItemType.Stone:
                 return ResourceType.Stone;
-            case DictionaryInfo.ItemType.Wood:
+            case ItemType.Wood:
                 return ResourceType.Wood;
             default:
                 return ResourceType.None;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.SmartFox.Dictionary;
 
 /// <summary>
 /// Панель информации, который показывает за что отвечает конкретное здание.

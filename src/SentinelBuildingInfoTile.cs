@@ -1,5 +1,3 @@
-using BuildingInfo = Braredex.Vikings.SmartFox.Dictionary.BuildingInfo;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 using UnityEngine;

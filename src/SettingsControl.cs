@@ -1,4 +1,3 @@
-using Assets.Scripts.NGUIScripts.Dynamic.Controls.Settings;
 using EZData;
 using UnityEngine;
 

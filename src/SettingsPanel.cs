@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Dictionary;
-using BuildingInfo = Braredex.Vikings.SmartFox.Dictionary.BuildingInfo;
 
 public class SettingsPanel : CaptionPanel
 {

@@ -1,6 +1,5 @@
 using EZData;
 using UnityEngine;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 
 public class StatisticsTile : DynamicControl
 {

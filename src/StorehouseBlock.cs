@@ -5,6 +5,7 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using DictionaryInfo;
+using Material = DictionaryInfo.Material;
 
 /// <summary>
 /// One row per material and quality class; the count is the number held in that class.

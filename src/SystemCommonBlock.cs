@@ -1,5 +1,4 @@
 using UnityEngine;
-using Server = Braredex.Vikings.Server.API;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

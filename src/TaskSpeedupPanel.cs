@@ -1,6 +1,5 @@
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Game.Data;
 
 /// <summary>
 /// Speedup panel for a task queue entry selected by Data.QueueKey.
@@ -42,7 +41,7 @@ public class TaskSpeedupPanel : SpeedupPanel
 		CoreBase.Server.Task.SuccessSpeedUp -= TaskSuccessSpeedUp;
 	}
 
-	private void TaskSuccessSpeedUp(UpdateTypes type, Game.Data.TaskEventData data)
+	private void TaskSuccessSpeedUp(UpdateTypes type, global::Data.TaskEventData data)
 	{
 		UpdateScroll();
 	}

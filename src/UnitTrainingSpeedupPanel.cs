@@ -17,7 +17,7 @@ public class UnitTrainingSpeedupPanel : SpeedupPanel
 		get
 		{
             // Data is not null-checked here, so this panel needs data before any time query.
-            Game.Data.UnitData unitData = DataHelper.GetUnitQueueData(Data.CityId, Data.QueueKey);
+            global::Data.UnitData unitData = DataHelper.GetUnitQueueData(Data.CityId, Data.QueueKey);
 			
 			return unitData != null ? unitData.RemainingTime : 0;
 		}
@@ -41,7 +41,7 @@ public class UnitTrainingSpeedupPanel : SpeedupPanel
 			Created();
 	}
 
-	private void UnitsSuccessSpeedUp(UpdateTypes type, Game.Data.UnitEventData data)
+	private void UnitsSuccessSpeedUp(UpdateTypes type, global::Data.UnitEventData data)
 	{
 		UpdateScroll();
 	}

@@ -2,6 +2,7 @@ using EZData;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API;
+using Data;
 
 /// <summary>
 /// Offers to open an extra assault slot by spending an owned item or buying one with gold.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
-using Server = Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Player card for a system mail, showing either the mail's user or the current player when

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;
-using Server = Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Block for wonder and title notices with an icon, optional coordinates and, for title notices,
@@ -147,8 +147,8 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl
 	/// </summary>
 	protected virtual int GetIconX()
 	{
-		return this.System.SubType == Server.SystemMailType.DignityOccupationFinished 
-			 || this.System.SubType == Server.SystemMailType.DignityTransferFinished
+		return this.System.SubType == SystemMailType.DignityOccupationFinished 
+			 || this.System.SubType == SystemMailType.DignityTransferFinished
 			? -90 : 0;
 	}
 
@@ -167,32 +167,32 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl
 		base.CreateControls();
 		switch (this.System.SubType)
 		{
-			case Server.SystemMailType.NewWonderHasEmerging:
+			case SystemMailType.NewWonderHasEmerging:
 				Info = " [838181]" + (string)Language.Types_Of_System_Messages.Message[(int)this.System.SubType] + "[-] ";
 				break;
-			case Server.SystemMailType.WonderOccupationNotification:
-				Info = " [838181]" + (string)Language.Types_Of_System_Messages.Message[(int)this.System.SubType] + "[-] ";
-				PositionX = this.System.PositionX;
-				PositionY = this.System.PositionY;
-				break;
-			case Server.SystemMailType.WonderTransferNotification:
+			case SystemMailType.WonderOccupationNotification:
 				Info = " [838181]" + (string)Language.Types_Of_System_Messages.Message[(int)this.System.SubType] + "[-] ";
 				PositionX = this.System.PositionX;
 				PositionY = this.System.PositionY;
 				break;
-			case Server.SystemMailType.WonderTransferFailed:
+			case SystemMailType.WonderTransferNotification:
+				Info = " [838181]" + (string)Language.Types_Of_System_Messages.Message[(int)this.System.SubType] + "[-] ";
+				PositionX = this.System.PositionX;
+				PositionY = this.System.PositionY;
+				break;
+			case SystemMailType.WonderTransferFailed:
 				string state = Language.Locations_Dialog.Open;
 				// The state text starts as Open and is replaced when the wonder is blockaded or
 				// protected.
-				if (this.System.WonderState == Server.Dictionary.WonderLocationState.Blockaded) state = Language.Locations_Dialog.Siege;
-				if (this.System.WonderState == Server.Dictionary.WonderLocationState.Protected) state = Language.Locations_Dialog.UnderProtection;
+				if (this.System.WonderState == Dictionary.WonderLocationState.Blockaded) state = Language.Locations_Dialog.Siege;
+				if (this.System.WonderState == Dictionary.WonderLocationState.Protected) state = Language.Locations_Dialog.UnderProtection;
 				Info = " [838181]" + String.Format((string)Language.Types_Of_System_Messages.Message[(int)this.System.SubType],
 				                      "[c6c2c2]" + state + "[-]") + "[-] ";
 				break;
-			case Server.SystemMailType.DignityOccupationFinished:
+			case SystemMailType.DignityOccupationFinished:
 				Info = " [838181]" + (string)Language.Types_Of_System_Messages.Message[(int)this.System.SubType] + "[-]";
 				break;
-			case Server.SystemMailType.DignityTransferFinished:
+			case SystemMailType.DignityTransferFinished:
 				// This subtype uses fixed template 26 rather than indexing by subtype, and puts
 				// the title name indexed by DignityId into it.
 				Info = " [838181]" + String.Format(Language.Types_Of_System_Messages.Message[26].Value,
@@ -201,11 +201,11 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl
 		}
 		// Coordinates are only shown for the occupation and transfer notices, which are also the
 		// only ones that set PositionX and PositionY.
-		CoordsVisible = (this.System.SubType == Server.SystemMailType.WonderOccupationNotification)
-			|| (this.System.SubType == Server.SystemMailType.WonderTransferNotification);
+		CoordsVisible = (this.System.SubType == SystemMailType.WonderOccupationNotification)
+			|| (this.System.SubType == SystemMailType.WonderTransferNotification);
 		IconPosition = new Vector3(GetIconX(), GetIconY());
-		if (this.System.SubType != Server.SystemMailType.DignityOccupationFinished 
-			&& this.System.SubType != Server.SystemMailType.DignityTransferFinished)
+		if (this.System.SubType != SystemMailType.DignityOccupationFinished 
+			&& this.System.SubType != SystemMailType.DignityTransferFinished)
 		{
 			AvatarVisible = false;
 		}
@@ -216,10 +216,10 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl
 		}
 		// Title transfers show the title image; every other subtype shows the kingdom's wonder
 		// icon.
-		SetImage(IconProperty, this.System.SubType == Server.SystemMailType.DignityTransferFinished ?
+		SetImage(IconProperty, this.System.SubType == SystemMailType.DignityTransferFinished ?
 							  CoreBase.Game.Dictionary.Dignities[this.System.DignityId].Image:
 			                  GetWonderIcon());
-		DignityCornersVisible = this.System.SubType == Server.SystemMailType.DignityTransferFinished;
+		DignityCornersVisible = this.System.SubType == SystemMailType.DignityTransferFinished;
 		if (ContentTransform.Find("Effect") != null)
 		{
 			_effect = ContentTransform.Find("Effect").gameObject;
@@ -248,8 +248,8 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl
 		{
 			// Width comes from the base class's measured size; the height repeats the 350/312
 			// choice made for PrefabHeight.
-			return new Point(base.PreferableSize.X, ((this.System.SubType == Server.SystemMailType.WonderOccupationNotification)
-				|| (this.System.SubType == Server.SystemMailType.WonderTransferNotification)) ? 350 : 312);
+			return new Point(base.PreferableSize.X, ((this.System.SubType == SystemMailType.WonderOccupationNotification)
+				|| (this.System.SubType == SystemMailType.WonderTransferNotification)) ? 350 : 312);
 		}
 	}
 	#endregion // Overrides

@@ -2,6 +2,7 @@ using System;
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Base block for choosing whether the city's hero (or its phantom) goes with an army; subclasses

@@ -3,6 +3,7 @@ using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Data;
 
 public class WorldSendUnitsPanel : CaptionPanel
 {

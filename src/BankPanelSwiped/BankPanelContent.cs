@@ -3,11 +3,9 @@ using Data;
 using EZData;
 using BankPanelSwiped;
 using Braredex.Vikings.Server.API.Dictionary;
-using Game.UI;
 
 namespace BankPanelSwiped
 {
-	using Game.UI.Controls;
 	using UnityEngine;
 
 	/// <summary>

@@ -4,7 +4,6 @@ namespace BankPanelSwiped
 {
 	using Data;
 	using EZData;
-	using Game.UI.Controls;
 
 	/// <summary>
 	/// Refresh button with a countdown; the static event keeps every open instance in sync when

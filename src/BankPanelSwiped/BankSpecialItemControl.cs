@@ -3,8 +3,6 @@ using EZData;
 
 namespace BankPanelSwiped
 {
-	using Game.UI.Dialogs;
-	using Game.UI.Controls;
 	using UnityEngine;
 
 	/// <summary>

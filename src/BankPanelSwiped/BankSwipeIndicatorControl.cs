@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace BankPanelSwiped
 {
-	using Game.UI.Controls;
 
 	/// <summary>
 	/// Row of page dots, one per carousel item; the dots are only rebuilt when the count changes.

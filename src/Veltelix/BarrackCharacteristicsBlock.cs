@@ -1,6 +1,5 @@
 using System;
 using Data;
-using Common;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using NguiWidget = NGUI.Meshing.NguiWidget;

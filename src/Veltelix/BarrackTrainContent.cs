@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using Common;
 
 namespace Veltelix
 {

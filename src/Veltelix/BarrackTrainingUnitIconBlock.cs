@@ -1,4 +1,3 @@
-using Common;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

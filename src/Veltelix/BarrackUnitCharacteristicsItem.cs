@@ -1,5 +1,4 @@
 using System.Security.Policy;
-using Common;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 

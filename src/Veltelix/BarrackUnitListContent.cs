@@ -1,5 +1,4 @@
 using NguiWidget = NGUI.Meshing.NguiWidget;
-using Common;
 using UnityEngine;
 
 namespace Veltelix

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DictionaryInfo;
-using Game.ConstantParameters;
 using UnityEngine;
 
 namespace Veltelix

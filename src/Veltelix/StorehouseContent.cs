@@ -1,4 +1,3 @@
-using Common;
 using NguiWidget = NGUI.Meshing.NguiWidget;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Data;
 using UnityEngine;
-using Common;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using ResourceController = NGUI.Meshing.ResourceController;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Common;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

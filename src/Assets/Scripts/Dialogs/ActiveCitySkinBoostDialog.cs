@@ -1,4 +1,3 @@
-using Ngui.gui.Menus;
 
 namespace Assets.Scripts.Dialogs
 {
