@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Data;
 
 using UnityEngine;
+using static Language;
 
 /// <summary>
 /// Mirrors server-side clan state into User and re-raises each change as a local event; the

@@ -1,4 +1,5 @@
 using EZData;
+using static Language;
 
 /// <summary>
 /// Bottom bar of the block list; it only tracks counts, and the owner decides which rows are

@@ -1,5 +1,6 @@
 using EZData;
 using Data;
+using static Language;
 
 /// <summary>
 /// One row of the block list, with a checkbox that reports changes to the owner.

@@ -1,6 +1,7 @@
 using System;
 using EZData;
 using UnityEngine;
+using static Language;
 
 /// <summary>
 /// Timer panel base with cancel, speed-up, free speed-up and help buttons; subclasses refresh the

@@ -5,6 +5,7 @@ using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
+using static Language;
 
 public abstract class UpPanel : OutdoorMapControl
 {
