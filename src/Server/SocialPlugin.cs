@@ -4,7 +4,6 @@ namespace Server {
 	using Braredex.Vikings.Server.API;
 
 	using Data.Social;
-	using UserData = Data.Social.UserData;
 
 	/// <summary>
 	/// Sends link, restore, confirm and unlink requests for outside sign-in services, and forwards
