@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
 
