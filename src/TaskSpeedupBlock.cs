@@ -1,7 +1,6 @@
 using System;
 using Data;
-using Plarium.Vikings.Server.API.DTO;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using XSpot;
 
 using Data.Quests;

@@ -38,6 +38,9 @@ public class UIWidget : UIRect
 	public bool mIgnoreRect = false;
 
 	public bool autoResizeBoxCollider = false;
+
+	/// <summary>Whether a list may give this widget a UIDragScrollView.</summary>
+	public bool mAllowAddDragScrollView = true;
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
 	public float aspectRatio = 1f;
 
@@ -95,6 +98,16 @@ public class UIWidget : UIRect
 		set { mColor.a = value; }
 	}
 
+	/// <summary>Depth used to pick the widget under a tap: the panel's depth counts above the widget's.</summary>
+	public int raycastDepth
+	{
+		get
+		{
+			UIPanel p = panel;
+			return p != null ? mDepth + p.depth * 1000 : mDepth;
+		}
+	}
+
 	public Pivot pivot
 	{
 		get { return mPivot; }
@@ -110,6 +123,11 @@ public class UIWidget : UIRect
 	{
 		get { return mDrawRegion; }
 		set { mDrawRegion = value; }
+	}
+
+	public bool hasBoxCollider
+	{
+		get { return GetComponent<BoxCollider>() != null; }
 	}
 
 	public bool isVisible
