@@ -122,6 +122,26 @@ public class AssetsLoader<T> : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Load as a coroutine: it ends once callback has had the asset (null when the load failed).
+    /// A path Load would not start ends at once, without a callback.
+    /// </summary>
+    public IEnumerator LoadAsset(string bundlePath, Action<T> callback)
+    {
+        if (Bundles.Files == null || String.IsNullOrEmpty(bundlePath))
+            yield break;
+
+        var done = false;
+        Load(new LoadWaiter<T> { Preload = false, sender = this, Callback = asset =>
+        {
+            done = true;
+            if (callback != null)
+                callback(asset);
+        } }, bundlePath);
+        while (!done)
+            yield return null;
+    }
+
     public void UnloadAsset(string bundlePath)
     {
         UnloadAsset(bundlePath, UnloadType.Normal);
