@@ -4,8 +4,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+<<<<<<< HEAD
 using Braredex.Vikings.Server.Packets.Ports.WorldResponse;
 using Braredex.Vikings.Server.Packets.Ports.WorldResponse.MissionMap;
+=======
+>>>>>>> helpers
 using UnityEngine;
 using Ionic;
 using Ionic.Zlib;
