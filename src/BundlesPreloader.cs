@@ -4,11 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-<<<<<<< HEAD
-using Braredex.Vikings.Server.Packets.Ports.WorldResponse;
-using Braredex.Vikings.Server.Packets.Ports.WorldResponse.MissionMap;
-=======
->>>>>>> helpers
 using UnityEngine;
 using Ionic;
 using Ionic.Zlib;
