@@ -1,4 +1,3 @@
-using Braredex.Vikings.GameCore.Plugin;
 using System.Collections.Generic;
 using Server;
 

@@ -4,14 +4,8 @@ using System.Linq;
 using System.Collections;
 using Braredex.Vikings.Server.API;
 using Data;
-using Server.Exceptions;
-using Server.Requests;
-using Server.Configs;
 using Braredex.Vikings.Server.API.Dictionary;
 using DignityId = Braredex.Vikings.Server.API.Dictionary.DignityId;
-using Server.Map;
-using Server.Entities;
-using Server.Battle;
 
 namespace Server
 {

@@ -1,4 +1,3 @@
-using Braredex.Vikings.Server.API;
 using Data;
 
 namespace Server

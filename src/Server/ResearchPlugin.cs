@@ -1,6 +1,5 @@
 namespace Server {
 	using Data;
-	using MiniJSON;
 	using Braredex.Vikings.Server.API;
 	using Braredex.Vikings.Server.API.Dictionary;
 

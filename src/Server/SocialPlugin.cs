@@ -3,7 +3,7 @@ namespace Server {
 	using Data;
 	using Braredex.Vikings.Server.API;
 
-	using MiniJSON;
+	using UserData = Data.Social.UserData;
 	using Data.Social;
 
 	/// <summary>

@@ -1,5 +1,4 @@
 namespace Server {
-	using MiniJSON;
 	using Braredex.Vikings.Server.API.Dictionary;
 	using Data;
 

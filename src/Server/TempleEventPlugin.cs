@@ -1,7 +1,5 @@
 namespace Server {
 	using Data;
-	using MiniJSON;
-	using Utils;
 
 	/// <summary>
 	/// Takes the server controller but registers no listeners and has no members.

@@ -1,7 +1,6 @@
 namespace Server {
 	using System.Collections.Generic;
 	using Data;
-	using MiniJSON;
 	using Braredex.Vikings.Server.API.Dictionary;
 
 	/// <summary>

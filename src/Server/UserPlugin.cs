@@ -1,11 +1,8 @@
-using Braredex.Vikings.GameCore;
 using Braredex.Vikings.Server.API.Model;
 
 using SimpleJson;
 
 using UnityEngine;
-using Braredex.Vikings.GameCore.Plugin;
-using Braredex.Vikings.GameCore.View.Forge;
 using Data;
 
 namespace Server
