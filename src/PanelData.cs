@@ -36,6 +36,19 @@ public class PanelData
 		return default(T);
 	}
 
+	/// <summary>
+	/// The given default when the key is absent or holds a value of another type.
+	/// </summary>
+	public T Get<T>(string key, T defaultValue)
+	{
+		object value;
+		if (_dynamics.TryGetValue(key, out value) && value is T) {
+			return (T)value;
+		}
+
+		return defaultValue;
+	}
+
 	public bool Contain(string key)
 	{
 		return _dynamics.ContainsKey(key);
