@@ -1,4 +1,4 @@
-using CoreBase.Game;
+using Braredex.Vikings.Server.API.Dictionary;
 
 
 /// <summary>

@@ -1,12 +1,11 @@
 using System.Collections;
-using CoreBase;
 using Data;
 using EZData;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Language;
 using MovementEffects;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 using UI;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
-using Plarium.Vikings.Server.API;
-using Plarium.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -712,7 +712,7 @@ public class WorldSendUnitsPanel : CaptionPanel
         else
         {
             message =
-            String.Format(Language.Message.Warnings[(int)UserWarning.NoToMuchUnitsForBoss],
+            String.Format(Language.Message.Warnings[(int)UserWarning.NoToMuchUnitsForBoss - 1000],
                 _helper.FormatUnitsNumber(Helper.FormatNumberWithSeparator(maxUnits)));
         }
         PanelManager.OpenAlertDialog(

@@ -7,7 +7,6 @@ using Data;
 using Server.Exceptions;
 using Server.Requests;
 using Server.Configs;
-using Braredex.Vikings.Server.API.Dictionary.Rewards;
 using Braredex.Vikings.Server.API.Dictionary;
 using DignityId = Braredex.Vikings.Server.API.Dictionary.DignityId;
 using Server.Map;
