@@ -1,0 +1,5 @@
+/// <summary>Lays out an item line again when its rect changes.</summary>
+public interface IBaseItemHelper
+{
+    void RectChange(BaseItem item);
+}

@@ -1,0 +1,5 @@
+/// <summary>How a boost item shows its count.</summary>
+public interface IBoostItemHelper
+{
+    string GetItemCount(int itemCount);
+}
