@@ -3,6 +3,7 @@ using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 using Space.Unity;
 using TypeConverter = Space.Unity.TypeConverter;
+using NetworkManager;
 
 /// <summary>
 /// Base for tutorial advisors: a subclass subscribes its own steps to these protected events,

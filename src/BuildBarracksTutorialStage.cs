@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DictionaryInfo;
+using NetworkManager;
 
 /// <summary>
 /// Quest 5 stage: opens the quest, builds a Barracks on a residential slot, speeds it up for free

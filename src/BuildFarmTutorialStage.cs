@@ -1,6 +1,7 @@
 using UnityEngine;
 using DictionaryInfo;
 using System.Collections.Generic;
+using NetworkManager;
 
 /// <summary>
 /// Quest 1 stage: greeting, building a farm on a resource slot, the free boost, then the reward and

@@ -4,6 +4,7 @@ using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 using Enumerable = System.Linq.Enumerable;
+using NetworkManager;
 
 /// <summary>
 /// Guides one upgrade step of a building type to BuildingMultiUpgradeQuest.BuildingLevel. It only

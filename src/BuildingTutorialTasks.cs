@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Data;
 using UnityEngine;
+using NetworkManager;
 
 /// <summary>
 /// Tutorial stage for quest 2: take the quest, build a lumber mill in an empty resource slot, speed

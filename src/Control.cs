@@ -5,6 +5,8 @@ public abstract class Control : EZData.Context
 {
 	public static Action PanelClose;
 
+	protected static Game Game { get { return CoreBase.Game; } }
+
 	public event EmptyHandler VisibleChanged;
 
 	private readonly Property<bool> _privateVisibleProperty = new Property<bool>();

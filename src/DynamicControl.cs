@@ -8,6 +8,8 @@ public class DynamicControl : EZData.Context
     public const string DefaultResourcePath     = "GUI/Dynamics";
     public const string DefaultPrefabPath       = "Controls";
 
+    protected static Game Game { get { return CoreBase.Game; } }
+
     private UIWidget _instanceWidget;
     private UIPanel _instancePanel;
     private UIWidget _contentTransformWidget;

@@ -1,3 +1,4 @@
+using Data;
 
 /// <summary>
 /// Maintenance dialog. It shows the countdown when alert_time is present, otherwise the gift when

@@ -12,6 +12,7 @@ using GooglePlayGames;
 using Social;
 using Firebase;
 using Firebase.Analytics;
+using NetworkManager;
 
 public class Game : MonoBehaviour
 {

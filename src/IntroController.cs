@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using NetworkManager;
 
 
 public class IntroController : MonoBehaviour

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
+using NetworkManager;
 
 public static class IntroManager 
 {

@@ -1,6 +1,7 @@
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
+using NetworkManager;
 
 /// <summary>
 /// Tutorial stage that walks the player from the quest list through starting an ArmyTactic

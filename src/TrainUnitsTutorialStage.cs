@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
+using NetworkManager;
 
 /// <summary>
 /// Tutorial stage that walks the player through training Legionists in the Barracks, speeding up

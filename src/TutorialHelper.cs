@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
+using NetworkManager;
 
 public static class TutorialHelper
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using NetworkManager;
     
 /// <summary>
 /// Singleton driver of the onboarding chain: it owns the ordered stage list, relays game events to

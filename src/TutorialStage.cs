@@ -1,3 +1,4 @@
+using NetworkManager;
 /// <summary>
 /// Base onboarding step keyed to one quest. Active runs the task steps, Completed runs the reward
 /// steps, and Closed is skipped.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using NetworkManager;
 
 /// <summary>
 /// Mail-report step: points the player to the mail button and the reports tab, then to a new

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using NetworkManager;
 
 /// <summary>
 /// Final step: grants the VIP gift by closing its quest, highlights the VIP dialog's close button,
