@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Data;
 
 /// <summary>
 /// Mirrors server assault events into the current city's assault map and re-raises them locally.

@@ -1,6 +1,7 @@
 using Data;
 using UnityEngine;
 using EZData;
+using Assets.Scripts.Dialogs;
 /// <summary>
 /// Row for the boosted-skin reward of a special offer; tapping its info button opens the skin's own
 /// dialog instead of a hint.

@@ -12,6 +12,7 @@ using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 using System.Linq;
+using Data;
 
 /// <summary>
 /// Barrack block that trains the unit in Data "unitId" for resources or premium currency, with a

@@ -2,6 +2,7 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 using LocationType = Braredex.Vikings.Server.API.Dictionary.LocationType;
+using Data;
 
 /// <summary>
 /// One bookmark row in the list, with edit, delete and go (or add-to-mail) actions and a kingdom

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 
 /// <summary>
 /// Command centre tab with two blocks: the player's own forces and reinforcements received, each

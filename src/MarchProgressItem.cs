@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
+using Data;
 
 /// <summary>
 /// Progress entry for a troop march; marches tied to an assault track assault changes to keep their

@@ -4,6 +4,7 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Panel of running timers fed by the game managers' queue events; each Add or Update re-sorts the

@@ -1,5 +1,6 @@
 using Data;
 using EZData;
+using Assets.Scripts.Dialogs;
 
 namespace BankPanelSwiped
 {

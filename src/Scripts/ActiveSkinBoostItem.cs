@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 using Braredex.Vikings.Server.API.Dictionary;
+using Assets.Scripts.Dialogs;
 
 namespace Scripts
 {
