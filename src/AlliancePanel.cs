@@ -13,6 +13,35 @@ public class AlliancePanel : CaptionPanel
 {
     private TabControl _tabs;
 
+    /// <summary>
+    /// Ids of the clan menu entries: AllianceMenuBlockControl takes one as its Type, and the tabs'
+    /// BlockSelectedHandler cases and AllianceMarketMainMenuPanelContent use the same numbers.
+    /// </summary>
+    public static class MenuListType
+    {
+        public const int CHARTER = 0;
+        public const int WALL_WITH_POSTS = 2;
+        public const int STATISTICS = 3;
+        public const int BATTLES = 4;
+        public const int ALLIANCE_GIFTS = 5;
+        public const int HELPS = 6;
+        public const int ALLIANCE_STORE = 7;
+        public const int ARMY_TRAINING = 8;
+        public const int SMS_TO_ALL = 9;
+        public const int LEAVE_ALLIANCE = 10;
+        public const int ABOUT_DRAFTS = 11;
+        public const int ENTRY_REQUESTS = 12;
+        public const int INVITES_SENT = 13;
+        public const int CHANGE_NAME = 14;
+        public const int CHANGE_EMBLEM = 15;
+        public const int CHANGE_DESCRIPTION = 16;
+        public const int TRANSFER_LEADERSHIP = 17;
+        public const int DISBAND_ALLIANCE = 18;
+        public const int STORE = 19;
+        public const int CATALOGUE = 20;
+        public const int HISTORY = 21;
+    }
+
     public AlliancePanel()
     {
     }

@@ -26,7 +26,8 @@ public class BonusBlockItem : DynamicControl
         Percentage,
         Km,
         General,
-        Text
+        Text,
+        FromSeconds
     }
 
     public override Point PreferableSize

@@ -10,6 +10,16 @@ public class BuildingPanelHelper
 
 public class BuildingPanel : CaptionPanel
 {
+	/// <summary>
+	/// Tab indexes of the forge's panel, in the order BuildingContent creates them.
+	/// </summary>
+	public enum PanelTab
+	{
+		Info,
+		Combine,
+		Craft
+	}
+
 	private BuildingContent _buildingContent;
 	private BuildingPanelHelper _helper;
 

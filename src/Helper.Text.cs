@@ -62,7 +62,7 @@ public static partial class Helper
     /// <summary>
     /// A map position as the player reads it, "X:12 Y:34"; with the kingdom, "K:1 X:12 Y:34".
     /// </summary>
-    public static string CoordToUIString(Point point, bool withKingdom = false)
+    public static string CoordToUIString(this Point point, bool withKingdom = false)
     {
         if (point == null)
             return string.Empty;

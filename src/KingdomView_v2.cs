@@ -786,7 +786,7 @@ public class KingdomView_v2 : MapView
                 else
                 {
                     b.Init(p.X, p.Y, CurrentKingdomId, CurrentKingdomSkin);
-                    blocksToRequest.Add(new Point(b.X, b.Y, CurrentKingdomId));
+                    blocksToRequest.Add(new Point(b.SX, b.SY, CurrentKingdomId));
                 }
             }
 

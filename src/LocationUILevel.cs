@@ -17,6 +17,7 @@ public class LocationUILevel : MonoBehaviour
 	[Flags]
 	public enum IconType
 	{
+		Empty = 0,
 		Me = 1,
 		Ally = 2,
 		Enemy = 4,

@@ -478,7 +478,7 @@ public class WorldKingdomsBattleBlock : WorldLocationDescriptionBlock {
     private IEnumerator ShowLocationCoroutine() {
         // Does nothing when a request is already pending or another screen animation is running,
         // so animations never overlap.
-        if (_waitingForUse || Ngui.gui.Common.ChangeScreenState != Ngui.gui.Common.AnimationStates.AnimationStop) yield break;
+        if (_waitingForUse || Ngui.gui.Common.ChangeScreenState != ChangeScreenState.Idle) yield break;
         yield return ViewSwitcher.Instance.ShowChangeScreenAnimation();
     }
     private IEnumerator HideCloudsCoroutine() {

@@ -93,7 +93,7 @@ public class WorldMonsterDenLocationMaterialsBlock : DialogControl
         this._items = new Dictionary<int, MonsterItem>();
 
         // The layout type must be set before children are added so they are arranged in a row.
-        this._layoutType = DialogControl.LayoutType.Horizontal;
+        this._layoutType = LayoutType.Horizontal;
 
         for (var i = 0; i < location.Data.MonsterPresents.Count; i++)
         {

@@ -13,13 +13,13 @@ namespace Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems
 
         public ReportBonusValue? GetValue(ReportBonus.Side side)
         {
-            // Attacker maps to Self, and every other side maps to Enemy.
-            return side == ReportBonus.Side.Attacker ? SelfValue : EnemyValue;
+            // Self reads SelfValue, and every other side reads EnemyValue.
+            return side == ReportBonus.Side.Self ? SelfValue : EnemyValue;
         }
 
         public void AddValue(ReportBonus.Side side, float value, ReportBonusValueType type)
         {
-            if (side == ReportBonus.Side.Attacker)
+            if (side == ReportBonus.Side.Self)
             {
                 // A missing value starts from default, which has type Undefined, so the first
                 // append just sets it. The copy is stored back because the struct is mutable.
