@@ -12,7 +12,7 @@ public class BillingStatistics
 
 	private static string[] lastTriggerIds;
 
-	public static void SetTriggerType(Braredex.Vikings.Server.API.TriggerType type, string[] triggerTypeIds)
+	public static void SetTriggerType(Braredex.Vikings.Server.API.TriggerType type, params string[] triggerTypeIds)
 	{
 		lastTriggerType = type;
 		lastTriggerIds = triggerTypeIds;
@@ -34,7 +34,7 @@ public class BillingStatistics
 	/// Starts a new transaction id before reporting, so the bank window and purchase events that
 	/// follow share this id.
 	/// </summary>
-	public static void DepositTriggerEvent(Braredex.Vikings.Server.API.TriggerType type, string[] triggerTypeIds)
+	public static void DepositTriggerEvent(Braredex.Vikings.Server.API.TriggerType type, params string[] triggerTypeIds)
 	{
 		InAppBilling.GenerateNewTransactionId();
 		CoreBase.Server.Bank.DepositTrigger(InAppBilling.GetTransactionId(), (int)type, triggerTypeIds);

@@ -2335,7 +2335,7 @@ public static class DataHelper
         return null;
     }
 
-    public static bool CanShowMarchValue(MarchBaseData march, int watchTowerLevel)
+    public static bool CanShowMarchValue(MarchBaseData march, int watchTowerLevel = 0)
     {
         if (march is MarchData)
         {

@@ -594,7 +594,7 @@ public class DynamicControl : EZData.Context
         return null;
     }
 
-    public virtual void LockUpdate(bool lockUpdate)
+    public virtual void LockUpdate(bool lockUpdate = true)
     {
         var panel = ParentPanel;
         if (panel != null)

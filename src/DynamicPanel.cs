@@ -150,7 +150,7 @@ public abstract class DynamicPanel : DynamicControl
 	/// Lock calls nest: Update runs only when the counter returns to zero, so each lock needs
 	/// exactly one matching unlock.
 	/// </summary>
-	public override void LockUpdate(bool lockUpdate)
+	public override void LockUpdate(bool lockUpdate = true)
 	{
 		_lockCounter += (lockUpdate) ? 1 : -1;
 

@@ -95,7 +95,7 @@ public class HintControl
 		Targets.Add(id, hintTarget);
 	}
 
-	public void UnregisterTarget(int id)
+	public void UnregisterTarget(int id = 0)
 	{
 		if (!Targets.ContainsKey(id))
 		{

@@ -42,7 +42,7 @@ public class ScrollableTabControl : TabControl {
     /// Each page goes into the swipe list and gets a button; the tabs strip has to exist first, or
     /// nothing is added and null comes back.
     /// </summary>
-    public override TabButton AddTab(DynamicControl tab, string spriteIcon, string tabPrefab = null) {
+    public override TabButton AddTab(DynamicControl tab, string spriteIcon = "", string tabPrefab = null) {
         if (_tabsControl == null) {
             CoreBase.LogError("Before adding tab add TabControl to parent");
             return null;

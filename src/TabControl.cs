@@ -161,7 +161,7 @@ public class TabControl : DynamicControl
 	/// <param name="tab">The tab.</param>
 	/// <param name="tabPrefab">The tab prefab.</param>
 	/// <returns></returns>
-	public virtual TabButton AddTab(DynamicControl tab, string spriteIcon, string tabPrefab = null)
+	public virtual TabButton AddTab(DynamicControl tab, string spriteIcon = "", string tabPrefab = null)
 	{
 		// Tabs can only be added once this control is created and its header strip exists;
 		// otherwise an error is logged and null returned.

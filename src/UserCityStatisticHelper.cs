@@ -30,7 +30,7 @@ public class UserCityStatisticHelper : ICityStatisticHelper
         return value;
     }
 
-    public double StatisticValue(StatisticType statisticType, DetailTownStatisticsGroup group, string caption, ValueInfo valueInfo, double headValue, bool plus = true)
+    public double StatisticValue(StatisticType statisticType, DetailTownStatisticsGroup group, string caption, ValueInfo valueInfo, double headValue = 0, bool plus = true)
     {
         double value = GetStatisticValue(statisticType);
         return StatisticItemHelper.CreateValue(group, caption, value, valueInfo, headValue, plus);
