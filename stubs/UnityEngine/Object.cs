@@ -42,19 +42,23 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
         // Destroy: the object goes at the end of the frame (after the optional delay).
-        public static void Destroy(Object obj, float t = 0f)
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+        public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj) || obj.DestroyPending) return;
             EngineHost.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
+        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {
             if (IsNull(obj)) return;
             EngineHost.DestroyNow(obj);
         }
 
-        public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 
         public static void DontDestroyOnLoad(Object target) { }
 

@@ -11,6 +11,7 @@ namespace UnityEngine
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
         public bool useLightProbes { get; set; }
+        public Rendering.LightProbeUsage lightProbeUsage { get; set; }
         public bool receiveShadows { get; set; }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
@@ -65,4 +66,6 @@ namespace UnityEngine
 namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+
+    public enum LightProbeUsage { Off = 0, BlendProbes = 1 }
 }
