@@ -277,17 +277,14 @@ namespace UnityEngine
             root.name = sourceRoot.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Value is Component && !(pair.Value is Transform)) Remap(pair.Value, map);
-            if (parent != null)
+            // Without a parent the copy stands where the original stands in the world; under a parent it keeps
+            // the original's local values, or its world place when asked to.
+            var t = root.transform;
+            if (parent != null) t.AttachTo(parent);
+            if (parent == null || worldPositionStays)
             {
-                var t = root.transform;
-                var pos = sourceRoot.transform.position;
-                var rot = sourceRoot.transform.rotation;
-                t.AttachTo(parent);
-                if (worldPositionStays)
-                {
-                    t.position = pos;
-                    t.rotation = rot;
-                }
+                t.position = sourceRoot.transform.position;
+                t.rotation = sourceRoot.transform.rotation;
             }
             root.SetActiveSelf(sourceRoot.activeSelf);
             if (root.activeInHierarchy) Activate(root);
