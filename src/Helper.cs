@@ -96,6 +96,14 @@ public static partial class Helper
         }
     }
 
+    /// <summary>
+    /// True while a call made under the given name is still pending.
+    /// </summary>
+    public static bool IsWaitCoroutine(object name)
+    {
+        return name != null && _pendingCalls.Exists(call => Equals(call.Key, name));
+    }
+
     private static void AddPendingCall(PendingCall call)
     {
         if (call.Action == null)
