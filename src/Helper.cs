@@ -150,27 +150,59 @@ public static partial class Helper
     /// </summary>
     public static string FormatNumberWithSeparator(this double value, string thousandsSeparator = " ", bool hundredths = false)
     {
-        var rounded = Math.Round(value, hundredths ? 2 : 0, MidpointRounding.AwayFromZero);
+        return FormatNumber(value, thousandsSeparator, hundredths ? 2 : 0, true);
+    }
+
+    public static string FormatNumberWithSeparator(this float value, string thousandsSeparator = " ", bool hundredths = false)
+    {
+        return FormatNumber(value, thousandsSeparator, hundredths ? 2 : 0, true);
+    }
+
+    // Whole numbers have their own forms, so that a large count is not rounded through a float.
+    public static string FormatNumberWithSeparator(this long value, string thousandsSeparator = " ", bool hundredths = false)
+    {
+        return FormatNumber(value, thousandsSeparator, hundredths ? 2 : 0, true);
+    }
+
+    public static string FormatNumberWithSeparator(this int value, string thousandsSeparator = " ", bool hundredths = false)
+    {
+        return FormatNumber(value, thousandsSeparator, hundredths ? 2 : 0, true);
+    }
+
+    /// <summary>
+    /// The number with its thousands grouped and the given count of decimals, e.g. 1234.5 with 2
+    /// gives "1 234.50".
+    /// </summary>
+    public static string FormatNumberWithSeparator(this double value, int decimals)
+    {
+        return FormatNumber(value, " ", Math.Max(0, decimals), false);
+    }
+
+    private static string FormatNumber(double value, string thousandsSeparator, int decimals, bool trimZeros)
+    {
+        var rounded = Math.Round(value, decimals, MidpointRounding.AwayFromZero);
         var negative = rounded < 0;
         rounded = Math.Abs(rounded);
         var whole = Math.Floor(rounded);
 
         var digits = whole.ToString("0", CultureInfo.InvariantCulture);
         var result = new StringBuilder();
+        if (negative)
+            result.Append('-');
         for (var i = 0; i < digits.Length; i++)
         {
             if (i > 0 && (digits.Length - i) % 3 == 0)
                 result.Append(thousandsSeparator);
             result.Append(digits[i]);
         }
-        if (hundredths)
+        if (decimals > 0)
         {
-            var fraction = (rounded - whole).ToString("0.##", CultureInfo.InvariantCulture);
+            var format = "0." + new string(trimZeros ? '#' : '0', decimals);
+            var fraction = (rounded - whole).ToString(format, CultureInfo.InvariantCulture);
+            // The fraction is written as "0.5" and appended without its "0".
             if (fraction.Length > 1)
                 result.Append(fraction.Substring(1));
         }
-        if (negative)
-            result.Insert(0, '-');
         return result.ToString();
     }
 
