@@ -1,6 +1,4 @@
-/// <summary>
-/// The skin's size of an ArmyBaseBlock (Veltelix.ArmyBaseBlockHelper).
-/// </summary>
+/// <summary>The size of an army block.</summary>
 public interface IArmyBaseBlockHelper
 {
     Point GetPreferableSize(ArmyBaseBlock block);

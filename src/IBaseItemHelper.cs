@@ -1,6 +1,4 @@
-/// <summary>
-/// A skin's change of a BaseItem's rectangle; src/ holds no implementation, so IoCSetup gives null.
-/// </summary>
+/// <summary>Lays out an item line again when its rect changes.</summary>
 public interface IBaseItemHelper
 {
     void RectChange(BaseItem item);

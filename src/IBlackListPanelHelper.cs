@@ -1,6 +1,4 @@
-/// <summary>
-/// A skin's part of BlackListPanel's layout; src/ holds no implementation, so IoCSetup gives null.
-/// </summary>
+/// <summary>The spacing and top control of the blacklist panel.</summary>
 public interface IBlackListPanelHelper
 {
     void BackTopSpacing(DynamicControl back);

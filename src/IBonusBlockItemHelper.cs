@@ -1,6 +1,4 @@
-/// <summary>
-/// The skin's colours, signs and size of a BonusBlockItem (Veltelix.BonusBlockItemHelper).
-/// </summary>
+/// <summary>Colours, signs and size of a bonus line.</summary>
 public interface IBonusBlockItemHelper
 {
     string DefaultColor { get; }

@@ -1,6 +1,4 @@
-/// <summary>
-/// The skin's count text of a boost item (Veltelix.BoostItemHelper).
-/// </summary>
+/// <summary>How a boost item shows its count.</summary>
 public interface IBoostItemHelper
 {
     string GetItemCount(int itemCount);

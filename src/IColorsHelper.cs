@@ -1,7 +1,4 @@
-/// <summary>
-/// The NGUI colour tags ([rrggbb]) of the item qualities, put before a label's text. IoCSetup
-/// resolves it to Veltelix.ColorsHelper.
-/// </summary>
+/// <summary>The NGUI colour codes of the item qualities.</summary>
 public interface IColorsHelper
 {
     string GetSimpleColor();

@@ -1,7 +1,4 @@
-/// <summary>
-/// A skin's base heights of MailInputFieldControl; src/ holds no implementation, so IoCSetup gives
-/// null and the control keeps its own heights.
-/// </summary>
+/// <summary>The base heights the mail input field grows from.</summary>
 public interface IMailInputFieldControlHelper
 {
     int BackgroundBaseHeight();

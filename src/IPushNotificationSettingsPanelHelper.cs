@@ -1,7 +1,4 @@
-/// <summary>
-/// A skin's part of PushNotificationSettingsPanel's layout; src/ holds no implementation, so
-/// IoCSetup gives null.
-/// </summary>
+/// <summary>The background and separators of the push notification settings.</summary>
 public interface IPushNotificationSettingsPanelHelper
 {
     DynamicControl AddBackground(DynamicControl panel);

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// The skin's part of QuestListPanel's layout and its icons (Veltelix.QuestListPanelHelper).
-/// </summary>
+/// <summary>The layout of the quest list and the icons of its categories.</summary>
 public interface IQuestListPanelHelper
 {
     void AddTopBorder(DynamicControl layout);

@@ -1,6 +1,4 @@
-/// <summary>
-/// The skin's part of QuestPanel's layout (Veltelix.QuestPanelHelper).
-/// </summary>
+/// <summary>The borders, spacing and description block of the quest panel.</summary>
 public interface IQuestPanelHelper
 {
     void AddTopBorder(DynamicControl layout);

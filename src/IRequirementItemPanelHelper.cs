@@ -1,6 +1,4 @@
-/// <summary>
-/// The skin's part of RequirementItemPanel's layout (Veltelix.RequirementItemPanelHelper).
-/// </summary>
+/// <summary>The top border of the requirement item panel.</summary>
 public interface IRequirementItemPanelHelper
 {
     void AddTopBorder(DynamicControl bg);

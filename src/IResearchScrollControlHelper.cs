@@ -1,6 +1,4 @@
-/// <summary>
-/// A skin's part of ResearchScrollControl's Awake, Start and Update; src/ holds no implementation, so IoCSetup gives null.
-/// </summary>
+/// <summary>Drives the research scroll through the MonoBehaviour's Awake, Start and Update.</summary>
 public interface IResearchScrollControlHelper
 {
     void Awake(ResearchScrollControl control);

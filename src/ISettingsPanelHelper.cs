@@ -1,6 +1,4 @@
-/// <summary>
-/// The skin's part of SettingsPanel's layout (Veltelix.SettingsPanelHelper).
-/// </summary>
+/// <summary>The borders and spacing of the settings panel, which a skin lays out its own way.</summary>
 public interface ISettingsPanelHelper
 {
     void AddTopBorder(DynamicControl layout);

@@ -1,7 +1,4 @@
-/// <summary>
-/// The skin's part of WorldSendUnitsPanel's layout and its unit numbers
-/// (Veltelix.WorldSendUnitsPanelHelper).
-/// </summary>
+/// <summary>The layout of the send-units panel: background, borders, separators and hero block.</summary>
 public interface IWorldSendUnitsPanelHelper
 {
     DynamicControl AddBackground(DynamicControl layout);
