@@ -16,7 +16,9 @@ namespace Assets.Core.Scripts.Helpers.ReportBonuses
 		public enum Side
 		{
 			Self,
-			Enemy
+			Enemy,
+			// ReportBonusItemValues names the Self side Attacker.
+			Attacker = Self
 		}
 
 		public readonly ReportBonusType Type;
