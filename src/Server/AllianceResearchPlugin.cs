@@ -9,7 +9,6 @@ namespace Server
 		public const string RESEARCH_CANCEL  = "act.eac";
 		
 		public AllianceResearchPlugin(ServerController server) 
-			: base(server)
 		{ }
 
         public void Learn(AllianceResearchType researchType, ObtainType obtains)

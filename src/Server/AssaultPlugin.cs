@@ -24,7 +24,6 @@ namespace Server
 		public const string ASSAULT_COUNT  	  	  = "ass.cnt";
 		
 		public AssaultPlugin(ServerController server) 
-			: base(server)
 		{
 			server.AddServerEventListener(ASSAULT_CREATE, 	   AssaultCreateHandler);
 			server.AddServerEventListener(ASSAULT_ADD,    	   AssaultAddHandler);

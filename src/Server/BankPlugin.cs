@@ -33,7 +33,6 @@ namespace Server
 		public const string GP_FREE_OFFER				= "act.fpp";
 
 		public BankPlugin(ServerController server)
-			: base(server)
 		{
 			server.AddServerEventListener(BANK_ADD,    BankAddHandler);
 			server.AddServerEventListener(BANK_UPDATE, BankUpdateHandler);

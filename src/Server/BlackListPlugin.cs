@@ -16,7 +16,6 @@ namespace Server
 		public const string RSP_UPDATE_BLACKUSER = "blk.upd";
 		
 		public BlackListPlugin(ServerController server) 
-			: base(server)
 		{
 			server.AddServerEventListener(RSP_ADD_BLACKUSER, BlacklistUsersReceived);
 			server.AddServerEventListener(RSP_DELETE_BLACKUSER, BlacklistDeleteReceived);
