@@ -130,7 +130,7 @@ public partial class PanelManager
 		Open<Gui.Ratings.RatingTypeDialog>(data);
 	}
 
-	public static void ShowRateUsDialog(string reason)
+	public static void ShowRateUsDialog(int reason)
 	{
 		var data = new PanelData();
 		data.Set(RateUsContent.ReasonKey, reason);
