@@ -1,0 +1,66 @@
+using System;
+using Braredex.Vikings.Server.API.Dictionary;
+
+/// <summary>
+/// The item shop (PanelManager.OpenItemShop): the item groups as tabs over the shop's content.
+/// It opens on the tab asked for, else on the group of the asked item type (Data "itemType").
+/// </summary>
+public class ItemShopPanel : CaptionPanel
+{
+	/// <summary>The item group of each tab, in ItemTabsContainer's order.</summary>
+	private static readonly ItemGroup[] TabGroups = { ItemGroup.Gift, ItemGroup.Resource, ItemGroup.Speedups, ItemGroup.Boost, ItemGroup.Weapon };
+
+	private Scripts.ItemTabsContainer _tabs;
+	private Scripts.ItemShopContent _content;
+
+	protected override void CreateControls()
+	{
+		base.CreateControls();
+		DontCleanPanel = true;
+		Caption = Language.Common.Store;
+		_tabs = AddChild(new Scripts.ItemTabsContainer());
+		_content = AddChild(IoCSetup.Resolve<Scripts.ItemShopContent>());
+		_tabs.SelectedTabChanged += SelectedTabChangedHandler;
+		SelectedTabChangedHandler(StartTab());
+	}
+
+	public override void Clean()
+	{
+		if (_tabs != null)
+		{
+			_tabs.SelectedTabChanged -= SelectedTabChangedHandler;
+		}
+		_tabs = null;
+		_content = null;
+		base.Clean();
+	}
+
+	private int StartTab()
+	{
+		if (Data.Contain("tabIndex"))
+		{
+			return Math.Max(0, Math.Min(TabGroups.Length - 1, Data.Get<int>("tabIndex")));
+		}
+		var itemType = Data.Get<ItemType>("itemType");
+		if (itemType != ItemType.None)
+		{
+			foreach (var item in CoreBase.Game.Dictionary.Items.Values)
+			{
+				if (item.Type != itemType) continue;
+				var index = Array.IndexOf(TabGroups, item.ItemGroup);
+				if (index >= 0) return index;
+			}
+		}
+		return 0;
+	}
+
+	private void SelectedTabChangedHandler(int index)
+	{
+		if (_content == null || index < 0 || index >= TabGroups.Length)
+		{
+			return;
+		}
+		Data.Set("tabIndex", index);
+		_content.RebuildItems(false, TabGroups[index]);
+	}
+}
