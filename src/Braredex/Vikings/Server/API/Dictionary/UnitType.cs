@@ -1,26 +1,30 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// Index of Units_Dialog.UnitTypes (7 texts, 0 to 6) for the six unit kinds; the other names are
+    /// the other screens' spellings of the same kinds.
+    /// </summary>
     public enum UnitType
     {
-        PersonalUnit,
-        Cavalry,
-        Ranged,
-        Infantry,
-        Melee,
-        Siege,
-        Spearman,
-        Swordsman,
-        Archer,
-        Scout,
-        Ram,
-        Spy,
-        EliteInfantry,
-        Hero,
-        Legionist,
-        SiegeMachine,
-        NONE,
-        Approach,
-        Clan,
-        TRAP
+        NONE = 0,
+        Infantry = 1,
+        Spearman = Infantry,
+        Ranged = 2,
+        Archer = Ranged,
+        Cavalry = 3,
+        Melee = 4,
+        Swordsman = Melee,
+        Siege = 5,
+        Ram = Siege,
+        Spy = 6,
+        Scout = Spy,
+        PersonalUnit = 7,
+        EliteInfantry = 8,
+        SiegeMachine = EliteInfantry,
+        Hero = 9,
+        Legionist = 10,
+        Approach = 11,
+        Clan = 12,
+        TRAP = 13
     }
 }
