@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Braredex.Vikings.Server.API.Dictionary;
+using Scripts;
 
 /// <summary>
 /// Shop for one boost type taken from panel data; city skins use their own scroll, other types the

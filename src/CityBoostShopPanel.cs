@@ -1,4 +1,5 @@
 using Braredex.Vikings.Server.API;
+using Scripts;
 
 
 public class CityBoostShopPanel : CaptionPanel

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
+using Scripts;
 
 /// <summary>
 /// Scroll of city skins, with an active-skin row pinned at index 0 while the city has a skin.
