@@ -1,8 +1,6 @@
-/// <summary>
-/// A skin's borders of BoostPanelContent; src/ holds no implementation, so IoCSetup gives null.
-/// </summary>
+/// <summary>The borders of the boosts panel's content.</summary>
 public interface IBoostPanelContentHelper
 {
-    void AddTopBorder(DynamicControl layout);
-    void AddBottomBorder(DynamicControl layout);
+	void AddTopBorder(DynamicControl content);
+	void AddBottomBorder(DynamicControl content);
 }

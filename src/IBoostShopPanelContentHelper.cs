@@ -1,8 +1,6 @@
-/// <summary>
-/// A skin's borders of BoostShopPanelContent; src/ holds no implementation, so IoCSetup gives null.
-/// </summary>
+/// <summary>The borders of a boost shop's content.</summary>
 public interface IBoostShopPanelContentHelper
 {
-    void AddTopBorder(DynamicControl layout);
-    void AddBottomBorder(DynamicControl layout);
+	void AddTopBorder(DynamicControl content);
+	void AddBottomBorder(DynamicControl content);
 }

@@ -1,8 +1,6 @@
-/// <summary>
-/// A skin's borders of MailList; src/ holds no implementation, so IoCSetup gives null.
-/// </summary>
+/// <summary>The border above a mail list and the one around its scroll.</summary>
 public interface IMailListHelper
 {
-    void AddTopBorder(DynamicControl layout);
-    void AddScrollBorder(DynamicControl layout);
+	void AddTopBorder(DynamicControl list);
+	void AddScrollBorder(DynamicControl list);
 }
