@@ -3,5 +3,7 @@
 /// </summary>
 public enum QuestChangedType
 {
-    Completed
+    Completed,
+    Deleted,
+    Closed
 }

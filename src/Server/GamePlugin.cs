@@ -25,6 +25,11 @@ namespace Server
 		public const string PROMO_REWARD = "gme.prm";
 		public const string ENGINEERING_WORKS_ALERT = "ewk.alr";
 		public const string ENGINEERING_WORKS_GIFT_ADD = "ewk.gft";
+		// The daily chest ("lct": the next chest's timer, "lcp": the presents just taken) and the
+		// daily login bonus ("id": the bonus to take). No code of the first commit names these.
+		public const string DAILY_BONUS_UPDATE = "dbn.upd";
+		public const string DAILY_LOGIN_BONUS_ADD = "dlb.add";
+		public const string GET_DAILY_LOGIN_BONUS = "act.dlb";
 
 		public GamePlugin(ServerController server)
 		{
@@ -36,6 +41,8 @@ namespace Server
 			server.AddServerEventListener(PROMO_REWARD, PromoRewardHandler);
 			server.AddServerEventListener(ENGINEERING_WORKS_ALERT, EngineeringWorksAlertHandler);
 			server.AddServerEventListener(ENGINEERING_WORKS_GIFT_ADD, EngineeringWorksGiftAddHandler);
+			server.AddServerEventListener(DAILY_BONUS_UPDATE, d => { if (DailyBonusRecieved != null) DailyBonusRecieved(d); });
+			server.AddServerEventListener(DAILY_LOGIN_BONUS_ADD, d => { if (DailyLoginBonusRecieved != null) DailyLoginBonusRecieved(d.GetInt("id")); });
 		}
 
 		public event EmptyHandler GameStarted;
@@ -62,6 +69,10 @@ namespace Server
 		public event ParameterHandler<EngineeringWorksData> EngineeringWorksAlert;
 
 		public event ParameterHandler<EngineeringWorksGiftData> EngineeringWorksGiftAdded;
+
+		public event ParameterHandler<SocketEventData> DailyBonusRecieved;
+
+		public event ParameterHandler<int> DailyLoginBonusRecieved;
 
 		/// <summary>
 		/// Logs in with the user id, token and server id the balancer gave.
@@ -99,6 +110,11 @@ namespace Server
 		public void RequestDailyBonus(CityType cityType)
 		{
 			SendAndWait(RequestBuilder.Build(DAILY_BONUS).AddParam("cid", (int)cityType));
+		}
+
+		public void GetDailyLoginBonus(int id)
+		{
+			SendAndWait(RequestBuilder.Build(GET_DAILY_LOGIN_BONUS).AddParam("id", id));
 		}
 
 		public void SendPromoCode(string code)
