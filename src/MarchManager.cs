@@ -38,12 +38,16 @@ public class MarchManager : BaseManager
     #region Checks and actions
 
     /// <summary>
-    /// A march can leave the city while it has a free march slot (DataHelper.GetMaxMarch);
-    /// otherwise an alert says so. isAttack and isSpy tell an aggressive march from a peaceful one;
-    /// the peace treaty it would end is asked about in the send panel.
+    /// A march that takes a march slot (an attack, a reinforcement, a spy; not a recall from the
+    /// player's own location, nor resources, which count as caravans) can leave while the city has
+    /// a free slot (DataHelper.GetMaxMarch); otherwise an alert says so.
     /// </summary>
-    public static bool CanSendMarch(int cityId, bool isAttack = false, bool isSpy = false)
+    public static bool CanSendMarch(int cityId, bool takesMarchSlot = true, bool isSpy = false)
     {
+        if (!takesMarchSlot && !isSpy)
+        {
+            return true;
+        }
         CityData city = GetCity(cityId != 0 ? cityId : User.CurrentCityId);
         if (city.March.Count >= DataHelper.GetMaxMarch(city.Id))
         {
