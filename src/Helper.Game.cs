@@ -1,8 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Helper's members that work with the game's own objects: avatars and web images bound to a

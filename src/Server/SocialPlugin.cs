@@ -3,6 +3,7 @@ namespace Server {
 	using Data;
 	using Braredex.Vikings.Server.API;
 
+	using UserData = Data.Social.UserData;
 	using Data.Social;
 
 	/// <summary>
