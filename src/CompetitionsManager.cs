@@ -42,24 +42,34 @@ public class CompetitionsManager : BaseManager
     #region Kingdom battle
 
     /// <summary>
-    /// The kingdoms' competition the player knows of, or null.
+    /// The kingdoms' competition the player knows of, a running one before one that is over; null
+    /// when there is none.
     /// </summary>
     public CompetitionData KingdomBattleCompetition
     {
         get
         {
+            CompetitionData found = null;
             if (User == null)
             {
-                return null;
+                return found;
             }
             foreach (KeyValuePair<int, CompetitionData> competition in User.Competitions)
             {
-                if (competition.Value.IsKingdom)
+                if (!competition.Value.IsKingdom)
+                {
+                    continue;
+                }
+                if (IsRunning(competition.Value))
                 {
                     return competition.Value;
                 }
+                if (found == null)
+                {
+                    found = competition.Value;
+                }
             }
-            return null;
+            return found;
         }
     }
 
@@ -166,7 +176,8 @@ public class CompetitionsManager : BaseManager
     }
 
     /// <summary>
-    /// The sum of the bonuses of this type that the running competitions give.
+    /// The sum of the bonuses of this type that the competitions under way give (not those still
+    /// waiting to start).
     /// </summary>
     public int GetCurrentAndEqualBonusesValue(BonusType type)
     {
@@ -177,7 +188,7 @@ public class CompetitionsManager : BaseManager
         }
         foreach (KeyValuePair<int, CompetitionData> competition in User.Competitions)
         {
-            if (!IsRunning(competition.Value) || competition.Value.Bonuses == null)
+            if (!IsRunning(competition.Value) || IsWaiting(competition.Value) || competition.Value.Bonuses == null)
             {
                 continue;
             }
@@ -243,6 +254,19 @@ public class CompetitionsManager : BaseManager
                 return false;
         }
         return competition.Time == 0 || competition.RemainingTime > 0;
+    }
+
+    private static bool IsWaiting(CompetitionData competition)
+    {
+        switch (competition.CompetitionStatus)
+        {
+            case CompetitionStatus.WaitingForStart:
+            case CompetitionStatus.Preparing:
+            case CompetitionStatus.Preparation:
+            case CompetitionStatus.Invited:
+                return true;
+        }
+        return false;
     }
 
     #endregion
