@@ -1,10 +1,9 @@
 using Data;
 using EZData;
+using Assets.Scripts.Dialogs;
 
 namespace BankPanelSwiped
 {
-	using Game.UI.Dialogs;
-	using Game.UI.Controls;
 	using UnityEngine;
 
 	/// <summary>
