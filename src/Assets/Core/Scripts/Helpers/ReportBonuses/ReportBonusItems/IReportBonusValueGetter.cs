@@ -1,7 +1,8 @@
 namespace Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems
 {
     /// <summary>
-    /// A bonus value read for one side of a report; ReportBonus and ReportBonusItemValues give it.
+    /// Something that holds a report bonus's value for each side: a whole bonus (ReportBonus) or
+    /// one of its items (ReportBonusItemValues). Null when nothing was added for the side.
     /// </summary>
     public interface IReportBonusValueGetter
     {
