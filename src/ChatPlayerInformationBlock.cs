@@ -454,7 +454,7 @@ public class ChatPlayerInformationBlock : DynamicControl
                         .AssetId;
                 SetImage(IconProperty, crestIconAssetId, false);
                 CrestColor crestColorId =
-                    CoreBase.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(colorType) + 1];
+                    (CrestColor)CoreBase.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(colorType) + 1];
                 string crestFormAssetId = crestColorId.Forms[Convert.ToInt32(formType) + 1].AssetId;
                 SetImage(FormTextureProperty, crestFormAssetId, false);
             }

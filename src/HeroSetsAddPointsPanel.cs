@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 using Data;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Panel that lists hero stat items the player can use to earn the points still needed to open the

@@ -1,6 +1,7 @@
 using Data;
 using Braredex.Vikings.Server.API;
 using EZData;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Scrollable skill details whose visible blocks depend on skill level, free points and

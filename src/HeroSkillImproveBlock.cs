@@ -1,6 +1,7 @@
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Block that shows the current and next bonus and lets the player spend a point to level the

@@ -2,6 +2,7 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 using Data;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Block showing a skill's current bonus, read from the hero set given by SetId, or from the hero's

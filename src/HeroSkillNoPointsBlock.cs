@@ -1,6 +1,7 @@
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Block showing the next level and its bonus when the player has no free points to spend.

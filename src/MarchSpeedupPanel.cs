@@ -67,7 +67,7 @@ public class MarchSpeedupPanel : SpeedupPanel
         _mining = new BackgroundControl();
         _mining.Visible = false;
         AddChild(_mining);
-        VerticalLayout layout = _mining.AddChild<VerticalLayout>();
+        VerticalLayout layout = _mining.AddChild(new VerticalLayout());
 
         TextWithOrnamentAndButton controlText = GetCreateMiningControlText();
 
@@ -90,7 +90,7 @@ public class MarchSpeedupPanel : SpeedupPanel
         _fighting = new BackgroundControl();
         _fighting.Visible = false;
         AddChild(_fighting);
-        VerticalLayout layout = _fighting.AddChild<VerticalLayout>();
+        VerticalLayout layout = _fighting.AddChild(new VerticalLayout());
 
         // Colour tag and font path are passed as given.
         var controlText = new TextWithOrnament(Language.InvadersReport_Dialog.HeroFigthWithInvaders, "[838181]", "Common/TextWithOrnament30Font");

@@ -288,7 +288,7 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
 		// The capacity comes from the resource's own building type, and the label uses the level-0
 		// name of that building's base-city entry.
 		helper.BuildingValue(bt, GetBuildingBonusTypeCapacity(ResourceType), group, valueInfo, string.Format("{0}: {1}", Language.Stronghold_Statistics_AnyResourse_Screen.Capacity, DataHelper.GetBuildingName(DataHelper.GetBuildingInfo(bt, CityType.Base), 0)));
-		var storage = DataHelper.GetBuildingBonusType(Data.CityId, DictionaryInfo.BuildingType.Storage, GetBuildingBonusTypeResourceCapacity(ResourceType));
+		double storage = DataHelper.GetBuildingBonusType(Data.CityId, DictionaryInfo.BuildingType.Storage, GetBuildingBonusTypeResourceCapacity(ResourceType));
 		// The storage row appears only when the Storage building gives a positive capacity for
 		// this resource.
 		if (storage > 0)

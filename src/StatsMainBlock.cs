@@ -552,7 +552,7 @@ public class StatsMainBlock : DynamicControl
     {
 		CoreBase.Server.Alliance.AllianceInfo -= new ParameterHandler<AllianceData>(this.EnemyAllianceInfoHandler);
 		PanelData panelData = new PanelData();
-		panelData.Set<AllianceData>("alliance", allianceData);
+		panelData.Set("alliance", allianceData);
 		PanelManager.Instance.OpenPanel(typeof(EnemyAlliancePanel), panelData, -1f);
 		SoundManager.Instance.PlaySoundByName("alliance", string.Empty);
 	}

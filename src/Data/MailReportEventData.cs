@@ -9,7 +9,7 @@ namespace Data
     /// </summary>
     public class MailReportEventData
     {
-        public readonly List<MailData> List = new List<MailData>();
+        public readonly List<ReportMailData> List = new List<ReportMailData>();
 
         public MailReportEventData(SocketEventData data)
         {

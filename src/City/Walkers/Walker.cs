@@ -134,7 +134,7 @@ namespace City.Walkers
             string newAnimation = ClickAnimations != null && ClickAnimations.Count > 0 ? ClickAnimations[UnityEngine.Random.Range(0, ClickAnimations.Count)] : null;
             if (newAnimation == null) return; 
 
-            AnimationState anim = this.Animation[newAnimation];
+            UnityEngine.AnimationState anim = this.Animation[newAnimation];
             if (anim == null) return;
 
             _canStateContinue = false;            
