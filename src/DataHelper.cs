@@ -2362,7 +2362,7 @@ public static class DataHelper
         return marchType == MarchType.Attack || marchType == MarchType.AssaultAttack;
     }
 
-    public static int CalculateMarchTime(int cityId, Point destination, double slowestSpeed, MarchType marchType, HeroData hero, LocationType locationType, bool isStudyQuestMarch, bool isSpy = false, bool withCompetitionBonuse = true)
+    public static int CalculateMarchTime(int cityId, Point destination, double slowestSpeed, MarchType marchType, HeroData hero, LocationType locationType, bool isStudyQuestMarch = false, bool isSpy = false, bool withCompetitionBonuse = true)
     {
         CityData originCity = CoreBase.Game.User.Cities[cityId];
 

@@ -10,5 +10,5 @@ public class FlexibleHorizontalLayout : HorizontalLayout
     /// <summary>
     /// The width is fixed no matter what the children are.
     /// </summary>
-    public override Point PreferableSize => new Point(768);
+    public override Point PreferableSize => new Point(768, base.PreferableSize.Y);
 }

@@ -141,7 +141,7 @@ public class ReportMailDetailsInformation : DynamicControl
 	protected virtual DynamicControl CreateColumn(DynamicControl layout, bool isVisible, bool isVictory, bool isLeft)
 	{
 		return isVisible
-			? layout.AddChild<DynamicControl>(new UserDetailsBlock(isVictory, isLeft: isLeft))
+			? layout.AddChild<DynamicControl>(new UserDetailsBlock(isVictory, left: isLeft))
 			: layout.AddChild<SpacingControl>(CreateEmptyBlock());
 	}
 

@@ -38,9 +38,12 @@ namespace Data
             get { return GetCachedInt("p"); }
         }
 
-        public DateTime Date
+        /// <summary>
+        /// The purchase date as the server writes it; AllianceMarketHistoryItem parses it.
+        /// </summary>
+        public string Date
         {
-            get { return UnixTime.ToDate(GetCachedLong("dt")); }
+            get { return GetCachedString("dt"); }
         }
     }
 }

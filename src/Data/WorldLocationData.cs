@@ -12,7 +12,7 @@ namespace Data
     {
         private BookmarkData _bookmark;
 
-        public WorldLocationData(Point pt, LocationData data, float updateTime)
+        public WorldLocationData(Point pt, LocationData data, float updateTime = 0)
         {
             Point = pt;
             Data = data;

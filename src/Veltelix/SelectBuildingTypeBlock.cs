@@ -38,7 +38,7 @@ namespace Veltelix
 				}
 				else
 				{
-					location = new SearchFilterElementControl(_allLocations[index]);
+					location = new SearchFilterElementControl(_allLocations[index], false);
 				}
 
 				location.OnSearchFilterChange += OnSearchFilterChangeHandler;
