@@ -117,7 +117,7 @@ public class AllianceGiveLeadershipMemberControl : ControlWithAvatar
   protected override void CreateControls()
   {
     base.CreateControls();
-    this.MemberName = DataHelper.GetUserName(this._data.User, (string) null);
+    this.MemberName = DataHelper.GetUserName(this._data.User);
     this.InitAvatar(this._data.User.Photo);
     UIWidget memberNamePath = this.MemberNamePath;
     // Members with a CityPhantom are shown at half opacity, matching the block in

@@ -160,11 +160,11 @@ public class AllianceGiveLeadershipPanelContent : DynamicControl
   /// </summary>
   private void AllianceMemberRemovedHandler(UserData user)
   {
-    Helper.Wait1Frame(new System.Action(this.CreateMembersList), (ContainerControl) null);
+    Helper.Wait1Frame(new System.Action(this.CreateMembersList));
   }
 
   private void AllianceMemberAddedHandler(AllianceMemberEventData data)
   {
-    Helper.Wait1Frame(new System.Action(this.CreateMembersList), (ContainerControl) null);
+    Helper.Wait1Frame(new System.Action(this.CreateMembersList));
   }
 }

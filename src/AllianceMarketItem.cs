@@ -274,7 +274,7 @@ public class AllianceMarketItem : BuyableItem
    else
    {
     // The spacer goes in first so the bonus block sits below the 220 px top area.
-    base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(220, null), -1);
+    base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(220), -1);
     this._bonusBlock = IoCSetup.Resolve<ShopItemBonusBlock>(new object[0]);
     base.AddChild<ShopItemBonusBlock>(this._bonusBlock, -1);
    }

@@ -239,7 +239,7 @@ public class AllianceRequestsPanelContent : AllianceChangeInfoControl
     this.RemoveLoading();
     this.CleanChilds();
     this._scroll = (Scroll) null;
-    this.AddChild<MessageBlock>(new MessageBlock(Language.Alliance_PlayerIn_Dialog.NoApplications, (EmptyHandler) null), -1).IsFlexibleHeight = true;
+    this.AddChild<MessageBlock>(new MessageBlock(Language.Alliance_PlayerIn_Dialog.NoApplications), -1).IsFlexibleHeight = true;
   }
 
   private void RequestsInfoHandler(AllianceRequestEventData allianceRequestData)

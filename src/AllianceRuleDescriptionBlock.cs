@@ -69,7 +69,7 @@ public class AllianceRuleDescriptionBlock : DynamicControl
     SoundManager.Instance.PlaySoundByName("click_base", string.Empty);
     // Removal needs confirmation; the list changes only when the server's AllianceRuleRemoved
     // event arrives.
-    DoubleTextedAlertDialog.Show(Language.ClanStatute.YouCannotRestorePart, Language.ClanStatute.SaveChangesContent_SureContinue, new EmptyHandler(this.removeAcceptedHandler), "click_base", (EmptyHandler) null, (string) null);
+    DoubleTextedAlertDialog.Show(Language.ClanStatute.YouCannotRestorePart, Language.ClanStatute.SaveChangesContent_SureContinue, new EmptyHandler(this.removeAcceptedHandler), "click_base");
   }
 
   private void removeAcceptedHandler()

@@ -240,7 +240,7 @@ public class AllianceSetMemberAsLeaderDialogContent : ControlWithAvatar
       return;
     this._canMakeAsLead = true;
     this.ShortMessage = Language.Message.YouSureYouWantToAppointPlayerAsNewClanLeader;
-    this.MemberName = DataHelper.GetUserName(this._memberInfo.User, (string) null);
+    this.MemberName = DataHelper.GetUserName(this._memberInfo.User);
     this.MemberPowerText = Helper.FormatNumberWithSeparator(this._memberInfo.User.PowerTotal, ",", false);
     this.MemberPower = this.GetMemberPowerText();
     this.MemberCity = Language.Alliance_PlayerIn_ApplicationsForMembership_Screen.Coordinates;
@@ -314,7 +314,7 @@ public class AllianceSetMemberAsLeaderDialogContent : ControlWithAvatar
       AllianceMemberData data = this.Data.Get<AllianceMemberData>("userData");
       if (data == null)
         return;
-      string username = DataHelper.GetUserName(data.User, (string) null);
+      string username = DataHelper.GetUserName(data.User);
       bool leaveAlliance = this.Data.Get<bool>("leaveAlliance");
       // With no follow-up leave, every panel closes. Otherwise the two Backs drop only this dialog
       // and the list.

@@ -3,7 +3,7 @@ public class HeroSetNewSlotsOpenedDialog : DynamicDialog
     private HeroSetNewSlotsOpenedDialogContent _content;
 
     public HeroSetNewSlotsOpenedDialog()
-        : base(uiType:"EmptyDialogWithShading")
+        : base(prefabName:"EmptyDialogWithShading")
     {        
     }
 

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class HeroSetNewSlotsOpenedDialogContent : DynamicControl
 {
     public HeroSetNewSlotsOpenedDialogContent(bool isAnimation)
-        : base(uiType : "Hero/HeroSets/HeroSetNewSlotsOpenedDialogContent")
+        : base(prefabName : "Hero/HeroSets/HeroSetNewSlotsOpenedDialogContent")
     {        
         IsAnimation = isAnimation;
     }

@@ -127,7 +127,7 @@ public class InventoryItem : BaseItem
  {
   if (this.Spacing == null)
   {
-   this.Spacing = base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(220, null), -1);
+   this.Spacing = base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(220), -1);
   }
  }
 

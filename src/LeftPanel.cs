@@ -557,7 +557,7 @@ public class LeftPanel : EZData.Context
 						IconImageProperty.SetValue(texture);
 					}
 				}
-			}, this._iconPath, isOptional: false, 1);
+			}, this._iconPath, false, 1);
 		}
 	}
 

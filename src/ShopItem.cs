@@ -160,7 +160,7 @@ public class ShopItem : BuyableItem
  {
   if (this._spacing == null)
   {
-   this._spacing = new VBorderSpacingControl(220, null);
+   this._spacing = new VBorderSpacingControl(220);
    base.AddChild<VBorderSpacingControl>(this._spacing, -1);
   }
  }
