@@ -193,12 +193,22 @@ namespace Data
             return FantomActivated() && !FantomBusy();
         }
 
+        /// <summary>
+        /// Raised by Update when the state ("st") changes, with the new state.
+        /// </summary>
+        public event ParameterHandler<HeroStateType> HeroStateChangeEvent;
+
         public override void Update(BaseData data)
         {
+            HeroStateType oldState = State;
             base.Update(data);
             ReceiveTime = DateTime.Now;
             _skills = null;
             _sets = null;
+            if (State != oldState && HeroStateChangeEvent != null)
+            {
+                HeroStateChangeEvent(State);
+            }
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Data
         {
         }
 
-        public int Id
+        public int SetId
         {
             get { return GetCachedInt("sid"); }
         }
