@@ -2,6 +2,7 @@ using System;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
+using static Language;
 
 /// <summary>
 /// One row describing a single queued construction, upgrade or removal, used inside the two-builder

@@ -1,5 +1,6 @@
 using EZData;
 using UnityEngine;
+using static Language;
 
 /// <summary>
 /// Fixed explanation text shown above the in-progress blocks. It says the player can pay gold for

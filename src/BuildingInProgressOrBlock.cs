@@ -1,4 +1,5 @@
 using EZData;
+using static Language;
 
 /// <summary>
 /// The "or" separator between the running-process block and the offer to hire a second builder.

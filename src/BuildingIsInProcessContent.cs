@@ -3,6 +3,7 @@ using System.Linq;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
+using static Language;
 
 /// <summary>
 /// Panel showing the first running process of the current city. Building queue entries take

@@ -4,6 +4,7 @@ using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using static Language;
 
 /// <summary>
 /// Notice panel for relocation; it hides itself and unsubscribes once a matching building update

@@ -1,5 +1,6 @@
 using Data;
 using EZData;
+using static Language;
 
 /// <summary>
 /// Offer block that opens the hire-second-builder panel for the current city.

@@ -1,6 +1,7 @@
 using Data;
 using EZData;
 using Assets.Scripts.Dialogs;
+using static Language;
 
 namespace BankPanelSwiped
 {
