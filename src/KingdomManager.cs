@@ -118,7 +118,7 @@ public class KingdomManager : BaseManager
 			remove.Clear();
 			if (_sectorsToRequest.Count > 0)
 			{
-				CoreBase.Server.Kingdom.RequestSectors(_sectorsToRequest);
+				CoreBase.Server.Kingdom.RequestSectors(new List<Point>(_sectorsToRequest));
 				_sectorsToRequest.Clear();
 			}
 		}

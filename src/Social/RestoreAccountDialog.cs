@@ -146,7 +146,7 @@ namespace Social
         /// </summary>
         protected virtual DynamicControl GetThirdTextControl(bool isAccountSaved)
         {
-            return new TextBlock2($"[{SocialPanel.SOCIAL_NAME_COLOR}]{(isAccountSaved ? 
+            return new TextBlock2($@"[{SocialPanel.SOCIAL_NAME_COLOR}]{(isAccountSaved ? 
                 Language.GameAccountConnection_Dialog.GameAccountFound_Text1 : Language.GameAccountConnection_Dialog.GameAccountFound_Warning)}[-]");
         }
     }
