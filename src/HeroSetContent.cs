@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The palace's sets tab: every set slot of the hero in order; a saved set opens, an empty or
+/// locked slot offers to create or unlock it.
+/// </summary>
+public class HeroSetContent : DynamicControl
+{
+	private Scroll _scroll;
+
+	public HeroSetContent()
+		: base("EmptyControl")
+	{
+	}
+
+	protected override void CreateControls()
+	{
+		base.CreateControls();
+		IsFlexibleWidth = IsFlexibleHeight = true;
+		AddChild(new TopBorderControl(true));
+		_scroll = AddChild<Scroll>();
+		Fill();
+		CoreBase.Game.HeroManager.HeroChanged += HeroChangedHandler;
+	}
+
+	public override void Clean()
+	{
+		CoreBase.Game.HeroManager.HeroChanged -= HeroChangedHandler;
+		_scroll = null;
+		base.Clean();
+	}
+
+	private void Fill()
+	{
+		_scroll.CleanChilds();
+		var hero = CoreBase.Game.User.CurrentCity.Hero;
+		var sets = new List<DictionaryInfo.HeroSet>(CoreBase.Game.Dictionary.HeroSets.Values);
+		sets.Sort((a, b) => a.SetId.CompareTo(b.SetId));
+		foreach (var set in sets)
+		{
+			Data.HeroSetData saved;
+			if (hero != null && hero.Sets != null && hero.Sets.TryGetValue(set.SetId, out saved))
+			{
+				_scroll.AddChild(new HeroSetListItem(set.SetId, saved.Name));
+			}
+			else
+			{
+				_scroll.AddChild(new HeroCreateUnblockSetBlock(set));
+			}
+			_scroll.AddChild(new VBorderSpacingControl(7));
+		}
+		Update();
+	}
+
+	private void HeroChangedHandler()
+	{
+		if (_scroll != null)
+		{
+			Fill();
+		}
+	}
+}
