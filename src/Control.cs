@@ -1,7 +1,7 @@
 using System;
 using EZData;
 
-public abstract class Control : EZData.Context
+public abstract class Control : EZData.Context, IDynamicControl
 {
 	public static Action PanelClose;
 

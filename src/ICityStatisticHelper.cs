@@ -1,0 +1,7 @@
+/// <summary>
+/// What fills a town's statistics tabs (UserCityStatisticHelper for the player's own town); the
+/// tabs are generic over it.
+/// </summary>
+public interface ICityStatisticHelper
+{
+}
