@@ -8,4 +8,8 @@ public class VBorderSpacingControl : SpacingControl
     public VBorderSpacingControl(int height = 11) : base(0, height)
     {
     }
+
+    public VBorderSpacingControl(int height, string prefabName) : base(new Point(0, height), prefabName)
+    {
+    }
 }
