@@ -1,4 +1,3 @@
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Controls;
 using Data;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Controls;
 
 /// <summary>
 /// Competition list: special contests first, then Active, Upcoming and Ended groups, each with a
