@@ -1,7 +1,6 @@
 using Data;
 using System.Collections;
 using System.Collections.Generic;
-using AdvancedInspector;
 using UnityEngine;
 using UnityEngine.Rendering;
 
