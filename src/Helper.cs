@@ -170,12 +170,12 @@ public static partial class Helper
     }
 
     /// <summary>
-    /// The number with its thousands grouped and the given count of decimals, e.g. 1234.5 with 2
-    /// gives "1 234.50".
+    /// The number with its thousands grouped by the separator and the given count of decimals,
+    /// e.g. 1234.5 with 2 gives "1 234.50"; trimZeros drops the zeros a fraction ends with.
     /// </summary>
-    public static string FormatNumberWithSeparator(this double value, int decimals)
+    public static string FormatNumberWithSeparator(this double value, int decimals, string thousandsSeparator = " ", bool trimZeros = false)
     {
-        return FormatNumber(value, " ", Math.Max(0, decimals), false);
+        return FormatNumber(value, thousandsSeparator, Math.Max(0, decimals), trimZeros);
     }
 
     private static string FormatNumber(double value, string thousandsSeparator, int decimals, bool trimZeros)

@@ -6,7 +6,7 @@ using UnityEngine;
 internal class HospitalKillDialog : DynamicDialog
 {
     public HospitalKillDialog()
-        : base("EmptyDialogWithShading", (PanelData) null)
+        : base("EmptyDialogWithShading")
     {
     }
 }

@@ -279,7 +279,7 @@ internal class NotEnoughPowerBlock : DynamicControl
   {
     get
     {
-      return DataHelper.GetHeroPowerPerHit((ILocationData) this._locationData) * (this._multiHit ? 2 : 1);
+      return DataHelper.GetHeroPowerPerHit(this._locationData) * (this._multiHit ? 2 : 1);
     }
   }
 

@@ -78,7 +78,7 @@ namespace Data
                         for (int i = 0; i < sets.Count; i++)
                         {
                             var set = new HeroSetData(sets[i]);
-                            _sets[set.Id] = set;
+                            _sets[set.SetId] = set;
                         }
                     }
                 }

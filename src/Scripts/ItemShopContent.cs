@@ -378,7 +378,7 @@ namespace Scripts
                 ParentPanel.AllowUpdate = false;
                 _list.AddChild(shopItem);
                 shopItem.InnerContent.gameObject.SetActive(false);
-                shopItem.SetPositionAndRect(3000, 0);
+                shopItem.SetPositionAndRect(3000, 0, -1, -1);
                 ParentPanel.AllowUpdate = true;
                 // One row per frame spreads creation cost across frames.
                 yield return null;

@@ -5,9 +5,12 @@ using System.Collections.Generic;
 
 namespace EZData
 {
+    /// <summary>The handler a property's OnChange takes.</summary>
+    public delegate void NotifyPropertyChanged();
+
     public abstract class Property
     {
-        public event Action OnChange;
+        public event NotifyPropertyChanged OnChange;
 
         /// <summary>The type of the value the property holds.</summary>
         public abstract Type ValueType { get; }
