@@ -9,7 +9,7 @@ using UnityEngine;
 public partial class PanelManager
 {
 
-	public static void OpenBuildingPanel(Data.BuildingData building, int tabIndex = -1, int requiredLevel = 0)
+	public static void OpenBuildingPanel(Data.BuildingData building, int tabIndex = -1, int requiredLevel = 0, float delay = -1f)
 	{
 		if (building == null) return;
 		var data = CityData(building.CityId);
@@ -17,7 +17,7 @@ public partial class PanelManager
 		data.Set("buildingData", building);
 		if (tabIndex >= 0) data.Set("tabIndex", tabIndex);
 		if (requiredLevel > 0) data.Set("requiredLevel", requiredLevel);
-		Open<BuildingPanel>(data);
+		Instance.OpenPanel(typeof(BuildingPanel), data, delay);
 	}
 
 	/// <summary>The panel of a building not built yet, for the given placement.</summary>
@@ -60,7 +60,11 @@ public partial class PanelManager
 		OpenBuildingByType(DictionaryInfo.BuildingType.Academy, 1, cityId);
 	}
 
-	public static void OpenResearches(int cityId, ResearchType researchType)
+	/// <summary>
+	/// The academy on the research; a required level marks the level the caller waits for, and a
+	/// closing panel leaves at once on Back instead of stepping back through its tabs.
+	/// </summary>
+	public static void OpenResearches(int cityId, ResearchType researchType, int requiredLevel = -1, bool isClose = false, bool highlight = false, int tabIndex = 1)
 	{
 		var building = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Academy, cityId);
 		if (building == null)
@@ -71,8 +75,10 @@ public partial class PanelManager
 		var data = CityData(cityId);
 		data.PlacementId = building.PlacementId;
 		data.Set("buildingData", building);
-		data.Set("tabIndex", 1);
+		data.Set("tabIndex", tabIndex);
 		data.ResearchType = researchType;
+		if (requiredLevel > 0) data.Set("requiredLevel", requiredLevel);
+		data.IsClose = isClose;
 		Open<BuildingPanel>(data);
 	}
 
@@ -147,11 +153,20 @@ public partial class PanelManager
 		Open<FullScreenImagePanel>(data);
 	}
 
-	public static void OpenResourceBuyPanel(int cityId, DictionaryInfo.Obtains obtains, int count = 1)
+	public static void OpenResourceBuyPanel(int cityId, DictionaryInfo.Obtains obtains, int count = 1, float costBonus = 1f)
 	{
 		var data = CityData(cityId);
 		data.Set("obtains", obtains);
 		data.Set("count", count);
+		data.Set("costBonus", costBonus);
+		Open<ResourcesShopPanel>(data);
+	}
+
+	/// <summary>The resources the healing or resurrection of these units lacks.</summary>
+	public static void OpenResourceBuyPanel(int cityId, Dictionary<UnitId, DictionaryInfo.RecoveryUnitObtainsData> obtainsList)
+	{
+		var data = CityData(cityId);
+		data.Set("obtainsList", obtainsList);
 		Open<ResourcesShopPanel>(data);
 	}
 }

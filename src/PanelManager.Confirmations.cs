@@ -72,7 +72,7 @@ public partial class PanelManager
 			yesAction, Language.Common.Yes, Back, Language.Common.Noo);
 	}
 
-	public static void OpenDignityAlert(Data.UserData user, int dignityId, Action yesAction, Action noAction)
+	public static void OpenDignityAlert(Data.UserData user, DignityId dignityId, Action yesAction, Action noAction)
 	{
 		OpenAlertDialog(Language.Message.Attention, Language.Alliance_PlayerIn_Dialog.ChooseTitleForThisJarl,
 			yesAction, Language.Common.Yes, noAction, Language.Common.Noo);

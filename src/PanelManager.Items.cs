@@ -8,9 +8,13 @@ using UnityEngine;
 
 public partial class PanelManager
 {
-	public static void OpenNotEnoughtMoneyDialog()
+	/// <summary>The gold shortfall; it closes with the given control, and count is the gold asked.</summary>
+	public static void OpenNotEnoughtMoneyDialog(DynamicControl parentControl = null, Action closeAction = null, int count = 0)
 	{
-		Open<NotEnoughMoneyDialog>();
+		var data = new PanelData();
+		data.Set("parentControl", parentControl);
+		data.Set("count", count);
+		Open<NotEnoughMoneyDialog>(data);
 	}
 
 	/// <summary>The clan creation shortfall: the dialog closes with the given control.</summary>

@@ -17,7 +17,7 @@ public partial class PanelManager
 		Open<T>(data);
 	}
 
-	public static void ShowBuildingSpeedup(int cityId, string queueKey, bool isDestroy)
+	public static void ShowBuildingSpeedup(int cityId, string queueKey, bool isDestroy = false)
 	{
 		var data = new PanelData();
 		data.Set("isDestroy", isDestroy);
