@@ -8,6 +8,8 @@ public class DynamicControl : EZData.Context
     public const string DefaultResourcePath     = "GUI/Dynamics";
     public const string DefaultPrefabPath       = "Controls";
 
+    protected static Game Game { get { return CoreBase.Game; } }
+
     private UIWidget _instanceWidget;
     private UIPanel _instancePanel;
     private UIWidget _contentTransformWidget;
@@ -592,7 +594,7 @@ public class DynamicControl : EZData.Context
         return null;
     }
 
-    public virtual void LockUpdate(bool lockUpdate)
+    public virtual void LockUpdate(bool lockUpdate = true)
     {
         var panel = ParentPanel;
         if (panel != null)

@@ -1,5 +1,4 @@
-using Assets.Scripts.GameState.LanguageManager;
-using Braredex.Common.Localization;
+using Data;
 
 /// <summary>
 /// Maintenance dialog. It shows the countdown when alert_time is present, otherwise the gift when

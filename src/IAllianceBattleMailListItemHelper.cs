@@ -1,6 +1,8 @@
 using System;
 
-/// <summary>How a clan battle report's row shows its date.</summary>
+/// <summary>
+/// A skin's date text of an AllianceBattleMailListItem; src/ holds no implementation, so IoCSetup gives null.
+/// </summary>
 public interface IAllianceBattleMailListItemHelper
 {
     string FormatDateTime(DateTime date);

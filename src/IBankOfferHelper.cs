@@ -1,4 +1,6 @@
-/// <summary>How a bank offer shows its extra gold and lays out its parts.</summary>
+/// <summary>
+/// A skin's layout and bonus texts of a bank offer; src/ holds no implementation, so IoCSetup gives null.
+/// </summary>
 public interface IBankOfferHelper
 {
     float ChildPositionOffset { get; }

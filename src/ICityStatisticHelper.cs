@@ -1,6 +1,6 @@
 /// <summary>
-/// What fills a town's statistics tabs (UserCityStatisticHelper for the player's own town); the
-/// tabs are generic over it.
+/// Where the statistics tabs of a city take their values from (UserCityStatisticHelper for the
+/// player's own city); the tabs name it as the type of their helper.
 /// </summary>
 public interface ICityStatisticHelper
 {

@@ -1,9 +1,10 @@
-/// <summary>The colours and layout of a march's info line.</summary>
+/// <summary>
+/// A skin's progress slider place and text colours of a march's info; src/ holds no implementation, so IoCSetup gives null.
+/// </summary>
 public interface IMarchInfoBaseHelper
 {
-    string DescriptionColor { get; }
-    string LocationNameColor { get; }
-    /// <summary>A format of two arguments: a colour and a name.</summary>
-    string TextFormat { get; }
     float GetProgressSliderPosition(bool leftToRight, float x);
+    string LocationNameColor { get; }
+    string DescriptionColor { get; }
+    string TextFormat { get; }
 }

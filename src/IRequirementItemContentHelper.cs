@@ -1,5 +1,7 @@
-/// <summary>The spacing above the requirement items.</summary>
+/// <summary>
+/// A skin's spacing of RequirementItemContent; src/ holds no implementation, so IoCSetup gives null.
+/// </summary>
 public interface IRequirementItemContentHelper
 {
-    void AddUpSpacing(DynamicControl content);
+    void AddUpSpacing(DynamicControl layout);
 }

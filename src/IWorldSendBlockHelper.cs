@@ -1,4 +1,6 @@
-/// <summary>How a send-units row shows how many units it sends of how many.</summary>
+/// <summary>
+/// A skin's count text of WorldSendBlock; src/ holds no implementation, so IoCSetup gives null.
+/// </summary>
 public interface IWorldSendBlockHelper
 {
     string GetCountText(int count, int maxCount);
