@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Veltelix
 {
-	public class AllianceTabs : Veltelix.Tabs
+	public class AllianceTabs : global::Tabs
 	{
 		
 		#region Construction
