@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// Marks a field the inspector shows but does not let the user edit.
+/// Marks a serialized field that the inspector shows but does not let one edit
+/// (UITextureTilingWithPOTCorrection's stored sizes); it does nothing at run time.
 /// </summary>
 [AttributeUsage(AttributeTargets.Field)]
 public class ReadOnlyAttribute : Attribute
