@@ -1,0 +1,204 @@
+// Stand-in for the game's server. It is not the game's server: it keeps no game rules. It accepts
+// the client's TCP connections on 127.0.0.1, reads and writes the client's frames (HSConnection's
+// format: 0x06, options, sender, receiver, big-endian int32 size, UTF-8 JSON payload), answers the
+// balancer login with its own address, logs the game login in with the account in account.json,
+// and answers every other "act.*" request with an event of the same name carrying the request's
+// own values, which is what the client's waited requests need to go on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace GameServerStandIn
+{
+    public class GameServer
+    {
+        public const string BalancerLogin = "scl.atn";
+        public const string GameLogin = "act.gau";
+        public const int ServerId = 1;
+
+        private readonly TcpListener _listener;
+        private readonly JsonObject _account;
+        private readonly List<TcpClient> _clients = new List<TcpClient>();
+        private int _nextUserId = 1;
+
+        /// <summary>Every request the clients sent, in order, as the JSON object it was.</summary>
+        public readonly List<JsonObject> Requests = new List<JsonObject>();
+
+        public event Action<JsonObject> RequestReceived;
+
+        public GameServer(int port = 0, string accountFile = null)
+        {
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            string file = accountFile ?? Path.Combine(AppContext.BaseDirectory, "account.json");
+            _account = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+        }
+
+        public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
+
+        public void Start()
+        {
+            _listener.Start();
+            new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer accept" }.Start();
+        }
+
+        public void Stop()
+        {
+            _listener.Stop();
+            lock (_clients)
+                foreach (var client in _clients)
+                    client.Close();
+        }
+
+        private void AcceptLoop()
+        {
+            try
+            {
+                while (true)
+                {
+                    var client = _listener.AcceptTcpClient();
+                    lock (_clients)
+                        _clients.Add(client);
+                    new Thread(() => Serve(client)) { IsBackground = true, Name = "GameServer client" }.Start();
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            var stream = client.GetStream();
+            int userId = 0;
+            try
+            {
+                while (true)
+                {
+                    byte[] head = ReadExactly(stream, 8);
+                    if (head == null)
+                        return;
+                    if (head[0] != 6)
+                        throw new InvalidDataException("frame header " + head[0]);
+                    byte plugin = head[3];
+                    int size = (head[4] << 24) | (head[5] << 16) | (head[6] << 8) | head[7];
+                    byte[] payload = ReadExactly(stream, size);
+                    if (payload == null)
+                        return;
+                    var node = JsonNode.Parse(Encoding.UTF8.GetString(payload));
+                    var requests = node is JsonArray array ? array : new JsonArray(node.DeepClone());
+                    foreach (var item in requests)
+                    {
+                        var request = item.AsObject();
+                        lock (Requests)
+                            Requests.Add(request);
+                        if (RequestReceived != null)
+                            RequestReceived(request);
+                        var answer = Answer(request, ref userId);
+                        if (answer.Count > 0)
+                            Write(stream, plugin, answer);
+                    }
+                }
+            }
+            catch (IOException) { }
+            catch (ObjectDisposedException) { }
+            finally
+            {
+                client.Close();
+            }
+        }
+
+        private JsonArray Answer(JsonObject request, ref int userId)
+        {
+            string name = (string)request["e"];
+            var answer = new JsonArray();
+            if (name == BalancerLogin)
+            {
+                userId = Interlocked.Increment(ref _nextUserId) - 1;
+                var servers = new JsonArray(new JsonObject { ["id"] = ServerId, ["host"] = "127.0.0.1", ["port"] = Port });
+                answer.Add(new JsonObject
+                {
+                    ["e"] = BalancerLogin, ["uid"] = userId, ["sid"] = ServerId,
+                    ["tn"] = "t" + userId, ["av"] = true, ["fb"] = "", ["sct"] = servers
+                });
+            }
+            else if (name == GameLogin)
+            {
+                userId = Number(request["uid"]);
+                answer.Add(Echo(request));
+                foreach (var e in LoginEvents(userId))
+                    answer.Add(e);
+            }
+            else if (name != null && name.StartsWith("act."))
+            {
+                answer.Add(Echo(request));
+            }
+            return answer;
+        }
+
+        /// <summary>The events that put the account into the client after the game login.</summary>
+        private IEnumerable<JsonObject> LoginEvents(int userId)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            int city = Number(_account["city"]);
+            var profile = _account["profile"].DeepClone().AsObject();
+            profile["uid"] = userId;
+            if (string.IsNullOrEmpty((string)profile["fn"]))
+                profile["fn"] = "Player " + userId;
+            yield return new JsonObject { ["e"] = "gme.ses", ["sid"] = ServerId };
+            yield return new JsonObject { ["e"] = "gme.tim", ["t"] = now, ["st"] = now };
+            yield return new JsonObject { ["e"] = "usr.rnd", ["r"] = now };
+            yield return new JsonObject { ["e"] = "usr.prf", ["usr"] = profile };
+            yield return new JsonObject { ["e"] = "rss.upd", ["cid"] = city, ["rss"] = _account["resources"].DeepClone() };
+            yield return new JsonObject { ["e"] = "bld.add", ["cid"] = city, ["bld"] = _account["buildings"].DeepClone() };
+            yield return new JsonObject { ["e"] = "gme.str" };
+        }
+
+        private static JsonObject Echo(JsonObject request)
+        {
+            return request.DeepClone().AsObject();
+        }
+
+        /// <summary>The client's JSON may carry a number as a number or as a string.</summary>
+        private static int Number(JsonNode node)
+        {
+            if (node == null)
+                return 0;
+            int n;
+            return int.TryParse(node.ToString(), out n) ? n : 0;
+        }
+
+        private static void Write(NetworkStream stream, byte plugin, JsonArray events)
+        {
+            byte[] payload = Encoding.UTF8.GetBytes(events.ToJsonString());
+            byte[] frame = new byte[8 + payload.Length];
+            frame[0] = 6;
+            frame[2] = plugin;
+            frame[3] = plugin;
+            frame[4] = (byte)(payload.Length >> 24);
+            frame[5] = (byte)(payload.Length >> 16);
+            frame[6] = (byte)(payload.Length >> 8);
+            frame[7] = (byte)payload.Length;
+            Buffer.BlockCopy(payload, 0, frame, 8, payload.Length);
+            lock (stream)
+                stream.Write(frame, 0, frame.Length);
+        }
+
+        private static byte[] ReadExactly(Stream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n <= 0)
+                    return null;
+                read += n;
+            }
+            return buffer;
+        }
+    }
+}
