@@ -1,0 +1,10 @@
+namespace Veltelix
+{
+	public class BuildingStoreContent : global::BuildingStoreContent
+	{
+		protected override void AddTopBorder()
+		{
+			AddChild(new TopBorderControl(true));
+		}
+	}
+}

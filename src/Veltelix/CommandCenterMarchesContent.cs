@@ -1,0 +1,14 @@
+namespace Veltelix
+{
+	public class CommandCenterMarchesContent : global::CommandCenterMarchesContent
+	{
+		protected override void TopSpacing()
+		{
+			AddChild(new TopBorderControl(true));
+		}
+
+		protected override void BottomSpacing()
+		{
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Veltelix
+{
+	public class WorldSendHeroBlock : global::WorldSendHeroBlock
+	{
+	}
+}
