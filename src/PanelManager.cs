@@ -288,12 +288,21 @@ public partial class PanelManager : MonoBehaviour
 			_panels[i].OrderIndex = i;
 		}
 
+		// A panel cleaned while it was covered has nothing left to animate or clean.
+		var created = panel.IsCreated;
 		panel.IsCleaning = true;
-		panel.CloseTween(control =>
+		if (created)
 		{
-			panel.Clean();
-			if (panel.Data != null) panel.Data.Clean();
-		});
+			panel.CloseTween(control =>
+			{
+				panel.Clean();
+				if (panel.Data != null) panel.Data.Clean();
+			});
+		}
+		else if (panel.Data != null)
+		{
+			panel.Data.Clean();
+		}
 		IsPanelOpening = false;
 
 		if (restoreBelow) RestoreTopPanels();
