@@ -102,7 +102,7 @@ public class NguiBaseBinding : MonoBehaviour
 
     internal void Watch(Property property)
     {
-        Action rebind = UpdateBinding;
+        NotifyPropertyChanged rebind = UpdateBinding;
         property.OnChange += rebind;
         _unwatch.Add(() => property.OnChange -= rebind);
     }
