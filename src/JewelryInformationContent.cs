@@ -16,7 +16,7 @@ public class JewelryInformationContent : VerticalDynamicContent
 		base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(22));
 		// The size is set by hand. Its height is the base height plus 34 per bonus, so the
 		// Information state with 3 boosts gives 507 + 3 * 34 = 609.
-		base.Size.X = (float)this.GetWidth();
+		base.Size.X = this.GetWidth();
 		int num = this.GetBaseHeight(data);
 		switch (data)
 		{
@@ -30,7 +30,7 @@ public class JewelryInformationContent : VerticalDynamicContent
 			base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(5));
 			base.AddChild<JewleryInformationBonuses>(new JewleryInformationBonuses(data3.JewelsBoosts[data2]));
 			base.AddChild<JewleryInformationButtons>(new JewleryInformationButtons());
-			base.Size.Y = (float)(num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
+			base.Size.Y = (num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
 			break;
 		// Combination passes the stack count to the icon, and it uses a larger base height (547).
 		case JewelryInformationDialog.JewelryInformationState.Combination:
@@ -44,7 +44,7 @@ public class JewelryInformationContent : VerticalDynamicContent
 			base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(5));
 			base.AddChild<JewleryInformationBonuses>(new JewleryInformationBonuses(data3.JewelsBoosts[data2]));
 			base.AddChild<JewleryCombineButtons>(new JewleryCombineButtons());
-			base.Size.Y = (float)(num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
+			base.Size.Y = (num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
 			break;
 		case JewelryInformationDialog.JewelryInformationState.Insert:
 			base.AddChild<JewelryInformationIcon>(IoCSetup.Resolve<JewelryInformationIcon>(new object[]
@@ -56,7 +56,7 @@ public class JewelryInformationContent : VerticalDynamicContent
 			base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(5));
 			base.AddChild<JewleryInformationBonuses>(new JewleryInformationBonuses(data3.JewelsBoosts[data2]));
 			base.AddChild<JewleryInsertButtons>(new JewleryInsertButtons());
-			base.Size.Y = (float)(num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
+			base.Size.Y = (num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
 			break;
 		case JewelryInformationDialog.JewelryInformationState.Extract:
 			base.AddChild<JewelryInformationIcon>(IoCSetup.Resolve<JewelryInformationIcon>(new object[]
@@ -68,7 +68,7 @@ public class JewelryInformationContent : VerticalDynamicContent
 			base.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(5));
 			base.AddChild<JewleryInformationBonuses>(new JewleryInformationBonuses(data3.JewelsBoosts[data2]));
 			base.AddChild<JewleryExtractButtons>(new JewleryExtractButtons());
-			base.Size.Y = (float)(num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
+			base.Size.Y = (num + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
 			break;
 		case JewelryInformationDialog.JewelryInformationState.InsertError:
 		{
@@ -85,7 +85,7 @@ public class JewelryInformationContent : VerticalDynamicContent
 			base.AddChild<JewelryStoneErrorBlock>(jewelryStoneErrorBlock);
 			base.AddChild<JewleryInsertButtons>(new JewleryInsertButtons());
 			// InsertError adds the error block's preferred height on top of the 513 base height.
-			base.Size.Y = (float)(num + jewelryStoneErrorBlock.PreferableSize.Y + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
+			base.Size.Y = (num + jewelryStoneErrorBlock.PreferableSize.Y + data3.JewelsBoosts[data2].Count * this.GetBonusHeight());
 			break;
 		}
 		}

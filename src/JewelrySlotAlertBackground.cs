@@ -10,7 +10,7 @@ public class JewelrySlotAlertBackground : DynamicControl
 	{
 		get
 		{
-			return new Point(570f, 450f, 0f);
+			return new Point(570, 450, 0);
 		}
 	}
 }

@@ -17,8 +17,8 @@ internal class MeetPlayerFBLoggedInPanel : CompactDialog
 
         ModalBackground item = this.AddChild<ModalBackground>(new ModalBackground());
 
-        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(15.0f)));
+        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(15)));
         AddCompactControl(item.AddChild<MeetPlayerFBLoggedInBlock>(new MeetPlayerFBLoggedInBlock()));
-        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(11.0f)));
+        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(11)));
     }
 }

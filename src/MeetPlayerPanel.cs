@@ -17,8 +17,8 @@ internal class MeetPlayerPanel : CompactDialog
 
         ModalBackground item = this.AddChild<ModalBackground>(new ModalBackground());
 
-        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(15.0f)));
+        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(15)));
         AddCompactControl(item.AddChild<MeetPlayerBlock>(new MeetPlayerBlock()));
-        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(11.0f)));
+        AddCompactControl(item.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(11)));
     }
 }
