@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public static partial class Helper
 {
-    public static bool IsLeftAnchor(UIWidget widget)
+    public static bool IsLeftAnchor(this UIWidget widget)
     {
         var pivot = widget.pivot;
         return pivot == UIWidget.Pivot.TopLeft || pivot == UIWidget.Pivot.Left || pivot == UIWidget.Pivot.BottomLeft;
     }
 
-    public static bool IsRightAnchor(UIWidget widget)
+    public static bool IsRightAnchor(this UIWidget widget)
     {
         var pivot = widget.pivot;
         return pivot == UIWidget.Pivot.TopRight || pivot == UIWidget.Pivot.Right || pivot == UIWidget.Pivot.BottomRight;
