@@ -4,7 +4,7 @@ namespace Data
 {
     /// <summary>
     /// One side's army in a battle or a march: "usr" its user, "her" hero, "unt" units, "bns"
-    /// bonuses, "wd" the wall's defence bonus, "rp" the power it got (or lost).
+    /// bonuses, "wd" the wall's defence bonus, "rp" the power it got (or lost), "prs" its trophies.
     /// </summary>
     public class BattlePartyData : BaseData
     {
@@ -40,6 +40,11 @@ namespace Data
         public int ReceivePower
         {
             get { return GetCachedInt("rp"); }
+        }
+
+        public ArrayData<PresentData> Presents
+        {
+            get { return GetCached<ArrayData<PresentData>>("prs"); }
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Data
 {
     /// <summary>
     /// Resources gathered at a location: "atk" the party, "g" gold, "mc" whether the march came
-    /// back, "lcn" the location.
+    /// back, "lcn" the location, "rss" the resources, "ac" how often the troops were attacked there.
     /// </summary>
     public class LootMailData : BaseData
     {
@@ -30,6 +30,16 @@ namespace Data
         public LocationData Location
         {
             get { return GetCached<LocationData>("lcn"); }
+        }
+
+        public BattleResourceData Resources
+        {
+            get { return GetCached<BattleResourceData>("rss"); }
+        }
+
+        public int AttacksCount
+        {
+            get { return GetCachedInt("ac"); }
         }
     }
 }

@@ -4,7 +4,9 @@ namespace Data
 {
     /// <summary>
     /// An attack on a monster: "atk" the attacker, "dmg" damage done, "mh" the monster's health
-    /// before it, "mns" the monster, "bp" the user whose land it stood on.
+    /// before it, "mns" the monster, "bp" the user whose land it stood on, "hsp" the hero's energy
+    /// before the attack, "usp" the energy its hits spent, "msp" its most energy, "th" the hits, "ch"
+    /// the critical ones among them, "prs" the trophies.
     /// </summary>
     public class MonsterMailData : BaseData
     {
@@ -35,6 +37,36 @@ namespace Data
         public UserData BattlePlace
         {
             get { return GetCached<UserData>("bp"); }
+        }
+
+        public float HeroSpellPower
+        {
+            get { return GetCachedFloat("hsp"); }
+        }
+
+        public float HitsSpellPower
+        {
+            get { return GetCachedFloat("usp"); }
+        }
+
+        public float MaxHeroSpellPower
+        {
+            get { return GetCachedFloat("msp"); }
+        }
+
+        public int TotalHits
+        {
+            get { return GetCachedInt("th"); }
+        }
+
+        public int CriticalHits
+        {
+            get { return GetCachedInt("ch"); }
+        }
+
+        public ArrayData<PresentData> Presents
+        {
+            get { return GetCached<ArrayData<PresentData>>("prs"); }
         }
     }
 }
