@@ -64,10 +64,16 @@ public class UIInputBase : MonoBehaviour
 		if (Changed != null) Changed(this, EventArgs.Empty);
 	}
 
-	/// <summary>Inserts the text at the caret, within the character limit.</summary>
-	public void Insert(string text, bool moveCaret = true)
+	/// <summary>Inserts the text at the caret, within the character limit; the caret moves past it.
+	/// With updateFromLabel the value is first read back from the label the player edits.</summary>
+	public void Insert(string text, bool updateFromLabel = true)
 	{
 		if (string.IsNullOrEmpty(text)) return;
+		if (updateFromLabel && label != null && label.text != mValue)
+		{
+			mValue = label.text;
+			mCaret = mValue.Length;
+		}
 		int caret = Mathf.Clamp(mCaret, 0, mValue.Length);
 		if (characterLimit > 0)
 		{
@@ -75,21 +81,26 @@ public class UIInputBase : MonoBehaviour
 			if (room <= 0) return;
 			if (text.Length > room) text = text.Substring(0, room);
 		}
-		string v = mValue.Insert(caret, text);
-		mValue = v;
-		mCaret = moveCaret ? caret + text.Length : caret;
+		mValue = mValue.Insert(caret, text);
+		mCaret = caret + text.Length;
 		UpdateLabel();
 		Change();
 	}
 
-	/// <summary>Inserts the text at the caret with a space before and/or after it where the
-	/// neighbouring character is not already a space.</summary>
-	public void InsertWithSpacing(string text, bool spaceBefore, bool spaceAfter)
+	/// <summary>Inserts the text at the caret with a space before and after it where the
+	/// neighbouring character is not already a space. The caret blink's time offset
+	/// (updateTimeOffset) is not kept by the stand-in, which shows no caret.</summary>
+	public void InsertWithSpacing(string text, bool updateFromLabel, bool updateTimeOffset)
 	{
+		if (updateFromLabel && label != null && label.text != mValue)
+		{
+			mValue = label.text;
+			mCaret = mValue.Length;
+		}
 		int caret = Mathf.Clamp(mCaret, 0, mValue.Length);
-		if (spaceBefore && caret > 0 && !char.IsWhiteSpace(mValue[caret - 1])) text = " " + text;
-		if (spaceAfter && (caret >= mValue.Length || !char.IsWhiteSpace(mValue[caret]))) text = text + " ";
-		Insert(text);
+		if (caret > 0 && !char.IsWhiteSpace(mValue[caret - 1])) text = " " + text;
+		if (caret >= mValue.Length || !char.IsWhiteSpace(mValue[caret])) text = text + " ";
+		Insert(text, false);
 	}
 
 	public bool IsSelectionAtEnd()
