@@ -133,9 +133,12 @@ namespace UnityEngine
     {
         public float length { get; set; }
         public AudioClipLoadType loadType { get; set; }
+        public AudioDataLoadState loadState { get; set; } = AudioDataLoadState.Loaded;
     }
 
     public enum AudioClipLoadType { DecompressOnLoad = 0, CompressedInMemory = 1, Streaming = 2 }
+
+    public enum AudioDataLoadState { Unloaded = 0, Loading = 1, Loaded = 2, Failed = 3 }
 
     public class AnimationClip : Object
     {
