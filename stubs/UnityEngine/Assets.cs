@@ -140,6 +140,8 @@ namespace UnityEngine
 
     public enum AudioClipLoadType { DecompressOnLoad = 0, CompressedInMemory = 1, Streaming = 2 }
 
+    public enum AudioDataLoadState { Unloaded = 0, Loading = 1, Loaded = 2, Failed = 3 }
+
     public class AnimationClip : Object
     {
         public float length { get; set; }
