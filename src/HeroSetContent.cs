@@ -52,7 +52,7 @@ public class HeroSetContent : DynamicControl
 		Update();
 	}
 
-	private void HeroChangedHandler()
+	private void HeroChangedHandler(int cityId)
 	{
 		if (_scroll != null)
 		{
