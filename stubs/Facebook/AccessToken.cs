@@ -10,5 +10,7 @@ namespace Facebook.Unity
         }
 
         public string UserId { get; private set; }
+
+        public string TokenString { get; private set; }
     }
 }

@@ -38,5 +38,21 @@ namespace GooglePlayGames
             if (callback != null)
                 callback(false);
         }
+
+        /// <summary>No one is ever signed in.</summary>
+        public bool IsAuthenticated()
+        {
+            return false;
+        }
+
+        public void SignOut()
+        {
+        }
+
+        /// <summary>Without a signed-in player there is no server auth code.</summary>
+        public string GetServerAuthCode()
+        {
+            return null;
+        }
     }
 }
