@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// What the engine does for the program: the objects scene "Main" holds, with the Parameters the
+/// scene sets, and the frames. The example and the start test share it.
+/// </summary>
+public static class MainScene
+{
+    public const string Version = "1.0.0";
+    public const string DictionaryBundleUrl = "dictionary/game.dictionary.export.unity3d";
+
+    /// <summary>
+    /// The Resources folder at the repository's root, found upwards from the program's folder.
+    /// </summary>
+    public static string FindResources()
+    {
+        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        {
+            var path = Path.Combine(dir.FullName, "Resources");
+            if (File.Exists(Path.Combine(path, "files.json")))
+                return path;
+        }
+        throw new DirectoryNotFoundException("Resources/ not found above " + AppContext.BaseDirectory);
+    }
+
+    /// <summary>
+    /// Sets the engine's folders, runs the loader scene's CoreLoader for the frames it takes to ask
+    /// for "Main", then creates Main's objects. The game server is at 127.0.0.1:port.
+    /// </summary>
+    public static Game Load(string resources, string persistentData, int port)
+    {
+        EngineHost.ResourcesPath = resources;
+        EngineHost.PersistentDataPath = persistentData;
+
+        new GameObject("CoreLoader").AddComponent<CoreLoader>();
+        EngineHost.RunFrame();
+        EngineHost.RunFrame();
+
+        var camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<CameraHelper>().TargetCamera = camera.AddComponent<Camera>();
+        var guiCamera = new GameObject("NGUICamera");
+        guiCamera.tag = "NGUICamera";
+        guiCamera.AddComponent<Camera>();
+
+        // The NGUI root: Ngui binds its context in Awake; the panels live under it.
+        var ui = new GameObject("UI Root");
+        ui.SetActive(false);
+        ui.AddComponent<Ngui>().View = ui.AddComponent<NguiRootContext>();
+        ui.AddComponent<PanelManager>();
+        ui.SetActive(true);
+
+        var views = new GameObject("Views");
+        views.SetActive(false);
+        var switcher = views.AddComponent<ViewSwitcherImpl>();
+        switcher.CityView = View<CityViewImpl>(views, "CityView");
+        switcher.WorldView = View<KingdomView_v2>(views, "KingdomView");
+        switcher.KingdomsView = View<KingdomsView>(views, "KingdomsView");
+        views.SetActive(true);
+
+        var core = new GameObject("Core");
+        core.tag = "Core";
+        core.SetActive(false);
+        var parameters = core.AddComponent<Parameters>();
+        parameters.Ip = "127.0.0.1";
+        parameters.Port = port;
+        parameters.VersionValue = Version;
+        parameters.DictionaryBundleUrl = DictionaryBundleUrl;
+        parameters.MainJsonRoot = new Uri(resources + Path.DirectorySeparatorChar).AbsoluteUri;
+        core.AddComponent<Core>();
+        var game = core.AddComponent<Game>();
+        core.AddComponent<GuiManagerMobile>();
+        core.SetActive(true);
+        return game;
+    }
+
+    private static T View<T>(GameObject parent, string name) where T : MapView
+    {
+        var view = new GameObject(name);
+        view.transform.parent = parent.transform;
+        return view.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Runs frames until the game has started or the time is up; true when it started.
+    /// </summary>
+    public static bool RunUntilStarted(Game game, TimeSpan timeout)
+    {
+        var end = DateTime.UtcNow + timeout;
+        while (!game.IsStarted && DateTime.UtcNow < end)
+        {
+            EngineHost.RunFrame();
+            System.Threading.Thread.Sleep(2);
+        }
+        return game.IsStarted;
+    }
+}
