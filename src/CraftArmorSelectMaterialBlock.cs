@@ -544,7 +544,7 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
 		base.CreateControls();
 		ArmorName = _armor.Name;
 		// Index lookup into the armour dictionary; an id not in it throws here.
-		SetImage(ResultMaterialImageProperty, CoreBase.Game.Dictionary.Armors[_armor.Id].IconURL, _internal: false);
+		SetImage(ResultMaterialImageProperty, CoreBase.Game.Dictionary.Armors[_armor.Id].IconURL);
 		// Called before subscribing so the cost text is correct on first display, not only after
 		// the first resource change.
 		OnResourcesChanged();
@@ -677,19 +677,19 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
 	{
 		// The following resets run first so leftovers from the previous selection are cleared
 		// before the slots are filled again.
-		SetImage(ResultMaterialImageProperty, CoreBase.Game.Dictionary.Armors[_armor.Id].IconURL, _internal: false);
+		SetImage(ResultMaterialImageProperty, CoreBase.Game.Dictionary.Armors[_armor.Id].IconURL);
 		bool allPresent = true;
 		EnabledMaterials = enabledMaterials;
 		SelectedMaterials = selectedMaterials;
 		Silver = ((_armor.ResourcePrice == null) ? "0" : GetPriceValue(ResourceType.Silver, _armor.ResourcePrice.Value));
-		SetImageFromResource(OneMaterialClassProperty, null, _internal: false);
-		SetImageFromResource(TwoMaterialClassProperty, null, _internal: false);
-		SetImageFromResource(ThereMaterialClassProperty, null, _internal: false);
-		SetImageFromResource(FourMaterialClassProperty, null, _internal: false);
-		SetImage(FirstMaterialImageProperty, null, _internal: false);
-		SetImage(SecondMaterialImageProperty, null, _internal: false);
-		SetImage(ThirdMaterialImageProperty, null, _internal: false);
-		SetImage(FourthMaterialImageProperty, null, _internal: false);
+		SetImageFromResource(OneMaterialClassProperty, null);
+		SetImageFromResource(TwoMaterialClassProperty, null);
+		SetImageFromResource(ThereMaterialClassProperty, null);
+		SetImageFromResource(FourMaterialClassProperty, null);
+		SetImage(FirstMaterialImageProperty, null);
+		SetImage(SecondMaterialImageProperty, null);
+		SetImage(ThirdMaterialImageProperty, null);
+		SetImage(FourthMaterialImageProperty, null);
 		ExistSlotCount = enabledMaterials.Count((KeyValuePair<MaterialSlot, CraftSelectedMaterial> m) => m.Value.Enabled);
 		double simpleCount = 0.0;
 		double usualCount = 0.0;
@@ -747,22 +747,22 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
 					switch (enabledMaterial.Key)
 					{
 					case MaterialSlot.One:
-						SetImage(FirstMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon, _internal: false);
+						SetImage(FirstMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon);
 						SetSlot1AvailableStatus(available: false);
 						FirstMaterialPresent = true;
 						break;
 					case MaterialSlot.Two:
-						SetImage(SecondMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon, _internal: false);
+						SetImage(SecondMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon);
 						SetSlot2AvailableStatus(available: false);
 						SecondMaterialPresent = true;
 						break;
 					case MaterialSlot.There:
-						SetImage(ThirdMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon, _internal: false);
+						SetImage(ThirdMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon);
 						SetSlot3AvailableStatus(available: false);
 						ThirdMaterialPresent = true;
 						break;
 					case MaterialSlot.Four:
-						SetImage(FourthMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon, _internal: false);
+						SetImage(FourthMaterialImageProperty, CoreBase.Game.Dictionary.Materials[enabledMaterial.Value.MaterialId].Icon);
 						SetSlot4AvailableStatus(available: false);
 						FourthMaterialPresent = true;
 						break;
@@ -840,19 +840,19 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
 		{
 		case MaterialSlot.One:
 			SetImageFromResource(OneMaterialClassProperty, "materialClassBackground/material_background" + (int)EnabledMaterials[id].ClassType);
-			SetImage(FirstMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon, _internal: false);
+			SetImage(FirstMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon);
 			break;
 		case MaterialSlot.Two:
 			SetImageFromResource(TwoMaterialClassProperty, "materialClassBackground/material_background" + (int)EnabledMaterials[id].ClassType);
-			SetImage(SecondMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon, _internal: false);
+			SetImage(SecondMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon);
 			break;
 		case MaterialSlot.There:
 			SetImageFromResource(ThereMaterialClassProperty, "materialClassBackground/material_background" + (int)EnabledMaterials[id].ClassType);
-			SetImage(ThirdMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon, _internal: false);
+			SetImage(ThirdMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon);
 			break;
 		case MaterialSlot.Four:
 			SetImageFromResource(FourMaterialClassProperty, "materialClassBackground/material_background" + (int)EnabledMaterials[id].ClassType);
-			SetImage(FourthMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon, _internal: false);
+			SetImage(FourthMaterialImageProperty, CoreBase.Game.Dictionary.Materials[materialId].Icon);
 			break;
 		}
 	}
@@ -989,12 +989,12 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
 	{
 		// Runs the override hook before swapping the result icon to the crafted armour.
 		CraftCurrentArmor();
-		SetImage(ResultMaterialImageProperty, CoreBase.Game.Dictionary.Armors[data.Id].IconURL, _internal: false);
+		SetImage(ResultMaterialImageProperty, CoreBase.Game.Dictionary.Armors[data.Id].IconURL);
 	}
 
 	public void ClearResult()
 	{
-		SetImageFromResource(ResultMaterialClassProperty);
+		SetImageFromResource(ResultMaterialClassProperty, null);
 	}
 
 	public void BuySilver()

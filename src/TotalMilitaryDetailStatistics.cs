@@ -192,35 +192,35 @@ public class TotalMilitaryDetailStatistics : StatisticDetails<UserCityStatisticH
     // The negative-signed percent format is used because these rows are cost reductions.
     ValueInfo sign = ValueInfo.PersentNegativeWithSign;
     DetailTownStatisticHead head = StatisticItemHelper.CreateHead(group, Language.NewStrongholdStatistics.TrainingCost);
-    helper.HeroSkillValues(HeroSkillsType.TroopCostDiscountIncrease, group, sign, isBasic: false);
+    helper.HeroSkillValues(HeroSkillsType.TroopCostDiscountIncrease, group, sign);
     // Each research row is labelled with the name of the unit it applies to, so the research type
     // and the UnitId in one line must stay matched.
-    helper.ResearchValue(ResearchType.SpearmanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Spearman), isBasic: false);
-    helper.ResearchValue(ResearchType.ArcherResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Archer), isBasic: false);
-    helper.ResearchValue(ResearchType.AxemanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Axeman), isBasic: false);
-    helper.ResearchValue(ResearchType.VarangianResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Varangian), isBasic: false);
-    helper.ResearchValue(ResearchType.HighlanderResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Highlander), isBasic: false);
-    helper.ResearchValue(ResearchType.CatapultResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Catapult), isBasic: false);
-    helper.ResearchValue(ResearchType.RamResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Ram), isBasic: false);
-    helper.ResearchValue(ResearchType.CannonResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Cannon), isBasic: false);
-    helper.ResearchValue(ResearchType.RiderResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Rider), isBasic: false);
-    helper.ResearchValue(ResearchType.WarHorseResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.WarHorse), isBasic: false);
-    helper.ResearchValue(ResearchType.LongbowmanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Longbowman), isBasic: false);
-    helper.ResearchValue(ResearchType.SiegeRamResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.RamWar), isBasic: false);
-    helper.ResearchValue(ResearchType.CorsairResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Corsair), isBasic: false);
-    helper.ResearchValue(ResearchType.ViceLongboatResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.ViceLongboat), isBasic: false);
-    helper.ResearchValue(ResearchType.SiegeTrebuchetResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Trebuchet), isBasic: false);
-    helper.ResearchValue(ResearchType.SlingerResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Slinger), isBasic: false);
-    helper.ResearchValue(ResearchType.PikemanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Pikeman), isBasic: false);
+    helper.ResearchValue(ResearchType.SpearmanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Spearman));
+    helper.ResearchValue(ResearchType.ArcherResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Archer));
+    helper.ResearchValue(ResearchType.AxemanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Axeman));
+    helper.ResearchValue(ResearchType.VarangianResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Varangian));
+    helper.ResearchValue(ResearchType.HighlanderResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Highlander));
+    helper.ResearchValue(ResearchType.CatapultResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Catapult));
+    helper.ResearchValue(ResearchType.RamResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Ram));
+    helper.ResearchValue(ResearchType.CannonResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Cannon));
+    helper.ResearchValue(ResearchType.RiderResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Rider));
+    helper.ResearchValue(ResearchType.WarHorseResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.WarHorse));
+    helper.ResearchValue(ResearchType.LongbowmanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Longbowman));
+    helper.ResearchValue(ResearchType.SiegeRamResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.RamWar));
+    helper.ResearchValue(ResearchType.CorsairResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Corsair));
+    helper.ResearchValue(ResearchType.ViceLongboatResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.ViceLongboat));
+    helper.ResearchValue(ResearchType.SiegeTrebuchetResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Trebuchet));
+    helper.ResearchValue(ResearchType.SlingerResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Slinger));
+    helper.ResearchValue(ResearchType.PikemanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Pikeman));
     // The research and unit names in this line and some lines below do not match literally. The
     // pairing, not the names, decides which unit each row is shown under.
-    helper.ResearchValue(ResearchType.CavalryResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Horseman), isBasic: false);
-    helper.ResearchValue(ResearchType.AixemanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Warrior), isBasic: false);
-    helper.ResearchValue(ResearchType.ChampionResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Champion), isBasic: false);
-    helper.ResearchValue(ResearchType.SiegeCatapultResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.CatapultWar), isBasic: false);
-    helper.ResearchValue(ResearchType.CalvaryResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Scout), isBasic: false);
-    helper.ResearchValue(ResearchType.KnightResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Knight), isBasic: false);
-    helper.ResearchValue(ResearchType.SwordsmanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Swordsman), isBasic: false);
+    helper.ResearchValue(ResearchType.CavalryResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Horseman));
+    helper.ResearchValue(ResearchType.AixemanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Warrior));
+    helper.ResearchValue(ResearchType.ChampionResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Champion));
+    helper.ResearchValue(ResearchType.SiegeCatapultResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.CatapultWar));
+    helper.ResearchValue(ResearchType.CalvaryResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Scout));
+    helper.ResearchValue(ResearchType.KnightResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Knight));
+    helper.ResearchValue(ResearchType.SwordsmanResearchCostTraning, group, sign, DataHelper.GetUnitName(UnitId.Swordsman));
   }
 
   /// <summary>

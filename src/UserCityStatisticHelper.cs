@@ -97,7 +97,7 @@ public class UserCityStatisticHelper : ICityStatisticHelper
         return headValue;
     }
 
-    public double HeroSkillValues(HeroSkillsType heroSkillType, DetailTownStatisticsGroup group, ValueInfo valueInfo, double headValue, bool plus = true)
+    public double HeroSkillValues(HeroSkillsType heroSkillType, DetailTownStatisticsGroup group, ValueInfo valueInfo, double headValue = 0, bool plus = true)
     {
         // Rows are only listed when the combined hero bonus is positive; a null list adds nothing.
         if (DataHelper.GetHeroBonusValue(heroSkillType) > 0)
