@@ -21,7 +21,35 @@ public class DialogCaptionControl : DialogControl
 		this.CloseButtonVisible = true;
 	}
 
+	/// <summary>A caption whose title takes the given colour (the template binds TitleColor).</summary>
+	public DialogCaptionControl(string text, string prefab, DialogTitulColor color) : this(text, prefab, 0)
+	{
+		this.TitleColor = (int)color;
+	}
+
 	public event EmptyHandler CloseClicked;
+
+	private readonly EZData.Property<int> _privateTitleColorProperty = new EZData.Property<int>();
+
+	public EZData.Property<int> TitleColorProperty
+	{
+		get
+		{
+			return this._privateTitleColorProperty;
+		}
+	}
+
+	public int TitleColor
+	{
+		get
+		{
+			return this.TitleColorProperty.GetValue();
+		}
+		set
+		{
+			this.TitleColorProperty.SetValue(value);
+		}
+	}
 
 	public EZData.Property<string> TextProperty
 	{

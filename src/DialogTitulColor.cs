@@ -1,0 +1,6 @@
+/// <summary>The colours a dialog caption's title can take.</summary>
+public enum DialogTitulColor
+{
+	Default,
+	Black
+}
