@@ -102,7 +102,7 @@ public class AllianceRulesPanel : CaptionPanel
   {
     if (updateType != UpdateTypes.Remove)
       return;
-    PanelManager.Close((CommonPanel) this);
+    PanelManager.Close(this);
   }
 
   public void UpdateView()
