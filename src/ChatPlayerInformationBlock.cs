@@ -332,7 +332,7 @@ public class ChatPlayerInformationBlock : DynamicControl
         UIInput.OnSelectEvent();
         // Trim drops the joining space when LastName is empty.
         var name = chatData.FirstName + " " + chatData.LastName;
-        UIInput.InsertWithSpacing(name.Trim(), updateFromLabel: true, updateTimeOffset: true);
+        UIInput.InsertWithSpacing(name.Trim(), true, true);
         UIInput.OnSelectEvent();
         PanelManager.Back();
     }

@@ -187,7 +187,7 @@ public class ChestPresentItem : DynamicControl
 
 		if (_hint != null)
 		{
-			_hint.RegisterTarget(Instance, Instance, Parent, ItemClickHandler, titleOffsetFromTarget: 5f);
+			_hint.RegisterTarget(Instance, Instance, Parent, ItemClickHandler);
 		}
 	}
 

@@ -504,7 +504,7 @@ public class WorldMonsterLocationAttackButtonsBlock : DialogControl
         {
             // Fixed ids 1 and 2 let the bonus hints be removed by id and registered again when
             // competitions change.
-            _hint.RegisterTarget(simpleIcon, simpleBonus, this, SimpleEnergyBonusClick, offsetPosition: 5, id: 1);
+            _hint.RegisterTarget(simpleIcon, simpleBonus, this, SimpleEnergyBonusClick, id: 1);
         }
         else
         {
@@ -513,7 +513,7 @@ public class WorldMonsterLocationAttackButtonsBlock : DialogControl
 
         if (MultiEnergyBonus)
         {
-            _hint.RegisterTarget(multiIcon, milti, this, MultiEnergyBonusClick, offsetPosition: 5, id: 2);
+            _hint.RegisterTarget(multiIcon, milti, this, MultiEnergyBonusClick, id: 2);
         }
         else
         {
