@@ -9,11 +9,11 @@ public class NewLevelIconsSwitcher : MonoBehaviour
 {
 	public void ShowIcons()
 	{
-		(Ngui.gui.NewHeroLevel as NewHeroLevelPanel).RewardIconsVisible = true;
+		(Ngui.gui.NewHeroLevel as NewHeroLevelPanel).RewardVisible = true;
 	}
 
 	public void HideIcons()
 	{
-		(Ngui.gui.NewHeroLevel as NewHeroLevelPanel).RewardIconsVisible = false;
+		(Ngui.gui.NewHeroLevel as NewHeroLevelPanel).RewardVisible = false;
 	}
 }
