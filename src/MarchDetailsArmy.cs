@@ -14,6 +14,14 @@ public class MarchDetailsArmy : ArmyBaseBlock
 
 	private int _assaultUnitCount;
 
+	/// <summary>
+	/// True when the watchtower shows nothing of the march but its total (UpdateUnits' first tier).
+	/// </summary>
+	public bool NoInfo
+	{
+		get { return !DataHelper.CanShowMarchValue(_marchBase, CommandCenterMoreDetailedInfoType.HeroLocation); }
+	}
+
 	protected override bool CanShowHero
 	{
 		get
