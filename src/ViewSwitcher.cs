@@ -196,7 +196,7 @@ public class ViewSwitcher : MonoBehaviour
         yield return Resources.UnloadUnusedAssets();
         // Waits for the kingdom list for at most about 16 × 0.2 s, then goes on with whatever data
         // is there.
-        if (nextView is KingdomsView)
+        if (nextView is global::KingdomsView)
         {
             var counter = 0;
             while (CoreBase.Game.KingdomManager.IsKingdomListExpired)
