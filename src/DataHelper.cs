@@ -2409,7 +2409,7 @@ public static class DataHelper
             bonus += GetBoostBonus(BoostType.MarchSpeedBonus);
             bonus += GetBoostBonus(BoostType.SpySpeedBonus);
 
-            CitySkinPresentData boostSkin = CoreBase.Game.User.CurrentCity.BoostSkin;
+            CityBoostSkinData boostSkin = CoreBase.Game.User.CurrentCity.BoostSkin;
 
             if (boostSkin != null)
             {

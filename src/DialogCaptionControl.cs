@@ -21,7 +21,24 @@ public class DialogCaptionControl : DialogControl
 		this.CloseButtonVisible = true;
 	}
 
+	/// <summary>
+	/// A caption whose title is drawn in the given colour; the prefab's binding reads it from
+	/// TitleColorProperty.
+	/// </summary>
+	public DialogCaptionControl(string text, string prefab, DialogTitulColor titleColor) : this(text, prefab, 0)
+	{
+		this._privateTitleColorProperty.SetValue(titleColor);
+	}
+
 	public event EmptyHandler CloseClicked;
+
+	public EZData.Property<DialogTitulColor> TitleColorProperty
+	{
+		get
+		{
+			return this._privateTitleColorProperty;
+		}
+	}
 
 	public EZData.Property<string> TextProperty
 	{
@@ -98,4 +115,6 @@ public class DialogCaptionControl : DialogControl
 	private readonly EZData.Property<string> _privateTextProperty = new EZData.Property<string>();
 
 	private readonly EZData.Property<bool> _privateCloseButtonVisibleProperty = new EZData.Property<bool>();
+
+	private readonly EZData.Property<DialogTitulColor> _privateTitleColorProperty = new EZData.Property<DialogTitulColor>();
 }

@@ -13,6 +13,29 @@ public class KingdomManager : BaseManager
 	/// </summary>
 	private const int LOCATION_KEEP_TIME = 30;
 
+	/// <summary>
+	/// Locations per sector (block) along X and Y, as the sector handlers below walk them.
+	/// </summary>
+	public const int X_COUNT_LOCATIONS = 4;
+
+	public const int Y_COUNT_LOCATIONS = 8;
+
+	/// <summary>
+	/// Sectors per kingdom side: 512 / 4 along X and 1024 / 8 along Y (KingdomHelper's 128 by 128
+	/// background).
+	/// </summary>
+	public const int CountLocations = 128;
+
+	/// <summary>
+	/// Kingdom id 0 in a point means the current city's kingdom.
+	/// </summary>
+	public const int LocalKindomId = 0;
+
+	/// <summary>
+	/// Kingdom id of no kingdom yet, KingdomView_v2.CurrentKingdomId's start value.
+	/// </summary>
+	public const int InvalidatedKindomId = -1;
+
 	public static Point DemoLocationPoint;
 
 	public static LocationData DemoLocationData;

@@ -306,14 +306,14 @@ public class KingdomsCompetitionPointsBlock : DynamicControl
 			this._enemyKingdom.Id = this._competitionData.InfoPair.KingdomId2;
 			this._enemyKingdom.Points = this._competitionData.InfoPair.KingdomPoints2;
 		}
-		DictionaryInfo.WonderOption wonderById = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[this._myKingdom.Id].WonderType);
+		DictionaryInfo.Wonder wonderById = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[this._myKingdom.Id].WonderType);
 		this.SetImage(this.KingdomIcon1Property, wonderById.WonderMapIcon, false);
 		this.KingdomName1 = CoreBase.Game.KingdomManager.KingdomsById[this._myKingdom.Id].Name + " #" + this._myKingdom.Id;
 		// The enemy kingdom may be missing from KingdomsById. When it is, the icon and name stay
 		// unset, but the points are still shown.
 		if (CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(this._enemyKingdom.Id))
 		{
-			DictionaryInfo.WonderOption wonderById2 = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[this._enemyKingdom.Id].WonderType);
+			DictionaryInfo.Wonder wonderById2 = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[this._enemyKingdom.Id].WonderType);
 			this.SetImage(this.KingdomIcon2Property, wonderById2.WonderMapIcon, false);
 			this.KingdomName2 = CoreBase.Game.KingdomManager.KingdomsById[this._enemyKingdom.Id].Name + " #" + this._enemyKingdom.Id;
 		}

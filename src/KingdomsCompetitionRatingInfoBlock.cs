@@ -338,13 +338,13 @@ public class KingdomsCompetitionRatingInfoBlock : DynamicControl
 		// Points and ids are mixed across the two pairs: side 1 uses KingdomPoints1 of my pair and
 		// side 2 uses KingdomPoints2 of the other pair.
 		CompetitionKingdomsPair competitionKingdomsPair2 = this._competitionData.OwnKingdomsPair[1 - this._myId];
-		DictionaryInfo.WonderOption wonderById = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[competitionKingdomsPair.KingdomId1].WonderType);
+		DictionaryInfo.Wonder wonderById = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[competitionKingdomsPair.KingdomId1].WonderType);
 		this.SetImage(this.KingdomIcon1Property, wonderById.WonderMapIcon, false);
 		// The opponent may be absent from KingdomsById. In that case its icon is skipped and its
 		// name becomes an empty string.
 		if (CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(competitionKingdomsPair2.KingdomId2))
 		{
-			DictionaryInfo.WonderOption wonderById2 = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[competitionKingdomsPair2.KingdomId2].WonderType);
+			DictionaryInfo.Wonder wonderById2 = DataHelper.GetWonderById(CoreBase.Game.KingdomManager.KingdomsById[competitionKingdomsPair2.KingdomId2].WonderType);
 			this.SetImage(this.KingdomIcon2Property, wonderById2.WonderMapIcon, false);
 		}
 		this.KingdomPoints1 = Helper.FormatNumberWithSeparator(System.Math.Round(competitionKingdomsPair.KingdomPoints1), ",", false);

@@ -44,7 +44,7 @@ public class WorldWonderPanel : CaptionPanel
 
 	private void PrepareTabs()
 	{
-		Caption = Language.Locations.Name[(int)Building.PowerPlace].Value;
+		Caption = Language.Locations.Name[(int)LocationType.WorldWonder].Value;
 
 		_tabs = new TabControl();
 		AddChild(_tabs);

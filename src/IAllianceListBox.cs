@@ -1,0 +1,6 @@
+/// <summary>
+/// The list that holds alliance rows; IoCSetup registers HorizontalListBox for it.
+/// </summary>
+public interface IAllianceListBox
+{
+}
