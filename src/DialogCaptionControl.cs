@@ -21,22 +21,33 @@ public class DialogCaptionControl : DialogControl
 		this.CloseButtonVisible = true;
 	}
 
-	/// <summary>
-	/// A caption whose title is drawn in the given colour; the prefab's binding reads it from
-	/// TitleColorProperty.
-	/// </summary>
-	public DialogCaptionControl(string text, string prefab, DialogTitulColor titleColor) : this(text, prefab, 0)
+	/// <summary>A caption whose title takes the given colour (the template binds TitleColor).</summary>
+	public DialogCaptionControl(string text, string prefab, DialogTitulColor color) : this(text, prefab, 0)
 	{
-		this._privateTitleColorProperty.SetValue(titleColor);
+		this.TitleColor = (int)color;
 	}
 
 	public event EmptyHandler CloseClicked;
 
-	public EZData.Property<DialogTitulColor> TitleColorProperty
+	private readonly EZData.Property<int> _privateTitleColorProperty = new EZData.Property<int>();
+
+	public EZData.Property<int> TitleColorProperty
 	{
 		get
 		{
 			return this._privateTitleColorProperty;
+		}
+	}
+
+	public int TitleColor
+	{
+		get
+		{
+			return this.TitleColorProperty.GetValue();
+		}
+		set
+		{
+			this.TitleColorProperty.SetValue(value);
 		}
 	}
 
@@ -115,6 +126,4 @@ public class DialogCaptionControl : DialogControl
 	private readonly EZData.Property<string> _privateTextProperty = new EZData.Property<string>();
 
 	private readonly EZData.Property<bool> _privateCloseButtonVisibleProperty = new EZData.Property<bool>();
-
-	private readonly EZData.Property<DialogTitulColor> _privateTitleColorProperty = new EZData.Property<DialogTitulColor>();
 }

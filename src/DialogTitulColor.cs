@@ -1,7 +1,4 @@
-/// <summary>
-/// Colour of a dialog caption's title text, handed to DialogCaptionControl; Default keeps the
-/// prefab's own colour.
-/// </summary>
+/// <summary>The colours a dialog caption's title can take.</summary>
 public enum DialogTitulColor
 {
 	Default,

@@ -1,13 +1,18 @@
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
-/// Membership item card of VipItemsContent: offers use while the user holds the item, and
-/// buy-and-use when none is held, as the resource cards do. The content makes one per item with
-/// the item's type and id, then hands it the item through SetItem.
+/// An item of the VIP items list: a line with buy and use buttons, as the resource items, for one
+/// item of the dictionary.
 /// </summary>
 public class VipItem : ResourceItem
 {
-	public VipItem(ItemType itemType, int itemId) : base("GameItem")
+	public VipItem(ItemType type, int itemId)
 	{
+		Type = type;
+		ItemId = itemId;
 	}
+
+	public ItemType Type { get; private set; }
+
+	public int ItemId { get; private set; }
 }

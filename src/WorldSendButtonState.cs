@@ -1,6 +1,6 @@
 /// <summary>
-/// Values of WorldSendBlock.ButtonStateVisibility beyond its own UnselectAll (0) and ChooseAll (1):
-/// None shows neither button.
+/// The button a send-units row shows (WorldSendBlock.ButtonStateVisibility): its own states are
+/// UnselectAll (0) and ChooseAll (1); None shows neither.
 /// </summary>
 public static class WorldSendButtonState
 {

@@ -1,17 +1,12 @@
 namespace Veltelix
 {
-	/// <summary>
-	/// Texts of the hero level-up panel in this skin.
-	/// </summary>
-	public class NewHeroLevelPanelConst
-	{
-		/// <summary>
-		/// Format of the new level line, with the level as {0}; the same text the panel shows on
-		/// Init.
-		/// </summary>
-		public static string NewLevelText
-		{
-			get { return Language.GettingLevel_Dialog.LevelN; }
-		}
-	}
+    /// <summary>Texts of the hero's new level notice in this skin.</summary>
+    public static class NewHeroLevelPanelConst
+    {
+        /// <summary>A format of one argument, the new level.</summary>
+        public static string NewLevelText
+        {
+            get { return Language.GettingLevel_Dialog.LevelN; }
+        }
+    }
 }
