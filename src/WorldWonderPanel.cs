@@ -44,7 +44,7 @@ public class WorldWonderPanel : CaptionPanel
 
 	private void PrepareTabs()
 	{
-		Caption = Language.Locations.Name[(int)LocationType.WorldWonder].Value;
+		Caption = Language.Locations.Name[(int)LocationType.Wonder].Value;
 
 		_tabs = new TabControl();
 		AddChild(_tabs);

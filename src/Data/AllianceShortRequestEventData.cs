@@ -11,7 +11,15 @@ namespace Data
     /// </summary>
     public class AllianceShortRequestEventData
     {
-        public readonly Dictionary<MessageType, List<int>> Dictionary = new Dictionary<MessageType, List<int>>();
+        public readonly Dictionary<MessageType, Request> Dictionary = new Dictionary<MessageType, Request>();
+
+        /// <summary>
+        /// The ids of one request kind.
+        /// </summary>
+        public class Request
+        {
+            public readonly List<int> Alliances = new List<int>();
+        }
 
         public AllianceShortRequestEventData(SocketEventData data)
         {
@@ -22,16 +30,16 @@ namespace Data
             }
             for (int i = 0; i < array.Count; i++)
             {
-                var ids = new List<int>();
+                var request = new Request();
                 JSONArray idArray = array[i]["ids"].AsArray;
                 if (idArray != null)
                 {
                     for (int j = 0; j < idArray.Count; j++)
                     {
-                        ids.Add(idArray[j].AsInt);
+                        request.Alliances.Add(idArray[j].AsInt);
                     }
                 }
-                Dictionary[(MessageType)array[i]["tid"].AsInt] = ids;
+                Dictionary[(MessageType)array[i]["tid"].AsInt] = request;
             }
         }
     }
