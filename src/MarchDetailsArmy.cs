@@ -121,18 +121,6 @@ public class MarchDetailsArmy : ArmyBaseBlock
 		}
 	}
 
-	/// <summary>
-	/// True while the watchtower shows only the march's total and a hint, no units (UpdateUnits'
-	/// first tier).
-	/// </summary>
-	public bool NoInfo
-	{
-		get
-		{
-			return !DataHelper.CanShowMarchValue(_marchBase, CommandCenterMoreDetailedInfoType.HeroLocation);
-		}
-	}
-
 	public MarchDetailsArmy(MarchBaseData march)
 		: base((march.Type == MarchType.Monster) ? "Common/ArmyHeroMonsterBlock" : string.Empty)
 	{
