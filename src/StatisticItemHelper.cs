@@ -30,6 +30,14 @@ public static class StatisticItemHelper
     }
 
     /// <summary>
+    /// A row of a plain count (resources, units), as the economy tab lists them.
+    /// </summary>
+    public static DetailTownStatisticValue CreateValue(DetailTownStatisticsGroup parent, string caption, double value)
+    {
+        return CreateValue(parent, caption, value, ValueInfo.SimplePositive);
+    }
+
+    /// <summary>
     /// When plus is false the value is negated before both the total and the row, e.g. 5 with plus
     /// false shows -5 and lowers headValue by 5.
     /// </summary>
