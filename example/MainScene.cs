@@ -45,11 +45,21 @@ public static class MainScene
         guiCamera.tag = "NGUICamera";
         guiCamera.AddComponent<Camera>();
 
-        // The NGUI root: Ngui binds its context in Awake; the panels live under it.
+        // The NGUI root with the panels. PanelManager wakes first: the load screen that Ngui's Ui
+        // shows at once subscribes to it; Ngui binds its root context in Awake.
         var ui = new GameObject("UI Root");
         ui.SetActive(false);
-        ui.AddComponent<Ngui>().View = ui.AddComponent<NguiRootContext>();
         ui.AddComponent<PanelManager>();
+        var context = ui.AddComponent<NguiRootContext>();
+        ui.AddComponent<Ngui>().View = context;
+        ui.AddComponent<TutorialManager>();
+        var offers = new GameObject("FishkaScene");
+        offers.transform.parent = ui.transform;
+        foreach (var name in new[] { "TriggerOffer", "SpecialOffer", "PackageOffer" })
+            new GameObject(name).transform.parent = offers.transform;
+        var chest = new GameObject("chest");
+        chest.transform.parent = offers.transform;
+        chest.AddComponent<Animator>();
         ui.SetActive(true);
 
         var views = new GameObject("Views");

@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The client's start, on the scene's "Core" object next to Parameters, Game and the GuiManager.
-/// Awake creates the connections and the server plugins; Start makes the views, the managers and
-/// the GUI, subscribes the game to the server, and then begins the game: preload, language texts,
-/// Game.StartGame. BeginGame also restarts it. Every frame the socket's events and the finished
+/// Awake creates the connections and the server plugins; Start makes the views and the managers,
+/// subscribes the game to the server, and then begins the game: preload, language texts, the GUI
+/// (the first time), Game.StartGame. BeginGame also restarts it. Every frame the socket's events and the finished
 /// worker jobs are handed to the main thread.
 /// </summary>
 public class CoreBase : MonoBehaviour
@@ -52,6 +52,8 @@ public class CoreBase : MonoBehaviour
 
     private bool _begun;
 
+    private bool _guiInitialized;
+
     protected virtual void Awake()
     {
         Instance = this;
@@ -83,7 +85,6 @@ public class CoreBase : MonoBehaviour
         Game.InitStage1();
         Game.GameStarted += GameStartedHandler;
 
-        yield return StartCoroutine(GuiManager.InitNGui());
         yield return StartCoroutine(Game.InitStage2());
         while (!Game.IsReady)
         {
@@ -109,7 +110,21 @@ public class CoreBase : MonoBehaviour
         IsPreloading = true;
         Bundles.AllowLoad = true;
         Bundles.Preloader.Preload(() =>
-            LanguageInitializer.Init(() => Game.StartCoroutine(Game.StartGame())));
+            LanguageInitializer.Init(() => Game.StartCoroutine(StartGame())));
+    }
+
+    /// <summary>
+    /// The GUI's controls read the language texts as they init, so the GUI inits once, when the
+    /// first texts are in, and before the game starts: its controls listen for the game's events.
+    /// </summary>
+    private IEnumerator StartGame()
+    {
+        if (!_guiInitialized)
+        {
+            _guiInitialized = true;
+            yield return StartCoroutine(GuiManager.InitNGui());
+        }
+        yield return Game.StartCoroutine(Game.StartGame());
     }
 
     protected virtual void Update()
