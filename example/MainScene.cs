@@ -80,6 +80,8 @@ public static class MainScene
         parameters.DictionaryBundleUrl = DictionaryBundleUrl;
         parameters.MainJsonRoot = new Uri(resources + Path.DirectorySeparatorChar).AbsoluteUri;
         core.AddComponent<Core>();
+        // The store's billing; Game.InitStage2 starts it (its stand-in answers every purchase unpaid).
+        core.AddComponent<InAppBilling>();
         var game = core.AddComponent<Game>();
         core.AddComponent<GuiManagerMobile>();
         core.SetActive(true);
