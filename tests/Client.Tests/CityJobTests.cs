@@ -1,0 +1,181 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Braredex.Vikings.Server.API.Dictionary;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start every job test shares: the program started in-process against the server stand-in
+/// on a free port, with the account below; Dispose stops both.
+/// </summary>
+public abstract class JobTest : IDisposable
+{
+	protected const string Account = @"{
+  ""profile"": { ""fn"": ""Astrid"", ""pwr"": 345 },
+  ""city"": 1,
+  ""resources"": [ { ""rid"": 1, ""g"": 1234, ""c"": 5000 }, { ""rid"": 3, ""g"": 56, ""c"": 4000 } ],
+  ""buildings"": [ { ""bid"": 1, ""bkk"": ""castle"", ""l"": 2, ""pid"": 1 }, { ""bid"": 2, ""bkk"": ""farm"", ""l"": 1, ""pid"": 2 },
+    { ""bid"": 3, ""bkk"": ""academy"", ""l"": 1, ""pid"": 3 }, { ""bid"": 4, ""bkk"": ""barracks"", ""l"": 1, ""pid"": 4 },
+    { ""bid"": 5, ""bkk"": ""forge"", ""l"": 1, ""pid"": 5 }, { ""bid"": 6, ""bkk"": ""palace"", ""l"": 1, ""pid"": 6 } ]
+}";
+
+	private readonly string _folder;
+	protected readonly GameServer Server;
+
+	protected JobTest()
+	{
+		_folder = Path.Combine(Path.GetTempPath(), "client-job-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(_folder);
+		var accountFile = Path.Combine(_folder, "account.json");
+		File.WriteAllText(accountFile, Account);
+		Server = new GameServer(0, accountFile);
+		Server.Start();
+		Debug.WriteToConsole = false;
+		var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
+		Assert.True(MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)), "GameStarted");
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		Server.Stop();
+		Debug.WriteToConsole = true;
+		Directory.Delete(_folder, true);
+	}
+
+	/// <summary>Runs frames until the server has seen a request named e, and returns it.</summary>
+	protected JsonObject RunUntilRequest(string e)
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (DateTime.UtcNow < end)
+		{
+			lock (Server.Requests)
+			{
+				var request = Server.Requests.FirstOrDefault(r => (string)r["e"] == e);
+				if (request != null)
+				{
+					EngineHost.RunFrame();
+					return request;
+				}
+			}
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		throw new Xunit.Sdk.XunitException("the server saw no " + e + "; it saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
+	}
+
+	/// <summary>Runs frames until the client waits for no answer.</summary>
+	protected static void RunUntilAnswered()
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		EngineHost.RunFrame();
+		Assert.False(global::Server.BasePlugin.IsWaitCommand, "answered");
+	}
+}
+
+/// <summary>
+/// The jobs of the city, research, army, hero and forge screens. The controls under a screen come
+/// from prefabs, which the engine's stand-in doesn't load, so a screen's blocks are not built: each
+/// test opens the screen as the game does, then calls the entry its block's tap calls with the
+/// values the screen holds.
+/// </summary>
+public class CityJobTests : JobTest
+{
+	private static T OpenedPanel<T>() where T : DynamicPanel
+	{
+		EngineHost.RunFrame();
+		return Assert.IsType<T>(PanelManager.Instance.ActivePanel);
+	}
+
+	[Fact]
+	public void UpgradeABuilding()
+	{
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["farm"]);
+		var panel = OpenedPanel<BuildingPanel>();
+
+		// BuildingImproveBlock.ImproveClick on a building that stands.
+		CoreBase.Server.Building.Upgrade(panel.Data.CityId, panel.BuildingData.Key, ObtainType.Money);
+
+		var request = RunUntilRequest("act.bdu");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal("farm", (string)request["bkk"]);
+		Assert.Equal((int)ObtainType.Money, (int)request["oid"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void StartAResearch()
+	{
+		PanelManager.OpenResearches(1, ResearchType.Speed1);
+		var panel = OpenedPanel<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Academy, panel.GetBuildingType());
+
+		// ResearchImproveBlock's improve tap on a research not learnt yet.
+		CoreBase.Server.Research.Learn(panel.Data.ResearchType, ObtainType.Cost);
+
+		var request = RunUntilRequest("act.rsa");
+		Assert.Equal((int)ResearchType.Speed1, (int)request["rid"]);
+		Assert.Equal((int)ObtainType.Cost, (int)request["oid"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void TrainUnitsInTheBarracks()
+	{
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 2);
+		var panel = OpenedPanel<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Barracks, panel.GetBuildingType());
+
+		// BarrackTrainBlock's train tap with 5 on its slider.
+		CoreBase.Server.Unit.Buy(CoreBase.Game.User.CurrentCityId, UnitId.Spearman, 5, (ObtainType)1);
+
+		var request = RunUntilRequest("act.uta");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal((int)UnitId.Spearman, (int)request["uid"]);
+		Assert.Equal(5, (int)request["c"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void RenameTheHero()
+	{
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+		var panel = OpenedPanel<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.PalaceWarrior, panel.GetBuildingType());
+
+		// RenameHeroContent's rename tap, paid with the free rename.
+		CoreBase.Server.Hero.RenameHero(panel.Data.CityId, "Ragnar", false);
+
+		var request = RunUntilRequest("act.hrn");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal("Ragnar", (string)request["n"]);
+		Assert.Equal(0, (int)request["m"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void CombineMaterialsInTheForge()
+	{
+		PanelManager.OpenCraft();
+		var panel = OpenedPanel<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Forge, panel.GetBuildingType());
+
+		// CombinationBlock's combine tap.
+		CoreBase.Game.CraftManager.CraftMaterial(7, MaterialClassType.Simple, 3);
+
+		var request = RunUntilRequest(global::Server.CraftPlugin.CRAFT_MATERIAL);
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(7, (int)request["mid"]);
+		Assert.Equal((int)MaterialClassType.Simple, (int)request["clid"]);
+		Assert.Equal(3, (int)request["c"]);
+		RunUntilAnswered();
+	}
+}
