@@ -29,6 +29,8 @@ public class StartTests
 			var game = MainScene.Load(MainScene.FindResources(), Path.Combine(folder, "persistent"), server.Port);
 
 			Assert.True(MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)), "GameStarted");
+			Assert.Equal("scl.atn", (string)server.Requests[0]["e"]);
+			Assert.Contains(server.Requests, r => (string)r["e"] == "act.gau");
 
 			var user = CoreBase.Game.User;
 			Assert.Equal("Astrid", user.Name);
