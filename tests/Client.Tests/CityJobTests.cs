@@ -112,6 +112,23 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
+	public void BuildOnAnEmptyPlacement()
+	{
+		PanelManager.OpenPlacementPanel(1, 3);
+		var panel = OpenedPanel<BuildingsStorePanel>();
+
+		// BuildingImproveBlock.ImproveClick on a building the store chose, not built yet.
+		var farm = CoreBase.Game.User.GetCity(1).Buildings["farm"].Building;
+		CoreBase.Server.Building.Build(panel.Data.CityId, farm.Id, panel.Data.PlacementId, 1, ObtainType.Money);
+
+		var request = RunUntilRequest("act.bda");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(farm.Id, (int)request["bid"]);
+		Assert.Equal(3, (int)request["pid"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
 	public void StartAResearch()
 	{
 		PanelManager.OpenResearches(1, ResearchType.Speed1);
