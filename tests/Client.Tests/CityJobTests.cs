@@ -101,7 +101,11 @@ public class CityJobTests : JobTest
 		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["farm"]);
 		var panel = OpenedPanel<BuildingPanel>();
 
-		// BuildingImproveBlock.ImproveClick on a building that stands.
+		// BuildingImproveBlock.ImproveClick on a building that stands: the builder is free and the
+		// next level lacks nothing, so the upgrade goes out.
+		Assert.True(CoreBase.Game.BuildingManager.CheckBuildingTask(panel.Data.CityId));
+		var problems = DataHelper.GetUpgradeProblems(panel.Data.CityId, panel.BuildingData.Level + 1, panel.BuildingData.Building);
+		Assert.True(problems == null || problems.Prices.Count == 0);
 		CoreBase.Server.Building.Upgrade(panel.Data.CityId, panel.BuildingData.Key, ObtainType.Money);
 
 		var request = RunUntilRequest("act.bdu");
