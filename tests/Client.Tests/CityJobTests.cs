@@ -18,7 +18,7 @@ public abstract class JobTest : IDisposable
   ""city"": 1,
   ""resources"": [ { ""rid"": 1, ""g"": 1234, ""c"": 5000 }, { ""rid"": 3, ""g"": 56, ""c"": 4000 } ],
   ""buildings"": [ { ""bid"": 1, ""bkk"": ""castle"", ""l"": 2, ""pid"": 1 }, { ""bid"": 2, ""bkk"": ""farm"", ""l"": 1, ""pid"": 2 },
-    { ""bid"": 3, ""bkk"": ""academy"", ""l"": 1, ""pid"": 3 }, { ""bid"": 4, ""bkk"": ""barracks"", ""l"": 1, ""pid"": 4 },
+    { ""bid"": 3, ""bkk"": ""academy"", ""l"": 1, ""pid"": 7 }, { ""bid"": 4, ""bkk"": ""barracks"", ""l"": 1, ""pid"": 4 },
     { ""bid"": 5, ""bkk"": ""forge"", ""l"": 1, ""pid"": 5 }, { ""bid"": 6, ""bkk"": ""palace"", ""l"": 1, ""pid"": 6 } ]
 }";
 
