@@ -121,7 +121,7 @@ public class ResearchManagerTests : ManagerTest
 		var user = game.User;
 
 		Receive("[{'e':'rsq.add','rsq':[{'ekk':'q1','rid':3,'l':2,'t':600,'s':600}]}]");
-		Assert.Equal(3, (int)ResearchManager.FindResearchQueueByType((ResearchType)3).Type);
+		Assert.Same(user.ResearchQueue["q1"], ResearchManager.FindResearchQueueByType((ResearchType)3));
 		Assert.InRange(user.ResearchQueue["q1"].RemainingTime, 590f, 600f);
 
 		Receive("[{'e':'rsq.del','rsq':[{'ekk':'q1'}]},{'e':'rsc.add','rsc':[{'rid':3,'l':2}]}," +
