@@ -8,15 +8,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
 
 /// <summary>
-/// The tests that drive the engine stand-in and CoreBase, which are static: they run one at a time,
-/// and apart from the other tests.
-/// </summary>
-[CollectionDefinition("engine", DisableParallelization = true)]
-public class EngineCollection
-{
-}
-
-/// <summary>
 /// Starts the client as the scene does (Game.InitStage1 creates the managers) up to the point where
 /// Game.StartGame has made the User, with the shipped dictionary and without connecting; then hands
 /// the server's events to ServerController as an incoming frame's JSON. Handler failures that
