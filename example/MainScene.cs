@@ -41,6 +41,7 @@ public static class MainScene
         var camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<CameraHelper>().TargetCamera = camera.AddComponent<Camera>();
+        camera.AddComponent<AudioListener>();
         var guiCamera = new GameObject("NGUICamera");
         guiCamera.tag = "NGUICamera";
         guiCamera.AddComponent<Camera>();

@@ -42,7 +42,7 @@ namespace SimpleIoC
         }
 
         /// <summary>
-        /// A new instance of type made with the first public constructor that takes the arguments
+        /// A new instance of type made with the first constructor, public or not (SoundManager's is protected), that takes the arguments
         /// (a null fits any reference type; trailing optional parameters take their defaults); null
         /// when type is abstract or no constructor fits.
         /// </summary>
@@ -53,7 +53,7 @@ namespace SimpleIoC
             if (parameters == null)
                 parameters = new object[0];
 
-            foreach (var constructor in type.GetConstructors())
+            foreach (var constructor in type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 var arguments = Fit(constructor.GetParameters(), parameters);
                 if (arguments != null)
