@@ -33,9 +33,13 @@ public class AndroidBilling : IBilling
 
     public void Buy(string productId, int proposalId, string internalTransactionId, string price, string currency)
     {
-        if (InAppBilling.instance != null)
-            InAppBilling.instance.IsProcessing = false;
-        FireOnBuyResponse();
+        // A store answers after Buy returns, once InAppBilling has put up the waiting screen.
+        Helper.Wait1Frame(() =>
+        {
+            if (InAppBilling.instance != null)
+                InAppBilling.instance.IsProcessing = false;
+            FireOnBuyResponse();
+        });
     }
 
     public void Dispose()

@@ -74,6 +74,7 @@ public class SocialJobTests : JobTest
 			UnityEngine.EngineHost.RunFrame();
 
 		Assert.False(billing.IsProcessing);
+		Assert.False(Ngui.gui.Waiting.Visible);
 		Assert.Equal(gold, CoreBase.Game.User.Money);
 		Assert.Equal(requests, Server.Requests.Count);
 	}
@@ -81,8 +82,12 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void SwitchToTheKingdomMapAndRequestALocation()
 	{
+		// BottomPanel's city/world button.
 		CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
-		UnityEngine.EngineHost.RunFrame();
+		for (int i = 0; i < 10; i++)
+			UnityEngine.EngineHost.RunFrame();
+		Assert.Equal(GUILocationType.World, ViewSwitcher.Instance.CurrentViewType);
+		Assert.Same(ViewSwitcher.Instance.WorldView, ViewSwitcher.Instance.CurrentView);
 
 		CoreBase.Game.KingdomManager.GetLocationData(120, 340);
 
