@@ -130,17 +130,17 @@ namespace Server
 		
 		private void CraftSuccessSpeedUpHandler(SocketEventData data)
 		{
-			if (JewelSuccessSpeedUp != null)
+			if (SuccessSpeedUp != null)
 			{
-				JewelSuccessSpeedUp(UpdateTypes.Update, new JewelCraftEventData(data));
+				SuccessSpeedUp(UpdateTypes.Update, new CraftEventData(data));
 			}
 		}
 		
 		private void JewelCraftSuccessSpeedUpHandler(SocketEventData data)
 		{
-			if (SuccessSpeedUp != null)
+			if (JewelSuccessSpeedUp != null)
 			{
-				SuccessSpeedUp(UpdateTypes.Update, new CraftEventData(data));
+				JewelSuccessSpeedUp(UpdateTypes.Update, new JewelCraftEventData(data));
 			}
 		}
 		
