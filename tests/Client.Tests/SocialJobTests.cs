@@ -1,4 +1,5 @@
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
 
 /// <summary>
@@ -58,6 +59,30 @@ public class SocialJobTests : JobTest
 		var request = RunUntilRequest("act.asr");
 		Assert.Equal(7, (int)request["aid"]);
 		Assert.Equal((string)Language.Types_Of_System_Messages.Message[13], (string)request["m"]);
+	}
+
+	[Fact]
+	public void CreateAnAlliance()
+	{
+		Assert.Equal(500f, CoreBase.Game.Dictionary.Commons[CommonConstants.AllianceCost].Value);
+		// The gold the server would have sent: enough for the clan's cost.
+		CoreBase.Game.User.Money = 1000;
+
+		// The create tab's form and its footer, as CreateAllianceTabControl joins them; the
+		// bindings set the typed values and the buttons call RandomCrest and CreateButtonClick.
+		var menu = new CreateAllianceMenuControl();
+		var confirm = new CreateAllianceConfirmBlock();
+		confirm.SetMenuControl(menu);
+		menu.AllyName = "  Iron   Ravens ";
+		menu.AllyTag = "RVN";
+		menu.AllyDesc = "North";
+		menu.RandomCrest();
+
+		confirm.CreateButtonClick();
+
+		// The founding starts with the name check of the name trimmed and with single spaces.
+		Assert.Equal("Iron Ravens", (string)RunUntilRequest("act.acn")["n"]);
+		RunUntilAnswered();
 	}
 
 	[Fact]
