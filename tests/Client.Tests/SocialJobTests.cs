@@ -88,12 +88,15 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void ABankPurchaseNeverCompletes()
 	{
+		PanelManager.OpenBank();
+		UnityEngine.EngineHost.RunFrame();
+		Assert.IsType<BankPanelSwiped.BankPanel>(PanelManager.Instance.ActivePanel);
 		var billing = InAppBilling.instance;
 		Assert.NotNull(billing);
 		var gold = CoreBase.Game.User.Money;
 		var requests = Server.Requests.Count;
 
-		// BankOfferPriceBlock's buy of an offer.
+		// BankOfferPriceBlock's buy of an offer (the offers' blocks come from prefabs).
 		billing.Buy("gold_pack_1", 1, "0.99", "USD");
 		for (int i = 0; i < 10; i++)
 			UnityEngine.EngineHost.RunFrame();
