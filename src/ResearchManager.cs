@@ -111,6 +111,10 @@ public class ResearchManager : BaseManager
             switch (type)
             {
                 case UpdateTypes.Add:
+                    if (User.ResearchQueue.ContainsKey(research.QueueKey))
+                    {
+                        RemoveTimer(User.ResearchQueue[research.QueueKey]);
+                    }
                     AddTimer(research);
                     User.ResearchQueue[research.QueueKey] = research;
                     break;
