@@ -40,6 +40,9 @@ public abstract class JobTest : IDisposable
 
 	public void Dispose()
 	{
+		// A request left waiting would hold the next test's login back, as Game.CleanupData knows.
+		if (CoreBase.Server != null)
+			CoreBase.Server.Game.Cleanup();
 		EngineHost.Reset();
 		Server.Stop();
 		Debug.WriteToConsole = true;
