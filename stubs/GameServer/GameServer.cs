@@ -152,6 +152,8 @@ namespace GameServerStandIn
             yield return new JsonObject { ["e"] = "gme.tim", ["t"] = now, ["st"] = now };
             yield return new JsonObject { ["e"] = "usr.rnd", ["r"] = now };
             yield return new JsonObject { ["e"] = "usr.prf", ["usr"] = profile };
+            if (_account["money"] != null)
+                yield return new JsonObject { ["e"] = "usr.mny", ["mny"] = _account["money"].DeepClone() };
             yield return new JsonObject { ["e"] = "rss.upd", ["cid"] = city, ["rss"] = _account["resources"].DeepClone() };
             yield return new JsonObject { ["e"] = "bld.add", ["cid"] = city, ["bld"] = _account["buildings"].DeepClone() };
             yield return new JsonObject { ["e"] = "gme.str" };

@@ -9,6 +9,7 @@ public class StartTests
 {
 	private const string Account = @"{
   ""profile"": { ""fn"": ""Astrid"", ""pwr"": 345 },
+  ""money"": 777,
   ""city"": 1,
   ""resources"": [ { ""rid"": 1, ""g"": 1234, ""c"": 5000 }, { ""rid"": 3, ""g"": 56, ""c"": 4000 } ],
   ""buildings"": [ { ""bid"": 1, ""bkk"": ""castle"", ""l"": 2, ""pid"": 1 }, { ""bid"": 2, ""bkk"": ""farm"", ""l"": 1, ""pid"": 2 } ]
@@ -35,6 +36,7 @@ public class StartTests
 			var user = CoreBase.Game.User;
 			Assert.Equal("Astrid", user.Name);
 			Assert.Equal(345.0, user.Power);
+			Assert.Equal(777, user.Money);
 			var city = user.GetCity(1);
 			Assert.NotNull(city.Castle);
 			Assert.Equal(2, city.Castle.Level);
