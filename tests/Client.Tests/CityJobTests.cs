@@ -9,7 +9,7 @@ using Xunit;
 
 /// <summary>
 /// The start every job test shares: the program started in-process against the server stand-in
-/// on a free port, with the account below; Dispose stops both.
+/// on a free port, with the account below or the test's own; Dispose stops both.
 /// </summary>
 public abstract class JobTest : IDisposable
 {
@@ -25,12 +25,16 @@ public abstract class JobTest : IDisposable
 	private readonly string _folder;
 	protected readonly GameServer Server;
 
-	protected JobTest()
+	protected JobTest() : this(Account)
+	{
+	}
+
+	protected JobTest(string account)
 	{
 		_folder = Path.Combine(Path.GetTempPath(), "client-job-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(_folder);
 		var accountFile = Path.Combine(_folder, "account.json");
-		File.WriteAllText(accountFile, Account);
+		File.WriteAllText(accountFile, account);
 		Server = new GameServer(0, accountFile);
 		Server.Start();
 		Debug.WriteToConsole = false;
