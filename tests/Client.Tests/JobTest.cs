@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Braredex.Vikings.Server.API.Dictionary;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start every job test shares: the program started in-process against the server stand-in
+/// on a free port, with the account below or the test's own; Dispose stops both.
+/// </summary>
+public abstract class JobTest : IDisposable
+{
+	protected const string Account = @"{
+  ""profile"": { ""fn"": ""Astrid"", ""pwr"": 345 },
+  ""city"": 1,
+  ""resources"": [ { ""rid"": 1, ""g"": 1234, ""c"": 5000 }, { ""rid"": 3, ""g"": 56, ""c"": 4000 } ],
+  ""buildings"": [ { ""bid"": 1, ""bkk"": ""castle"", ""l"": 2, ""pid"": 1 }, { ""bid"": 2, ""bkk"": ""farm"", ""l"": 1, ""pid"": 2 },
+    { ""bid"": 3, ""bkk"": ""academy"", ""l"": 1, ""pid"": 7 }, { ""bid"": 4, ""bkk"": ""barracks"", ""l"": 1, ""pid"": 4 },
+    { ""bid"": 5, ""bkk"": ""forge"", ""l"": 1, ""pid"": 5 }, { ""bid"": 6, ""bkk"": ""palace"", ""l"": 1, ""pid"": 6 } ]
+}";
+
+	private readonly string _folder;
+	protected readonly GameServer Server;
+
+	protected JobTest() : this(Account)
+	{
+	}
+
+	protected JobTest(string account)
+	{
+		_folder = Path.Combine(Path.GetTempPath(), "client-job-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(_folder);
+		var accountFile = Path.Combine(_folder, "account.json");
+		File.WriteAllText(accountFile, account);
+		Server = new GameServer(0, accountFile);
+		Server.Start();
+		Debug.WriteToConsole = false;
+		var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
+		Assert.True(MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)), "GameStarted");
+	}
+
+	public void Dispose()
+	{
+		// A request left waiting would hold the next test's login back, as Game.CleanupData knows.
+		if (CoreBase.Server != null)
+			CoreBase.Server.Game.Cleanup();
+		EngineHost.Reset();
+		Server.Stop();
+		Debug.WriteToConsole = true;
+		Directory.Delete(_folder, true);
+	}
+
+	/// <summary>Runs frames until the server has seen a request named e, and returns it.</summary>
+	protected JsonObject RunUntilRequest(string e)
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (DateTime.UtcNow < end)
+		{
+			lock (Server.Requests)
+			{
+				var request = Server.Requests.FirstOrDefault(r => (string)r["e"] == e);
+				if (request != null)
+				{
+					EngineHost.RunFrame();
+					return request;
+				}
+			}
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		throw new Xunit.Sdk.XunitException("the server saw no " + e + "; it saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
+	}
+
+	/// <summary>Runs frames until the client waits for no answer.</summary>
+	protected static void RunUntilAnswered()
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		EngineHost.RunFrame();
+		Assert.False(global::Server.BasePlugin.IsWaitCommand, "answered");
+	}
+}
