@@ -25,6 +25,8 @@ namespace GameServerStandIn
         private readonly JsonObject _account;
         private readonly List<TcpClient> _clients = new List<TcpClient>();
         private int _nextUserId = 1;
+        private NetworkStream _loggedIn;
+        private byte _loggedInPlugin;
 
         /// <summary>Every request the clients sent, in order, as the JSON object it was.</summary>
         public readonly List<JsonObject> Requests = new List<JsonObject>();
@@ -100,6 +102,11 @@ namespace GameServerStandIn
                         var answer = Answer(request, ref userId);
                         if (answer.Count > 0)
                             Write(stream, plugin, answer);
+                        if ((string)request["e"] == GameLogin)
+                        {
+                            _loggedInPlugin = plugin;
+                            _loggedIn = stream;
+                        }
                     }
                 }
             }
@@ -137,6 +144,15 @@ namespace GameServerStandIn
                 answer.Add(Echo(request));
             }
             return answer;
+        }
+
+        /// <summary>Writes an event (a JSON object, or an array of them) to the logged-in client as a frame.</summary>
+        public void Send(string json)
+        {
+            var node = JsonNode.Parse(json);
+            if (_loggedIn == null)
+                throw new InvalidOperationException("no client has logged in");
+            Write(_loggedIn, _loggedInPlugin, node is JsonArray array ? array : new JsonArray(node));
         }
 
         /// <summary>The events that put the account into the client after the game login.</summary>

@@ -296,6 +296,7 @@ namespace UnityEngine
             var copy = new GameObject(source.name, false);
             copy.tag = source.tag;
             copy.layer = source.layer;
+            copy.Placeholder = source.Placeholder;
             map[source] = copy;
             foreach (var c in source.Components)
             {

@@ -10,6 +10,24 @@ namespace UnityEngine
         private bool _activeSelf = true;
         private string _tag = "Untagged";
 
+        // A blank stand-in for a prefab that isn't shipped (and what is made from it): it makes the
+        // components and children that the code asks it for.
+        internal bool Placeholder;
+
+        internal static GameObject NewPlaceholder(string name)
+        {
+            var go = new GameObject(name);
+            go.Placeholder = true;
+            return go;
+        }
+
+        private Component Fill(Type type)
+        {
+            var fills = Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
+                && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
+            return fills ? AddComponent(type) : null;
+        }
+
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, new Type[0]) { }
@@ -86,13 +104,13 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             foreach (var c in Components) if (c is T && !c.IsDestroyed) return (T)(object)c;
-            return default(T);
+            return (T)(object)Fill(typeof(T));
         }
 
         public Component GetComponent(Type type)
         {
             foreach (var c in Components) if (type.IsInstanceOfType(c) && !c.IsDestroyed) return c;
-            return null;
+            return Fill(type);
         }
 
         public Component GetComponent(string type)
@@ -134,7 +152,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             foreach (var c in EngineHost.ComponentsInChildren(this, type, includeInactive)) return c;
-            return null;
+            return Fill(type);
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -150,11 +168,16 @@ namespace UnityEngine
         {
             results.Clear();
             foreach (var c in EngineHost.ComponentsInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
+            var filled = results.Count == 0 ? Fill(typeof(T)) : null;
+            if (filled != null) results.Add((T)(object)filled);
         }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
-            return new List<Component>(EngineHost.ComponentsInChildren(this, type, includeInactive)).ToArray();
+            var list = new List<Component>(EngineHost.ComponentsInChildren(this, type, includeInactive));
+            var filled = list.Count == 0 ? Fill(type) : null;
+            if (filled != null) list.Add(filled);
+            return list.ToArray();
         }
 
         public T GetComponentInParent<T>()

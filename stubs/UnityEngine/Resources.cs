@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Resources. An asset is a file under EngineHost.ResourcesPath, named by its
-// path without extension; it loads as a TextAsset (text and bytes). Other kinds of asset are not rebuilt: null.
+// path without extension; it loads as a TextAsset (text and bytes). Other kinds of asset are not rebuilt: null;
+// but a GameObject (a prefab) that isn't shipped loads as a blank placeholder, outside the scene.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +31,14 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-        public static Object Load(string path, Type systemTypeInstance) { return LoadFile(FindFile(path), systemTypeInstance); }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            var file = FindFile(path);
+            if (file != null || systemTypeInstance != typeof(GameObject) || string.IsNullOrEmpty(path)) return LoadFile(file, systemTypeInstance);
+            var prefab = GameObject.NewPlaceholder(Path.GetFileName(path));
+            EngineHost.GameObjects.Remove(prefab);
+            return prefab;
+        }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 

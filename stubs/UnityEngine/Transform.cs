@@ -89,7 +89,8 @@ namespace UnityEngine
             return false;
         }
 
-        // A child by name, or a path of names separated by '/'; inactive children are found too.
+        // A child by name, or a path of names separated by '/'; inactive children are found too. On a
+        // placeholder (a prefab that isn't shipped) a missing child is made, as a placeholder.
         public Transform Find(string n)
         {
             var t = this;
@@ -98,7 +99,12 @@ namespace UnityEngine
                 if (part.Length == 0) continue;
                 Transform found = null;
                 foreach (var child in t.Children) if (child.name == part) { found = child; break; }
-                if (found == null) return null;
+                if (found == null && !t.gameObject.Placeholder) return null;
+                if (found == null)
+                {
+                    found = GameObject.NewPlaceholder(part).transform;
+                    found.SetParent(t, false);
+                }
                 t = found;
             }
             return t;
