@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the Java bridge of Android builds. There is no Java here: calls answer
-// default values, but for android.os.StatFs, whose block size and free-block count are this machine's real
+// blank values (a blank Java object, an empty string or array, a number's default), but for android.os.StatFs, whose block size and free-block count are this machine's real
 // free space on the disk that holds the path.
 using System;
 using System.IO;
@@ -31,6 +31,16 @@ namespace UnityEngine
                     case "getAvailableBytes": return Convert<T>(FreeBytes());
                 }
             }
+            return Blank<T>(methodName);
+        }
+
+        internal static T Blank<T>(string name)
+        {
+            var type = typeof(T);
+            if (type == typeof(string)) return (T)(object)string.Empty;
+            if (type.IsArray) return (T)(object)Array.CreateInstance(type.GetElementType(), 0);
+            if (type == typeof(AndroidJavaClass)) return (T)(object)new AndroidJavaClass(name);
+            if (type == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(name);
             return default(T);
         }
 
@@ -56,15 +66,15 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { }
 
-        public T Get<T>(string fieldName) { return default(T); }
+        public T Get<T>(string fieldName) { return Blank<T>(fieldName); }
 
         public void Set<T>(string fieldName, T val) { }
 
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return Blank<T>(fieldName); }
 
         public void SetStatic<T>(string fieldName, T val) { }
 
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Blank<T>(methodName); }
 
         public void CallStatic(string methodName, params object[] args) { }
 
@@ -80,6 +90,6 @@ namespace UnityEngine
 
     public static class AndroidJNIHelper
     {
-        public static ArrayType ConvertFromJNIArray<ArrayType>(IntPtr array) { return default(ArrayType); }
+        public static ArrayType ConvertFromJNIArray<ArrayType>(IntPtr array) { return AndroidJavaObject.Blank<ArrayType>(null); }
     }
 }

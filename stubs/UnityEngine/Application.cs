@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: Application. There are no scenes to load; paths come from EngineHost.
+// The client is the Android build: the stand-in plays the Android player (Android.cs is its Java bridge).
 using System;
 using System.IO;
 
@@ -18,7 +19,7 @@ namespace UnityEngine
             }
         }
 
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
         public static bool isEditor { get { return false; } }
 
