@@ -61,13 +61,30 @@ public static class MainScene
         var chest = new GameObject("chest");
         chest.transform.parent = offers.transform;
         chest.AddComponent<Animator>();
+        // The world view's labels stand on their own panel, which the view shows and hides.
+        var locationUI = Child(ui, "LocationUI");
+        locationUI.AddComponent<UIPanel>();
+        locationUI.AddComponent<LocationUIController>();
+        // The text field that the name and bookmark dialogs find in the scene.
+        Child(ui, "Input").AddComponent<UIInputEx>();
+        // The build queue widget's sliding panel (ProgressWidget.PanelMovable), its MovablePanel inside.
+        var progress = Child(ui, "ProgressWidget");
+        var progressPanel = Child(progress, "MovablePanel").AddComponent<ProgressPanel>();
+        progressPanel.Caption = Child(progressPanel.gameObject, "Caption");
+        progressPanel.Items = Child(progressPanel.gameObject, "Items");
+        progressPanel.Items.AddComponent<UITable>();
+        progressPanel.UpArrow = Child(progressPanel.gameObject, "UpArrow");
+        progressPanel.DownArrow = Child(progressPanel.gameObject, "DownArrow");
         ui.SetActive(true);
+        Ngui.gui.ProgressWidget.PanelMovable = progress;
 
         var views = new GameObject("Views");
         views.SetActive(false);
         var switcher = views.AddComponent<ViewSwitcherImpl>();
         switcher.CityView = View<CityViewImpl>(views, "CityView");
-        switcher.WorldView = View<KingdomView_v2>(views, "KingdomView");
+        var world = View<KingdomView_v2>(views, "KingdomView");
+        world.MarchesContainer = Child(world.gameObject, "Marches");
+        switcher.WorldView = world;
         switcher.KingdomsView = View<KingdomsView>(views, "KingdomsView");
         views.SetActive(true);
 
@@ -87,6 +104,13 @@ public static class MainScene
         core.AddComponent<GuiManagerMobile>();
         core.SetActive(true);
         return game;
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
     }
 
     private static T View<T>(GameObject parent, string name) where T : MapView
