@@ -80,7 +80,7 @@ public static partial class Helper
 
     /// <summary>
     /// The object that runs the pending calls and Helper's coroutines, made on first use, and again
-    /// if it was destroyed.
+    /// if it was destroyed; the calls queued for a destroyed one go with it.
     /// </summary>
     private static MonoBehaviour Runner
     {
@@ -88,6 +88,7 @@ public static partial class Helper
         {
             if (_runner == null)
             {
+                _pendingCalls.Clear();
                 var gameObject = new GameObject("HelperRunner");
                 UnityEngine.Object.DontDestroyOnLoad(gameObject);
                 _runner = gameObject.AddComponent<WaitRunner>();
