@@ -24,7 +24,7 @@ public class DictionaryTests
 		Assert.Equal(2, dictionary.Buildings[1].Levels.Count);
 		Assert.Equal(2, dictionary.Buildings[1].MaxLevel);
 		Assert.True(dictionary.Units.ContainsKey((UnitId)1));
-		Assert.Equal(3, dictionary.BuildingsPlacement.Count);
+		Assert.Equal(18, dictionary.BuildingsPlacement.Count);
 	}
 
 	[Fact]

@@ -9,18 +9,15 @@ using Xunit;
 
 /// <summary>
 /// The start every job test shares: the program started in-process against the server stand-in
-/// on a free port, with the account below or the test's own; Dispose stops both.
+/// on a free port, with the example's account or the test's own; Dispose stops both.
 /// </summary>
 public abstract class JobTest : IDisposable
 {
-	protected const string Account = @"{
-  ""profile"": { ""fn"": ""Astrid"", ""pwr"": 345 },
-  ""city"": 1,
-  ""resources"": [ { ""rid"": 1, ""g"": 1234, ""c"": 5000 }, { ""rid"": 3, ""g"": 56, ""c"": 4000 } ],
-  ""buildings"": [ { ""bid"": 1, ""bkk"": ""castle"", ""l"": 2, ""pid"": 1 }, { ""bid"": 2, ""bkk"": ""farm"", ""l"": 1, ""pid"": 2 },
-    { ""bid"": 3, ""bkk"": ""academy"", ""l"": 1, ""pid"": 7 }, { ""bid"": 4, ""bkk"": ""barracks"", ""l"": 1, ""pid"": 4 },
-    { ""bid"": 5, ""bkk"": ""forge"", ""l"": 1, ""pid"": 5 }, { ""bid"": 6, ""bkk"": ""palace"", ""l"": 1, ""pid"": 6 } ]
-}";
+	/// <summary>The example's account, stubs/GameServer/account.json, which the job tests share.</summary>
+	protected static string Account
+	{
+		get { return File.ReadAllText(Path.Combine(MainScene.FindResources(), "..", "stubs", "GameServer", "account.json")); }
+	}
 
 	private readonly string _folder;
 	protected readonly GameServer Server;
