@@ -1,5 +1,8 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// The reports' group goes under three names: the report list's, the user's counter's and the sound's.
+    /// </summary>
     public enum MailGroup
     {
         Friends,
@@ -7,9 +10,9 @@ namespace Braredex.Vikings.Server.API
         All,
         Read,
         Private,
-        Inbox,
         Reports,
+        Inbox = Reports,
         System,
-        Battle
+        Battle = Reports
     }
 }

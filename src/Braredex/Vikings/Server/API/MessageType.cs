@@ -8,8 +8,9 @@ namespace Braredex.Vikings.Server.API
         AllianceOnslaughtDefense,
         Incoming,
         Outgoing,
-        JoinRequest,
-        FriendshipRequest,
+        // The requests tab files the user's received invitations as Incoming; the row calls them JoinRequest.
+        JoinRequest = Incoming,
+        FriendshipRequest = Outgoing + 1,
         FriendshipRequestConfirm,
         ALLIANCE_INVITATION_WAS_SENT,
         ALLIANCE_REQUEST_WAS_SENT,
