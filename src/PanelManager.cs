@@ -221,7 +221,10 @@ public partial class PanelManager : MonoBehaviour
 			CoreBase.LogError("PanelManager: {0} has no implementation", resolved);
 			return null;
 		}
-		return (DynamicPanel)Activator.CreateInstance(resolved, true);
+		// A panel whose only constructor takes optional parameters is built with their defaults.
+		var ctor = resolved.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)
+			?? Array.Find(resolved.GetConstructors(), c => Array.TrueForAll(c.GetParameters(), p => p.IsOptional));
+		return (DynamicPanel)ctor.Invoke(Array.ConvertAll(ctor.GetParameters(), p => p.DefaultValue));
 	}
 
 	private void ShowPanel(DynamicPanel panel, PanelData data)
