@@ -126,7 +126,7 @@ public partial class PanelManager
 
 	public static void OpenBuildingIsInProcessDialog()
 	{
-		Instance.OpenPanel(IoCSetup.ResolveType<BuildingIsInProcessContainer>(), CityData(CoreBase.Game.User.CurrentCityId));
+		Instance.OpenPanel(IoCSetup.ResolveType<BuildingIsInProcessDialog>(), CityData(CoreBase.Game.User.CurrentCityId));
 	}
 
 	public static void OpenResearchIsInProcessDialog()
