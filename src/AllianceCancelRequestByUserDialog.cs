@@ -16,7 +16,7 @@ public class AllianceCancelRequestByUserDialog : AlertDialog
 				PanelManager.Back();
 				if (request != null)
 				{
-					CoreBase.Server.Alliance.CancelRequestToUser(request.Key);
+					CoreBase.Server.Alliance.CancelRequestToAlliance(request.Key);
 				}
 			},
 			NoText = Language.Common.Noo,
