@@ -28,7 +28,7 @@ public class KingdomFindControl : DynamicControl
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
 		int kingdomId;
-		if (!int.TryParse((KingdomNumber ?? string.Empty).Trim(), out kingdomId) || KingdomHelper.GetKingdom(kingdomId) == null)
+		if (!int.TryParse((KingdomNumber ?? string.Empty).Trim(), out kingdomId) || !CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(kingdomId))
 		{
 			PanelManager.OpenWarningDialog(Language.Kingdom_Dialog.YouEnteredWrongKingdomNumber);
 			return;

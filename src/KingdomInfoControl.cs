@@ -69,6 +69,9 @@ public class KingdomInfoControl : DynamicControl
 		}
 		SoundManager.Instance.PlaySoundByName("click_base");
 		PanelManager.CloseAll();
-		KingdomView_v2.ShowLocation(kingdom.Point);
+		// kingdom.Point is the kingdom's cell on the kingdoms map: go to its king's town, or that
+		// place, in the kingdom itself.
+		var at = kingdom.King != null && kingdom.King.Location != null ? kingdom.King.Location.Point : kingdom.Point;
+		KingdomView_v2.ShowLocation(new Point(at.X, at.Y, kingdom.KingdomId));
 	}
 }
