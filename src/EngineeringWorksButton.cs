@@ -66,7 +66,7 @@ public class EngineeringWorksButton : DynamicControl {
         var data = new PanelData();
         // Alert mode takes priority. While it is on, a pending gift is neither sent nor claimed.
         if (AlertMode) {
-            data.Set("alert_time", _engineeringWorksAlertTime);
+            data.Set("alert_time", Helper.UnixTimeToLocal((uint)_engineeringWorksAlertTime));
         } else if (GiftMode) {
             data.Set("gift_data", _engineeringWorksGiftData);
             // The claim is sent once, and then the gift is cleared so that a second click cannot
