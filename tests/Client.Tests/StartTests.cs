@@ -1,3 +1,4 @@
+using System.Linq;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
 
@@ -33,5 +34,27 @@ public class StartTests : JobTest
 		Assert.Equal(2, city.Buildings.Count);
 		Assert.Equal(1234f, city.Resources[ResourceType.Wood].Gain);
 		Assert.Equal(4000, city.Resources[ResourceType.Stone].Capacity);
+	}
+
+	[Fact]
+	public void AScreenAndADialogBuildTheirControls()
+	{
+		// The mail button's screen: its tabs, each with its content made from its prefab.
+		Ngui.gui.BottomPanel.MailBtnClicked();
+		var tabs = PanelManager.Instance.GetPanel<MailPanel>().FindChild<TabControl>();
+		Assert.Equal(3, tabs.TabsCount);
+		Assert.NotNull(tabs.GetTab(0).Instance);
+
+		// An alert over it: caption, text and the closing button.
+		PanelManager.OpenAlertDialog("Caption", "Text", null, "Close");
+		var alert = PanelManager.Instance.GetPanel<AlertDialog>();
+		var content = alert.GetChilds<AlertContentElements>(true).Single();
+		Assert.NotNull(content.Instance);
+		Assert.Equal("Text", content.Text);
+		Assert.False(content.YesVisible);
+
+		content.NoClick();
+		Assert.Null(PanelManager.Instance.GetPanel<AlertDialog>());
+		Assert.NotNull(PanelManager.Instance.GetPanel<MailPanel>());
 	}
 }
