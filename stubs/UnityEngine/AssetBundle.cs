@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: AssetBundle. A bundle here is a plain file: its bytes are the bundle's
-// one asset, a TextAsset (mainAsset). Caching is the engine's versioned cache: files are read, nothing is kept.
+// one asset (mainAsset), a Texture2D when they are a PNG image, else a TextAsset. Caching is the engine's versioned cache: files are read, nothing is kept.
 using System;
 using System.Collections.Generic;
 
@@ -7,11 +7,14 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
-        private TextAsset _asset;
+        private Object _asset;
 
         internal AssetBundle(byte[] bytes, string name)
         {
-            _asset = new TextAsset(bytes) { name = name };
+            var texture = new Texture2D(0, 0);
+            var png = bytes.Length >= 8 && bytes[0] == 0x89 && bytes[1] == (byte)'P' && texture.LoadImage(bytes);
+            _asset = png ? (Object)texture : new TextAsset(bytes);
+            _asset.name = name;
             this.name = name;
         }
 
