@@ -1,23 +1,14 @@
-using System.IO;
 using Braredex.Vikings.Server.API.Dictionary;
 using DictionaryInfo;
 using Xunit;
 
-public class DictionaryTests
+public class DictionaryTests : JobTest
 {
-	static byte[] ShippedDictionary()
-	{
-		var dir = new DirectoryInfo(System.AppContext.BaseDirectory);
-		while (!Directory.Exists(Path.Combine(dir.FullName, "Resources")))
-			dir = dir.Parent;
-		return File.ReadAllBytes(Path.Combine(dir.FullName, "Resources", "dictionary", "game.dictionary.export"));
-	}
-
 	[Fact]
 	public void ParseFillsTheEntriesTheGameLooksUp()
 	{
-		var dictionary = new DictionaryInfo.Dictionary();
-		dictionary.Parse(ShippedDictionary());
+		// The shipped dictionary as the started program loaded it through the bundle list.
+		var dictionary = CoreBase.Game.Dictionary;
 
 		Assert.Equal(1, dictionary.Version);
 		Assert.Equal("Castle", dictionary.Buildings[1].Name);
@@ -25,6 +16,8 @@ public class DictionaryTests
 		Assert.Equal(2, dictionary.Buildings[1].MaxLevel);
 		Assert.True(dictionary.Units.ContainsKey((UnitId)1));
 		Assert.Equal(18, dictionary.BuildingsPlacement.Count);
+		// A boost type takes its category from the boost categories read before it.
+		Assert.Equal(BoostCategory.Permanent, dictionary.BoostTypes[BoostType.SpeedupProductionFood].Category);
 	}
 
 	[Fact]

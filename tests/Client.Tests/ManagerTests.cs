@@ -40,9 +40,10 @@ public abstract class ManagerTest : IDisposable
 		}
 		Assert.NotNull(game.User);
 		// What the dictionary download would give: the dictionary that ships with the program.
-		var dictionary = new DictionaryInfo.Dictionary();
-		dictionary.Parse(File.ReadAllBytes(Path.Combine(MainScene.FindResources(), "dictionary", "game.dictionary.export")));
-		game.Dictionary = dictionary;
+		// The game's dictionary is in place before it is parsed, as BundlesPreloader does: the boost
+		// types look their categories up in it.
+		game.Dictionary = new DictionaryInfo.Dictionary();
+		game.Dictionary.Parse(File.ReadAllBytes(Path.Combine(MainScene.FindResources(), "dictionary", "game.dictionary.export")));
 	}
 
 	public void Dispose()
