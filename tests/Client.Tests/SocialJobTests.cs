@@ -46,22 +46,6 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void SearchAnAllianceAndAskToJoinIt()
-	{
-		// AlliancesListControl's search with the typed text, lower-cased.
-		CoreBase.Server.Alliance.SearchAlliances("ravens");
-		Assert.Equal("ravens", (string)RunUntilRequest("act.als")["m"]);
-		RunUntilAnswered();
-
-		// AllianceSearchItemControl.SendMemberRequestClick for the found alliance.
-		CoreBase.Server.Alliance.SendRequestToAlliance(7, Language.Types_Of_System_Messages.Message[13]);
-
-		var request = RunUntilRequest("act.asr");
-		Assert.Equal(7, (int)request["aid"]);
-		Assert.Equal((string)Language.Types_Of_System_Messages.Message[13], (string)request["m"]);
-	}
-
-	[Fact]
 	public void CreateAnAlliance()
 	{
 		Assert.Equal(500f, CoreBase.Game.Dictionary.Commons[CommonConstants.AllianceCost].Value);

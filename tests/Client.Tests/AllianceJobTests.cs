@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The alliance's jobs, each from the alliance screen opened as the bottom panel's button opens
+/// it, through the taps' own handlers; what the server would send, the test has its stand-in send.
+/// </summary>
+public class AllianceJobTests : JobTest
+{
+	[Fact]
+	public void SearchAnAllianceViewItAskToJoinAndWithdraw()
+	{
+		var panel = OpenAlliancePanel();
+		// A player outside an alliance: create, search, requests. The search tab first loads the
+		// user's requests (act.rta), then the list.
+		var list = SelectTab<AlliancesListControl>(panel, 1);
+		RunUntilRequest("act.rta");
+		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[]}");
+		RunUntilRequest("act.all");
+		var search = Find<AllianceSearchControl>(list);
+
+		search.AllyName = string.Empty;
+		search.SearchClick();
+		Frames();
+		Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).NoClick();
+		Frames();
+		Assert.Same(panel, PanelManager.Instance.ActivePanel);
+		Assert.Equal(0, Count("act.als"));
+
+		search.AllyName = "Raven";
+		search.SearchClick();
+		Assert.Equal("raven", (string)RunUntilRequest("act.als")["m"]);
+		Server.Send(@"{""e"":""aln.lst"",""cnt"":2,""aln"":[{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""pwr"":500,""mc"":12,""mm"":50,""sid"":1," + Leader + @"},
+			{""aid"":8,""n"":""Raven Shore"",""t"":""RSH"",""pwr"":900,""mc"":3,""mm"":50," + Leader + "}]}");
+		RunUntil(() => FindAll<AllianceSearchItemControlContainer>(list).Count == 2);
+		// The scroll builds a row's content as it comes into view.
+		var containers = FindAll<AllianceSearchItemControlContainer>(list);
+		containers.ForEach(c => c.Enable());
+		var rows = FindAll<AllianceSearchItemControl>(list);
+		Assert.Equal(new[] { 8, 7 }, rows.Select(r => AllianceOf(r).Id));
+
+		// A row's info asks for the alliance and opens it.
+		var row = rows.Single(r => AllianceOf(r).Id == 7);
+		row.InfoBtnClick();
+		Assert.Equal(7, (int)RunUntilRequest("act.ain")["aid"]);
+		Server.Send(@"{""e"":""aln.inf"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":12,""mm"":50,""sid"":1," + Leader + "}}");
+		RunUntil(() => PanelManager.Instance.ActivePanel is EnemyAlliancePanel);
+		Assert.IsType<EnemyAlliancePanel>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(7, PanelManager.Instance.ActivePanel.Data.Get<int>("allianceId"));
+		PanelManager.Back();
+		Frames();
+
+		// Ask to join; a second tap sends nothing.
+		Assert.True(row.SendRequestIsEnabled);
+		row.SendMemberRequestClick();
+		Assert.False(row.SendRequestIsEnabled);
+		row.SendMemberRequestClick();
+		Assert.Equal(7, (int)RunUntilRequest("act.asr")["aid"]);
+		Frames();
+		Assert.Equal(1, Count("act.asr"));
+
+		// The requests tab's outbox lists the request; its cancel asks, and yes withdraws it.
+		var outbox = SelectTab<AllianceUserRequestsControl>(SelectTab<RequestsTabControl>(panel, 2), 1);
+		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[{""mkk"":""r7"",""tid"":" + (int)Braredex.Vikings.Server.API.MessageType.Outgoing
+			+ @",""dt"":1700000000,""usr"":{""uid"":" + CoreBase.Game.User.Id + @"},""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""," + Leader + "}}]}");
+		RunUntil(() => Find<AllianceRequestItemControl>(outbox) != null);
+		var sent = Find<AllianceRequestItemControl>(outbox);
+		Assert.False(sent.IsIncoming);
+		sent.CancelIncomingButtonClick();
+		Frames();
+		Assert.IsType<AllianceCancelRequestByUserDialog>(PanelManager.Instance.ActivePanel);
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Assert.Equal("r7", (string)RunUntilRequest("act.ran")["mkk"]);
+		Assert.Equal(0, Count("act.arn"));
+	}
+
+	/// <summary>A leader in the user's kingdom, as the server describes an alliance's leader.</summary>
+	private static string Leader
+	{
+		get { return @"""ldr"":{""uid"":90,""fn"":""Bjorn"",""lcn"":{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + "}}"; }
+	}
+
+	private static AlliancePanel OpenAlliancePanel()
+	{
+		Ngui.gui.BottomPanel.AllianceBtnClicked();
+		Frames();
+		return Assert.IsType<AlliancePanel>(PanelManager.Instance.ActivePanel);
+	}
+
+	/// <summary>Taps the tab's button, as the user does, and returns its page.</summary>
+	private static T SelectTab<T>(DynamicControl panel, int index) where T : DynamicControl
+	{
+		var tabs = Find<TabControl>(panel);
+		tabs.GetTabButton(index).Click();
+		Frames();
+		return Assert.IsAssignableFrom<T>(tabs.GetTab(index));
+	}
+
+	private static Data.AllianceData AllianceOf(AllianceSearchItemControl row)
+	{
+		return (Data.AllianceData)typeof(AllianceSearchItemControl).GetField("_allianceData",
+			System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(row);
+	}
+
+	private int Count(string e)
+	{
+		lock (Server.Requests)
+			return Server.Requests.Count(r => (string)r["e"] == e);
+	}
+
+	private static void RunUntil(System.Func<bool> done)
+	{
+		var end = System.DateTime.UtcNow.AddSeconds(5);
+		while (!done() && System.DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+	}
+
+	private static void Frames()
+	{
+		for (int i = 0; i < 5; i++)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(10);
+		}
+	}
+
+	private static T Find<T>(DynamicControl root) where T : DynamicControl
+	{
+		return FindAll<T>(root).FirstOrDefault();
+	}
+
+	private static List<T> FindAll<T>(DynamicControl root) where T : DynamicControl
+	{
+		var found = new List<T>();
+		for (int i = 0; i < root.ChildCount; i++)
+		{
+			var child = root.GetChild(i);
+			if (child is T)
+				found.Add((T)child);
+			found.AddRange(FindAll<T>(child));
+		}
+		return found;
+	}
+}
