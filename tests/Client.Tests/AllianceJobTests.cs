@@ -77,6 +77,47 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(0, Count("act.arn"));
 	}
 
+	[Fact]
+	public void CreateAnAlliance()
+	{
+		// The account's 1000 gold covers the clan's cost (commons 6).
+		Assert.True(CoreBase.Game.User.Money >= CoreBase.Game.Dictionary.Commons[Braredex.Vikings.Server.API.Dictionary.CommonConstants.AllianceCost].Value);
+		var tab = Assert.IsType<CreateAllianceTabControl>(Find<TabControl>(OpenAlliancePanel()).GetTab(0));
+		var menu = Find<CreateAllianceMenuControl>(tab);
+		var confirm = Find<CreateAllianceConfirmBlock>(tab);
+		menu.RandomCrest();
+
+		// A blank name, then a too-short tag, are refused with their alerts and send nothing.
+		menu.AllyName = "   ";
+		menu.AllyTag = "RVN";
+		confirm.CreateButtonClick();
+		Assert.Equal(Language.Message.YouHaveToEnterFieldClanName, Find<AlertContentElements>(PanelManager.Instance.ActivePanel).Text);
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).NoClick();
+		menu.AllyName = "Iron Ravens";
+		menu.AllyTag = "RV";
+		confirm.CreateButtonClick();
+		Assert.Equal(Language.Message.YouHaveToEnterAtLeast3Symbols, Find<AlertContentElements>(PanelManager.Instance.ActivePanel).Text);
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).NoClick();
+		Assert.Equal(0, Count("act.acn"));
+
+		// The founding: the name's check, the tag's, then the alliance with the form's values.
+		menu.AllyName = "  Iron   Ravens ";
+		menu.AllyTag = "RVN";
+		menu.AllyDesc = "North";
+		confirm.CreateButtonClick();
+		Assert.Equal("Iron Ravens", (string)RunUntilRequest("act.acn")["n"]);
+		Server.Send(@"{""e"":""act.acn"",""c"":true}");
+		Assert.Equal("RVN", (string)RunUntilRequest("act.act")["t"]);
+		Server.Send(@"{""e"":""act.act"",""c"":true}");
+		var create = RunUntilRequest("act.acr");
+		Assert.Equal("Iron Ravens", (string)create["n"]);
+		Assert.Equal("RVN", (string)create["t"]);
+		Assert.Equal("North", (string)create["d"]);
+		Assert.Equal(menu.Gerb, (string)create["g"]);
+		Assert.False(string.IsNullOrEmpty((string)create["g"]));
+		Assert.Equal(LanguageInitializer.currentLang, (string)create["l"]);
+	}
+
 	/// <summary>A leader in the user's kingdom, as the server describes an alliance's leader.</summary>
 	private static string Leader
 	{

@@ -46,30 +46,6 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void CreateAnAlliance()
-	{
-		Assert.Equal(500f, CoreBase.Game.Dictionary.Commons[CommonConstants.AllianceCost].Value);
-		// The gold the server would have sent: enough for the clan's cost.
-		CoreBase.Game.User.Money = 1000;
-
-		// The create tab's form and its footer, as CreateAllianceTabControl joins them; the
-		// bindings set the typed values and the buttons call RandomCrest and CreateButtonClick.
-		var menu = new CreateAllianceMenuControl();
-		var confirm = new CreateAllianceConfirmBlock();
-		confirm.SetMenuControl(menu);
-		menu.AllyName = "  Iron   Ravens ";
-		menu.AllyTag = "RVN";
-		menu.AllyDesc = "North";
-		menu.RandomCrest();
-
-		confirm.CreateButtonClick();
-
-		// The founding starts with the name check of the name trimmed and with single spaces.
-		Assert.Equal("Iron Ravens", (string)RunUntilRequest("act.acn")["n"]);
-		RunUntilAnswered();
-	}
-
-	[Fact]
 	public void ABankPurchaseNeverCompletes()
 	{
 		PanelManager.OpenBank();
