@@ -82,7 +82,7 @@ public class AllianceMemberInfoControl : DynamicControl
 	public void UpdateInfo(AllianceMemberData member)
 	{
 		_member = member;
-		if (member == null || member.User == null || !IsCreated)
+		if (member == null || member.User == null)
 		{
 			return;
 		}
