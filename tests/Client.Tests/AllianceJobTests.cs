@@ -118,6 +118,50 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(LanguageInitializer.currentLang, (string)create["l"]);
 	}
 
+	[Fact]
+	public void MyAllianceAndItsMembers()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		Assert.Equal("Iron Ravens", panel.Caption);
+
+		// The overview shows the alliance, its leader, its power and its members.
+		var overview = Assert.IsType<MyAllianceTabControl>(Find<TabControl>(panel).GetTab(0));
+		var info = Find<MyAllianceInfoBlockControl>(overview);
+		Assert.Equal("[RVN] Iron Ravens", info.AllianceName);
+		Assert.Equal("Bjorn", info.LeaderValue);
+		Assert.Equal("2", info.MembersValue);
+
+		// The member list: its leader first, and a tap on a member opens the member's menu.
+		var members = FindAll<AllianceMemberInfoControl>(SelectTab<AllianceMembersTabControl>(panel, 1));
+		Assert.Equal(new[] { "Bjorn", "Astrid" }, members.Select(m => m.Nickname));
+		members[0].Click();
+		Frames();
+		var menu = Assert.IsType<AlliancePlayerMenuDialog>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(90, menu.Data.Get<Data.AllianceMemberData>("allianceMemberData").User.Id);
+	}
+
+	/// <summary>
+	/// What the server sends when the user is in an alliance: the alliance (the user's rank in
+	/// it), then its two members, the leader Bjorn and the user.
+	/// </summary>
+	private void JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType role)
+	{
+		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""d"":""North"",""pwr"":1500,""mc"":2,""mm"":50,""rid"":"
+			+ (int)role + "," + Leader + "}}");
+		RunUntil(() => CoreBase.Game.User.Alliance != null);
+		Server.Send(@"{""e"":""mmb.add"",""mmb"":[" + Member(90, "Bjorn", 1) + "," + Member(CoreBase.Game.User.Id, "Astrid", (int)role) + "]}");
+		RunUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 2);
+		Frames();
+	}
+
+	/// <summary>A member as the server describes one: rank, name, power and town in the user's kingdom.</summary>
+	private static string Member(int id, string name, int role)
+	{
+		return @"{""rid"":" + role + @",""usr"":{""uid"":" + id + @",""fn"":""" + name + @""",""pwr"":" + id * 10
+			+ @",""lcn"":{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + "}}}";
+	}
+
 	/// <summary>A leader in the user's kingdom, as the server describes an alliance's leader.</summary>
 	private static string Leader
 	{
