@@ -141,6 +141,71 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(90, menu.Data.Get<Data.AllianceMemberData>("allianceMemberData").User.Id);
 	}
 
+	[Fact]
+	public void HandleApplications()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		var management = SelectTab<AllianceManagementTabControl>(panel, 2);
+
+		// The management tab's applications entry lists the two applications the server holds.
+		FindAll<AllianceMenuBlockControl>(management).Single(b => b.Type == AlliancePanel.MenuListType.ENTRY_REQUESTS).Clicked();
+		RunUntilRequest("act.rba");
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 61, "Sigrid")
+			+ "," + Request("q2", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 62, "Ulf") + "]}");
+		var applications = Assert.IsType<AllianceIncomingRequestsPanel>(PanelManager.Instance.ActivePanel);
+		RunUntil(() => FindAll<AllianceRequestsControl>(applications).Count == 2);
+		var rows = FindAll<AllianceRequestsControl>(applications);
+		Assert.All(rows, r => Assert.True(r.IsIncoming));
+
+		// Accept one; reject the other after the question.
+		rows.Single(r => r.Name.Contains("Sigrid")).AcceptButtonClick();
+		Assert.Equal("q1", (string)RunUntilRequest("act.arc")["mkk"]);
+		RunUntilAnswered();
+		rows.Single(r => r.Name.Contains("Ulf")).RejectRequestButtonClick();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Assert.Equal("q2", (string)RunUntilRequest("act.ard")["mkk"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void AnswerAnInvitation()
+	{
+		// Outside an alliance, the requests tab's inbox lists the invitations the user received.
+		var inbox = SelectTab<AllianceUserRequestsControl>(SelectTab<RequestsTabControl>(OpenAlliancePanel(), 2), 0);
+		RunUntilRequest("act.rta");
+		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[" + Invitation("i7", 7, "Iron Ravens") + "," + Invitation("i8", 8, "Raven Shore") + "]}");
+		RunUntil(() => FindAll<AllianceRequestItemControl>(inbox).Count == 2);
+		var rows = FindAll<AllianceRequestItemControl>(inbox);
+
+		// An invitation shows accept and decline, not the cancel of a request sent.
+		Assert.All(rows, r => Assert.True(r.IsIncoming));
+		rows[1].CancelBtnClick();
+		Assert.Equal("i7", (string)RunUntilRequest("act.rbc")["mkk"]);
+		RunUntilAnswered();
+		rows[0].AcceptBtnClick();
+		Assert.Equal("i8", (string)RunUntilRequest("act.rac")["mkk"]);
+	}
+
+	private static string User(int id, string name)
+	{
+		return @"{""uid"":" + id + @",""fn"":""" + name + @""",""aln"":{""aid"":0},""lcn"":{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + "}}";
+	}
+
+	/// <summary>A player's application to the user's alliance, as the server lists it.</summary>
+	private static string Request(string key, Braredex.Vikings.Server.API.MessageType type, int id, string name)
+	{
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)type + @",""dt"":1700000000,""usr"":" + User(id, name) + "}";
+	}
+
+	/// <summary>An alliance's invitation to the user; the newer alliance's is listed first.</summary>
+	private static string Invitation(string key, int alliance, string name)
+	{
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)Braredex.Vikings.Server.API.MessageType.Incoming + @",""dt"":" + (1700000000 + alliance)
+			+ @",""usr"":" + User(CoreBase.Game.User.Id, "Astrid") + @",""aln"":{""aid"":" + alliance + @",""n"":""" + name + @""",""t"":""RVN""," + Leader + "}}";
+	}
+
 	/// <summary>
 	/// What the server sends when the user is in an alliance: the alliance (the user's rank in
 	/// it), then its two members, the leader Bjorn and the user.
