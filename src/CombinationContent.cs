@@ -1,4 +1,7 @@
-/// <summary>The forge's materials tab: the block that combines materials into better ones.</summary>
+/// <summary>
+/// The forge's materials tab: the block that combines materials into better ones, and the
+/// player's materials, a tap on one putting it into the block.
+/// </summary>
 public class CombinationContent : DynamicControl
 {
 	public CombinationContent()
@@ -12,6 +15,12 @@ public class CombinationContent : DynamicControl
 		IsFlexibleWidth = IsFlexibleHeight = true;
 		AddChild(new TopBorderControl(true));
 		var scroll = AddChild<Scroll>();
-		scroll.AddChild(IoCSetup.Resolve<CombinationBlock>());
+		var combination = scroll.AddChild(IoCSetup.Resolve<CombinationBlock>());
+		var materials = AddChild(new MaterialsBlock());
+		materials.OnMaterialClickEvent += (id, classType, count) =>
+		{
+			combination.SetNewMaterial(id, classType, count);
+			materials.HighlightChosenMaterial(id, classType, count);
+		};
 	}
 }

@@ -13,7 +13,7 @@ public class HeroManager : BaseManager
 {
     /// <summary>City id of the hero that changed.</summary>
     public event ParameterHandler<int> HeroChanged;
-    /// <summary>The new level, raised only when a known hero's level changes.</summary>
+    /// <summary>The level before the change, raised only when a known hero's level changes.</summary>
     public event ParameterHandler<int> HeroLevelChanged;
     /// <summary>City id and the armour the hero now wears.</summary>
     public event Parameter2Handler<int, List<ArmorData>> HeroArmorChanged;
@@ -58,7 +58,7 @@ public class HeroManager : BaseManager
 
         if (hero.Level != level && HeroLevelChanged != null)
         {
-            HeroLevelChanged(hero.Level);
+            HeroLevelChanged(level);
         }
         if (hero.Xp != xp && HeroXpChanged != null)
         {

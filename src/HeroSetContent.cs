@@ -18,6 +18,7 @@ public class HeroSetContent : DynamicControl
 		base.CreateControls();
 		IsFlexibleWidth = IsFlexibleHeight = true;
 		AddChild(new TopBorderControl(true));
+		AddChild(IoCSetup.Resolve<CurrentHeroInfoBlock>());
 		_scroll = AddChild<Scroll>();
 		Fill();
 		CoreBase.Game.HeroManager.HeroChanged += HeroChangedHandler;

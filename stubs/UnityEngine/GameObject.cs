@@ -25,7 +25,19 @@ namespace UnityEngine
         {
             var fills = Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
                 && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
-            return fills ? AddComponent(type) : null;
+            if (!fills) return null;
+            var component = AddComponent(type);
+            // A script's inspector links (its public GameObject and component fields) point at
+            // blank children of the placeholder, named after the field.
+            if (component is MonoBehaviour)
+                foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+                {
+                    var t = field.FieldType;
+                    if (field.GetValue(component) != null || t.IsAbstract || (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))) continue;
+                    var child = transform.Find(field.Name).gameObject;
+                    field.SetValue(component, t == typeof(GameObject) ? (object)child : child.Components.Find(t.IsInstanceOfType) ?? child.AddComponent(t));
+                }
+            return component;
         }
 
         public GameObject() : this("New Game Object") { }

@@ -90,39 +90,4 @@ public class CityJobTests : JobTest
 		Assert.Equal(5, (int)request["c"]);
 		RunUntilAnswered();
 	}
-
-	[Fact]
-	public void RenameTheHero()
-	{
-		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
-		var panel = OpenedPanel<BuildingPanel>();
-		Assert.Equal(DictionaryInfo.BuildingType.PalaceWarrior, panel.GetBuildingType());
-
-		// RenameHeroContent's rename tap, paid with the free rename.
-		CoreBase.Server.Hero.RenameHero(panel.Data.CityId, "Ragnar", false);
-
-		var request = RunUntilRequest("act.hrn");
-		Assert.Equal(1, (int)request["cid"]);
-		Assert.Equal("Ragnar", (string)request["n"]);
-		Assert.Equal(0, (int)request["m"]);
-		RunUntilAnswered();
-	}
-
-	[Fact]
-	public void CombineMaterialsInTheForge()
-	{
-		PanelManager.OpenCraft();
-		var panel = OpenedPanel<BuildingPanel>();
-		Assert.Equal(DictionaryInfo.BuildingType.Forge, panel.GetBuildingType());
-
-		// CombinationBlock's combine tap.
-		CoreBase.Game.CraftManager.CraftMaterial(7, MaterialClassType.Simple, 3);
-
-		var request = RunUntilRequest(global::Server.CraftPlugin.CRAFT_MATERIAL);
-		Assert.Equal(1, (int)request["cid"]);
-		Assert.Equal(7, (int)request["mid"]);
-		Assert.Equal((int)MaterialClassType.Simple, (int)request["clid"]);
-		Assert.Equal(3, (int)request["c"]);
-		RunUntilAnswered();
-	}
 }

@@ -28,6 +28,13 @@ public class HeroJobTests : JobTest
 			yield return panel;
 	}
 
+	/// <summary>The rows of type T on the top screen.</summary>
+	private static System.Collections.Generic.List<T> Rows<T>() where T : DynamicControl
+	{
+		EngineHost.RunFrame();
+		return PanelManager.Instance.ActivePanel.GetChilds<T>(true);
+	}
+
 	/// <summary>The server stand-in writes the event; frames run until the client shows it.</summary>
 	private void Push(string json, Func<bool> shown)
 	{
@@ -48,16 +55,212 @@ public class HeroJobTests : JobTest
 		Assert.True(shown(), json);
 	}
 
-	/// <summary>The rows of type T on the top screen.</summary>
-	private static System.Collections.Generic.List<T> Rows<T>() where T : DynamicControl
+	private static void Yes()
 	{
-		EngineHost.RunFrame();
-		return PanelManager.Instance.ActivePanel.GetChilds<T>(true);
+		Control<AlertContentElements>().YesClick();
+	}
+
+	private static MaterialTile Tile(int materialId)
+	{
+		return Rows<MaterialTileContent>().First(t => t.MaterialId == materialId).GetChilds<MaterialTile>(true).Single();
 	}
 
 	private static string News(int id, string caption)
 	{
 		return @"{""nid"":" + id + @",""d"":" + (1700000000 + id) + @",""r"":false,""cap"":[{""l"":""en"",""t"":""" + caption + @"""}],""sds"":[],""des"":[{""l"":""en"",""t"":""Text""}]}";
+	}
+
+	private const string Hero = @"{""e"":""hro.upd"",""cid"":1,""her"":{""nm"":""Astrid"",""lvl"":1,""xp"":10,""fp"":3,""sp"":50,""sps"":1,""spm"":100,""arm"":[],""skl"":[{""k"":1,""v"":1}],""set"":[]}}";
+
+	[Fact]
+	public void RenameTheHero()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+		Control<HeroEquipmentBlock>().ChangeNameClick();
+		var content = Control<RenameHeroContent>();
+
+		// A name under three letters is refused with an alert and nothing goes out.
+		var input = content.UIWidget.transform.Find("TopContent/HeroNameInput").GetComponent<UIInputEx>();
+		input.value = " Al ";
+		content.Use();
+		Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
+		PanelManager.Back();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.hrn");
+
+		input.value = "  Ragnar ";
+		content.Use();
+		var request = RunUntilRequest("act.hrn");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal("Ragnar", (string)request["n"]);
+		Assert.Equal(0, (int)request["m"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""nm"":""Ragnar""}}", () => Control<HeroEquipmentBlock>().Name == "Ragnar");
+
+		// The look: the next skin, paid with the look-changing item the player holds.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":82,""c"":1}]}", () => DataHelper.GetUserItem(82) != null);
+		Control<HeroEquipmentBlock>().ChangeViewClick();
+		var look = Control<ChangeSkinContent>();
+		look.NextClick();
+		look.ApplyClick();
+		Assert.Equal(82, (int)RunUntilRequest("act.itu")["iid"]);
+		RunUntilAnswered();
+
+		// A new level shows its panel with the level reached.
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""lvl"":2}}", () => Ngui.gui.NewHeroLevel.Visible);
+		Assert.Equal("2", Ngui.gui.NewHeroLevel.LevelText);
+	}
+
+	[Fact]
+	public void ImproveTwoHeroSkillsAndResetThem()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+		Control<HeroEquipmentBlock>().SkillsClick();
+
+		foreach (var skill in new[] { 1, 2 })
+		{
+			Control<SkillTreeItem>().Click(skill);
+			var improve = Control<HeroSkillImproveBlock>();
+			improve.ImproveClick();
+			Assert.Equal(skill, (int)RunUntilRequest("act.hsu")["skl"]);
+			RunUntilAnswered();
+			// A second tap before the hero comes back sends nothing.
+			var sent = Server.Requests.Count;
+			improve.ImproveClick();
+			EngineHost.RunFrame();
+			Assert.Equal(sent, Server.Requests.Count);
+			Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""skl"":[{""k"":1,""v"":2},{""k"":" + skill + @",""v"":2}]}}",
+				() => Control<HeroSkillImproveBlock>().CurrentLevelBonusText == "4%");
+			PanelManager.Back();
+			Server.Requests.Clear();
+		}
+
+		// The sets tab's reset, with no reset item held: the reset dialog's gold use.
+		PanelManager.Back();
+		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+		Control<CurrentHeroInfoBlock>().ResetClick();
+		Control<HeroSetResetSkillsDialogContent>().BuyAndUse();
+		Assert.Equal(1, (int)RunUntilRequest("act.hrs")["m"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void FeedTheHeroXpAndEnergyWithItems()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":48,""c"":2},{""iid"":148,""c"":1},{""iid"":47,""c"":1},{""iid"":147,""c"":1}]}", () => DataHelper.GetUserItem(147) != null);
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+
+		Control<HeroEquipmentBlock>().PlusClick();
+		var rows = Rows<ResourceItem>();
+		Assert.Equal(new[] { 48, 148 }, rows.Select(r => r.Item.Id).OrderBy(id => id));
+		foreach (var row in rows)
+		{
+			row.Use();
+			Assert.Equal(row.Item.Id, (int)RunUntilRequest("act.itu")["iid"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+		PanelManager.Back();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""xp"":60}}", () => Control<HeroEquipmentBlock>().ExpText == "60");
+
+		Control<HeroEquipmentBlock>().PlusSpellPowerClick();
+		rows = Rows<ResourceItem>();
+		Assert.Equal(new[] { 47, 147 }, rows.Select(r => r.Item.Id).OrderBy(id => id));
+		rows[0].Use();
+		Assert.Equal(rows[0].Item.Id, (int)RunUntilRequest("act.itu")["iid"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""sp"":80}}", () => Control<HeroEquipmentBlock>().PowerText == "80");
+	}
+
+	[Fact]
+	public void CreateRenameResaveActivateAndDeleteAHeroSet()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+
+		// A blank name is refused; "Defence" is created in the first slot.
+		Control<HeroCreateUnblockSetBlock>().CreateSetBtnClick();
+		var form = Control<CreateChangeHeroSetDialogContent>();
+		form.SetNameInput = "   ";
+		form.CreateBtnClick();
+		Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
+		PanelManager.Back();
+		form.SetNameInput = " Defence ";
+		form.CreateBtnClick();
+		var created = RunUntilRequest("act.hsc");
+		Assert.Equal(1, (int)created["sid"]);
+		Assert.Equal("Defence", (string)created["n"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[{""sid"":1,""nm"":""Defence"",""arm"":[]}]}}", () => Control<HeroSetListItem>().Name == "Defence");
+
+		Control<HeroSetListItem>().Click();
+		Control<HeroSetChangeNameBlock>().ChangeBtnClick();
+		form = Control<CreateChangeHeroSetDialogContent>();
+		form.SetNameInput = "Attack";
+		form.CreateBtnClick();
+		Assert.Equal("Attack", (string)RunUntilRequest("act.hsn")["n"]);
+		RunUntilAnswered();
+
+		Control<HeroSetInfoBlock>().ResaveBtnClick();
+		Yes();
+		Assert.Equal(1, (int)RunUntilRequest("act.hss")["sid"]);
+		RunUntilAnswered();
+
+		Control<HeroSetInfoBlock>().ActivateBtnClick();
+		Control<HeroSetActivateDialogContent>().BuyAndUse();
+		var activated = RunUntilRequest("act.hsa");
+		Assert.Equal(1, (int)activated["sid"]);
+		Assert.Equal(1, (int)activated["m"]);
+		RunUntilAnswered();
+		// The activated set shows on the hero's tab, where the activation has gone.
+		Assert.Equal(1, Control<BuildingPanel>().GetChilds<TabControl>(true)[0].SelectedIndex);
+
+		PanelManager.CloseAll();
+		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+		Control<HeroSetListItem>().Click();
+		Control<HeroSetInfoBlock>().DeleteBtnClick();
+		Yes();
+		Assert.Equal(1, (int)RunUntilRequest("act.hsd")["sid"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[]}}", () => Rows<HeroSetListItem>().Count == 0);
+	}
+
+	[Fact]
+	public void CombineMaterialsInTheForge()
+	{
+		// Iron: 5 simple pieces; leather: 8 usual ones.
+		Push(@"{""e"":""mat.add"",""mat"":[{""mid"":7,""cls"":[{""cid"":1,""c"":5}]},{""mid"":8,""cls"":[{""cid"":2,""c"":8}]}]}",
+			() => CoreBase.Game.User.Materials.Count == 2);
+		PanelManager.OpenCraft();
+		var panel = Control<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Forge, panel.GetBuildingType());
+		panel.SetTab(1);
+
+		// Four simple iron make one usual iron.
+		Tile(7).MaterialClick();
+		Control<CombinationBlock>().CombineClick();
+		var request = RunUntilRequest(global::Server.CraftPlugin.CRAFT_MATERIAL);
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(7, (int)request["mid"]);
+		Assert.Equal((int)MaterialClassType.Usual, (int)request["clid"]);
+		Assert.Equal(1, (int)request["c"]);
+		RunUntilAnswered();
+		Server.Requests.Clear();
+
+		// Eight usual leather make two unusual ones: the count is chosen in the dialog.
+		Tile(8).MaterialClick();
+		Control<CombinationBlock>().CombineClick();
+		Control<MassMaterailCombinationBlock>().CombineClick();
+		request = RunUntilRequest(global::Server.CraftPlugin.CRAFT_MATERIAL);
+		Assert.Equal(8, (int)request["mid"]);
+		Assert.Equal((int)MaterialClassType.Unusual, (int)request["clid"]);
+		Assert.Equal(2, (int)request["c"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""mat.upd"",""mat"":[{""mid"":8,""cls"":[{""cid"":2,""c"":0},{""cid"":3,""c"":2}]}]}",
+			() => Rows<MaterialTileContent>().Any(t => t.MaterialId == 8 && t.ClassType == MaterialClassType.Unusual));
 	}
 
 	[Fact]
