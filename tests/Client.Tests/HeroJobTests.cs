@@ -264,6 +264,45 @@ public class HeroJobTests : JobTest
 	}
 
 	[Fact]
+	public void CollectTwoCompletedQuests()
+	{
+		Push(@"{""e"":""qsc.add"",""qsc"":[{""qid"":1},{""qid"":2}]}", () => CoreBase.Game.User.Quests.Completed.Count == 2);
+		Ngui.gui.LeftPanel.OpenQuestList();
+
+		var done = Rows<QuestListItem>().Where(q => q.ShowAwardButton).ToList();
+		Assert.Equal(new[] { 1, 2 }, done.Select(q => q.Quest.Id).OrderBy(id => id));
+		foreach (var quest in done)
+		{
+			quest.AwardClick();
+			Assert.Equal(quest.Quest.Id, (int)RunUntilRequest("act.qsc")["qid"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+		Push(@"{""e"":""qsd.add"",""qsd"":[{""qid"":1},{""qid"":2}]}", () => !Rows<QuestListItem>().Any(q => q.ShowAwardButton));
+	}
+
+	[Fact]
+	public void StartADailyTaskAndTakeAnothersAward()
+	{
+		// Two daily tasks: one waiting, one done.
+		Push(@"{""e"":""tcc.add"",""cid"":0,""tsc"":[{""tid"":""t1"",""tt"":0,""sid"":4,""tx"":1,""t"":600,""s"":600,""prs"":[]},{""tid"":""t2"",""tt"":0,""sid"":0,""tx"":2,""t"":600,""s"":0,""prs"":[]}]}",
+			() => CoreBase.Game.User.Tasks.Count == 2);
+		Ngui.gui.LeftPanel.OpenTasksPanel();
+
+		var tasks = Rows<TaskBlock>();
+		tasks.Single(t => t.Task.Id == "t1").ActivateTaskBtnClick();
+		var started = RunUntilRequest("act.tsa");
+		Assert.Equal("t1", (string)started["tid"]);
+		Assert.Equal((int)TaskClass.Simple, (int)started["tc"]);
+		RunUntilAnswered();
+
+		tasks.Single(t => t.Task.Id == "t2").TakeAwardBtnClick();
+		Assert.Equal("t2", (string)RunUntilRequest("act.tsc")["tid"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""tsc.rmv"",""cid"":0,""tsc"":[{""tid"":""t2""}]}", () => Rows<TaskBlock>().All(t => t.Task.Id != "t2"));
+	}
+
+	[Fact]
 	public void ReadTheNews()
 	{
 		// Two unread news: the HUD's news button counts them.
