@@ -229,6 +229,43 @@ public class HeroJobTests : JobTest
 	}
 
 	[Fact]
+	public void PutTwoHelmsOnTheHeroAndTakeOneOff()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":101,""aid"":3,""uid"":""a101"",""qid"":1,""jwr"":[]},{""akk"":102,""aid"":4,""uid"":""a102"",""qid"":1,""jwr"":[]}]}",
+			() => CoreBase.Game.User.Armor.Count == 2);
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+
+		// The helm slot: both helms are offered, each put on from its own screen.
+		Control<HeroEquipmentBlock>().ShowInventory(1);
+		var helms = Rows<StorehouseArmorItem>();
+		Assert.Equal(2, helms.Count);
+		var put = new System.Collections.Generic.List<int>();
+		foreach (var helm in helms)
+		{
+			helm.Click();
+			Control<StorehouseArmorButtonsBlock>().EquipClick();
+			var request = RunUntilRequest("act.hra");
+			Assert.Equal(1, (int)request["slt"]);
+			put.Add((int)request["akk"]);
+			RunUntilAnswered();
+			PanelManager.Back();
+			Server.Requests.Clear();
+		}
+		Assert.Equal(new[] { 101, 102 }, put.OrderBy(k => k));
+
+		// The hero wears the second: its screen offers to take it off.
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""arm"":[{""akk"":102,""aid"":4,""uid"":""a102"",""qid"":1,""sid"":1,""jwr"":[]}]}}",
+			() => CoreBase.Game.User.GetCity(1).Hero.Armors.List.Count == 1);
+		helms[1].Click();
+		var buttons = Control<StorehouseArmorButtonsBlock>();
+		Assert.Equal(Language.Common.TakeOffFromHero, buttons.EquipText);
+		buttons.EquipClick();
+		Assert.Equal(1, (int)RunUntilRequest("act.hrm")["slt"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
 	public void CombineMaterialsInTheForge()
 	{
 		// Iron: 5 simple pieces; leather: 8 usual ones.
