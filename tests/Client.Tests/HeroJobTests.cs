@@ -359,4 +359,27 @@ public class HeroJobTests : JobTest
 		Push(@"{""e"":""nws.opn"",""nid"":2}", () => Ngui.gui.Common.NewsCount == 1);
 		Push(@"{""e"":""nws.all""}", () => Ngui.gui.Common.NewsCount == 0 && !Ngui.gui.Common.NewsButtonVisible);
 	}
+
+	[Fact]
+	public void UseTwoVipPointItemsAndReachTheNextVipLevel()
+	{
+		Push(@"{""e"":""vps.add"",""vps"":{""id"":1,""p"":50,""sid"":0,""t"":0,""s"":0}}", () => CoreBase.Game.User.VipStatusData != null);
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":84,""c"":1},{""iid"":184,""c"":1}]}", () => DataHelper.GetUserItem(184) != null);
+		Ngui.gui.UpPanel.OpenVipStatusPanel();
+		Control<VipLevelsBlock>().OnPointsClick();
+
+		var items = Rows<VipItem>();
+		Assert.Equal(new[] { 84, 184 }, items.Select(i => i.Item.Id).OrderBy(id => id));
+		foreach (var item in items)
+		{
+			item.Use();
+			var used = RunUntilRequest("act.itu");
+			Assert.Equal(item.Item.Id, (int)used["iid"]);
+			Assert.Equal(1, (int)used["cid"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+
+		Push(@"{""e"":""vps.upd"",""vps"":{""id"":2,""p"":1150,""sid"":0,""t"":0,""s"":0}}", () => PanelManager.Instance.ActivePanel.GetType().Name == "VipAccountNewLevelDialog");
+	}
 }
