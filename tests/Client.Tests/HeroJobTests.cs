@@ -382,4 +382,32 @@ public class HeroJobTests : JobTest
 
 		Push(@"{""e"":""vps.upd"",""vps"":{""id"":2,""p"":1150,""sid"":0,""t"":0,""s"":0}}", () => PanelManager.Instance.ActivePanel.GetType().Name == "VipAccountNewLevelDialog");
 	}
+
+	[Fact]
+	public void UseAndBuyABoostAndSeeItActive()
+	{
+		// The HUD's boost button: its prefab's component opens the boosts.
+		new GameObject("BoostButton").AddComponent<BoostPanelHelper>().OpenBoostPanel();
+		var boosts = Rows<BoostItem>();
+		Assert.True(boosts.Count >= 2, "boosts offered: " + boosts.Count);
+		var boost = boosts[0];
+
+		// The first kind of boost: the item held is used, then one more bought and used.
+		boost.Click();
+		var item = Rows<ResourceItem>()[0];
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":" + item.Item.Id + @",""c"":1}]}", () => DataHelper.GetUserItem(item.Item.Id) != null);
+		item.Use();
+		Assert.Equal(item.Item.Id, (int)RunUntilRequest("act.itu")["iid"]);
+		RunUntilAnswered();
+		item.BuyAndUse();
+		Assert.Equal(item.Item.Id, (int)RunUntilRequest("act.ita")["iid"]);
+		RunUntilAnswered();
+
+		// The boosts list shows the boost the server started until it ends.
+		PanelManager.Back();
+		var type = (int)boost.Type;
+		Func<BoostItem> row = () => Rows<BoostItem>().Single(b => (int)b.Type == type);
+		Push(@"{""e"":""bst.add"",""bst"":[{""bid"":" + type + @",""v"":10,""iid"":" + item.Item.Id + @",""t"":3600,""s"":3600}]}", () => row().IsActive);
+		Push(@"{""e"":""bst.del"",""bst"":[{""bid"":" + type + "}]}", () => !row().IsActive);
+	}
 }
