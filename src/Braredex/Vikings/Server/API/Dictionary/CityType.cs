@@ -1,13 +1,17 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// The kind of city a building belongs to. The player's city (the stronghold) is one kind under
+    /// the several names its callers give it; a neutral building stands in any city.
+    /// </summary>
     public enum CityType
     {
-        MainCity,
-        Stronghold,
-        Neutral,
-        Player,
-        CityType_Stronghold,
-        Base,
-        City
+        Neutral = 2,
+        Player = 3,
+        MainCity = Player,
+        Stronghold = Player,
+        CityType_Stronghold = Player,
+        Base = Player,
+        City = Player
     }
 }
