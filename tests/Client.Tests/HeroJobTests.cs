@@ -410,4 +410,42 @@ public class HeroJobTests : JobTest
 		Push(@"{""e"":""bst.add"",""bst"":[{""bid"":" + type + @",""v"":10,""iid"":" + item.Item.Id + @",""t"":3600,""s"":3600}]}", () => row().IsActive);
 		Push(@"{""e"":""bst.del"",""bst"":[{""bid"":" + type + "}]}", () => !row().IsActive);
 	}
+
+	[Fact]
+	public void TakeTheDailyChestAndLoginBonusAndEnterTwoPromoCodes()
+	{
+		// The chest is due: tapped, it opens and the chest's screen asks for it.
+		Push(@"{""e"":""dbn.upd"",""lct"":[{""lti"":1,""cid"":3,""t"":0}]}", () => CoreBase.Game.DailyBonusManager.DailyBonus != null);
+		Ngui.gui.Common.ChestClick();
+		Assert.Equal((int)CityType.Player, (int)RunUntilRequest("act.dbn")["cid"]);
+		Assert.IsType<ChestPanel>(PanelManager.Instance.ActivePanel);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// The login bonus on offer, taken from its screen.
+		Push(@"{""e"":""dlb.add"",""id"":1}", () => CoreBase.Game.DailyBonusManager.DailyLoginBonusID == 1);
+		Ngui.gui.Common.LoginBonusClick();
+		Control<DailyLoginBonusBlock>().Click();
+		Assert.Equal(1, (int)RunUntilRequest("act.dlb")["id"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// Promo codes, as the main menu's PROMOCODES entry opens them (its grid lays out no such
+		// item): an empty code sends nothing, two codes go out.
+		PanelManager.OpenPromocodePanel();
+		var promo = Control<EnterPromocodeBlock>();
+		promo.PromoInput = string.Empty;
+		promo.Activate();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.prc");
+		foreach (var code in new[] { "VIKING1", "ODIN22" })
+		{
+			promo.PromoInput = code;
+			promo.Activate();
+			Assert.Equal(code, (string)RunUntilRequest("act.prc")["cd"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+		Push(@"{""e"":""gme.prm""}", () => PanelManager.Instance.ActivePanel is PromocodeRewardPanel);
+	}
 }
