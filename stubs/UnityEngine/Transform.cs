@@ -33,7 +33,14 @@ namespace UnityEngine
 
         public int childCount { get { return Children.Count; } }
 
-        public Transform GetChild(int index) { return Children[index]; }
+        // On a placeholder (a prefab that isn't shipped) the children up to the index asked for are
+        // made, as placeholders.
+        public Transform GetChild(int index)
+        {
+            while (gameObject.Placeholder && Children.Count <= index)
+                GameObject.NewPlaceholder("Child" + Children.Count).transform.SetParent(this, false);
+            return Children[index];
+        }
 
         public IEnumerator GetEnumerator() { return Children.ToArray().GetEnumerator(); }
 

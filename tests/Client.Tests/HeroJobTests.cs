@@ -448,4 +448,62 @@ public class HeroJobTests : JobTest
 		}
 		Push(@"{""e"":""gme.prm""}", () => PanelManager.Instance.ActivePanel is PromocodeRewardPanel);
 	}
+
+	[Fact]
+	public void CraftArmorCancelAndFinishItsQueueAndDisassembleTwo()
+	{
+		Push(@"{""e"":""mat.add"",""mat"":[{""mid"":7,""cls"":[{""cid"":1,""c"":5}]},{""mid"":8,""cls"":[{""cid"":1,""c"":5}]}]}",
+			() => CoreBase.Game.User.Materials.Count == 2);
+		PanelManager.OpenCraft();
+		// The helms' kind, the player's armors, the first helm.
+		Rows<CraftItemsCategory>().First(c => c.CategoryType == ProtectionType.Head).Click();
+		Rows<CraftInlaySubCategory>().First().Click();
+		Rows<InformationBlock>().First().Click();
+		var improve = Control<CraftArmorImproveBlock>();
+		improve.ImproveClick();
+		var craft = RunUntilRequest("act.crs");
+		var helm = (int)craft["aid"];
+		Assert.Contains(helm, new[] { 3, 4 });
+		Assert.Equal(2, craft["mtr"].AsArray().Count);
+		RunUntilAnswered();
+
+		// In the queue: cancelled after the question.
+		Push(@"{""e"":""cft.add"",""cft"":[{""ckk"":""c1"",""aid"":" + helm + @",""t"":600,""s"":600}]}", () => Rows<CraftProgressLayer>().Count == 1);
+		Control<CraftProgressLayer>().CancelClick();
+		Yes();
+		Assert.Equal("c1", (string)RunUntilRequest("act.acc")["ckk"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""cft.del"",""cft"":[{""ckk"":""c1"",""aid"":" + helm + "}]}", () => Rows<CraftProgressLayer>().Count == 0);
+
+		// Crafted again, and finished for free in its last minutes.
+		Server.Requests.Clear();
+		improve.ImproveClick();
+		RunUntilRequest("act.crs");
+		RunUntilAnswered();
+		Push(@"{""e"":""cft.add"",""cft"":[{""ckk"":""c2"",""aid"":" + helm + @",""t"":600,""s"":60}]}", () => Rows<CraftProgressLayer>().Count == 1);
+		Control<CraftProgressLayer>().FreeBoostClick();
+		Assert.Equal("c2", (string)RunUntilRequest("act.acm")["ckk"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// Two helms, one stored, one worn: both disassembled from the storage.
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":201,""aid"":3,""uid"":""a201"",""qid"":1,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""arm"":[{""akk"":202,""aid"":4,""uid"":""a202"",""qid"":1,""sid"":1,""jwr"":[]}]}}",
+			() => CoreBase.Game.User.GetCity(1).Hero.Armors.List.Count == 1);
+		PanelManager.OpenCraft();
+		Control<BuildingPanel>().SetTab(3);
+		// The hero's armor comes first.
+		Rows<JewelryArmorItem>()[1].Click();
+		Control<StorehouseArmorButtonsBlock>().DestroyClick();
+		Control<DisassembleitemControl>().YesClick();
+		Assert.Equal(201, (int)RunUntilRequest("act.arr")["akk"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""arm.del"",""arm"":[{""akk"":201,""aid"":3,""uid"":""a201"",""jwr"":[]}]}", () => Rows<JewelryArmorItem>().Count == 1);
+
+		Rows<JewelryArmorItem>()[0].Click();
+		Control<StorehouseArmorButtonsBlock>().DestroyClick();
+		Control<DisassembleitemControl>().YesClick();
+		Assert.Equal(1, (int)RunUntilRequest("act.har2")["sid"]);
+		RunUntilAnswered();
+	}
 }

@@ -3,7 +3,7 @@ namespace Braredex.Vikings.Server.API.Dictionary
     /// <summary>
     /// A resource or currency as the server numbers it. Wood 1, Metal 2, Stone 3, Food 4 and Silver 5 follow
     /// the price order of the barracks and the hospital; the other names are other screens' spellings of
-    /// the same resource.
+    /// the same resource (the forge shows an armour's price in Silver and checks it as Money).
     /// </summary>
     public enum ResourceType
     {
@@ -28,7 +28,7 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Gold = Silver,
         silver = Silver,
         Mithril = Silver,
-        Money = 6,
+        Money = Silver,
         Coins = Money,
         Jewel = 7
     }
