@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -18,7 +19,27 @@ public class CityJobTests : JobTest
 	private static T OpenedPanel<T>() where T : DynamicPanel
 	{
 		EngineHost.RunFrame();
-		return Assert.IsType<T>(PanelManager.Instance.ActivePanel);
+		return Assert.IsAssignableFrom<T>(PanelManager.Instance.ActivePanel);
+	}
+
+	/// <summary>Has the server send e, and runs frames until the client has read it.</summary>
+	private void Send(JsonObject e)
+	{
+		var name = (string)e["e"];
+		var seen = false;
+		var errors = new List<string>();
+		ServerController.ServerEventHandler read = d => seen |= d.ActionField == name;
+		Action<LogType, string> logged = (type, message) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(message); };
+		CoreBase.Server.Event += read;
+		Debug.MessageLogged += logged;
+		Server.Send(e.ToJsonString());
+		for (var end = DateTime.UtcNow.AddSeconds(5); !seen && DateTime.UtcNow < end; System.Threading.Thread.Sleep(2))
+			EngineHost.RunFrame();
+		EngineHost.RunFrame();
+		CoreBase.Server.Event -= read;
+		Debug.MessageLogged -= logged;
+		Assert.True(seen, name);
+		Assert.Empty(errors);
 	}
 
 	[Fact]
@@ -62,16 +83,29 @@ public class CityJobTests : JobTest
 	public void StartAResearch()
 	{
 		PanelManager.OpenResearches(1, ResearchType.Speed1);
-		var panel = OpenedPanel<BuildingPanel>();
-		Assert.Equal(DictionaryInfo.BuildingType.Academy, panel.GetBuildingType());
-
-		// ResearchImproveBlock's improve tap on a research not learnt yet.
-		CoreBase.Server.Research.Learn(panel.Data.ResearchType, ObtainType.Cost);
+		OpenedPanel<BuildingPanel>().GetChilds<ResearchImproveBlock>(true).Single().ImproveClick();
 
 		var request = RunUntilRequest("act.rsa");
 		Assert.Equal((int)ResearchType.Speed1, (int)request["rid"]);
 		Assert.Equal((int)ObtainType.Cost, (int)request["oid"]);
 		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "rsq.add", ["rsq"] = new JsonArray(new JsonObject
+			{ ["ekk"] = "r1", ["rid"] = (int)ResearchType.Speed1, ["l"] = 1, ["t"] = 120, ["s"] = 120 }) });
+		Assert.True(CoreBase.Game.User.ResearchQueue.ContainsKey("r1"));
+
+		// A second research while the first one runs is refused with a dialog.
+		Server.Requests.Clear();
+		PanelManager.OpenResearches(1, ResearchType.Capacity);
+		OpenedPanel<BuildingPanel>().GetChilds<ResearchImproveBlock>(true).Single().ImproveClick();
+		EngineHost.RunFrame();
+		Assert.IsAssignableFrom<DynamicDialog>(PanelManager.Instance.ActivePanel);
+		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.rsa");
+
+		// The research ends: Speed1 is learnt at level 1.
+		Send(new JsonObject { ["e"] = "rsq.del", ["rsq"] = new JsonArray(new JsonObject { ["ekk"] = "r1", ["rid"] = (int)ResearchType.Speed1 }) });
+		Send(new JsonObject { ["e"] = "rsc.add", ["rsc"] = new JsonArray(new JsonObject { ["rid"] = (int)ResearchType.Speed1, ["l"] = 1 }) });
+		Assert.Empty(CoreBase.Game.User.ResearchQueue);
+		Assert.Equal(1, DataHelper.GetUserResearchLevel(ResearchType.Speed1));
 	}
 
 	[Fact]
