@@ -111,18 +111,31 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void TrainUnitsInTheBarracks()
 	{
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 2);
-		var panel = OpenedPanel<BuildingPanel>();
-		Assert.Equal(DictionaryInfo.BuildingType.Barracks, panel.GetBuildingType());
-
-		// BarrackTrainBlock's train tap with 5 on its slider.
-		CoreBase.Server.Unit.Buy(CoreBase.Game.User.CurrentCityId, UnitId.Spearman, 5, (ObtainType)1);
-
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 1);
+		var train = Train();
+		train.Slider.SetSelectedCount(5);
+		train.ImproveClick();
 		var request = RunUntilRequest("act.uta");
 		Assert.Equal(1, (int)request["cid"]);
 		Assert.Equal((int)UnitId.Spearman, (int)request["uid"]);
 		Assert.Equal(5, (int)request["c"]);
 		RunUntilAnswered();
+
+		// The server queues them; a second training while they train is refused with the barracks' busy dialog.
+		Send(new JsonObject { ["e"] = "utq.add", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject
+			{ ["tkk"] = "u1", ["uid"] = (int)UnitId.Spearman, ["c"] = 5, ["t"] = 50, ["s"] = 50 }) });
+		Assert.True(CoreBase.Game.User.GetCity(1).UnitsQueue.ContainsKey("u1"));
+		Server.Requests.Clear();
+		Train().ImproveClick();
+		Assert.Equal(Language.Units_Dialog.UnitsTrainingInProgress, OpenedPanel<AlertDialog>().Alert.Text);
+		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.uta");
+		PanelManager.Back();
+
+		// They join the city's units.
+		Send(new JsonObject { ["e"] = "utq.del", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["tkk"] = "u1", ["uid"] = (int)UnitId.Spearman }) });
+		Send(new JsonObject { ["e"] = "unt.upd", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 5 }) });
+		Assert.Empty(CoreBase.Game.User.GetCity(1).UnitsQueue);
+		Assert.Equal(5, DataHelper.GetUnitById(UnitId.Spearman, 1).Count);
 	}
 
 	[Fact]
@@ -158,5 +171,14 @@ public class CityJobTests : JobTest
 		Assert.Equal((int)MaterialClassType.Simple, (int)request["clid"]);
 		Assert.Equal(3, (int)request["c"]);
 		RunUntilAnswered();
+	}
+
+	/// <summary>The barracks' forces tab, the spearman's row tapped: its train block.</summary>
+	private static BarrackTrainBlock Train()
+	{
+		var barracks = OpenedPanel<BuildingPanel>();
+		barracks.SetTab(1);
+		barracks.GetChilds<BarrackUnitListItem>(true).Single(i => i.Unit.Id == UnitId.Spearman).Click();
+		return OpenedPanel<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
 	}
 }
