@@ -45,38 +45,75 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void UpgradeABuilding()
 	{
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["farm"]);
+		var city = CoreBase.Game.User.GetCity(1);
+		PanelManager.OpenBuildingPanel(city.Buildings["farm"]);
 		var panel = OpenedPanel<BuildingPanel>();
-
-		// BuildingImproveBlock.ImproveClick on a building that stands: the builder is free and the
-		// next level lacks nothing, so the upgrade goes out.
-		Assert.True(CoreBase.Game.BuildingManager.CheckBuildingTask(panel.Data.CityId));
-		var problems = DataHelper.GetUpgradeProblems(panel.Data.CityId, panel.BuildingData.Level + 1, panel.BuildingData.Building);
-		Assert.True(problems == null || problems.Prices.Count == 0);
-		CoreBase.Server.Building.Upgrade(panel.Data.CityId, panel.BuildingData.Key, ObtainType.Money);
+		var improve = panel.GetChilds<BuildingImproveBlock>(true).Single();
+		improve.ImproveClick();
 
 		var request = RunUntilRequest("act.bdu");
 		Assert.Equal(1, (int)request["cid"]);
 		Assert.Equal("farm", (string)request["bkk"]);
 		Assert.Equal((int)ObtainType.Money, (int)request["oid"]);
 		RunUntilAnswered();
+
+		// The server queues the upgrade: the farm's panel shows its progress, and the builder is busy.
+		Send(new JsonObject { ["e"] = "blq.add", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject
+			{ ["ckk"] = "q1", ["bkk"] = "farm", ["bid"] = 2, ["l"] = 2, ["pid"] = 2, ["t"] = 60, ["s"] = 60 }) });
+		Assert.True(city.BuildingsQueue.ContainsKey("q1"));
+		Assert.False(improve.Visible);
+		Assert.True(panel.GetChilds<BuildingProgressBlock>(true).Single().Visible);
+
+		// A second upgrade while the builder is busy is refused with the busy-builder dialog.
+		PanelManager.OpenBuildingPanel(city.Buildings["castle"]);
+		OpenedPanel<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+		EngineHost.RunFrame();
+		Assert.NotEmpty(PanelManager.Instance.ActivePanel.GetChilds<BuildingIsInProcessContainer>(true));
+		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.bdu" && (string)r["bkk"] == "castle");
+
+		// The upgrade ends: the farm stands at level 2.
+		Send(new JsonObject { ["e"] = "blq.del", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject { ["ckk"] = "q1", ["bkk"] = "farm" }) });
+		Send(new JsonObject { ["e"] = "bld.upd", ["cid"] = 1, ["bld"] = new JsonArray(new JsonObject
+			{ ["bid"] = 2, ["bkk"] = "farm", ["l"] = 2, ["pid"] = 2 }) });
+		Assert.Empty(city.BuildingsQueue);
+		Assert.Equal(2, city.Buildings["farm"].Level);
 	}
 
 	[Fact]
 	public void BuildOnAnEmptyPlacement()
 	{
-		PanelManager.OpenPlacementPanel(1, 3);
-		var panel = OpenedPanel<BuildingsStorePanel>();
+		var city = CoreBase.Game.User.GetCity(1);
 
-		// BuildingImproveBlock.ImproveClick on a building the store chose, not built yet.
-		var farm = CoreBase.Game.User.GetCity(1).Buildings["farm"].Building;
-		CoreBase.Server.Building.Build(panel.Data.CityId, farm.Id, panel.Data.PlacementId, 1, ObtainType.Money);
+		// A metal mine costs more food than the city holds: its build tap opens the resource shop and sends nothing.
+		Build(3, "Metal").ImproveClick();
+		OpenedPanel<ResourcesShopPanel>();
+		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.bda");
 
-		var request = RunUntilRequest("act.bda");
-		Assert.Equal(1, (int)request["cid"]);
-		Assert.Equal(farm.Id, (int)request["bid"]);
-		Assert.Equal(3, (int)request["pid"]);
-		RunUntilAnswered();
+		// A lumber mill on placement 3, then a quarry on placement 18, each put there by the server.
+		foreach (var (placement, name, key) in new[] { (3, "Wood", "lumbermill"), (18, "Stone", "quarry") })
+		{
+			var improve = Build(placement, name);
+			var building = improve.Data.Get<DictionaryInfo.Building>("building");
+			improve.ImproveClick();
+			var request = RunUntilRequest("act.bda");
+			Assert.Equal(1, (int)request["cid"]);
+			Assert.Equal(building.Id, (int)request["bid"]);
+			Assert.Equal(placement, (int)request["pid"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+			Send(new JsonObject { ["e"] = "bld.add", ["cid"] = 1, ["bld"] = new JsonArray(new JsonObject
+				{ ["bid"] = building.Id, ["bkk"] = key, ["l"] = 1, ["pid"] = placement }) });
+			Assert.Equal(placement, city.Buildings[key].PlacementId);
+		}
+	}
+
+	/// <summary>The empty placement's store, the building named there tapped: the improve block of its panel.</summary>
+	private static BuildingImproveBlock Build(int placement, string name)
+	{
+		PanelManager.CloseAll();
+		PanelManager.OpenPlacementPanel(1, placement);
+		OpenedPanel<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Name == name).Click();
+		return OpenedPanel<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
 	}
 
 	[Fact]
@@ -106,6 +143,15 @@ public class CityJobTests : JobTest
 		Send(new JsonObject { ["e"] = "rsc.add", ["rsc"] = new JsonArray(new JsonObject { ["rid"] = (int)ResearchType.Speed1, ["l"] = 1 }) });
 		Assert.Empty(CoreBase.Game.User.ResearchQueue);
 		Assert.Equal(1, DataHelper.GetUserResearchLevel(ResearchType.Speed1));
+	}
+
+	/// <summary>The barracks' forces tab, the spearman's row tapped: its train block.</summary>
+	private static BarrackTrainBlock Train()
+	{
+		var barracks = OpenedPanel<BuildingPanel>();
+		barracks.SetTab(1);
+		barracks.GetChilds<BarrackUnitListItem>(true).Single(i => i.Unit.Id == UnitId.Spearman).Click();
+		return OpenedPanel<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
 	}
 
 	[Fact]
@@ -171,14 +217,5 @@ public class CityJobTests : JobTest
 		Assert.Equal((int)MaterialClassType.Simple, (int)request["clid"]);
 		Assert.Equal(3, (int)request["c"]);
 		RunUntilAnswered();
-	}
-
-	/// <summary>The barracks' forces tab, the spearman's row tapped: its train block.</summary>
-	private static BarrackTrainBlock Train()
-	{
-		var barracks = OpenedPanel<BuildingPanel>();
-		barracks.SetTab(1);
-		barracks.GetChilds<BarrackUnitListItem>(true).Single(i => i.Unit.Id == UnitId.Spearman).Click();
-		return OpenedPanel<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
 	}
 }
