@@ -80,6 +80,47 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
+	public void SpeedUpAndCancelABuilding()
+	{
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 2001, ["c"] = 2 }) });
+		Send(new JsonObject { ["e"] = "blq.add", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject
+			{ ["ckk"] = "q1", ["bkk"] = "farm", ["bid"] = 2, ["l"] = 2, ["pid"] = 2, ["t"] = 7200, ["s"] = 7200 }) });
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["farm"]);
+		var progress = OpenedPanel<BuildingPanel>().GetChilds<BuildingProgressBlock>(true).Single();
+		Assert.True(progress.Visible);
+
+		// The speed-up panel: a five-minute item the user holds, then an hour bought with gold.
+		progress.BoostClick();
+		var items = OpenedPanel<BuildingSpeedupPanel>().GetChilds<ResourceItem>(true);
+		items.Single(i => i.Item.Id == 2001).Use();
+		var request = RunUntilRequest("act.bds");
+		Assert.Equal("q1", (string)request["ckk"]);
+		Assert.Equal(2001, (int)request["iid"]);
+		Assert.Equal(0, (int)request["m"]);
+		RunUntilAnswered();
+		Server.Requests.Clear();
+		items.Single(i => i.Item.Id == 2002).BuyAndUse();
+		request = RunUntilRequest("act.bds");
+		Assert.Equal(2002, (int)request["iid"]);
+		Assert.Equal(1, (int)request["m"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "blq.upd", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject { ["ckk"] = "q1", ["bkk"] = "farm", ["t"] = 3300, ["s"] = 7200 }) });
+		Assert.True(progress.TimeSeconds <= 3300);
+
+		// Cancel, confirmed in the alert: the progress goes.
+		PanelManager.Back();
+		OpenedPanel<BuildingPanel>();
+		progress.CancelClick();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		request = RunUntilRequest("act.bdn");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal("q1", (string)request["ckk"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "blq.del", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject { ["ckk"] = "q1", ["bkk"] = "farm" }) });
+		Assert.False(progress.Visible);
+	}
+
+	[Fact]
 	public void BuildOnAnEmptyPlacement()
 	{
 		var city = CoreBase.Game.User.GetCity(1);
