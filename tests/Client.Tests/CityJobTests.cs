@@ -39,7 +39,7 @@ public class CityJobTests : JobTest
 		CoreBase.Server.Event -= read;
 		Debug.MessageLogged -= logged;
 		Assert.True(seen, name);
-		Assert.Empty(errors);
+		Assert.True(errors.Count == 0, string.Join("\n", errors));
 	}
 
 	[Fact]
@@ -155,6 +155,35 @@ public class CityJobTests : JobTest
 		PanelManager.OpenPlacementPanel(1, placement);
 		OpenedPanel<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Name == name).Click();
 		return OpenedPanel<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
+	}
+
+	[Fact]
+	public void RenameTheCity()
+	{
+		// The castle's profile tab, the town's rename tap: the rename panel.
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["castle"], 1);
+		RunUntilRequest("act.stt");
+		Send(new JsonObject { ["e"] = "usr.stt", ["usr"] = new JsonObject { ["uid"] = CoreBase.Game.User.Id, ["fn"] = "Astrid" }, ["stt"] = new JsonArray(new JsonObject
+			{ ["sid"] = (int)Braredex.Vikings.Server.API.StatisticType.TotalPlayTime, ["c"] = 3600 }) });
+		OpenedPanel<BuildingPanel>().GetChilds<TownInfoBlock>(true).Single().ChangeNameClick();
+		var rename = OpenedPanel<DynamicPanel>().GetChilds<ChangeTownNameBlock>(true).Single();
+
+		// No name: refused with an alert.
+		rename.TownNameInput = "  ";
+		rename.BuyAndUse();
+		Assert.Equal(Language.Message.EnterNewNameOfCity, OpenedPanel<AlertDialog>().Alert.Text);
+		PanelManager.Back();
+		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.ctr");
+
+		rename.TownNameInput = "Valhalla Keep";
+		rename.BuyAndUse();
+		var request = RunUntilRequest("act.ctr");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal("Valhalla Keep", (string)request["n"]);
+		Assert.Equal(1, (int)request["m"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "cty.nam", ["cid"] = 1, ["n"] = "Valhalla Keep" });
+		Assert.Equal("Valhalla Keep", CoreBase.Game.User.GetCity(1).Name);
 	}
 
 	[Fact]
