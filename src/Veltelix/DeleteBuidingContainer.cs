@@ -6,5 +6,12 @@ namespace Veltelix
 		public DeleteBuidingContainer() : base(new Point(566, 0))
 		{
 		}
+
+		/// <summary>The removal's one way: the torch block, to apply a torch held or buy one.</summary>
+		protected override void CreateControls()
+		{
+			base.CreateControls();
+			AddChild(new DeleteBuildingDestroyBlock());
+		}
 	}
 }
