@@ -158,6 +158,35 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
+	public void DemolishABuilding()
+	{
+		var city = CoreBase.Game.User.GetCity(1);
+		PanelManager.OpenBuildingPanel(city.Buildings["farm"]);
+		var panel = OpenedPanel<BuildingPanel>();
+		panel.GetChilds<BuildingRemoveBlock>(true).Single().RemoveBuilding();
+
+		// No torch held: one is bought with gold (act.itb), then burns the farm down at once (act.bdd).
+		OpenedPanel<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single().BuyAndApplyClick();
+		var request = RunUntilRequest("act.itb");
+		Assert.Equal(41, (int)request["iid"]);
+		Assert.Equal(1, (int)request["m"]);
+		request = RunUntilRequest("act.bdd");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal("farm", (string)request["bkk"]);
+		Assert.Equal("true", (string)request["it"]);
+		RunUntilAnswered();
+
+		// The server demolishes it: the farm's panel shows the removal, then the farm is gone.
+		Send(new JsonObject { ["e"] = "drq.add", ["cid"] = 1, ["drq"] = new JsonArray(new JsonObject
+			{ ["dkk"] = "d1", ["bkk"] = "farm", ["bid"] = 2, ["l"] = 1, ["pid"] = 2, ["t"] = 5, ["s"] = 5 }) });
+		Assert.True(city.DestroyQueue.ContainsKey("d1"));
+		Send(new JsonObject { ["e"] = "drq.del", ["cid"] = 1, ["drq"] = new JsonArray(new JsonObject { ["dkk"] = "d1", ["bkk"] = "farm" }) });
+		Send(new JsonObject { ["e"] = "bld.del", ["cid"] = 1, ["bld"] = new JsonArray(new JsonObject { ["bkk"] = "farm", ["bid"] = 2, ["pid"] = 2 }) });
+		Assert.Empty(city.DestroyQueue);
+		Assert.False(city.Buildings.ContainsKey("farm"));
+	}
+
+	[Fact]
 	public void RenameTheCity()
 	{
 		// The castle's profile tab, the town's rename tap: the rename panel.
