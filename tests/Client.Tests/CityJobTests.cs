@@ -158,6 +158,33 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
+	public void RefillResourcesWithItems()
+	{
+		// The city's stock shows at the top of the screen.
+		Send(new JsonObject { ["e"] = "rss.upd", ["cid"] = 1, ["rss"] = new JsonArray(new JsonObject { ["rid"] = 4, ["v"] = 7000, ["g"] = 0, ["c"] = 20000 }) });
+		Assert.Contains("7 000", Ngui.gui.ResourcesPanel.Food);
+
+		// The food button's shop: each of two food items the user holds is used (act.itu), and the server adds its food.
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 1001, ["c"] = 1 }, new JsonObject { ["iid"] = 1006, ["c"] = 1 }) });
+		Ngui.gui.UpPanel.OpenBuyFood();
+		var shop = OpenedPanel<SimpleResourcesShopPanel>();
+		var food = 7000;
+		foreach (var id in new[] { 1001, 1006 })
+		{
+			shop.GetChilds<ResourceItem>(true).Single(i => i.Item.Id == id).Use();
+			var request = RunUntilRequest("act.itu");
+			Assert.Equal(1, (int)request["cid"]);
+			Assert.Equal(id, (int)request["iid"]);
+			Assert.Equal(1, (int)request["c"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+			food += CoreBase.Game.Dictionary.Items[id].Value;
+			Send(new JsonObject { ["e"] = "rss.upd", ["cid"] = 1, ["rss"] = new JsonArray(new JsonObject { ["rid"] = 4, ["v"] = food, ["g"] = 0, ["c"] = 20000 }) });
+		}
+		Assert.Contains("18 000", Ngui.gui.ResourcesPanel.Food);
+	}
+
+	[Fact]
 	public void DemolishABuilding()
 	{
 		var city = CoreBase.Game.User.GetCity(1);
