@@ -217,11 +217,7 @@ public class CityJobTests : JobTest
 	public void RenameTheCity()
 	{
 		// The castle's profile tab, the town's rename tap: the rename panel.
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["castle"], 1);
-		RunUntilRequest("act.stt");
-		Send(new JsonObject { ["e"] = "usr.stt", ["usr"] = new JsonObject { ["uid"] = CoreBase.Game.User.Id, ["fn"] = "Astrid" }, ["stt"] = new JsonArray(new JsonObject
-			{ ["sid"] = (int)Braredex.Vikings.Server.API.StatisticType.TotalPlayTime, ["c"] = 3600 }) });
-		OpenedPanel<BuildingPanel>().GetChilds<TownInfoBlock>(true).Single().ChangeNameClick();
+		OpenTownInfo().ChangeNameClick();
 		var rename = OpenedPanel<DynamicPanel>().GetChilds<ChangeTownNameBlock>(true).Single();
 
 		// No name: refused with an alert.
@@ -240,6 +236,51 @@ public class CityJobTests : JobTest
 		RunUntilAnswered();
 		Send(new JsonObject { ["e"] = "cty.nam", ["cid"] = 1, ["n"] = "Valhalla Keep" });
 		Assert.Equal("Valhalla Keep", CoreBase.Game.User.GetCity(1).Name);
+	}
+
+	[Fact]
+	public void DressTheCityInASkin()
+	{
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 3001, ["c"] = 1 }, new JsonObject { ["iid"] = 3002, ["c"] = 1 }) });
+		var city = CoreBase.Game.User.GetCity(1);
+
+		// The town's skin tap: the first skin held is used, and the server dresses the city in it.
+		OpenTownInfo().ChangeSkinClick();
+		OpenedPanel<CityBoostShopPanel>().GetChilds<BaseItem>(true).Single(i => i.Item.Id == 3001).Use();
+		var request = RunUntilRequest("act.itu");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(3001, (int)request["iid"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "skn.add", ["skn"] = new JsonObject { ["sid"] = 1, ["t"] = 3600, ["s"] = 3600 } });
+		Assert.Equal(1, city.BoostSkin.Skin.Id);
+
+		// The shop again: the other skin asks first to replace the active one; the active row opens its dialog.
+		PanelManager.Back();
+		OpenTownInfo().ChangeSkinClick();
+		var shop = OpenedPanel<CityBoostShopPanel>();
+		Server.Requests.Clear();
+		shop.GetChilds<BaseItem>(true).Single(i => i.Item.Id == 3002).Use();
+		OpenedPanel<HasAlreadyActivatedCitySkinDialog>();
+		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.itu");
+		PanelManager.Back();
+		var active = OpenedPanel<CityBoostShopPanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "ActiveSkinBoostItem");
+		active.GetType().GetMethod("ActiveBoostClick").Invoke(active, null);
+		Assert.Equal("ActiveCitySkinBoostDialog", OpenedPanel<DynamicPanel>().GetType().Name);
+
+		// Its time runs out: the city's skin goes.
+		Send(new JsonObject { ["e"] = "skn.upd", ["skn"] = new JsonObject { ["sid"] = 0, ["t"] = 0, ["s"] = 3600 } });
+		Assert.Null(city.BoostSkin);
+	}
+
+	/// <summary>The castle's profile tab, filled with the statistics the server sends: its town block.</summary>
+	private TownInfoBlock OpenTownInfo()
+	{
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["castle"], 1);
+		RunUntilRequest("act.stt");
+		Server.Requests.Clear();
+		Send(new JsonObject { ["e"] = "usr.stt", ["usr"] = new JsonObject { ["uid"] = CoreBase.Game.User.Id, ["fn"] = "Astrid" }, ["stt"] = new JsonArray(new JsonObject
+			{ ["sid"] = (int)Braredex.Vikings.Server.API.StatisticType.TotalPlayTime, ["c"] = 3600 }) });
+		return OpenedPanel<BuildingPanel>().GetChilds<TownInfoBlock>(true).Single();
 	}
 
 	[Fact]
