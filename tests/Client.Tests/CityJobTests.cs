@@ -239,6 +239,33 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
+	public void RelocateTheCity()
+	{
+		// The city stands at 100,300 of kingdom 7; the map button shows the kingdom.
+		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven" }) });
+		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 100, ["y"] = 300, ["kid"] = 7 });
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 42, ["c"] = 1 }) });
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		for (var end = DateTime.UtcNow.AddSeconds(5); (ViewSwitcher.Instance.CurrentView != ViewSwitcher.Instance.WorldView || ViewSwitcher.Instance.IsSwitching) && DateTime.UtcNow < end; )
+			EngineHost.RunFrame();
+		Assert.Same(ViewSwitcher.Instance.WorldView, ViewSwitcher.Instance.CurrentView);
+
+		// An empty tile's teleport, held: confirmed, it moves the city there (act.ctp).
+		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 130, ["y"] = 350, ["kid"] = 7, ["lt"] = (int)LocationType.Standart });
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(130, 350, 7));
+		OpenedPanel<WorldLocationDialog>().GetChilds<WorldCityEmptyDescriptionBlock>(true).Single().Use();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		var request = RunUntilRequest("act.ctp");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(130, (int)request["lx"]);
+		Assert.Equal(350, (int)request["ly"]);
+		Assert.Equal(0, (int)request["m"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 130, ["y"] = 350, ["kid"] = 7 });
+		Assert.Equal(new Point(130, 350, 7), CoreBase.Game.User.GetCity(1).Point);
+	}
+
+	[Fact]
 	public void DressTheCityInASkin()
 	{
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 3001, ["c"] = 1 }, new JsonObject { ["iid"] = 3002, ["c"] = 1 }) });
