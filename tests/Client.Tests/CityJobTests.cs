@@ -311,6 +311,39 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
+	public void HealTheWounded()
+	{
+		Send(new JsonObject { ["e"] = "lzr.add", ["cid"] = 1, ["unt"] = new JsonArray(
+			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 10 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 6 }) });
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["hospital"], 1);
+		var hospital = OpenedPanel<BuildingPanel>();
+		var heal = hospital.GetChilds<HospitalHealBlock>(true).Single();
+
+		// None chosen: refused with an alert.
+		heal.ImproveClick();
+		Assert.Equal(Language.Message.YouHaventChosenAnyWarriorToRecover, OpenedPanel<AlertDialog>().Alert.Text);
+		PanelManager.Back();
+		EngineHost.RunFrame();
+
+		// Four spearmen and three archers on their sliders.
+		var rows = hospital.GetChilds<HospitalUnitItem>(true);
+		rows.Single(r => r.UnitId == UnitId.Spearman).Slider.SetSelectedCount(4);
+		rows.Single(r => r.UnitId == UnitId.Archer).Slider.SetSelectedCount(3);
+		heal.ImproveClick();
+		var request = RunUntilRequest("act.lzr");
+		Assert.Equal(1, (int)request["cid"]);
+		var units = request["unt"].AsArray().ToDictionary(u => (int)u["uid"], u => (int)u["c"]);
+		Assert.Equal(4, units[(int)UnitId.Spearman]);
+		Assert.Equal(3, units[(int)UnitId.Archer]);
+		RunUntilAnswered();
+
+		// The server queues their healing.
+		Send(new JsonObject { ["e"] = "lrr.add", ["cid"] = 1, ["lrr"] = new JsonArray(new JsonObject { ["lkk"] = "h1", ["t"] = 60, ["s"] = 60, ["unt"] = new JsonArray(
+			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 4 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 3 }) }) });
+		Assert.NotNull(DataHelper.GetRecoveryQueueData(1));
+	}
+
+	[Fact]
 	public void StartAResearch()
 	{
 		PanelManager.OpenResearches(1, ResearchType.Speed1);
