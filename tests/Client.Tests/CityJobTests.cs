@@ -82,7 +82,7 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void SpeedUpAndCancelABuilding()
 	{
-		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 2001, ["c"] = 2 }) });
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 2 }) });
 		Send(new JsonObject { ["e"] = "blq.add", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject
 			{ ["ckk"] = "q1", ["bkk"] = "farm", ["bid"] = 2, ["l"] = 2, ["pid"] = 2, ["t"] = 7200, ["s"] = 7200 }) });
 		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["farm"]);
@@ -92,16 +92,16 @@ public class CityJobTests : JobTest
 		// The speed-up panel: a five-minute item the user holds, then an hour bought with gold.
 		progress.BoostClick();
 		var items = OpenedPanel<BuildingSpeedupPanel>().GetChilds<ResourceItem>(true);
-		items.Single(i => i.Item.Id == 2001).Use();
+		items.Single(i => i.Item.Id == 110).Use();
 		var request = RunUntilRequest("act.bds");
 		Assert.Equal("q1", (string)request["ckk"]);
-		Assert.Equal(2001, (int)request["iid"]);
+		Assert.Equal(110, (int)request["iid"]);
 		Assert.Equal(0, (int)request["m"]);
 		RunUntilAnswered();
 		Server.Requests.Clear();
-		items.Single(i => i.Item.Id == 2002).BuyAndUse();
+		items.Single(i => i.Item.Id == 210).BuyAndUse();
 		request = RunUntilRequest("act.bds");
-		Assert.Equal(2002, (int)request["iid"]);
+		Assert.Equal(210, (int)request["iid"]);
 		Assert.Equal(1, (int)request["m"]);
 		RunUntilAnswered();
 		Send(new JsonObject { ["e"] = "blq.upd", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject { ["ckk"] = "q1", ["bkk"] = "farm", ["t"] = 3300, ["s"] = 7200 }) });
@@ -165,11 +165,11 @@ public class CityJobTests : JobTest
 		Assert.Contains("7 000", Ngui.gui.ResourcesPanel.Food);
 
 		// The food button's shop: each of two food items the user holds is used (act.itu), and the server adds its food.
-		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 1001, ["c"] = 1 }, new JsonObject { ["iid"] = 1006, ["c"] = 1 }) });
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 58, ["c"] = 1 }, new JsonObject { ["iid"] = 158, ["c"] = 1 }) });
 		Ngui.gui.UpPanel.OpenBuyFood();
 		var shop = OpenedPanel<SimpleResourcesShopPanel>();
 		var food = 7000;
-		foreach (var id in new[] { 1001, 1006 })
+		foreach (var id in new[] { 58, 158 })
 		{
 			shop.GetChilds<ResourceItem>(true).Single(i => i.Item.Id == id).Use();
 			var request = RunUntilRequest("act.itu");
@@ -195,7 +195,7 @@ public class CityJobTests : JobTest
 		// No torch held: one is bought with gold (act.itb), then burns the farm down at once (act.bdd).
 		OpenedPanel<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single().BuyAndApplyClick();
 		var request = RunUntilRequest("act.itb");
-		Assert.Equal(41, (int)request["iid"]);
+		Assert.Equal(40, (int)request["iid"]);
 		Assert.Equal(1, (int)request["m"]);
 		request = RunUntilRequest("act.bdd");
 		Assert.Equal(1, (int)request["cid"]);
@@ -268,15 +268,15 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void DressTheCityInASkin()
 	{
-		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 3001, ["c"] = 1 }, new JsonObject { ["iid"] = 3002, ["c"] = 1 }) });
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 9, ["c"] = 1 }, new JsonObject { ["iid"] = 109, ["c"] = 1 }) });
 		var city = CoreBase.Game.User.GetCity(1);
 
 		// The town's skin tap: the first skin held is used, and the server dresses the city in it.
 		OpenTownInfo().ChangeSkinClick();
-		OpenedPanel<CityBoostShopPanel>().GetChilds<BaseItem>(true).Single(i => i.Item.Id == 3001).Use();
+		OpenedPanel<CityBoostShopPanel>().GetChilds<BaseItem>(true).Single(i => i.Item.Id == 9).Use();
 		var request = RunUntilRequest("act.itu");
 		Assert.Equal(1, (int)request["cid"]);
-		Assert.Equal(3001, (int)request["iid"]);
+		Assert.Equal(9, (int)request["iid"]);
 		RunUntilAnswered();
 		Send(new JsonObject { ["e"] = "skn.add", ["skn"] = new JsonObject { ["sid"] = 1, ["t"] = 3600, ["s"] = 3600 } });
 		Assert.Equal(1, city.BoostSkin.Skin.Id);
@@ -286,7 +286,7 @@ public class CityJobTests : JobTest
 		OpenTownInfo().ChangeSkinClick();
 		var shop = OpenedPanel<CityBoostShopPanel>();
 		Server.Requests.Clear();
-		shop.GetChilds<BaseItem>(true).Single(i => i.Item.Id == 3002).Use();
+		shop.GetChilds<BaseItem>(true).Single(i => i.Item.Id == 109).Use();
 		OpenedPanel<HasAlreadyActivatedCitySkinDialog>();
 		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.itu");
 		PanelManager.Back();
