@@ -394,21 +394,44 @@ public class CityJobTests : JobTest
 		Assert.Equal(5, (int)request["c"]);
 		RunUntilAnswered();
 
-		// The server queues them; a second training while they train is refused with the barracks' busy dialog.
+		// The server queues them; a second training while they train is refused with the barracks' busy alert,
+		// whose "go to" speeds the training up with a held item (act.uts).
 		Send(new JsonObject { ["e"] = "utq.add", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject
 			{ ["tkk"] = "u1", ["uid"] = (int)UnitId.Spearman, ["c"] = 5, ["t"] = 50, ["s"] = 50 }) });
 		Assert.True(CoreBase.Game.User.GetCity(1).UnitsQueue.ContainsKey("u1"));
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 1 }) });
 		Server.Requests.Clear();
 		Train().ImproveClick();
-		Assert.Equal(Language.Units_Dialog.UnitsTrainingInProgress, OpenedPanel<AlertDialog>().Alert.Text);
+		var busy = OpenedPanel<AlertDialog>();
+		Assert.Equal(Language.Units_Dialog.UnitsTrainingInProgress, busy.Alert.Text);
 		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.uta");
-		PanelManager.Back();
+		busy.GetChilds<AlertContentElements>(true).Single().YesClick();
+		OpenedPanel<UnitTrainingSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 110).Use();
+		request = RunUntilRequest("act.uts");
+		Assert.Equal("u1", (string)request["tkk"]);
+		Assert.Equal(110, (int)request["iid"]);
+		RunUntilAnswered();
 
 		// They join the city's units.
 		Send(new JsonObject { ["e"] = "utq.del", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["tkk"] = "u1", ["uid"] = (int)UnitId.Spearman }) });
 		Send(new JsonObject { ["e"] = "unt.upd", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 5 }) });
 		Assert.Empty(CoreBase.Game.User.GetCity(1).UnitsQueue);
 		Assert.Equal(5, DataHelper.GetUnitById(UnitId.Spearman, 1).Count);
+
+		// Three of them dismissed from the spearman's panel, confirmed (act.und).
+		PanelManager.CloseAll();
+		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 1);
+		Train();
+		var dismiss = OpenedPanel<UnitPanel>().GetChilds<BarrackRemoveUnitBlock>(true).Single();
+		dismiss.Slider.SetSelectedCount(3);
+		dismiss.ImproveClick();
+		OpenedPanel<BarrackRemoveDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		request = RunUntilRequest("act.und");
+		Assert.Equal((int)UnitId.Spearman, (int)request["uid"]);
+		Assert.Equal(3, (int)request["c"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "unt.upd", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 2 }) });
+		Assert.Equal(2, DataHelper.GetUnitById(UnitId.Spearman, 1).Count);
 	}
 
 	[Fact]
