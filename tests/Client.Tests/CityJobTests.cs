@@ -365,6 +365,17 @@ public class CityJobTests : JobTest
 		Assert.IsAssignableFrom<DynamicDialog>(PanelManager.Instance.ActivePanel);
 		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.rsa");
 
+		// The running research's speed-up, with a held item (act.rss).
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 1 }) });
+		PanelManager.CloseAll();
+		PanelManager.OpenResearches(1, ResearchType.Speed1);
+		OpenedPanel<BuildingPanel>().GetChilds<ResearchProgressBlock>(true).Single().BoostClick();
+		OpenedPanel<ResearchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 110).Use();
+		request = RunUntilRequest("act.rss");
+		Assert.Equal("r1", (string)request["ekk"]);
+		Assert.Equal(110, (int)request["iid"]);
+		RunUntilAnswered();
+
 		// The research ends: Speed1 is learnt at level 1.
 		Send(new JsonObject { ["e"] = "rsq.del", ["rsq"] = new JsonArray(new JsonObject { ["ekk"] = "r1", ["rid"] = (int)ResearchType.Speed1 }) });
 		Send(new JsonObject { ["e"] = "rsc.add", ["rsc"] = new JsonArray(new JsonObject { ["rid"] = (int)ResearchType.Speed1, ["l"] = 1 }) });
