@@ -80,7 +80,7 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
-	public void SpeedUpAndCancelABuilding()
+	public void SpeedUpFinishAndCancelABuilding()
 	{
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 2 }) });
 		Send(new JsonObject { ["e"] = "blq.add", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject
@@ -104,12 +104,20 @@ public class CityJobTests : JobTest
 		Assert.Equal(210, (int)request["iid"]);
 		Assert.Equal(1, (int)request["m"]);
 		RunUntilAnswered();
+		PanelManager.Back();
+		progress = OpenedPanel<BuildingPanel>().GetChilds<BuildingProgressBlock>(true).Single();
 		Send(new JsonObject { ["e"] = "blq.upd", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject { ["ckk"] = "q1", ["bkk"] = "farm", ["t"] = 3300, ["s"] = 7200 }) });
 		Assert.True(progress.TimeSeconds <= 3300);
 
+		// Under the free speed-up's five minutes, the free finish is offered and sent (act.bdc).
+		Send(new JsonObject { ["e"] = "blq.upd", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject { ["ckk"] = "q1", ["bkk"] = "farm", ["t"] = 200, ["s"] = 7200 }) });
+		Assert.True(progress.FreeBoostEnabled);
+		progress.FreeBoostClick();
+		request = RunUntilRequest("act.bdc");
+		Assert.Equal("q1", (string)request["ckk"]);
+		RunUntilAnswered();
+
 		// Cancel, confirmed in the alert: the progress goes.
-		PanelManager.Back();
-		OpenedPanel<BuildingPanel>();
 		progress.CancelClick();
 		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
 		request = RunUntilRequest("act.bdn");
