@@ -319,7 +319,7 @@ public class CityJobTests : JobTest
 	}
 
 	[Fact]
-	public void HealTheWounded()
+	public void HealTheWoundedAndRaiseTheFallen()
 	{
 		Send(new JsonObject { ["e"] = "lzr.add", ["cid"] = 1, ["unt"] = new JsonArray(
 			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 10 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 6 }) });
@@ -349,6 +349,17 @@ public class CityJobTests : JobTest
 		Send(new JsonObject { ["e"] = "lrr.add", ["cid"] = 1, ["lrr"] = new JsonArray(new JsonObject { ["lkk"] = "h1", ["t"] = 60, ["s"] = 60, ["unt"] = new JsonArray(
 			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 4 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 3 }) }) });
 		Assert.NotNull(DataHelper.GetRecoveryQueueData(1));
+
+		// The fallen: five spearmen on the resurrection tab's slider, raised for gold (act.rcv).
+		Send(new JsonObject { ["e"] = "rcv.add", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 8 }) });
+		hospital.SetTab(2);
+		EngineHost.RunFrame();
+		hospital.GetChilds<HospitalUnitResurrectionItem>(true).Single(r => r.UnitId == UnitId.Spearman).Slider.SetSelectedCount(5);
+		hospital.GetChilds<HospitalResurrectBlock>(true).Single().DonateImproveClick();
+		request = RunUntilRequest("act.rcv");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(5, (int)request["unt"].AsArray().Single(u => (int)u["uid"] == (int)UnitId.Spearman)["c"]);
+		RunUntilAnswered();
 	}
 
 	[Fact]
