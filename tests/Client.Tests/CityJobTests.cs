@@ -9,10 +9,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of the city, research, army, hero and forge screens. The controls under a screen come
-/// from prefabs, which the engine's stand-in doesn't load, so a screen's blocks are not built: each
-/// test opens the screen as the game does, then calls the entry its block's tap calls with the
-/// values the screen holds.
+/// The jobs of the city, research and army screens (and the hero's and forge's): each test opens
+/// the screen as its button opens it, calls its tap's own handler with the input it chooses, and
+/// has the server stand-in send what the server would, then reads what the client shows.
 /// </summary>
 public class CityJobTests : JobTest
 {
