@@ -447,9 +447,24 @@ public class CityJobTests : JobTest
 		Assert.Empty(CoreBase.Game.User.GetCity(1).UnitsQueue);
 		Assert.Equal(5, DataHelper.GetUnitById(UnitId.Spearman, 1).Count);
 
-		// Three of them dismissed from the spearman's panel, confirmed (act.und).
+		// A training of four more is cancelled from the barracks' training tab, confirmed (act.utd).
 		PanelManager.CloseAll();
 		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 1);
+		train = Train();
+		train.Slider.SetSelectedCount(4);
+		train.ImproveClick();
+		Assert.Equal(4, (int)RunUntilRequest("act.uta")["c"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "utq.add", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject
+			{ ["tkk"] = "u2", ["uid"] = (int)UnitId.Spearman, ["c"] = 4, ["t"] = 40, ["s"] = 40 }) });
+		OpenedPanel<BuildingPanel>().GetChilds<BarrackTrainingProgressBlock>(true).Single().CancelClick();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		Assert.Equal("u2", (string)RunUntilRequest("act.utd")["tkk"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "utq.del", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["tkk"] = "u2", ["uid"] = (int)UnitId.Spearman }) });
+		Assert.Empty(CoreBase.Game.User.GetCity(1).UnitsQueue);
+
+		// Three of the five dismissed from the spearman's panel, confirmed (act.und).
 		Train();
 		var dismiss = OpenedPanel<UnitPanel>().GetChilds<BarrackRemoveUnitBlock>(true).Single();
 		dismiss.Slider.SetSelectedCount(3);
