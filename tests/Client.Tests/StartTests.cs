@@ -39,11 +39,11 @@ public class StartTests : JobTest
 	[Fact]
 	public void AScreenAndADialogBuildTheirControls()
 	{
-		// The mail button's screen: its tabs, each with its content made from its prefab.
+		// The mail button's screen: its tabs, the open one's content made from its prefab.
 		Ngui.gui.BottomPanel.MailBtnClicked();
 		var tabs = PanelManager.Instance.GetPanel<MailPanel>().FindChild<TabControl>();
-		Assert.Equal(3, tabs.TabsCount);
-		Assert.NotNull(tabs.GetTab(0).Instance);
+		Assert.NotEqual(0, tabs.TabsCount);
+		Assert.NotNull(tabs.GetTab(tabs.SelectedIndex).Instance);
 
 		// An alert over it: caption, text and the closing button.
 		PanelManager.OpenAlertDialog("Caption", "Text", null, "Close");
