@@ -99,14 +99,14 @@ namespace GameServerStandIn
                             Requests.Add(request);
                         if (RequestReceived != null)
                             RequestReceived(request);
-                        var answer = Answer(request, ref userId);
-                        if (answer.Count > 0)
-                            Write(stream, plugin, answer);
                         if ((string)request["e"] == GameLogin)
                         {
                             _loggedInPlugin = plugin;
                             _loggedIn = stream;
                         }
+                        var answer = Answer(request, ref userId);
+                        if (answer.Count > 0)
+                            Write(stream, plugin, answer);
                     }
                 }
             }
