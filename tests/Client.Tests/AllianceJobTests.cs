@@ -206,16 +206,71 @@ public class AllianceJobTests : JobTest
 			+ @",""usr"":" + User(CoreBase.Game.User.Id, "Astrid") + @",""aln"":{""aid"":" + alliance + @",""n"":""" + name + @""",""t"":""RVN""," + Leader + "}}";
 	}
 
+	[Fact]
+	public void ManageMembers()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		Server.Send(@"{""e"":""mmb.add1"",""mmb"":[" + Member(62, "Sigrid", 5) + "]}");
+		RunUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 3);
+		var members = SelectTab<AllianceMembersTabControl>(panel, 1);
+
+		// A member's menu, its rank entry, a rank's tile and the change: for two members.
+		ChangeRank(members, "Bjorn", Braredex.Vikings.Server.API.AllianceMemberRoleType.Elder);
+		ChangeRank(members, "Sigrid", Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		var ranks = Sent("act.ars").Select(r => (int)r["uid"] + ":" + (int)r["rid"]);
+		Assert.Equal(new[] { "90:3", "62:4" }, ranks);
+
+		// Expel: the member's menu, its remove entry, yes.
+		OpenMemberMenu(members, "Sigrid").RemoveButtonClick();
+		Frames();
+		Assert.IsType<AllianceExpelUserDialog>(PanelManager.Instance.ActivePanel);
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Assert.Equal(62, (int)RunUntilRequest("act.afa")["uid"]);
+		RunUntilAnswered();
+
+		// Leadership: the management tab's transfer entry, the member's row, the appointment.
+		PanelManager.CloseAll();
+		var management = SelectTab<AllianceManagementTabControl>(OpenAlliancePanel(), 2);
+		FindAll<AllianceMenuBlockControl>(management).Single(b => b.Type == AlliancePanel.MenuListType.TRANSFER_LEADERSHIP).Clicked();
+		Frames();
+		var heirs = FindAll<AllianceGiveLeadershipMemberControl>(Assert.IsType<AllianceGiveLeadershipPanel>(PanelManager.Instance.ActivePanel));
+		heirs.Single(h => h.MemberName == "Bjorn").SetAsLeaderButtonClick();
+		Frames();
+		Find<AllianceSetMemberAsLeaderDialogContent>(Assert.IsType<AllianceSetMemberAsLeaderDialog>(PanelManager.Instance.ActivePanel)).SetAsLeaderButtonClick();
+		Assert.Equal(90, (int)RunUntilRequest("act.ald")["uid"]);
+	}
+
+	private static AlliancePlayerMenuDialogContent OpenMemberMenu(DynamicControl members, string name)
+	{
+		FindAll<AllianceMemberInfoControl>(members).Single(m => m.Nickname == name).Click();
+		Frames();
+		return Find<AlliancePlayerMenuDialogContent>(Assert.IsType<AlliancePlayerMenuDialog>(PanelManager.Instance.ActivePanel));
+	}
+
+	private void ChangeRank(DynamicControl members, string name, Braredex.Vikings.Server.API.AllianceMemberRoleType rank)
+	{
+		OpenMemberMenu(members, name).RangControlClick();
+		Frames();
+		var dialog = Find<AllianceRoleChangeDialogContent>(Assert.IsType<AllianceRoleChangeDialog>(PanelManager.Instance.ActivePanel));
+		FindAll<AllianceRangChangeDialogItemControl>(dialog).Single(i => i.Rang == rank).ClickTile();
+		dialog.ChangeRoleButtonClick();
+		RunUntilRequest("act.ars");
+		RunUntilAnswered();
+		PanelManager.Back();
+		Frames();
+	}
+
 	/// <summary>
 	/// What the server sends when the user is in an alliance: the alliance (the user's rank in
-	/// it), then its two members, the leader Bjorn and the user.
+	/// it), then its two members, the user and Bjorn, its leader unless the user leads.
 	/// </summary>
 	private void JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType role)
 	{
 		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""d"":""North"",""pwr"":1500,""mc"":2,""mm"":50,""rid"":"
-			+ (int)role + "," + Leader + "}}");
+			+ (int)role + "," + (role == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader ? @"""ldr"":" + User(CoreBase.Game.User.Id, "Astrid") : Leader) + "}}");
 		RunUntil(() => CoreBase.Game.User.Alliance != null);
-		Server.Send(@"{""e"":""mmb.add"",""mmb"":[" + Member(90, "Bjorn", 1) + "," + Member(CoreBase.Game.User.Id, "Astrid", (int)role) + "]}");
+		Server.Send(@"{""e"":""mmb.add"",""mmb"":[" + Member(90, "Bjorn", role == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader ? 4 : 1) + "," + Member(CoreBase.Game.User.Id, "Astrid", (int)role) + "]}");
 		RunUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 2);
 		Frames();
 	}
@@ -257,8 +312,13 @@ public class AllianceJobTests : JobTest
 
 	private int Count(string e)
 	{
+		return Sent(e).Count;
+	}
+
+	private List<System.Text.Json.Nodes.JsonObject> Sent(string e)
+	{
 		lock (Server.Requests)
-			return Server.Requests.Count(r => (string)r["e"] == e);
+			return Server.Requests.Where(r => (string)r["e"] == e).ToList();
 	}
 
 	private static void RunUntil(System.Func<bool> done)
