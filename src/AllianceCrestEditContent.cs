@@ -80,8 +80,9 @@ public class AllianceCrestEditContent : AllianceItemWithCrest
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
 		var gerb = Gerb;
+		var save = Data.Get<bool>("saveGerb");
 		PanelManager.Back();
-		if (Data.Get<bool>("saveGerb"))
+		if (save)
 		{
 			CoreBase.Server.Alliance.ChangeGerb(gerb);
 		}
