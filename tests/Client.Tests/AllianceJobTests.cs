@@ -241,6 +241,69 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(90, (int)RunUntilRequest("act.ald")["uid"]);
 	}
 
+	[Fact]
+	public void EditTheAlliance()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		var management = SelectTab<AllianceManagementTabControl>(panel, 2);
+
+		// Name and tag: a blank name is refused; a new name and tag are bought and applied.
+		var rename = OpenEntry<AllianceChangeNameDialog, AllianceChangeNameDialogContent>(management, AlliancePanel.MenuListType.CHANGE_NAME);
+		Assert.Equal("Iron Ravens", rename.NameInputText);
+		rename.NameInputText = " ";
+		rename.BuyAndApplyButtonClick();
+		AssertRefused(Language.Message.YouHaveToEnterFieldClanName);
+		rename.NameInputText = "Sea  Ravens";
+		rename.TagInputText = "SEA";
+		rename.BuyAndApplyButtonClick();
+		var renamed = RunUntilRequest("act.ara");
+		Assert.Equal("Sea Ravens", (string)renamed["n"]);
+		Assert.Equal("SEA", (string)renamed["t"]);
+		Assert.Equal(1, (int)renamed["m"]);
+		RunUntilAnswered();
+
+		// Description.
+		var description = OpenEntry<AllianceChangeDescriptionDialog, AllianceChangeDescriptionDialogContent>(management, AlliancePanel.MenuListType.CHANGE_DESCRIPTION);
+		description.MessageInput = "Raiders of the western sea";
+		description.SendButtonClick();
+		Assert.Equal("Raiders of the western sea", (string)RunUntilRequest("act.ads")["d"]);
+		RunUntilAnswered();
+
+		// Enlistment: saving the status unchanged is refused; the open alliance switched to closed is sent.
+		var status = OpenEntry<AllianceStatusChangeDialog, AllianceStatusChangeDialogContent>(management, 11);
+		status.SaveButtonClick();
+		AssertRefused(Language.Message.YouHaventMadeAnyChanges);
+		status.SwitchButtonClick(false);
+		status.SaveButtonClick();
+		Assert.Equal((int)Braredex.Vikings.Server.API.AllianceStatusType.Closed, (int)RunUntilRequest("act.acs")["sid"]);
+		RunUntilAnswered();
+
+		// Crest: the editor's next icon, then save.
+		var crest = OpenEntry<AllianceCrestEditDialog, AllianceCrestEditContent>(management, AlliancePanel.MenuListType.CHANGE_EMBLEM);
+		crest.NextIconClick();
+		var gerb = crest.Gerb;
+		crest.SaveClick();
+		Assert.Equal(gerb, (string)RunUntilRequest("act.agb")["g"]);
+	}
+
+	/// <summary>Taps a management entry and returns the content of the dialog it opens.</summary>
+	private static TContent OpenEntry<TDialog, TContent>(DynamicControl management, int entry) where TDialog : DynamicPanel where TContent : DynamicControl
+	{
+		FindAll<AllianceMenuBlockControl>(management).Single(b => b.Type == entry).Clicked();
+		Frames();
+		return Find<TContent>(Assert.IsAssignableFrom<TDialog>(PanelManager.Instance.ActivePanel));
+	}
+
+	/// <summary>The alert of a refusal shows the text; its button closes it.</summary>
+	private static void AssertRefused(string text)
+	{
+		var alert = Find<AlertContentElements>(Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel));
+		Assert.Equal(text, alert.Text);
+		alert.NoClick();
+		Frames();
+	}
+
 	private static AlliancePlayerMenuDialogContent OpenMemberMenu(DynamicControl members, string name)
 	{
 		FindAll<AllianceMemberInfoControl>(members).Single(m => m.Nickname == name).Click();
