@@ -287,6 +287,57 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(gerb, (string)RunUntilRequest("act.agb")["g"]);
 	}
 
+	[Fact]
+	public void LeaveTheAlliance()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+
+		// The overview's leave entry asks; yes leaves (act.alv), and the server's removal turns
+		// the screen back to the one of a player outside an alliance.
+		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.LEAVE_ALLIANCE).Clicked();
+		Frames();
+		var question = Find<AlertContentElements>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(Language.Message.YouSureYouWantToQuitClan, question.Text);
+		question.YesClick();
+		RunUntilRequest("act.alv");
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""aln.rmv""}");
+		RunUntil(() => CoreBase.Game.User.Alliance == null);
+		Assert.IsType<CreateAllianceTabControl>(Find<TabControl>(OpenAlliancePanel()).GetTab(0));
+	}
+
+	[Fact]
+	public void DisbandTheAlliance()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		var leave = FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.LEAVE_ALLIANCE);
+
+		// A leader with a member must hand the leadership over first: no keeps the alliance.
+		leave.Clicked();
+		Frames();
+		var refusal = Find<AlertContentElements>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(Language.Message.YouCantQuitClanCauseYouAreItsLeaderToBeAbleToLeaveClanYouMustFirstDelegatePowerAnotherClanParticipantChooseNewClanLeader, refusal.Text);
+		refusal.NoClick();
+		Frames();
+
+		// Alone, the leader leaves by disbanding, after two questions (act.arm).
+		Server.Send(@"{""e"":""mmb.del"",""usr"":{""uid"":90}}");
+		RunUntil(() => CoreBase.Game.User.AllianceMembersCount == 1);
+		Frames();
+		leave.Clicked();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Frames();
+		var last = Find<AlertContentElements>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(Language.Message.YouSureYouWantToDisbandClan, last.Text);
+		last.YesClick();
+		RunUntilRequest("act.arm");
+		RunUntilAnswered();
+		Assert.Null(PanelManager.Instance.ActivePanel);
+	}
+
 	/// <summary>Taps a management entry and returns the content of the dialog it opens.</summary>
 	private static TContent OpenEntry<TDialog, TContent>(DynamicControl management, int entry) where TDialog : DynamicPanel where TContent : DynamicControl
 	{
