@@ -338,6 +338,59 @@ public class AllianceJobTests : JobTest
 		Assert.Null(PanelManager.Instance.ActivePanel);
 	}
 
+	[Fact]
+	public void WriteOnTheWallAndToAllMembers()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		var overview = Find<TabControl>(panel).GetTab(0);
+
+		// The wall asks for its messages; its write button opens the form; an empty message is refused.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.WALL_WITH_POSTS).Clicked();
+		Frames();
+		var wall = Assert.IsType<AllianceWallPanel>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(7, (int)RunUntilRequest("act.wll")["aid"]);
+		RunUntilAnswered();
+		var write = WriteOnTheWall(wall, string.Empty);
+		AssertRefused(Language.Message.EnterTextOfMessage);
+		write.MessageInput = "Shields at dawn";
+		write.SendButtonClick();
+		WriteOnTheWall(wall, "Bring mead");
+		RunUntil(() => Count("act.wad") == 2);
+		Assert.Equal(new[] { "Shields at dawn", "Bring mead" }, Sent("act.wad").Select(r => (string)r["m"]));
+
+		// The posts the server adds are listed.
+		Server.Send(@"{""e"":""wll.add"",""msg"":[{""mkk"":""w1"",""dt"":1700000000,""m"":""Shields at dawn"",""usr"":" + User(CoreBase.Game.User.Id, "Astrid")
+			+ @"},{""mkk"":""w2"",""dt"":1700000100,""m"":""Bring mead"",""usr"":" + User(CoreBase.Game.User.Id, "Astrid") + "}]}");
+		RunUntil(() => FindAll<AllianceWallMessageControl>(wall).Count == 2);
+		Assert.Equal(new[] { "Bring mead", "Shields at dawn" }.OrderBy(m => m), FindAll<AllianceWallMessageControl>(wall).Select(m => m.Message).OrderBy(m => m));
+		PanelManager.Back();
+		Frames();
+
+		// A message to all members: subject and text.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.SMS_TO_ALL).Clicked();
+		Frames();
+		var message = Find<AllianceMessageToAllControl>(Assert.IsType<AllianceMessageToAllPanel>(PanelManager.Instance.ActivePanel));
+		message.ThemeBlockText = "Muster";
+		message.MessageBlockText = "All ships to the ford";
+		message.SendButtonClick();
+		var all = RunUntilRequest("act.alm");
+		Assert.Equal("Muster", (string)all["t"]);
+		Assert.Equal("All ships to the ford", (string)all["m"]);
+	}
+
+	/// <summary>The wall's write button, the text typed and sent.</summary>
+	private static AllianceWallWriteMessageDialogContent WriteOnTheWall(DynamicPanel wall, string text)
+	{
+		Find<AllianceWallInteractiveBlockControl>(wall).WriteMessageButtonClick();
+		Frames();
+		var write = Find<AllianceWallWriteMessageDialogContent>(Assert.IsType<AllianceWallWriteMessageDialog>(PanelManager.Instance.ActivePanel));
+		write.MessageInput = text;
+		write.SendButtonClick();
+		Frames();
+		return write;
+	}
+
 	/// <summary>Taps a management entry and returns the content of the dialog it opens.</summary>
 	private static TContent OpenEntry<TDialog, TContent>(DynamicControl management, int entry) where TDialog : DynamicPanel where TContent : DynamicControl
 	{
