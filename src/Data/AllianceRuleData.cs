@@ -4,9 +4,9 @@ namespace Data
 {
     /// <summary>
     /// A rule of the alliance. Keys as the rule requests send them: "id" (a string), "pos"
-    /// position, "ttl" title, "txt" text.
+    /// position, "ttl" title, "txt" text. Rules sort by their position.
     /// </summary>
-    public class AllianceRuleData : BaseData
+    public class AllianceRuleData : BaseData, System.IComparable<AllianceRuleData>
     {
         public AllianceRuleData(JSONNode data) : base(data)
         {
@@ -30,6 +30,11 @@ namespace Data
         public string Text
         {
             get { return GetCachedString("txt"); }
+        }
+
+        public int CompareTo(AllianceRuleData other)
+        {
+            return Position.CompareTo(other.Position);
         }
     }
 }
