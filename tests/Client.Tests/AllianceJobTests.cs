@@ -391,6 +391,64 @@ public class AllianceJobTests : JobTest
 		return write;
 	}
 
+	[Fact]
+	public void ReadAndEditTheRules()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+
+		// Read: the overview's charter lists the rules the server sends.
+		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.CHARTER).Clicked();
+		Frames();
+		var rules = SendRules(Assert.IsType<AllianceRulesPanel>(PanelManager.Instance.ActivePanel));
+		Assert.Equal(new[] { "Oaths", "Raids" }, rules.Select(r => r.Title));
+		PanelManager.Back();
+		Frames();
+
+		// Edit, as leader: the management tab's charter; add a part (an empty one refused)...
+		FindAll<AllianceMenuBlockControl>(SelectTab<AllianceManagementTabControl>(panel, 2)).Single(b => b.Type == AlliancePanel.MenuListType.CHARTER).Clicked();
+		Frames();
+		var editor = Assert.IsType<AllianceRulesPanel>(PanelManager.Instance.ActivePanel);
+		rules = SendRules(editor);
+		Find<AllianceRulesEditBlock>(editor).AddClick();
+		Frames();
+		var part = Assert.IsType<AllianceChangeRulePanel>(PanelManager.Instance.ActivePanel);
+		Find<AllianceChangeRuleButtons>(part).SaveClick();
+		AssertRefused(Language.ClanStatute.EnterNamePartAndContent);
+		Find<AllianceChangeRulePanelContent>(part).Title = "Tribute";
+		Find<AllianceChangeRulePanelContent>(part).Text = "A tenth of all loot";
+		Find<AllianceChangeRuleButtons>(part).SaveClick();
+		var added = RunUntilRequest("act.ari");
+		Assert.Equal(new object[] { 2, "Tribute", "A tenth of all loot" }, new object[] { (int)added["pos"], (string)added["ttl"], (string)added["txt"] });
+		Server.Send(@"{""e"":""aln.ard"",""id"":""r3"",""pos"":2,""ttl"":""Tribute"",""txt"":""A tenth of all loot""}");
+		RunUntil(() => PanelManager.Instance.ActivePanel == editor);
+		// Back on the rules, the screen asks for them again.
+		RunUntil(() => Count("act.arl") == 3);
+		rules = SendRules(editor, @",{""id"":""r3"",""pos"":2,""ttl"":""Tribute"",""txt"":""A tenth of all loot""}");
+		Assert.Equal(new[] { "Oaths", "Raids", "Tribute" }, rules.Select(r => r.Title));
+
+		// ... and change one: the part opened, its edit, the new text saved.
+		rules[1].OnClick();
+		Frames();
+		Find<AllianceRuleDescriptionBlock>(rules[1]).EditClick();
+		Frames();
+		part = Assert.IsType<AllianceChangeRulePanel>(PanelManager.Instance.ActivePanel);
+		Assert.Equal("Raids", Find<AllianceChangeRulePanelContent>(part).Title);
+		Find<AllianceChangeRulePanelContent>(part).Text = "Only at night";
+		Find<AllianceChangeRuleButtons>(part).SaveClick();
+		var changed = RunUntilRequest("act.arp");
+		Assert.Equal(new object[] { "r2", "Raids", "Only at night" }, new object[] { (string)changed["id"], (string)changed["ttl"], (string)changed["txt"] });
+	}
+
+	/// <summary>The rules screen asks for the rules (act.arl); the server sends two, and more if given.</summary>
+	private List<AllianceRuleBlock> SendRules(DynamicPanel screen, string more = "")
+	{
+		RunUntilRequest("act.arl");
+		Server.Send(@"{""e"":""aln.arl"",""rls"":[{""id"":""r1"",""pos"":0,""ttl"":""Oaths"",""txt"":""Keep them""},{""id"":""r2"",""pos"":1,""ttl"":""Raids"",""txt"":""Share the loot""}" + more + "]}");
+		RunUntil(() => FindAll<AllianceRuleBlock>(screen).Count(r => r.Rule != null) == (more.Length == 0 ? 2 : 3));
+		return FindAll<AllianceRuleBlock>(screen).Where(r => r.Rule != null).ToList();
+	}
+
 	/// <summary>Taps a management entry and returns the content of the dialog it opens.</summary>
 	private static TContent OpenEntry<TDialog, TContent>(DynamicControl management, int entry) where TDialog : DynamicPanel where TContent : DynamicControl
 	{
