@@ -449,6 +449,59 @@ public class AllianceJobTests : JobTest
 		return FindAll<AllianceRuleBlock>(screen).Where(r => r.Rule != null).ToList();
 	}
 
+	[Fact]
+	public void AskForHelpAndHelpOthers()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		// The farm's upgrade in the city's queue, as the server puts it there.
+		Server.Send(@"{""e"":""blq.add"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""blq"":[{""bid"":2,""bkk"":""farm"",""l"":2,""pid"":2,""ckk"":""c1"",""t"":600,""s"":600}]}");
+		RunUntil(() => CoreBase.Game.User.CurrentCity.BuildingsQueue.Count == 1);
+		// The help points the user has earned today.
+		Server.Send(@"{""e"":""cpn.upd"",""lp"":10,""vp"":5}");
+		RunUntil(() => CoreBase.Game.User.HelpPointsData != null);
+
+		// The overview's help entry; the own requests' tab asks help for the farm (act.hrc).
+		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.HELPS).Clicked();
+		Frames();
+		var help = Assert.IsType<AllianceHelpPanel>(PanelManager.Instance.ActivePanel);
+		var mine = SelectTab<AllianceMyHelpTab>(help, 1);
+		// (MyHelpRequestItem is internal to the client: its tap is called by name.)
+		var farm = FindAll<DynamicControl>(mine).Single(c => c.GetType().Name == "MyHelpRequestItem");
+		farm.GetType().GetMethod("HelpClick").Invoke(farm, null);
+		var asked = RunUntilRequest("act.hrc");
+		Assert.Equal("c1", (string)asked["ckk"]);
+		Assert.Equal(CoreBase.Game.User.CurrentCityId, (int)asked["cid"]);
+		RunUntilAnswered();
+
+		// Two members ask; the HUD's help button counts them and the other tab lists them.
+		Server.Send(@"{""e"":""hur.add"",""hur"":[" + HelpRequest("h1", 61, "Sigrid") + "," + HelpRequest("h2", 62, "Ulf") + "]}");
+		RunUntil(() => Ngui.gui.AllianceHelpButton.Count == 2);
+		var others = SelectTab<AllianceHelpForOthersTab>(help, 0);
+		var requests = FindAll<AllianceHelpListItem>(others);
+		Assert.Equal(2, requests.Count);
+
+		// Help one (act.hrh with its id); once the server drops it, the count follows.
+		requests[0].HelpClick();
+		var helped = RunUntilRequest("act.hrh");
+		Assert.Single(helped["k"].AsArray());
+		var first = (string)helped["k"][0];
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""hur.del"",""ids"":[""" + first + @"""]}");
+		RunUntil(() => Ngui.gui.AllianceHelpButton.Count == 1);
+
+		// Help all: the other one.
+		Find<AllianceHelpAllContent>(others).HelpClick();
+		RunUntil(() => Count("act.hrh") == 2);
+		Assert.Equal(new[] { first == "h1" ? "h2" : "h1" }, Sent("act.hrh")[1]["k"].AsArray().Select(k => (string)k));
+	}
+
+	/// <summary>A member's request for help with a building, as the server lists it.</summary>
+	private static string HelpRequest(string key, int id, string name)
+	{
+		return @"{""k"":""" + key + @""",""ht"":0,""pk"":""p" + key + @""",""cid"":" + id + @",""bid"":2,""lvl"":3,""hc"":1,""mh"":5,""t"":600,""s"":600,""usr"":" + User(id, name) + "}";
+	}
+
 	/// <summary>Taps a management entry and returns the content of the dialog it opens.</summary>
 	private static TContent OpenEntry<TDialog, TContent>(DynamicControl management, int entry) where TDialog : DynamicPanel where TContent : DynamicControl
 	{
@@ -554,6 +607,7 @@ public class AllianceJobTests : JobTest
 			EngineHost.RunFrame();
 			System.Threading.Thread.Sleep(2);
 		}
+		Assert.True(done(), "the client got there");
 	}
 
 	private static void Frames()
