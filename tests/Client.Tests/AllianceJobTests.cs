@@ -502,6 +502,58 @@ public class AllianceJobTests : JobTest
 		return @"{""k"":""" + key + @""",""ht"":0,""pk"":""p" + key + @""",""cid"":" + id + @",""bid"":2,""lvl"":3,""hc"":1,""mh"":5,""t"":600,""s"":600,""usr"":" + User(id, name) + "}";
 	}
 
+	[Fact]
+	public void OrderForTheAllianceStore()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		Server.Send(@"{""e"":""aln.vpn"",""vpn"":30}");
+		RunUntil(() => CoreBase.Game.User.ValourPoints == 30);
+		var overview = Find<TabControl>(panel).GetTab(0);
+
+		// The store's catalogue lists the clan item; its order opens the order form.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.ALLIANCE_STORE).Clicked();
+		Frames();
+		FindAll<AllianceMarketMenuBlockControl>(Assert.IsType<AllianceMarketMainMenuPanel>(PanelManager.Instance.ActivePanel))
+			.Single(b => b.Type == AlliancePanel.MenuListType.CATALOGUE).Clicked();
+		Frames();
+		var item = FindAll<AllianceMarketItem>(Assert.IsType<AllianceCatalogPanel>(PanelManager.Instance.ActivePanel)).Single();
+		Assert.Equal(63, item.Item.Id);
+		// With 30 valour the item (50) can't be ordered; with 120, two are (act.bic).
+		Order(item, 1);
+		AssertRefused(Language.Message.NotEnoughPointsOfValorForMakingOrder);
+		PanelManager.Back();
+		Frames();
+		Server.Send(@"{""e"":""aln.vpn"",""vpn"":120}");
+		RunUntil(() => CoreBase.Game.User.ValourPoints == 120);
+		Order(item, 2);
+		var ordered = RunUntilRequest("act.bic");
+		Assert.Equal(63, (int)ordered["iid"]);
+		Assert.Equal(2, (int)ordered["c"]);
+		RunUntilAnswered();
+
+		// The order stocked, the store lists the item.
+		Server.Send(@"{""e"":""sit.upd"",""itm"":[{""iid"":63,""c"":2}]}");
+		RunUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(63));
+		PanelManager.Back();
+		Frames();
+		FindAll<AllianceMarketMenuBlockControl>(Assert.IsType<AllianceMarketMainMenuPanel>(PanelManager.Instance.ActivePanel))
+			.Single(b => b.Type == AlliancePanel.MenuListType.STORE).Clicked();
+		Frames();
+		Assert.Equal(63, FindAll<AllianceMarketItem>(Assert.IsType<AllianceMarketPanel>(PanelManager.Instance.ActivePanel)).Single().Item.Id);
+	}
+
+	/// <summary>The item's order, the count chosen on the form's slider, the form's order.</summary>
+	private static void Order(AllianceMarketItem item, int count)
+	{
+		item.Order();
+		Frames();
+		var order = Find<AllianceMarketOrderBlock>(Assert.IsType<AllianceMarketOrderPanel>(PanelManager.Instance.ActivePanel));
+		order.Slider.SetSelectedCount(count);
+		order.Order();
+		Frames();
+	}
+
 	/// <summary>Taps a management entry and returns the content of the dialog it opens.</summary>
 	private static TContent OpenEntry<TDialog, TContent>(DynamicControl management, int entry) where TDialog : DynamicPanel where TContent : DynamicControl
 	{
