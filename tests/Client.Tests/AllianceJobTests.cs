@@ -543,6 +543,54 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(63, FindAll<AllianceMarketItem>(Assert.IsType<AllianceMarketPanel>(PanelManager.Instance.ActivePanel)).Single().Item.Id);
 	}
 
+	[Fact]
+	public void AllianceStatisticsAndBattleMail()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		var overview = Find<TabControl>(panel).GetTab(0);
+
+		// Statistics: asked for the alliance (act.ast), the wins and losses shown as sent.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.STATISTICS).Clicked();
+		Frames();
+		var statistics = Assert.IsType<AllianceStatisticsPanel>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(7, (int)RunUntilRequest("act.ast")["aid"]);
+		Server.Send(@"{""e"":""aln.sts"",""sts"":[{""k"":0,""v"":0},{""k"":1,""v"":30},{""k"":2,""v"":12}]}");
+		RunUntil(() => FindAll<AllianceStatisticItem>(statistics).Count == 3);
+		Assert.Equal(new[] { "30", "12" }, FindAll<AllianceStatisticItem>(statistics).Skip(1).Select(i => i.CountText));
+		PanelManager.Back();
+		Frames();
+
+		// Battle mail: its count (act.abc), the battles read (act.aba), one opened.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.BATTLES).Clicked();
+		Frames();
+		var mail = Assert.IsType<AllianceBattleMailPanel>(PanelManager.Instance.ActivePanel);
+		RunUntilRequest("act.abc");
+		Server.Send(@"{""e"":""bat.cnt"",""cnt"":2}");
+		var read = RunUntilRequest("act.aba");
+		Assert.Equal(new[] { 0, 2 }, new[] { (int)read["f"], (int)read["c"] });
+		Server.Send(@"{""e"":""bat.add"",""mls"":[" + BattleMail("b1", 1700000000) + "," + BattleMail("b2", 1700000100) + "]}");
+		RunUntil(() => FindAll<AllianceBattleMailListItem>(mail).Count == 2);
+		var battles = FindAll<AllianceBattleMailListItem>(mail);
+		Assert.Equal(new[] { "b2", "b1" }, battles.Select(b => b.Mail.Key));
+		battles[1].Click();
+		Frames();
+		var opened = Find<AllianceBattleMailDetails>(mail);
+		var shown = (Data.MailData)typeof(MailDialog).GetProperty("MailData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(opened);
+		Assert.Equal("b1", shown.Key);
+	}
+
+
+	/// <summary>An attack of the alliance that the user won, as the battle mail lists it.</summary>
+	private static string BattleMail(string key, long date)
+	{
+		var party = @"{""usr"":{0},""her"":{""nm"":""Hero"",""lvl"":3,""skl"":[],""arm"":[],""set"":[]},""unt"":[{""uid"":1,""tot"":50,""lst"":5,""srv"":45}],""bns"":[],""prs"":[]}";
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)Braredex.Vikings.Server.API.MailType.Battle + @",""dt"":" + date
+			+ @",""aty"":" + (int)Braredex.Vikings.Server.API.MessageType.AllianceBattleAttack + @",""usr"":" + User(61, "Sigrid")
+			+ @",""btl"":{""tid"":0,""res"":" + (int)Braredex.Vikings.Server.API.BattleResultType.Win + @",""atk"":" + party.Replace("{0}", User(CoreBase.Game.User.Id, "Astrid"))
+			+ @",""def"":" + party.Replace("{0}", User(61, "Sigrid")) + @",""rss"":{}}}";
+	}
+
 	/// <summary>The item's order, the count chosen on the form's slider, the form's order.</summary>
 	private static void Order(AllianceMarketItem item, int count)
 	{
