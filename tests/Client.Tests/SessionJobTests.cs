@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The jobs of the session and the account: the start's notices, errors, the keep-alive, the map
+/// switch, the main menu, language, settings, pop-ups, and the profile's screens. Each opens its
+/// screen as its button does and calls the tap's own handler; what the server would send, the
+/// server stand-in sends.
+/// </summary>
+public class SessionJobTests : JobTest
+{
+	private static void RunUntil(Func<bool> done, string what)
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (!done() && DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(done(), what);
+	}
+
+	private static T Opened<T>() where T : DynamicPanel
+	{
+		RunUntil(() => PanelManager.Instance.ActivePanel is T, typeof(T).Name + " opened, not " + PanelManager.Instance.ActivePanel);
+		return (T)PanelManager.Instance.ActivePanel;
+	}
+
+	private static T Child<T>(DynamicControl parent) where T : DynamicControl
+	{
+		return parent.GetChilds<T>(true).Single();
+	}
+
+	/// <summary>A tap on a control of a type the client keeps internal.</summary>
+	private static void Tap(DynamicControl control, string handler)
+	{
+		control.GetType().GetMethod(handler).Invoke(control, null);
+	}
+
+	private static string Caption(DynamicPanel panel)
+	{
+		return Child<DialogCaptionControl>(panel).Text;
+	}
+
+	private int Count(string e)
+	{
+		lock (Server.Requests)
+			return Server.Requests.Count(r => (string)r["e"] == e);
+	}
+
+	private JsonObject RunUntilRequest(string e, int n)
+	{
+		RunUntil(() => Count(e) >= n, "the server saw " + n + " " + e);
+		lock (Server.Requests)
+			return Server.Requests.Where(r => (string)r["e"] == e).ElementAt(n - 1);
+	}
+
+	[Fact]
+	public void RateTheGameWhenTheServerAsks()
+	{
+		Server.Send(@"{ ""e"": ""usr.rtu"", ""t"": 2 }");
+		var dialog = Opened<RateUsDialog>();
+		Assert.Equal(Language.Menu_Dialog.RateTheGame, Caption(dialog));
+		Assert.NotNull(Caption(dialog));
+
+		Child<RateUsContent>(dialog).FourStarClick();
+
+		var rating = RunUntilRequest("act.rtu");
+		Assert.Equal(4, (int)rating["r"]);
+		Assert.Equal(2, (int)rating["t"]);
+		RunUntilAnswered();
+
+		// Asked again, "later" closes the dialog and rates nothing.
+		Server.Send(@"{ ""e"": ""usr.rtu"", ""t"": 3 }");
+		Child<RateUsContent>(Opened<RateUsDialog>()).LaterClick();
+		RunUntil(() => !(PanelManager.Instance.ActivePanel is RateUsDialog), "closed");
+		Assert.Equal(1, Count("act.rtu"));
+	}
+}
