@@ -8,7 +8,7 @@ using UnityEngine;
 
 public partial class PanelManager
 {
-	public static void ShowError(string caption, string text, string code = null, string buttonText = null, Action buttonAction = null, string message = null)
+	public static void ShowError(string caption, string text, string code = null, string buttonText = null, Action buttonAction = null, string message = "")
 	{
 		var data = new PanelData();
 		data.Set("caption", caption);
