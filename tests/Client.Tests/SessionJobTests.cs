@@ -80,4 +80,44 @@ public class SessionJobTests : JobTest
 		RunUntil(() => !(PanelManager.Instance.ActivePanel is RateUsDialog), "closed");
 		Assert.Equal(1, Count("act.rtu"));
 	}
+
+	[Fact]
+	public void PopUpsReachTheToastsAndTheReinforcementWarning()
+	{
+		Server.Send(@"[{ ""e"": ""pop.add"", ""t"": 1, ""rid"": 1, ""l"": ""2"" }, { ""e"": ""pop.add"", ""t"": 2, ""iid"": 1, ""c"": ""5"" }]");
+		var toasts = Ngui.gui.NotificationsWidget.Items;
+		RunUntil(() => toasts.Count == 1, "a toast");
+		Assert.Contains((string)Language.Message.Notifications[1], toasts.GetItem(0).Text);
+
+		// The first toast expires and the second shows.
+		toasts.GetItem(0).DoExpired();
+		RunUntil(() => toasts.Count == 1 && toasts.GetItem(0).Id == 2, "the second toast");
+		Assert.Contains((string)Language.Message.Notifications[2], toasts.GetItem(0).Text);
+
+		Server.Send(@"{ ""e"": ""pop.add"", ""t"": 77, ""ou"": 1500 }");
+		var warning = Opened<WorldMaxReinforcementWarningDialog>();
+		Assert.Equal("1 500", Child<WorldMaxReinforcementWarningControl>(warning).UnitsText);
+	}
+
+	[Fact]
+	public void AServerWarningShowsItsTextAndAnErrorStopsTheGameUntilRestarted()
+	{
+		Server.Send(@"{ ""e"": ""act.err"", ""eid"": 1050 }");
+		var warning = Opened<AlertDialog>();
+		Assert.NotNull(warning.Alert.Text);
+		Assert.Equal((string)Language.Message.Warnings[50], warning.Alert.Text);
+		warning.Alert.NoAction();
+		RunUntil(() => PanelManager.Instance.ActivePanel == null, "the warning closed");
+		Assert.True(CoreBase.Game.IsStarted);
+
+		Server.Send(@"{ ""e"": ""act.err"", ""eid"": 1 }");
+		var error = Child<ConnectionErrorContent>(Opened<ConnectionErrorDialog>());
+		Assert.False(CoreBase.Game.IsStarted);
+		Assert.Equal(string.Format(Language.Message.CodeOfError, ((CommonError)1).ToString()), error.ErrorCodeText);
+
+		// Its restart logs in again.
+		error.RestartClick();
+		RunUntilRequest("act.gau", 2);
+		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+	}
 }
