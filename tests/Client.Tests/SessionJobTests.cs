@@ -120,4 +120,63 @@ public class SessionJobTests : JobTest
 		RunUntilRequest("act.gau", 2);
 		RunUntil(() => CoreBase.Game.IsStarted, "started again");
 	}
+
+	private static MainMenuBlockItem MenuItem(int index)
+	{
+		Ngui.gui.BottomPanel.MoreBtnClicked();
+		return Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)[index];
+	}
+
+	/// <summary>The profile tab as the main menu's profile item opens it, filled with the statistics the server sends.</summary>
+	private ProfileInfoBlock OpenProfile(string statistics)
+	{
+		MenuItem(4).ClickHandler();
+		var castle = Opened<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Castle, castle.GetBuildingType());
+		Assert.Equal(CoreBase.Game.User.Id, (int)RunUntilRequest("act.stt")["uid"]);
+		RunUntilAnswered();
+		Server.Send(@"{ ""e"": ""usr.stt"", ""uid"": " + CoreBase.Game.User.Id + @", ""stt"": " + statistics + @", ""rtn"": [] }");
+		RunUntil(() => castle.GetChilds<ProfileInfoBlock>(true).Count == 1, "the profile block");
+		return Child<ProfileInfoBlock>(castle);
+	}
+
+	[Fact]
+	public void OwnProfileAndTheCitysStatistics()
+	{
+		var profile = OpenProfile(@"[ { ""sid"": " + (int)Braredex.Vikings.Server.API.StatisticType.TotalPlayTime + @", ""c"": 172800 },
+			{ ""sid"": " + (int)Braredex.Vikings.Server.API.StatisticType.ResourcesProducedByHouses + @", ""c"": 4321 } ]");
+		Assert.Equal("Astrid", profile.UserName);
+		Assert.Equal("345", profile.Power);
+		Assert.StartsWith("2", profile.DaysInGame);
+
+		// The statistics tab shows the same reply without asking again.
+		var castle = (BuildingPanel)PanelManager.Instance.ActivePanel;
+		var tabs = castle.GetChilds<TabControl>(true).First();
+		tabs.GetChilds<TabButton>(true)[2].Click();
+		RunUntil(() => castle.GetChilds<DetailTownStatisticValue>(true).Count > 0, "the statistics rows");
+		var produced = castle.GetChilds<DetailTownStatisticValue>(true).Single(v => v.Caption == Language.Stronghold_Statistics_Looted_Screen.ProducedInCity);
+		Assert.Equal("4,321", produced.Value);
+		Assert.Equal(1, Count("act.stt"));
+	}
+
+	[Fact]
+	public void DeleteTheProfileAfterNoThenYes()
+	{
+		var profile = OpenProfile("[]");
+
+		profile.ClickDeleteProfile();
+		var alert = Opened<AlertDialog>();
+		Assert.NotNull(alert.Alert.Caption);
+		Assert.Equal((string)Language.Message.DeleteProfileOfPlayer, alert.Alert.Caption);
+		alert.Alert.NoAction();
+		RunUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel, "back at the profile");
+		Assert.Equal(0, Count("act.urm"));
+
+		profile.ClickDeleteProfile();
+		Opened<AlertDialog>().Alert.YesAction();
+		RunUntilRequest("act.urm");
+		// The server's answer restarts the game, which logs in again.
+		RunUntilRequest("act.gau", 2);
+		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+	}
 }
