@@ -179,4 +179,53 @@ public class SessionJobTests : JobTest
 		RunUntilRequest("act.gau", 2);
 		RunUntil(() => CoreBase.Game.IsStarted, "started again");
 	}
+
+	/// <summary>Taps each service of the open link or restore panel; each sign-in fails with its warning.</summary>
+	private static void EachSignInFails(DynamicPanel panel)
+	{
+		var services = panel.GetChilds<Social.SocialItem>(true);
+		Assert.Equal(2, services.Count);
+		foreach (var service in services)
+		{
+			service.Click();
+			var warning = Opened<AlertDialog>();
+			Assert.Equal((string)Language.GameAccountConnection_Dialog.AuthorizationFailed_WrongInfo, warning.Alert.Text);
+			Assert.NotNull(warning.Alert.Text);
+			Assert.False(Ngui.gui.Waiting.Visible);
+			warning.Alert.NoAction();
+			RunUntil(() => PanelManager.Instance.ActivePanel == panel, "back at " + panel);
+		}
+	}
+
+	[Fact]
+	public void LinkOrRestoreTheAccountRunsToTheFailedSignIn()
+	{
+		MenuItem(17).ClickHandler();
+		var social = Opened<Social.SocialPanel>();
+		var choices = social.GetChilds<Social.ActionItem>(true);
+
+		choices[0].Click();
+		EachSignInFails(Opened<Social.LinkPanel>());
+		PanelManager.Back();
+		RunUntil(() => PanelManager.Instance.ActivePanel == social, "back at the account panel");
+		choices[1].Click();
+		EachSignInFails(Opened<Social.RestorePanel>());
+
+		Assert.DoesNotContain(Server.Requests, r => ((string)r["e"]).StartsWith("abc."));
+	}
+
+	[Fact]
+	public void PlayGamesSignInFailsWithItsWarning()
+	{
+		MenuItem(16).ClickHandler();
+		var content = Child<GoogleSignInContent>(Opened<GoogleSignInPanel>());
+
+		content.ConnectClick();
+
+		var warning = Opened<AlertDialog>();
+		Assert.NotNull(warning.Alert.Text);
+		Assert.Equal((string)Language.GooglePlay_Dialog.ErrorConnection_Text, warning.Alert.Text);
+		Assert.False(GoogleAchievementManager.IsSignedIn);
+		Assert.NotEqual("ok", PlayerPrefs.GetString("GoogleSignIn"));
+	}
 }
