@@ -228,4 +228,37 @@ public class SessionJobTests : JobTest
 		Assert.False(GoogleAchievementManager.IsSignedIn);
 		Assert.NotEqual("ok", PlayerPrefs.GetString("GoogleSignIn"));
 	}
+
+	/// <summary>The language list as the settings' change button opens it, and the tile of one language.</summary>
+	private static DynamicControl LanguageTile(string language)
+	{
+		MenuItem(3).ClickHandler();
+		Child<SettingsControl>(Opened<SettingsPanel>()).ChangeLanguageClick();
+		return Opened<LanguageListDialog>().GetChilds<DynamicControl>(true)
+			.Single(c => c.GetType().Name == "LanguageListItem" && (string)c.GetType().GetProperty("Language").GetValue(c) == language);
+	}
+
+	[Fact]
+	public void ChooseTheLanguageAndRestartInIt()
+	{
+		int logins = 1;
+		foreach (var language in new[] { "ru", "de" })
+		{
+			Tap(LanguageTile(language), "ClickTile");
+			var apply = Opened<LanguageApplyDialog>();
+			Assert.NotNull(Caption(apply));
+			Tap(apply.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "LanguageApplyContent"), "ClickApply");
+
+			Assert.Equal(language, (string)RunUntilRequest("scl.atn", ++logins)["loc"]);
+			RunUntil(() => CoreBase.Game.IsStarted, "started in " + language);
+			Assert.Equal(language, LanguageInitializer.currentLang);
+		}
+
+		// The current language does nothing.
+		Tap(LanguageTile("de"), "ClickTile");
+		for (int i = 0; i < 10; i++)
+			EngineHost.RunFrame();
+		Assert.IsAssignableFrom<LanguageListDialog>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(logins, Count("scl.atn"));
+	}
 }
