@@ -261,4 +261,37 @@ public class SessionJobTests : JobTest
 		Assert.IsAssignableFrom<LanguageListDialog>(PanelManager.Instance.ActivePanel);
 		Assert.Equal(logins, Count("scl.atn"));
 	}
+
+	[Fact]
+	public void SettingsAndPushNotificationSettingsAreStored()
+	{
+		MenuItem(3).ClickHandler();
+		var settings = Child<SettingsControl>(Opened<SettingsPanel>());
+		Assert.True(settings.IsMusicOn && settings.IsSoundOn && settings.IsDynamicShadows && settings.IsAnimationOn);
+
+		settings.ClickMusic(false);
+		settings.ClickSound(false);
+		settings.ClickShadows(false);
+		settings.ClickAnimation(false);
+
+		foreach (var key in new[] { "Vikings.IsMusic", "Vikings.IsSound", "Vikings.CityShadows", "Vikings.CityAnimation" })
+			Assert.Equal(0, PlayerPrefs.GetInt(key, 1));
+
+		settings.ChangeNotificationsButtonClick();
+		var push = Opened<PushNotificationSettingsPanel>();
+		var groups = push.GetChilds<PushNotificationSettingsItem>(true);
+		Assert.Equal(new[] { (string)Language.Settings_Dialog.EventsInTown, (string)Language.Settings_Dialog.Boosts }, groups.Select(g => g.Title));
+		Assert.DoesNotContain(null, groups.Select(g => g.Title));
+		groups[0].ClickSwitch(false);
+
+		// Opened again, each screen shows what was stored.
+		PanelManager.CloseAll();
+		MenuItem(3).ClickHandler();
+		settings = Child<SettingsControl>(Opened<SettingsPanel>());
+		Assert.False(settings.IsMusicOn || settings.IsSoundOn || settings.IsDynamicShadows || settings.IsAnimationOn);
+		settings.ChangeNotificationsButtonClick();
+		groups = Opened<PushNotificationSettingsPanel>().GetChilds<PushNotificationSettingsItem>(true);
+		Assert.False(groups[0].Switched);
+		Assert.True(groups[1].Switched);
+	}
 }
