@@ -294,4 +294,33 @@ public class SessionJobTests : JobTest
 		Assert.False(groups[0].Switched);
 		Assert.True(groups[1].Switched);
 	}
+
+	[Fact]
+	public void PingAfterQuietPauseResumeAndTheEngineeringWorksNotice()
+	{
+		// The server's last message was 31 seconds ago: the frame's ping goes out, and its answer
+		// stops it.
+		typeof(ServerController).GetProperty("LastMessageTime").SetValue(CoreBase.Server, DateTime.Now.AddSeconds(-31));
+		RunUntilRequest("act.png");
+		RunUntil(() => (DateTime.Now - CoreBase.Server.LastMessageTime).TotalSeconds < 1, "the ping answered");
+		int pings = Count("act.png");
+
+		// The engine pauses and resumes the application: on resume the timers catch up and, with
+		// none run out, a ping checks the connection.
+		CoreBase.Instance.gameObject.SendMessage("OnApplicationPause", true);
+		EngineHost.RunFrame();
+		CoreBase.Instance.gameObject.SendMessage("OnApplicationPause", false);
+		RunUntilRequest("act.png", pings + 1);
+		Assert.True(CoreBase.Game.IsStarted);
+
+		// Works start in ten minutes: the button counts down, and its dialog from the same time.
+		Server.Send(@"{ ""e"": ""ewk.alr"", ""swu"": { ""sec"": 600 } }");
+		var button = Ngui.gui.EngineeringWorksButton;
+		RunUntil(() => button.AlertMode && button.ButtonVisible, "the button in alert mode");
+		Assert.Matches(@"^(10|9)\D", button.TimeText);
+		button.OpenEngineeringWorksDialog();
+		var content = Child<EngineeringWorksContent>(Opened<EngineeringWorksDialog>());
+		Assert.Matches(@"^(10|9)\D", content.TimeText);
+		Assert.Equal((string)Language.GameMaintenance.GameMaintenance_Text, content.TextText);
+	}
 }
