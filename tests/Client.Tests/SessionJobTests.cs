@@ -323,4 +323,43 @@ public class SessionJobTests : JobTest
 		Assert.Matches(@"^(10|9)\D", content.TimeText);
 		Assert.Equal((string)Language.GameMaintenance.GameMaintenance_Text, content.TextText);
 	}
+
+	/// <summary>The next start reads the shipped main.json with the test's own entries added.</summary>
+	private static void ServeMainJson(string entries)
+	{
+		var root = Path.Combine(Application.persistentDataPath, "main-" + Guid.NewGuid().ToString("N"));
+		var folder = Path.Combine(root, "versions", MainScene.Version, "and_atc");
+		Directory.CreateDirectory(folder);
+		var shipped = File.ReadAllText(Path.Combine(MainScene.FindResources(), "versions", MainScene.Version, "and_atc", "main.json"));
+		File.WriteAllText(Path.Combine(folder, "main.json"), shipped.TrimEnd().TrimEnd('}') + ", " + entries + " }");
+		CoreBase.Params.MainJsonRoot = new Uri(root + Path.DirectorySeparatorChar).AbsoluteUri;
+	}
+
+	[Fact]
+	public void AnOptionalUpdateDeclinedLogsInAgainAndMaintenanceStopsTheStart()
+	{
+		ServeMainJson(@"""update"": { ""enabled"": true, ""url"": ""https://store.example/throne"", ""required"": false }");
+		CoreBase.Instance.BeginGame();
+
+		var update = Opened<UpdateDialog>();
+		Assert.Equal("https://store.example/throne", update.Data.Get<string>("url"));
+		var content = Child<UpdateContent>(update);
+		Assert.False(content.IsRequired);
+		content.NoClick();
+		RunUntilRequest("act.gau", 2);
+		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+		Assert.NotNull(CoreBase.Game.Dictionary);
+
+		ServeMainJson(@"""maintenance"": { ""enabled"": true }");
+		CoreBase.Instance.BeginGame();
+
+		Opened<MaintenanceDialog>();
+		for (int i = 0; i < 100; i++)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.False(CoreBase.Game.IsStarted);
+		Assert.Equal(2, Count("scl.atn"));
+	}
 }
