@@ -362,4 +362,38 @@ public class SessionJobTests : JobTest
 		Assert.False(CoreBase.Game.IsStarted);
 		Assert.Equal(2, Count("scl.atn"));
 	}
+
+	[Fact]
+	public void FirstMeetingRefusesAnEmptyAndAShortNameThenTakesNameAndAvatar()
+	{
+		// As the tutorial's report stage opens it.
+		PanelManager.LetGetAcquainted();
+		var content = Child<LetGetAcquaintedContent>(Opened<LetGetAcquaintedDialog>());
+		Assert.Equal(3, (int)RunUntilRequest("act.gst")["stp"]);
+
+		foreach (var refused in new[] { new { Name = "   ", Alert = (string)Language.Message.YouHaveToEnterNewNameOfPlayer },
+			new { Name = "Bj", Alert = (string)Language.Message.YouHaveToEnterAtLeast3Symbols } })
+		{
+			content.PlayerNameInput = refused.Name;
+			content.SaveClick();
+			var alert = Opened<AlertDialog>();
+			Assert.NotNull(alert.Alert.Text);
+			Assert.Equal(refused.Alert, alert.Alert.Text);
+			alert.Alert.NoAction();
+			Opened<LetGetAcquaintedDialog>();
+		}
+		Assert.Equal(0, Count("act.unm"));
+
+		content.IconClick(3);
+		content.PlayerNameInput = " Bjorn  Iron ";
+		content.SaveClick();
+
+		Assert.Equal("Bjorn Iron", (string)RunUntilRequest("act.unm")["fn"]);
+		RunUntilAnswered();
+		// The server sends the renamed profile; the chosen avatar follows and the dialog closes.
+		Server.Send(@"{ ""e"": ""usr.prf"", ""usr"": { ""uid"": " + CoreBase.Game.User.Id + @", ""fn"": ""Bjorn Iron"" } }");
+		Assert.Equal("GUI/Avatars/avatar_3", (string)RunUntilRequest("act.uph")["ph"]);
+		RunUntil(() => !(PanelManager.Instance.ActivePanel is LetGetAcquaintedDialog), "the dialog closed");
+		Assert.Equal("Bjorn Iron", CoreBase.Game.User.Name);
+	}
 }
