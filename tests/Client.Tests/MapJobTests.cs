@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using Braredex.Vikings.Server.API;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The jobs of the kingdom map and the marches: the world view opened as the map button opens it,
+/// the location or screen tapped as the player taps it, and what the server would send pushed
+/// through the server stand-in.
+/// </summary>
+public class MapJobTests : JobTest
+{
+	private const int Kingdom = 7;
+
+	// What the client logs as an error or exception while a job runs: the job broke somewhere.
+	private readonly System.Collections.Generic.List<string> _errors = new System.Collections.Generic.List<string>();
+
+	public MapJobTests()
+	{
+		Debug.MessageLogged += (type, message) =>
+		{
+			if (type == LogType.Error || type == LogType.Exception)
+				_errors.Add(message);
+		};
+	}
+
+	// Another player's town at 120,340 and the player, as the server describes them.
+	private const string Bjorn = "{'uid':42,'fn':'Bjorn','pwr':900,'aln':{'aid':5,'n':'Ravens'},'lcn':{'x':120,'y':340,'kid':7,'lt':5}}";
+
+	[Fact]
+	public void InspectAnotherPlayer()
+	{
+		OpenTheMap();
+		Send("{'e':'loc.upd','x':120,'y':340,'kid':7,'lt':5,'lvl':8,'cid':77,'usr':" + Bjorn + "}", () => CoreBase.Game.User.WorldLocations.Count == 1);
+		var dialog = TapLocation(120, 340);
+
+		dialog.GetChilds<WorldUserInfoBlock>(true).Single().DetailBtnClick();
+
+		Assert.Equal(42, (int)RunUntilRequest("act.stt")["uid"]);
+		var statistics = string.Join(",", Enum.GetValues(typeof(StatisticType)).Cast<int>().Select(t => "{'sid':" + t + ",'c':3}"));
+		Send("{'e':'usr.stt','usr':" + Bjorn + ",'stt':[" + statistics + "],'vl':2,'lv':60,'rtn':[]}", () => PanelManager.Instance.ActivePanel is EnemyPlayerPanel);
+		Assert.Equal("Bjorn", ((EnemyPlayerPanel)PanelManager.Instance.ActivePanel).Caption);
+		Assert.Empty(_errors);
+	}
+
+	/// <summary>
+	/// The server's word on where the player's town stands and which kingdoms there are, then the
+	/// world view as BottomPanel's city/world button opens it.
+	/// </summary>
+	private void OpenTheMap()
+	{
+		Send("[{'e':'cty.cod','cid':1,'x':100,'y':300,'kid':7},{'e':'knd.lst','knd':[{'kid':7,'x':1,'y':1,'sid':1,'n':'Seven'},{'kid':8,'x':2,'y':1,'sid':1,'n':'Eight'}]}]",
+			() => CoreBase.Game.KingdomManager.KingdomsById.Count == 2);
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
+	}
+
+	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>
+	private static WorldLocationDialog TapLocation(int x, int y)
+	{
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(x, y, Kingdom));
+		return Assert.IsType<WorldLocationDialog>(PanelManager.Instance.ActivePanel);
+	}
+
+	/// <summary>The server sends json (single quotes for double); frames run until shown holds.</summary>
+	private void Send(string json, Func<bool> shown)
+	{
+		Server.Send(json.Replace('\'', '"'));
+		RunUntil(shown);
+	}
+
+	private static void RunUntil(Func<bool> condition)
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (!condition() && DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(condition(), "shown");
+	}
+}
