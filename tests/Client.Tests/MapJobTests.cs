@@ -44,6 +44,38 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void GoToCoordinatesFindAKingdomAndGoToIt()
+	{
+		OpenTheMap();
+		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
+
+		// UpPanel's coordinates button, and the dialog's go button with what the player typed.
+		Ngui.gui.UpPanel.ShowGoToPositionDialog();
+		var goTo = Find<GoToPositionBlock>();
+		goTo.PositionX = "600";
+		goTo.PositionY = "340";
+		goTo.RightBtnClick();
+		Assert.False(goTo.WrongX);
+		Assert.True(goTo.MessageIsVisible);
+		Assert.Equal(Language.Bookmarks_Dialog.EnteredWrongCoordinates, goTo.MessageLabel);
+		goTo.PositionX = "120";
+		goTo.RightBtnClick();
+		RunUntil(() => world.TargetLocationPoint == new Point(120, 340, Kingdom) && PanelManager.Instance.ActivePanel == null);
+
+		// UpPanel's kingdom search: a number no kingdom has is refused, a known one is looked at.
+		Ngui.gui.UpPanel.FindKingdom();
+		var find = Find<KingdomFindControl>();
+		find.KingdomNumber = "999";
+		find.FindClick();
+		Assert.Equal(Language.Kingdom_Dialog.YouEnteredWrongKingdomNumber, Find<AlertDialog>().Alert.Text);
+		PanelManager.Back();
+		find.KingdomNumber = " 8 ";
+		find.FindClick();
+		Assert.Null(PanelManager.Instance.ActivePanel);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>
 	/// The server's word on where the player's town stands and which kingdoms there are, then the
 	/// world view as BottomPanel's city/world button opens it.
@@ -54,6 +86,14 @@ public class MapJobTests : JobTest
 			() => CoreBase.Game.KingdomManager.KingdomsById.Count == 2);
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
+	}
+
+	/// <summary>The control of type T on the open panel.</summary>
+	private static T Find<T>() where T : DynamicControl
+	{
+		EngineHost.RunFrame();
+		var panel = PanelManager.Instance.ActivePanel;
+		return panel as T ?? panel.GetChilds<T>(true).First();
 	}
 
 	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>
