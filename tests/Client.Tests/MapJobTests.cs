@@ -26,13 +26,24 @@ public class MapJobTests : JobTest
 	}
 
 	// Another player's town at 120,340 and the player, as the server describes them.
-	private const string Bjorn = "{'uid':42,'fn':'Bjorn','pwr':900,'aln':{'aid':5,'n':'Ravens'},'lcn':{'x':120,'y':340,'kid':7,'lt':5}}";
+	private static readonly string Bjorn = Player(42, "Bjorn", 120);
+
+	private static string Player(int id, string name, int x)
+	{
+		return "{'uid':" + id + ",'fn':'" + name + "','pwr':900,'aln':{'aid':5,'n':'Ravens'},'lcn':{'x':" + x + ",'y':340,'kid':7,'lt':5}}";
+	}
+
+	/// <summary>The server's loc.upd of that player's town.</summary>
+	private static string Town(string player, int x)
+	{
+		return "{'e':'loc.upd','x':" + x + ",'y':340,'kid':7,'lt':5,'lvl':8,'cid':" + x + ",'usr':" + player + "}";
+	}
 
 	[Fact]
 	public void InspectAnotherPlayer()
 	{
 		OpenTheMap();
-		Send("{'e':'loc.upd','x':120,'y':340,'kid':7,'lt':5,'lvl':8,'cid':77,'usr':" + Bjorn + "}", () => CoreBase.Game.User.WorldLocations.Count == 1);
+		Send(Town(Bjorn, 120), () => CoreBase.Game.User.WorldLocations.Count == 1);
 		var dialog = TapLocation(120, 340);
 
 		dialog.GetChilds<WorldUserInfoBlock>(true).Single().DetailBtnClick();
@@ -73,6 +84,40 @@ public class MapJobTests : JobTest
 		find.KingdomNumber = " 8 ";
 		find.FindClick();
 		Assert.Null(PanelManager.Instance.ActivePanel);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void BookmarkTwoLocationsAndRemoveOne()
+	{
+		OpenTheMap();
+		Send("[{'e':'bkq.upd','bq':10}," + Town(Bjorn, 120) + "," + Town(Player(43, "Sven", 122), 122) + "]", () => CoreBase.Game.User.WorldLocations.Count == 2);
+
+		// The location dialog's caption star, a colour and a comment, and the save button, for
+		// two towns.
+		foreach (var x in new[] { 120, 122 })
+		{
+			TapLocation(x, 340).GetChilds<LocationCaptionControl>(true).Single().BookmarkClick();
+			var edit = Find<LocationEditBookmarkBlock>();
+			edit.PurpleTileSelected();
+			edit.CommentaryText = "raid " + x;
+			edit.SaveBookmark();
+
+			var added = RunUntilRequest("act.bka");
+			Assert.Equal(x, (int)added["x"]);
+			Assert.Equal(3, (int)added["bt"]);
+			Assert.Equal("raid " + x, (string)added["m"]);
+			Server.Requests.Clear();
+			Send("{'e':'bkm.add','bkm':[{'bkk':" + x + ",'bt':3,'n':'bookmark3','m':'raid " + x + "','usr':{'lcn':{'x':" + x + ",'y':340,'kid':7}}}]}",
+				() => CoreBase.Game.User.BookmarksByPoint.ContainsKey(new Point(x, 340, Kingdom)));
+		}
+
+		// The town's bookmark again, and its remove button.
+		TapLocation(120, 340).GetChilds<LocationCaptionControl>(true).Single().BookmarkClick();
+		Find<LocationEditBookmarkBlock>().RemoveBookmark();
+
+		Assert.Equal(120, (int)RunUntilRequest("act.bkd")["bkk"]);
+		Send("{'e':'bkm.del','bkm':[{'bkk':120}]}", () => CoreBase.Game.User.Bookmarks.Count == 1);
 		Assert.Empty(_errors);
 	}
 
