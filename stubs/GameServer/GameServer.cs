@@ -2,8 +2,9 @@
 // the client's TCP connections on 127.0.0.1, reads and writes the client's frames (HSConnection's
 // format: 0x06, options, sender, receiver, big-endian int32 size, UTF-8 JSON payload), answers the
 // balancer login with its own address, logs the game login in with the account in account.json,
-// and answers every other "act.*" request with an event of the same name carrying the request's
-// own values, which is what the client's waited requests need to go on.
+// and answers every other "act.*" request, and the billing statistics ("bit.*") the client waits
+// on, with an event of the same name carrying the request's own values, which is what the
+// client's waited requests need to go on.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -132,7 +133,7 @@ namespace GameServerStandIn
                 foreach (var e in LoginEvents(userId))
                     answer.Add(e);
             }
-            else if (name != null && name.StartsWith("act."))
+            else if (name != null && (name.StartsWith("act.") || name.StartsWith("bit.")))
             {
                 answer.Add(Echo(request));
             }

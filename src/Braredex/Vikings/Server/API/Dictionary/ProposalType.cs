@@ -1,5 +1,9 @@
 namespace Braredex.Vikings.Server.API.Dictionary
 {
+    /// <summary>
+    /// Kind of a bank offer; the group that the bank manager sorts and the swiped bank's carousel
+    /// shows under another name is one value.
+    /// </summary>
     public enum ProposalType
     {
         Shaman,
@@ -21,10 +25,10 @@ namespace Braredex.Vikings.Server.API.Dictionary
         ForSale,
         Free,
         WiseJarl,
-        Cash,
-        Discount,
-        BigPack,
-        Supplemental,
-        Regular
+        Cash = Special,
+        Discount = ExclusivePrice,
+        BigPack = ExpPack,
+        Supplemental = Hero,
+        Regular = Gold
     }
 }
