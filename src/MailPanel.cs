@@ -1,5 +1,5 @@
 /// <summary>
-/// The mailbox: tabs of private dialogs, reports and system messages. Back first closes an open
+/// The mailbox: tabs of private dialogs, reports, contacts and system messages. Back first closes an open
 /// mail, then the panel.
 /// </summary>
 public class MailPanel : CaptionPanel
@@ -17,6 +17,7 @@ public class MailPanel : CaptionPanel
 
         _tab.AddTab(IoCSetup.Resolve<PrivateMailContent>(_tab), TabButtonIcons.Dialog).Text = Language.Mail_Dialog.Tab_Dialogs;
         _tab.AddTab(IoCSetup.Resolve<ReportMailContent>(_tab), TabButtonIcons.Report).Text = Language.Mail_Dialog.Tab_Reports;
+        _tab.AddTab(IoCSetup.Resolve<ContactsContent>(_tab), TabButtonIcons.Contact).Text = Language.Mail_Dialog.Tab_Contacts;
         _tab.AddTab(IoCSetup.Resolve<SystemMailContent>(_tab), TabButtonIcons.System).Text = Language.Mail_Dialog.Tab_System;
         _tab.SetSelectedIndex(Data.Get<int>("tabIndex"), true);
         _tab.Changed += TabChangedHandler;
