@@ -26,6 +26,8 @@ namespace GameServerStandIn
         private readonly JsonObject _account;
         private readonly List<TcpClient> _clients = new List<TcpClient>();
         private int _nextUserId = 1;
+        private NetworkStream _loggedIn;
+        private byte _loggedInPlugin;
 
         /// <summary>Every request the clients sent, in order, as the JSON object it was.</summary>
         public readonly List<JsonObject> Requests = new List<JsonObject>();
@@ -101,6 +103,11 @@ namespace GameServerStandIn
                         var answer = Answer(request, ref userId);
                         if (answer.Count > 0)
                             Write(stream, plugin, answer);
+                        if ((string)request["e"] == GameLogin)
+                        {
+                            _loggedInPlugin = plugin;
+                            _loggedIn = stream;
+                        }
                     }
                 }
             }
@@ -140,6 +147,15 @@ namespace GameServerStandIn
             return answer;
         }
 
+        /// <summary>Writes an event (a JSON object, or an array of them) to the logged-in client as a frame.</summary>
+        public void Send(string json)
+        {
+            var node = JsonNode.Parse(json);
+            if (_loggedIn == null)
+                throw new InvalidOperationException("no client has logged in");
+            Write(_loggedIn, _loggedInPlugin, node is JsonArray array ? array : new JsonArray(node));
+        }
+
         /// <summary>The events that put the account into the client after the game login.</summary>
         private IEnumerable<JsonObject> LoginEvents(int userId)
         {
@@ -157,6 +173,8 @@ namespace GameServerStandIn
                 yield return new JsonObject { ["e"] = "usr.mny", ["mny"] = _account["money"].DeepClone() };
             yield return new JsonObject { ["e"] = "rss.upd", ["cid"] = city, ["rss"] = _account["resources"].DeepClone() };
             yield return new JsonObject { ["e"] = "bld.add", ["cid"] = city, ["bld"] = _account["buildings"].DeepClone() };
+            if (_account["hero"] != null)
+                yield return new JsonObject { ["e"] = "hro.add", ["cid"] = city, ["her"] = _account["hero"].DeepClone() };
             yield return new JsonObject { ["e"] = "gme.str" };
         }
 
