@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
@@ -10,23 +14,154 @@ using Xunit;
 public class SocialJobTests : JobTest
 {
 	[Fact]
-	public void SendAPrivateMessageAndReadTheDialog()
+	public void ReadMarkReadAndDeletePrivateMail()
 	{
-		// PrivateMailDialog's send: MailManager's entry to the mail plugin.
-		CoreBase.Game.MailManager.SendMessage(42, string.Empty, "Meet at the ford");
+		// The bottom panel's mail button; the private tab shows first.
+		PanelManager.OpenMails();
+		var list = RunUntilShown<PrivateMailList>();
+		// The server counts two dialogs, and the list asks for them.
+		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":2,""ur"":2}]}");
+		var asked = RunUntilRequest("act.mll");
+		Assert.Equal(4, (int)asked["grp"]);
+		Assert.Equal(2, (int)asked["c"]);
+		RunUntilAnswered();
+		Server.Send(Dialogs(Dialog("d1", 42, "Bjorn", 1700000000, 1), Dialog("d2", 43, "Freya", 1700000100, 1)));
+		var items = RunUntil(() => list.GetChilds<PrivateMailListItem>(true), l => l.Count == 2);
+		Assert.Equal("d2", items[0].Mail.Key);
+		Assert.True(items[0].Unread && items[1].Unread);
+		var bar = list.FindChild<MailControlBlock>();
 
-		var sent = RunUntilRequest("act.mls");
-		Assert.Equal(42, (int)sent["uid"]);
-		Assert.Equal("Meet at the ford", (string)sent["msg"]);
+		items[0].CheckClick();
+		bar.MarkReadClick();
+
+		var read = RunUntilRequest("act.mlr");
+		Assert.Equal(new[] { "d2" }, read["kks"].AsArray().Select(k => (string)k));
+		Assert.False(items[0].Unread);
 		RunUntilAnswered();
 
-		// Opening the conversation with that user loads its last page of messages.
-		CoreBase.Server.Mail.LoadUserDialog(42, MailManager.MESSAGE_PAGE);
+		items[0].CheckClick();
+		items[1].CheckClick();
+		bar.RemoveClick();
 
-		var read = RunUntilRequest("act.mlu");
-		Assert.Equal(42, (int)read["uid"]);
-		Assert.Equal(MailManager.MESSAGE_PAGE, (int)read["c"]);
+		var removed = RunUntilRequest("act.mlx");
+		Assert.Equal(new[] { "d1" }, removed["kks"].AsArray().Select(k => (string)k));
+		Assert.Equal(new[] { "d2" }, list.GetChilds<PrivateMailListItem>(true).Select(i => i.Mail.Key));
 		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void ReadAndWriteAPrivateConversation()
+	{
+		PanelManager.OpenMails();
+		var list = RunUntilShown<PrivateMailList>();
+		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":1,""ur"":1}]}");
+		RunUntilRequest("act.mll");
+		RunUntilAnswered();
+		Server.Send(Dialogs(Dialog("d1", 42, "Bjorn", 1700000000, 2)));
+		var item = RunUntil(() => list.GetChilds<PrivateMailListItem>(true).FirstOrDefault(), i => i != null);
+
+		// The row's tap opens the conversation, which asks for its last messages.
+		item.Click();
+
+		var load = RunUntilRequest("act.mld");
+		Assert.Equal("d1", (string)load["dkk"]);
+		Assert.Equal(0, (int)load["s"]);
+		Assert.Equal(2, (int)load["c"]);
+		RunUntilAnswered();
+		var dialog = PanelManager.Instance.ActivePanel.GetChilds<PrivateMailDialog>(true).Single();
+		Server.Send(@"{""e"":""dlg.lod"",""mkk"":""d1"",""c"":2,""msg"":[{""dir"":1,""m"":""Meet at the ford"",""dt"":1700000000},{""dir"":0,""m"":""At dawn"",""dt"":1699999000}]}");
+		RunUntil(() => dialog.GetChilds<MailMessageBlock>(true).Count, n => n == 2);
+
+		// The field's send button, twice, then with only spaces typed.
+		var input = dialog.FindChild<MailInputFieldControl>();
+		input.CurrentText = "  Bring the axes ";
+		input.SendClicked();
+		Assert.Equal(string.Empty, input.CurrentText);
+		input.CurrentText = "And the shields";
+		input.SendClicked();
+		input.CurrentText = "   ";
+		input.SendClicked();
+
+		var sent = RunUntil(() => Requests("act.mls"), l => l.Count == 2);
+		Assert.All(sent, s => Assert.Equal(42, (int)s["uid"]));
+		Assert.Equal(new[] { "Bring the axes", "And the shields" }, sent.Select(s => (string)s["msg"]));
+		RunUntilAnswered();
+		Assert.Equal(2, Requests("act.mls").Count);
+	}
+
+	[Fact]
+	public void AddTwoContactsAndDeleteOne()
+	{
+		// A player's card's add-contact button, for two players, each with a comment.
+		foreach (var user in new[] { User(42, "Bjorn"), User(43, "Freya") })
+		{
+			PanelManager.OpenAddUserContactDialog(user);
+			var comment = RunUntilShown<AddContactUserCommentControl>();
+			comment.CommentText = "ally of " + user.Name;
+			comment.SaveClick();
+			RunUntil(() => PanelManager.Instance.ActivePanel, p => !(p is AddContactDialog));
+		}
+
+		var added = RunUntil(() => Requests("act.cna"), l => l.Count == 2);
+		Assert.Equal(new[] { 42, 43 }, added.Select(r => (int)r["uid"]));
+		Assert.Equal("ally of Freya", (string)added[1]["d"]);
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""cnt.add"",""cnt"":[{""uid"":42,""n"":""Bjorn"",""d"":""ally of Bjorn""},{""uid"":43,""n"":""Freya"",""d"":""ally of Freya""}]}");
+		RunUntil(() => CoreBase.Game.User.Contacts.Count, n => n == 2);
+
+		// The mail panel's contacts tab lists them; check one and delete it.
+		PanelManager.OpenMails();
+		var tabs = RunUntilShown<TabControl>();
+		tabs.SetSelectedIndex(2, true);
+		var contacts = RunUntilShown<ContactsContent>();
+		var items = RunUntil(() => contacts.GetChilds<ContactsItem>(true), l => l.Count == 2);
+		items.Single(i => i.UserId == 43).CheckClick();
+		contacts.GetChilds<ContactsBottomControl>(true).Single().UnblockClick();
+		RunUntilShown<AlertContentElements>().YesClick();
+
+		Assert.Equal(new[] { 43 }, RunUntilRequest("act.cnd")["ckk"].AsArray().Select(k => (int)k));
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""cnt.del"",""cnt"":[{""uid"":43}]}");
+		var left = RunUntil(() => RunUntilShown<ContactsContent>().GetChilds<ContactsItem>(true), l => l.Count == 1);
+		Assert.Equal(42, left[0].UserId);
+	}
+
+	[Fact]
+	public void BlockTwoPlayersAndUnblockOne()
+	{
+		// The main menu's blacklist, then a player's card's block button for two players.
+		PanelManager.OpenBlackList();
+		RunUntil(() => PanelManager.Instance.ActivePanel, p => p is BlackListPanel);
+		foreach (var user in new[] { User(42, "Bjorn"), User(43, "Freya") })
+		{
+			PanelManager.OpenAddBlacklistUserDialog(user);
+			var comment = RunUntilShown<AddBlacklistUserCommentControl>();
+			comment.CommentText = "spams";
+			comment.SaveClick();
+			RunUntil(() => PanelManager.Instance.ActivePanel, p => p is BlackListPanel);
+		}
+
+		var added = RunUntil(() => Requests("act.bla"), l => l.Count == 2);
+		Assert.Equal(new[] { 42, 43 }, added.Select(r => (int)r["uid"]));
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""blk.add"",""blk"":[{""uid"":42,""n"":""Bjorn"",""d"":""spams""},{""uid"":43,""n"":""Freya"",""d"":""spams""}]}");
+		var panel = (BlackListPanel)PanelManager.Instance.ActivePanel;
+		var items = RunUntil(() => panel.GetChilds<BlackListItemControl>(true), l => l.Count == 2);
+
+		// A blocked player's chat line is dropped; another player's is kept.
+		Server.Send("[" + ChatLine(ChatRoomType.Public, 42, "Bjorn", "buy gold") + "," + ChatLine(ChatRoomType.Public, 44, "Leif", "hail") + "]");
+		var kept = RunUntil(() => CoreBase.Game.ChatManager.GetMessages(ChatRoomType.Public), l => l.Count > 0);
+		Assert.Equal(new[] { 44 }, kept.Select(m => m.UserId));
+
+		items.Single(i => i.UserId == 42).CheckClick();
+		panel.GetChilds<BlackListBottomControl>(true).Single().UnblockClick();
+		RunUntilShown<AlertContentElements>().YesClick();
+
+		Assert.Equal(new[] { 42 }, RunUntilRequest("act.bld")["ckk"].AsArray().Select(k => (int)k));
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""blk.del"",""blk"":[{""uid"":42}]}");
+		var left = RunUntil(() => panel.GetChilds<BlackListItemControl>(true), l => l.Count == 1);
+		Assert.Equal(43, left[0].UserId);
 	}
 
 	[Fact]
@@ -86,25 +221,62 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void ABankPurchaseNeverCompletes()
+	public void BrowseAndRefreshTheBanksOffers()
 	{
-		PanelManager.OpenBank();
-		UnityEngine.EngineHost.RunFrame();
-		Assert.IsType<BankPanelSwiped.BankPanel>(PanelManager.Instance.ActivePanel);
-		var billing = InAppBilling.instance;
-		Assert.NotNull(billing);
+		Server.Send(Offers("bnk.add", Offer(11, (int)ProposalType.Regular, "gold_1"), Offer(12, (int)ProposalType.BigPack, "pack_1"), Offer(13, (int)ProposalType.Cash, "cash_1")));
+		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 3);
+
+		// UpPanel's bank button.
+		PanelManager.OpenBankWithoutTrigger();
+
+		var content = RunUntilShown<BankPanelSwiped.BankPanelContent>();
+		// The carousel shows cash offers first and the plain gold last.
+		Assert.Equal(new[] { 13, 12, 11 }, content.GetChilds<BankPanelSwiped.BankOffer>(true).Select(o => o.ProposalData.ProposalId));
+
+		content.GetChilds<BankPanelSwiped.BankPanelRefreshOffersControl>(true).Single().RefreshBtnClick();
+
+		RunUntilRequest("act.rfp");
+		RunUntilAnswered();
+		// The server's new offers take the old ones' place.
+		Server.Send(Offers("bnk.upd", Offer(21, (int)ProposalType.Discount, "disc_1"), Offer(22, (int)ProposalType.Supplemental, "sup_1")));
+		var shown = RunUntil(() => RunUntilShown<BankPanelSwiped.BankPanelContent>().GetChilds<BankPanelSwiped.BankOffer>(true).Select(o => o.ProposalData.ProposalId).ToList(), l => l.Count == 2);
+		Assert.Equal(new[] { 21, 22 }, shown);
+	}
+
+	[Fact]
+	public void ABankPurchaseStaysUnpaid()
+	{
+		Server.Send(@"{""e"":""prd.add"",""bnk"":[{""pid"":""gold_1"",""pkk"":""g1"",""p"":""0.99""}]}");
+		Server.Send(Offers("bnk.add", Offer(11, (int)ProposalType.Regular, "gold_1")));
+		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 1);
+		PanelManager.OpenBankWithoutTrigger();
+		var price = RunUntilShown<BankPanelSwiped.BankOfferPriceBlock>();
 		var gold = CoreBase.Game.User.Money;
-		var requests = Server.Requests.Count;
 
-		// BankOfferPriceBlock's buy of an offer (the offers' blocks come from prefabs).
-		billing.Buy("gold_pack_1", 1, "0.99", "USD");
-		for (int i = 0; i < 10; i++)
-			UnityEngine.EngineHost.RunFrame();
+		price.BuyBtnClick();
 
-		Assert.False(billing.IsProcessing);
+		// The billing stand-in answers unpaid: the waiting screen goes, the bank window's
+		// statistics report the chosen offer, and no purchase is confirmed or granted.
+		RunUntil(() => InAppBilling.instance.IsProcessing, p => !p);
+		Assert.Equal("11", (string)RunUntilRequest("bit.dst2")["oid"]);
+		RunUntilAnswered();
 		Assert.False(Ngui.gui.Waiting.Visible);
 		Assert.Equal(gold, CoreBase.Game.User.Money);
-		Assert.Equal(requests, Server.Requests.Count);
+		Assert.Empty(Requests("act.gpp2"));
+	}
+
+	[Fact]
+	public void TakeAFreeOffer()
+	{
+		Server.Send(Offers("bnk.add", Offer(31, (int)ProposalType.Cash, "free_1")));
+		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 1);
+		PanelManager.OpenBankWithoutTrigger();
+		var price = RunUntilShown<BankPanelSwiped.BankOfferPriceBlock>();
+
+		price.GetClick();
+
+		Assert.Equal(31, (int)RunUntilRequest("act.fpp")["pig"]);
+		RunUntilAnswered();
 	}
 
 	[Fact]
@@ -139,5 +311,62 @@ public class SocialJobTests : JobTest
 
 		Assert.Equal(5, (int)RunUntilRequest("act.evo2")["eid"]);
 		RunUntilAnswered();
+	}
+	/// <summary>Runs frames until a control of type T stands in the open screen, and returns it.</summary>
+	private static T RunUntilShown<T>() where T : DynamicControl
+	{
+		return RunUntil(() => PanelManager.Instance.ActivePanel == null ? null : PanelManager.Instance.ActivePanel.GetChilds<T>(true).FirstOrDefault(), c => c != null);
+	}
+
+	/// <summary>Runs frames until done holds for what read gives, and returns that.</summary>
+	private static T RunUntil<T>(Func<T> read, Func<T, bool> done)
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var value = read();
+		while (!done(value) && DateTime.UtcNow < end)
+		{
+			UnityEngine.EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+			value = read();
+		}
+		Assert.True(done(value), "not reached: " + value);
+		return value;
+	}
+
+	/// <summary>The requests named e the server saw, in order.</summary>
+	private List<JsonObject> Requests(string e)
+	{
+		lock (Server.Requests)
+			return Server.Requests.Where(r => (string)r["e"] == e).ToList();
+	}
+
+	private static Data.UserData User(int id, string name)
+	{
+		return new Data.UserData(SimpleJson.JSON.Parse(string.Format(@"{{""uid"":{0},""fn"":""{1}"",""lcn"":{{""x"":10,""y"":{0},""kid"":1}},""aln"":{{""aid"":0,""t"":"""",""n"":""""}}}}", id, name)));
+	}
+
+	private static string ChatLine(ChatRoomType room, int userId, string name, string text)
+	{
+		return string.Format(@"{{""e"":""usr.cht"",""rid"":{0},""uid"":{1},""fn"":""{2}"",""m"":""{3}"",""t"":1700000000}}", (int)room, userId, name, text);
+	}
+
+	private static string Offers(string e, params string[] offers)
+	{
+		return @"{""e"":""" + e + @""",""bnk"":[" + string.Join(",", offers) + "]}";
+	}
+
+	private static string Offer(int id, int type, string product)
+	{
+		return string.Format(@"{{""ppi"":{0},""tid"":{1},""pid"":""{2}"",""m"":500,""ds"":1700000000,""de"":4000000000,""prs"":[{{""pid"":1,""v"":500}},{{""pid"":3,""rid"":1,""v"":1000}}]}}", id, type, product);
+	}
+
+	private static string Dialogs(params string[] dialogs)
+	{
+		return @"{""e"":""dlg.add"",""mls"":[" + string.Join(",", dialogs) + "]}";
+	}
+
+	private static string Dialog(string key, int userId, string name, long date, int messages)
+	{
+		return string.Format(@"{{""mkk"":""{0}"",""gid"":4,""ur"":true,""dt"":{3},""usr"":{{""uid"":{1},""fn"":""{2}""}},""msg"":{{""dir"":1,""m"":""Hail"",""dt"":{3}}},""mc"":{4}}}", key, userId, name, date, messages);
 	}
 }
