@@ -248,9 +248,6 @@ public class CompetitionsManager : BaseManager
         switch (competition.CompetitionStatus)
         {
             case CompetitionStatus.Ended:
-            case CompetitionStatus.Closed:
-            case CompetitionStatus.Over:
-            case CompetitionStatus.Finished:
                 return false;
         }
         return competition.Time == 0 || competition.RemainingTime > 0;
@@ -261,9 +258,6 @@ public class CompetitionsManager : BaseManager
         switch (competition.CompetitionStatus)
         {
             case CompetitionStatus.WaitingForStart:
-            case CompetitionStatus.Preparing:
-            case CompetitionStatus.Preparation:
-            case CompetitionStatus.Invited:
                 return true;
         }
         return false;

@@ -300,18 +300,30 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void OpenTheCompetitionsAndAskForOnesInformation()
+	public void BrowseCompetitionsAndOpenOnesInfoAndRatings()
 	{
+		Server.Send(@"{""e"":""evn.add"",""evn"":[" + Competition(5, CompetitionsType.Alliances, "Builders") + "," + Competition(6, CompetitionsType.Users, "Hunters") + "]}");
+		RunUntil(() => CoreBase.Game.User.Competitions.Count, n => n == 2);
+
+		// The left panel's competitions button lists both; a row's tap opens its info.
 		PanelManager.OpenEventsListPanel();
-		UnityEngine.EngineHost.RunFrame();
-		Assert.IsType<CompetitionsListPanel>(PanelManager.Instance.ActivePanel);
+		var rows = RunUntil(() => RunUntilShown<Scroll>().GetChilds<CompetitionListItem>(true), l => l.Count == 2);
+		rows.Single(r => r.Name == "Hunters").Click();
 
-		// The competition's info tab asks for its open information by its timer id.
-		CoreBase.Server.Competitions.GetOpenInfo(5);
+		Assert.Equal(6, (int)RunUntilRequest("act.evo2")["eid"]);
+		RunUntilAnswered();
+		var panel = RunUntil(() => PanelManager.Instance.ActivePanel as CompetitionInfoPanel, p => p != null);
+		Server.Send(@"{""e"":""evn.opn"",""evn"":" + Competition(6, CompetitionsType.Users, "Hunters") + "}");
+		RunUntil(() => CoreBase.Game.User.CompetitionOpened, c => c != null);
 
-		Assert.Equal(5, (int)RunUntilRequest("act.evo2")["eid"]);
+		// The ratings tab shows the competition's league and asks for its rating.
+		panel.FindChild<TabControl>().SetSelectedIndex(1, true);
+
+		var rating = RunUntilRequest("act.evr2");
+		Assert.Equal(6, (int)rating["eid"]);
 		RunUntilAnswered();
 	}
+
 	/// <summary>Runs frames until a control of type T stands in the open screen, and returns it.</summary>
 	private static T RunUntilShown<T>() where T : DynamicControl
 	{
@@ -348,6 +360,11 @@ public class SocialJobTests : JobTest
 	private static string ChatLine(ChatRoomType room, int userId, string name, string text)
 	{
 		return string.Format(@"{{""e"":""usr.cht"",""rid"":{0},""uid"":{1},""fn"":""{2}"",""m"":""{3}"",""t"":1700000000}}", (int)room, userId, name, text);
+	}
+
+	private static string Competition(int id, CompetitionsType type, string caption)
+	{
+		return string.Format(@"{{""eid"":{0},""ctp"":{2},""cst"":{3},""lgt"":1,""pts"":120,""tot"":2,""ft"":1700000000,""et"":4000000000,""cap"":[{{""l"":""en"",""t"":""{1}""}}]}}", id, caption, (int)type, (int)CompetitionStatus.Started);
 	}
 
 	private static string Offers(string e, params string[] offers)
