@@ -324,6 +324,30 @@ public class SocialJobTests : JobTest
 		RunUntilAnswered();
 	}
 
+	[Fact]
+	public void ReadTheLeaderboards()
+	{
+		// The ratings button: the players' tab asks for its first page.
+		PanelManager.ShowRatings();
+
+		var top = RunUntilRequest("act.rtn");
+		Assert.Equal(0, (int)top["f"]);
+		Assert.Equal(RatingsPanel.REQUEST_COUNT, (int)top["c"]);
+		RunUntilAnswered();
+		var panel = (RatingsPanel)PanelManager.Instance.ActivePanel;
+		Server.Send(string.Format(@"{{""e"":""rtn.rnt"",""rid"":{0},""pid"":{1},""f"":0,""c"":2,""t"":2,""rtn"":[{{""usr"":{2},""r"":900,""pl"":""1""}},{{""usr"":{3},""r"":800,""pl"":""2""}}]}}", (int)top["rid"], (int)top["pid"], UserJson(42, "Bjorn"), UserJson(43, "Freya")));
+		RunUntil(() => panel.GetChilds<Gui.Rating.LeaderboardRatingListItem>(true).Count, n => n == 2);
+
+		// The "mine" tab asks for the player's own places.
+		panel.FindChild<TabControl>().SetSelectedIndex(2, true);
+
+		var mine = RunUntilRequest("act.rus");
+		RunUntilAnswered();
+		Server.Send(string.Format(@"{{""e"":""rtn.usr"",""pid"":{0},""rtu"":[{{""rid"":{1},""r"":345,""pl"":""7""}},{{""rid"":{2},""r"":12,""pl"":""3""}}]}}", (int)mine["pid"], (int)RatingType.Cities, (int)RatingType.Conquest));
+		var places = RunUntil(() => panel.GetChilds<Gui.Rating.MyRatingContent>(true).Single().GetChilds<Gui.Rating.LeaderboardRatingListItem>(true).Select(i => i.PlaceValue).ToList(), l => l.Contains("7"));
+		Assert.Contains("3", places);
+	}
+
 	/// <summary>Runs frames until a control of type T stands in the open screen, and returns it.</summary>
 	private static T RunUntilShown<T>() where T : DynamicControl
 	{
@@ -354,7 +378,13 @@ public class SocialJobTests : JobTest
 
 	private static Data.UserData User(int id, string name)
 	{
-		return new Data.UserData(SimpleJson.JSON.Parse(string.Format(@"{{""uid"":{0},""fn"":""{1}"",""lcn"":{{""x"":10,""y"":{0},""kid"":1}},""aln"":{{""aid"":0,""t"":"""",""n"":""""}}}}", id, name)));
+		return new Data.UserData(SimpleJson.JSON.Parse(UserJson(id, name)));
+	}
+
+	/// <summary>A player as the server describes one: name, city and (no) alliance.</summary>
+	private static string UserJson(int id, string name)
+	{
+		return string.Format(@"{{""uid"":{0},""fn"":""{1}"",""lcn"":{{""x"":10,""y"":{0},""kid"":1}},""aln"":{{""aid"":0,""t"":"""",""n"":""""}}}}", id, name);
 	}
 
 	private static string ChatLine(ChatRoomType room, int userId, string name, string text)
