@@ -25,7 +25,19 @@ namespace UnityEngine
         {
             var fills = Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
                 && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
-            return fills ? AddComponent(type) : null;
+            if (!fills) return null;
+            var c = AddComponent(type);
+            // The references a prefab wires into its script (serialized object fields) are blank
+            // children of the placeholder.
+            foreach (var f in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+            {
+                var wired = f.FieldType == typeof(GameObject) || (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract);
+                if (!wired || f.IsNotSerialized || f.GetValue(c) != null) continue;
+                var child = NewPlaceholder(f.Name);
+                child.transform.SetParent(transform, false);
+                f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)child : child.AddComponent(f.FieldType));
+            }
+            return c;
         }
 
         public GameObject() : this("New Game Object") { }

@@ -17,7 +17,7 @@ public class SocialJobTests : JobTest
 	public void ReadMarkReadAndDeletePrivateMail()
 	{
 		// The bottom panel's mail button; the private tab shows first.
-		PanelManager.OpenMails();
+		Ngui.gui.BottomPanel.MailBtnClicked();
 		var list = RunUntilShown<PrivateMailList>();
 		// The server counts two dialogs, and the list asks for them.
 		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":2,""ur"":2}]}");
@@ -52,7 +52,7 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void ReadAndWriteAPrivateConversation()
 	{
-		PanelManager.OpenMails();
+		Ngui.gui.BottomPanel.MailBtnClicked();
 		var list = RunUntilShown<PrivateMailList>();
 		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":1,""ur"":1}]}");
 		RunUntilRequest("act.mll");
@@ -110,7 +110,7 @@ public class SocialJobTests : JobTest
 		RunUntil(() => CoreBase.Game.User.Contacts.Count, n => n == 2);
 
 		// The mail panel's contacts tab lists them; check one and delete it.
-		PanelManager.OpenMails();
+		Ngui.gui.BottomPanel.MailBtnClicked();
 		var tabs = RunUntilShown<TabControl>();
 		tabs.SetSelectedIndex(2, true);
 		var contacts = RunUntilShown<ContactsContent>();
@@ -165,19 +165,38 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void SendAChatMessage()
+	public void ChatInTheKingdomAndEnemyKingdomRooms()
 	{
-		// The kingdom room's input field as the chat tab makes it; the binding sets its text and
-		// the send button calls SendClicked.
-		var input = new ChatInputFieldControl(ChatRoomType.Kingdom);
+		// The city stands in an enemy kingdom for the battle, so the chat has that room too.
+		Server.Send(@"{""e"":""cty.phn"",""x"":5,""y"":6,""kid"":2}");
+		RunUntil(() => CoreBase.Game.User.CurrentCity.CityPhantom, p => p != null);
+		// The chat mini panel's tap.
+		PanelManager.Instance.OpenPanel(typeof(ChatPanel));
+		var tabs = RunUntilShown<ScrollableTabControl>();
+		var kingdom = RunUntilShown<CommonChatTab>();
+
+		var input = kingdom.FindChild<ChatInputFieldControl>();
 		input.CurrentText = "  Skål!  ";
-
 		input.SendClicked();
-
-		var request = RunUntilRequest("usr.cht");
-		Assert.Equal((int)ChatRoomType.Kingdom, (int)request["rid"]);
-		Assert.Equal("Skål!", (string)request["m"]);
 		Assert.Equal(string.Empty, input.CurrentText);
+		input.CurrentText = "   ";
+		input.SendClicked();
+		tabs.SetSelectedIndex(1, true);
+		var enemy = RunUntilShown<EnemyKingdomChatTab>();
+		enemy.FindChild<ChatInputFieldControl>().CurrentText = "We come";
+		enemy.FindChild<ChatInputFieldControl>().SendClicked();
+
+		var sent = RunUntil(() => Requests("usr.cht"), l => l.Count == 2);
+		Assert.Equal(new[] { (int)ChatRoomType.Common, (int)ChatRoomType.Enemy }, sent.Select(r => (int)r["rid"]));
+		Assert.Equal(new[] { "Skål!", "We come" }, sent.Select(r => (string)r["m"]));
+		// Without an alliance its tab holds the warning and no field to write in.
+		tabs.SetSelectedIndex(2, true);
+		Assert.Null(RunUntilShown<AllianceChatTab>().FindChild<ChatInputFieldControl>());
+
+		// Each room's incoming line shows in its own tab only.
+		Server.Send("[" + ChatLine(ChatRoomType.Public, 44, "Leif", "hail") + "," + ChatLine(ChatRoomType.Kingdom, 45, "Ragnar", "come then") + "]");
+		Assert.Equal("come then", RunUntil(() => enemy.GetChilds<BaseMessage>(true), l => l.Count == 1)[0].Message.Trim());
+		Assert.Equal("hail", kingdom.GetChilds<BaseMessage>(true).Single().Message.Trim());
 	}
 
 	[Fact]
@@ -186,8 +205,8 @@ public class SocialJobTests : JobTest
 		Server.Send(Offers("bnk.add", Offer(11, (int)ProposalType.Regular, "gold_1"), Offer(12, (int)ProposalType.BigPack, "pack_1"), Offer(13, (int)ProposalType.Cash, "cash_1")));
 		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 3);
 
-		// UpPanel's bank button.
-		PanelManager.OpenBankWithoutTrigger();
+		// The upper panel's bank button.
+		Ngui.gui.UpPanel.BankBtnClick();
 
 		var content = RunUntilShown<BankPanelSwiped.BankPanelContent>();
 		// The carousel shows cash offers first and the plain gold last.
@@ -209,7 +228,7 @@ public class SocialJobTests : JobTest
 		Server.Send(@"{""e"":""prd.add"",""bnk"":[{""pid"":""gold_1"",""pkk"":""g1"",""p"":""0.99""}]}");
 		Server.Send(Offers("bnk.add", Offer(11, (int)ProposalType.Regular, "gold_1")));
 		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 1);
-		PanelManager.OpenBankWithoutTrigger();
+		Ngui.gui.UpPanel.BankBtnClick();
 		var price = RunUntilShown<BankPanelSwiped.BankOfferPriceBlock>();
 		var gold = CoreBase.Game.User.Money;
 
@@ -230,7 +249,7 @@ public class SocialJobTests : JobTest
 	{
 		Server.Send(Offers("bnk.add", Offer(31, (int)ProposalType.Cash, "free_1")));
 		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 1);
-		PanelManager.OpenBankWithoutTrigger();
+		Ngui.gui.UpPanel.BankBtnClick();
 		var price = RunUntilShown<BankPanelSwiped.BankOfferPriceBlock>();
 
 		price.GetClick();
@@ -266,7 +285,7 @@ public class SocialJobTests : JobTest
 		RunUntil(() => CoreBase.Game.User.Competitions.Count, n => n == 2);
 
 		// The left panel's competitions button lists both; a row's tap opens its info.
-		PanelManager.OpenEventsListPanel();
+		Ngui.gui.LeftPanel.OpenEventsPanel();
 		var rows = RunUntil(() => RunUntilShown<Scroll>().GetChilds<CompetitionListItem>(true), l => l.Count == 2);
 		rows.Single(r => r.Name == "Hunters").Click();
 
@@ -287,8 +306,8 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void ReadTheLeaderboards()
 	{
-		// The ratings button: the players' tab asks for its first page.
-		PanelManager.ShowRatings();
+		// The bottom panel's leaderboard button: the players' tab asks for its first page.
+		Ngui.gui.BottomPanel.LeaderboardBtnClicked();
 
 		var top = RunUntilRequest("act.rtn");
 		Assert.Equal(0, (int)top["f"]);

@@ -42,7 +42,7 @@ public class StartTests : JobTest
 		// The mail button's screen: its tabs, each with its content made from its prefab.
 		Ngui.gui.BottomPanel.MailBtnClicked();
 		var tabs = PanelManager.Instance.GetPanel<MailPanel>().FindChild<TabControl>();
-		Assert.Equal(3, tabs.TabsCount);
+		Assert.Equal(4, tabs.TabsCount);
 		Assert.NotNull(tabs.GetTab(0).Instance);
 
 		// An alert over it: caption, text and the closing button.
