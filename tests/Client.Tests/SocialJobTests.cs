@@ -90,6 +90,40 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
+	public void ReadSystemMailAndAnswerTwoInvitations()
+	{
+		Ngui.gui.BottomPanel.MailBtnClicked();
+		var tabs = RunUntilShown<TabControl>();
+		tabs.SetSelectedIndex(3, true);
+		var list = RunUntilShown<SystemMailList>();
+		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":" + (int)MailGroup.System + @",""c"":3,""ur"":3}]}");
+		Assert.Equal((int)MailGroup.System, (int)RunUntilRequest("act.mll")["grp"]);
+		RunUntilAnswered();
+		// A competition's reward and two alliances' invitations.
+		Server.Send(@"{""e"":""mal.add"",""mls"":[" +
+			SystemMail("s1", 1700000000, SystemMailType.CompetitionEnd, @"""cmp"":{""pts"":120,""plc"":1,""prs"":[{""pid"":1,""v"":500},{""pid"":3,""rid"":1,""v"":1000}]}") + "," +
+			SystemMail("s2", 1700000100, SystemMailType.AllianceJoinInvite, @"""rkk"":""r2"",""aln"":{""aid"":7,""t"":""RVN"",""n"":""Ravens""}") + "," +
+			SystemMail("s3", 1700000200, SystemMailType.AllianceJoinInvite, @"""rkk"":""r3"",""aln"":{""aid"":8,""t"":""WLF"",""n"":""Wolves""}") + "]}");
+		var items = RunUntil(() => list.GetChilds<SystemMailListItem>(true), l => l.Count == 3);
+
+		// The reward opens with its presents.
+		items.Single(i => i.Mail.Key == "s1").Click();
+		var reward = RunUntilShown<SystemMailDialog>();
+		Assert.Equal(2, RunUntil(() => reward.GetChilds<CompetitionAwardsListItemControl>(true).Count, n => n == 2));
+		PanelManager.Back();
+
+		// One invitation accepted, the other declined.
+		list.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "s3").Click();
+		RunUntilShown<AcceptSystemMailControl>().AcceptClick();
+		Assert.Equal("r3", (string)RunUntilRequest("act.rac")["mkk"]);
+		RunUntilAnswered();
+		list.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "s2").Click();
+		RunUntilShown<AcceptSystemMailControl>().DeclineClick();
+		Assert.Equal("r2", (string)RunUntilRequest("act.rbc")["mkk"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
 	public void AddTwoContactsAndDeleteOne()
 	{
 		// A player's card's add-contact button, for two players, each with a comment.
@@ -374,6 +408,11 @@ public class SocialJobTests : JobTest
 	private static string Competition(int id, CompetitionsType type, string caption)
 	{
 		return string.Format(@"{{""eid"":{0},""ctp"":{2},""cst"":{3},""lgt"":1,""pts"":120,""tot"":2,""ft"":1700000000,""et"":4000000000,""cap"":[{{""l"":""en"",""t"":""{1}""}}]}}", id, caption, (int)type, (int)CompetitionStatus.Started);
+	}
+
+	private static string SystemMail(string key, long date, SystemMailType type, string body)
+	{
+		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""sys"":{{""stp"":{4},{5}}}}}", key, (int)MailGroup.System, (int)MailType.System, date, (int)type, body);
 	}
 
 	private static string Offers(string e, params string[] offers)
