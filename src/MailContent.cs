@@ -36,7 +36,7 @@ public abstract class MailContent : DynamicControl
         CreateList();
         if (_list != null)
         {
-            _list.MailSelected += ShowMail;
+            _list.MailSelected += MailSelectedHandler;
         }
         CreateDialog();
     }
@@ -45,7 +45,7 @@ public abstract class MailContent : DynamicControl
     {
         if (_list != null)
         {
-            _list.MailSelected -= ShowMail;
+            _list.MailSelected -= MailSelectedHandler;
         }
         base.Clean();
         _list = null;
@@ -77,6 +77,16 @@ public abstract class MailContent : DynamicControl
     protected void setFullBorderVisible(bool visible)
     {
         FullBorderVisible = visible;
+    }
+
+    /// <summary>
+    /// A mail chosen in the list is opened as the dialogs' prev and next open theirs: the list
+    /// marks it read on the server first.
+    /// </summary>
+    private void MailSelectedHandler(Data.MailData mail)
+    {
+        _list.UpdateItem(mail);
+        ShowMail(mail);
     }
 
     public void ShowMail(Data.MailData mail)

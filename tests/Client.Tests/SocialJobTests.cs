@@ -60,8 +60,10 @@ public class SocialJobTests : JobTest
 		Server.Send(Dialogs(Dialog("d1", 42, "Bjorn", 1700000000, 2)));
 		var item = RunUntil(() => list.GetChilds<PrivateMailListItem>(true).FirstOrDefault(), i => i != null);
 
-		// The row's tap opens the conversation, which asks for its last messages.
+		// The row's tap marks the conversation read and opens it, which asks for its last messages.
 		item.Click();
+
+		Assert.Equal("d1", (string)RunUntilRequest("act.mlr")["kks"][0]);
 
 		var load = RunUntilRequest("act.mld");
 		Assert.Equal("d1", (string)load["dkk"]);
@@ -121,6 +123,35 @@ public class SocialJobTests : JobTest
 		RunUntilShown<AcceptSystemMailControl>().DeclineClick();
 		Assert.Equal("r2", (string)RunUntilRequest("act.rbc")["mkk"]);
 		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void OpenBattleSpyAndMonsterReports()
+	{
+		Ngui.gui.BottomPanel.MailBtnClicked();
+		RunUntilShown<TabControl>().SetSelectedIndex(1, true);
+		var list = RunUntilShown<ReportMailList>();
+		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":" + (int)MailGroup.Reports + @",""c"":3,""ur"":3}]}");
+		Assert.Equal((int)MailGroup.Reports, (int)RunUntilRequest("act.mll")["grp"]);
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""mal.add"",""mls"":[" + BattleReport("b1", 1700000000, BattleMailType.Attacker) + "," + BattleReport("b2", 1700000100, BattleMailType.Spy) + "," + MonsterReport("m1", 1700000200) + "]}");
+		var items = RunUntil(() => list.GetChilds<ReportMailListItem>(true), l => l.Count == 3);
+
+		// A report's row opens it; the server sends it in full and its blocks show.
+		foreach (var key in new[] { "b1", "b2", "m1" })
+		{
+			items.Single(i => i.Mail.Key == key).Click();
+			RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
+			RunUntilAnswered();
+			Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
+			var dialog = RunUntilShown<ReportMailDialog>();
+			RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
+			if (key == "b1")
+				Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
+			if (key == "b2")
+				Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
+			PanelManager.Back();
+		}
 	}
 
 	[Fact]
@@ -413,6 +444,18 @@ public class SocialJobTests : JobTest
 	private static string SystemMail(string key, long date, SystemMailType type, string body)
 	{
 		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""sys"":{{""stp"":{4},{5}}}}}", key, (int)MailGroup.System, (int)MailType.System, date, (int)type, body);
+	}
+
+	private static string BattleReport(string key, long date, BattleMailType type)
+	{
+		var party = @"{{""usr"":{0},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[],""arm"":[],""set"":[]}},""unt"":[{{""uid"":1,""tot"":50,""lst"":5,""srv"":45}},{{""uid"":2,""tot"":20,""lst"":2,""srv"":18}}],""bns"":[],""prs"":[]}}";
+		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{6},""btl"":{{""tid"":{4},""res"":{5},""atk"":{7},""def"":{8},""rss"":{{}}}}}}",
+			key, (int)MailGroup.Reports, (int)MailType.Battle, date, (int)type, (int)BattleResultType.Win, UserJson(43, "Freya"), string.Format(party, UserJson(1, "Astrid")), string.Format(party, UserJson(43, "Freya")));
+	}
+
+	private static string MonsterReport(string key, long date)
+	{
+		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{4},""mns"":{{""dmg"":40,""mh"":100,""mns"":{{""mid"":1,""lv"":2,""mh"":100,""nam"":[{{""l"":""en"",""t"":""Troll""}}]}}}}}}", key, (int)MailGroup.Reports, (int)MailType.Monster, date, UserJson(1, "Astrid"));
 	}
 
 	private static string Offers(string e, params string[] offers)
