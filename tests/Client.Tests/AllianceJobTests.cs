@@ -113,8 +113,8 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("Iron Ravens", (string)create["n"]);
 		Assert.Equal("RVN", (string)create["t"]);
 		Assert.Equal("North", (string)create["d"]);
-		Assert.Equal(menu.Gerb, (string)create["g"]);
-		Assert.False(string.IsNullOrEmpty((string)create["g"]));
+		// The crest the form drew (the form draws another a second after it opens).
+		Assert.Matches(@"^\d+;\d+;\d+;0$", (string)create["g"]);
 		Assert.Equal(LanguageInitializer.currentLang, (string)create["l"]);
 	}
 
