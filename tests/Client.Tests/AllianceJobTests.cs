@@ -170,6 +170,35 @@ public class AllianceJobTests : JobTest
 	}
 
 	[Fact]
+	public void InviteAPlayer()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		FindAll<AllianceMenuBlockControl>(SelectTab<AllianceManagementTabControl>(panel, 2)).Single(b => b.Type == AlliancePanel.MenuListType.ENTRY_REQUESTS).Clicked();
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 61, "Sigrid") + "]}");
+		var rows = new List<AllianceRequestsControl>();
+		RunUntil(() => (rows = FindAll<AllianceRequestsControl>(PanelManager.Instance.ActivePanel)).Count == 1);
+
+		// An applicant's info opens the player's statistics (act.stt, usr.stt, in a kingdom the
+		// client knows), whose invite button asks and invites (act.aru).
+		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + @",""n"":""Northmark"",""x"":1,""y"":1}]}");
+		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count > 0);
+		rows[0].ShowInfoClick();
+		Assert.Equal(61, (int)RunUntilRequest("act.stt")["uid"]);
+		Server.Send(@"{""e"":""usr.stt"",""rtn"":[],""stt"":[" + string.Join(",", System.Enum.GetValues<Braredex.Vikings.Server.API.StatisticType>()
+			.Select(t => @"{""sid"":" + (int)t + @",""c"":1}")) + @"],""usr"":" + User(61, "Sigrid") + "}");
+		RunUntil(() => PanelManager.Instance.ActivePanel is EnemyPlayerPanel);
+		var stats = Find<EnemyPlayerStatsControl>(PanelManager.Instance.ActivePanel);
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[]}");
+		var invite = FindAll<CommonButton>(stats).Single(b => b.Text == Language.Common.InviteToClan);
+		RunUntil(() => invite.Visible);
+		invite.Click();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Assert.Equal(61, (int)RunUntilRequest("act.aru")["uid"]);
+	}
+
+	[Fact]
 	public void AnswerAnInvitation()
 	{
 		// Outside an alliance, the requests tab's inbox lists the invitations the user received.
