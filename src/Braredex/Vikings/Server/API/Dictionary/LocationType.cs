@@ -40,7 +40,9 @@ namespace Braredex.Vikings.Server.API.Dictionary
         LairMediumTier2 = 34,
         CityPhantom = 35,
         GoldMine = 36,
-        WorldWonder = 37,
+        // The kingdom's wonder: the map draws it and its dialogs read it as Wonder, the location
+        // tap and the wonder screen's reply look for it as WorldWonder.
+        WorldWonder = Wonder,
         AllianceCityWall = 38,
         MonsterAttack = 39,
         KingdomsWarLocation = 40,
