@@ -610,6 +610,48 @@ public class AllianceJobTests : JobTest
 	}
 
 
+	[Fact]
+	public void TheWonderItsDefendersAndDignities()
+	{
+		OpenAlliancePanel();
+		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		PanelManager.CloseAll();
+		// The server's word on the user's town and the kingdom, the world view as the bottom
+		// panel's city/world button opens it, and the kingdom's wonder, which Bjorn holds for the
+		// user's alliance.
+		Server.Send(@"[{""e"":""cty.cod"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""x"":100,""y"":300,""kid"":7},{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""}]}]");
+		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count == 1 && CoreBase.Game.User.CurrentCity.KingdomId == 7);
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
+		var bjorn = @"{""uid"":90,""fn"":""Bjorn"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""lcn"":{""x"":120,""y"":300,""kid"":7}}";
+		Server.Send(@"{""e"":""loc.upd"",""x"":250,""y"":250,""kid"":7,""lt"":" + (int)Braredex.Vikings.Server.API.Dictionary.LocationType.Wonder
+			+ @",""ws"":" + (int)Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Captured + @",""lvl"":1,""usr"":" + bjorn + "}");
+		RunUntil(() => CoreBase.Game.User.WorldLocations.Count > 0);
+
+		// The wonder's dialog asks for its state (act.wst); held by the alliance, its leader may
+		// give the holder a dignity: the dignities still free (act.dgu), one chosen, yes (act.sdg).
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(250, 250, 7));
+		Frames();
+		var dialog = Assert.IsType<WorldWonderLocationDialog>(PanelManager.Instance.ActivePanel);
+		Assert.Contains(Language.Locations_Dialog.UnderProtection, Find<WonderStatusControl>(dialog).Status);
+		Assert.Equal(7, (int)RunUntilRequest("act.wst")["kid"]);
+		Server.Send(@"{""e"":""wns.upd"",""sid"":" + (int)Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Captured + @",""sts"":600,""aid"":7}");
+		var buttons = Find<WorldEnemyUserButtonBlock>(dialog);
+		RunUntil(() => buttons.DignityVisible && buttons.DignityButtonEnabled);
+		buttons.DignityClick();
+		Frames();
+		var dignities = Assert.IsType<DignitySelectPanel>(PanelManager.Instance.ActivePanel);
+		RunUntilRequest("act.dgu");
+		Server.Send(@"{""e"":""dgu.add"",""dgn"":[{""did"":1}]}");
+		RunUntil(() => FindAll<DignityListItem>(dignities).Count == 1);
+		FindAll<DignityListItem>(dignities).Single().DetailsClick();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		var given = RunUntilRequest("act.sdg");
+		Assert.Equal(90, (int)given["uid"]);
+		Assert.Equal(1, (int)given["did"]);
+	}
+
 	/// <summary>An attack of the alliance that the user won, as the battle mail lists it.</summary>
 	private static string BattleMail(string key, long date)
 	{
