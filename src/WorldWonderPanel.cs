@@ -54,7 +54,7 @@ public class WorldWonderPanel : CaptionPanel
 
 		if (HasMilitaryTab)
 		{
-			tab = _tabs.AddTab(new EmbassyContent(_tabs), TabButtonIcons.Reinforcements);
+			tab = _tabs.AddTab(new EmbassyContent(_tabs, true), TabButtonIcons.Reinforcements);
 			tab.Text = Language.PlaceOfPower_Title_Dialog.Tab_Troops;
 		}
 
