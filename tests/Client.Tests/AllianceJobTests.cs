@@ -650,6 +650,21 @@ public class AllianceJobTests : JobTest
 		var given = RunUntilRequest("act.sdg");
 		Assert.Equal(90, (int)given["uid"]);
 		Assert.Equal(1, (int)given["did"]);
+		RunUntilAnswered();
+
+		// The wonder's screen, from its dialog's status: its troops tab lists the defenders the
+		// server sends (act.wdf, wnd.def).
+		PanelManager.CloseAll();
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(250, 250, 7));
+		Frames();
+		Find<WonderStatusControl>(Assert.IsType<WorldWonderLocationDialog>(PanelManager.Instance.ActivePanel)).EnterClick();
+		Frames();
+		var wonder = Assert.IsType<WorldWonderPanel>(PanelManager.Instance.ActivePanel);
+		var troops = SelectTab<EmbassyContent>(wonder, 1);
+		RunUntilRequest("act.wdf");
+		Server.Send(@"{""e"":""wnd.def"",""def"":[{""dkk"":""d1"",""usr"":" + bjorn + @",""unt"":[{""uid"":1,""c"":40}]},{""dkk"":""d2"",""usr"":" + User(CoreBase.Game.User.Id, "Astrid")
+			+ @",""unt"":[{""uid"":1,""c"":25}]}],""dfl"":{""unt"":[{""uid"":1,""c"":65}]}}");
+		RunUntil(() => FindAll<EmbassyClassListItem>(troops).Count == 2);
 	}
 
 	/// <summary>An attack of the alliance that the user won, as the battle mail lists it.</summary>
