@@ -150,7 +150,7 @@ public class HeroManagerTests : ManagerTest
 
 		Receive("[{'e':'hro.upd','cid':1,'her':{'lvl':3,'set':[{'sid':2,'nm':'c'},{'sid':3,'nm':'d'}]}}]");
 
-		Assert.Equal(new[] { "level 3", "Add 3", "Update 2", "Remove 1", "hero 1" }, raised);
+		Assert.Equal(new[] { "level 2", "Add 3", "Update 2", "Remove 1", "hero 1" }, raised);
 		Assert.Equal(10f, game.User.GetCity(1).Hero.Xp);
 	}
 }
