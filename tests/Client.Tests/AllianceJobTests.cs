@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Xunit;
 
@@ -64,7 +66,7 @@ public class AllianceJobTests : JobTest
 
 		// The requests tab's outbox lists the request; its cancel asks, and yes withdraws it.
 		var outbox = SelectTab<AllianceUserRequestsControl>(SelectTab<RequestsTabControl>(panel, 2), 1);
-		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[{""mkk"":""r7"",""tid"":" + (int)Braredex.Vikings.Server.API.MessageType.Outgoing
+		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[{""mkk"":""r7"",""tid"":" + (int)MessageType.Outgoing
 			+ @",""dt"":1700000000,""usr"":{""uid"":" + CoreBase.Game.User.Id + @"},""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""," + Leader + "}}]}");
 		RunUntil(() => Find<AllianceRequestItemControl>(outbox) != null);
 		var sent = Find<AllianceRequestItemControl>(outbox);
@@ -81,7 +83,7 @@ public class AllianceJobTests : JobTest
 	public void CreateAnAlliance()
 	{
 		// The account's 1000 gold covers the clan's cost (commons 6).
-		Assert.True(CoreBase.Game.User.Money >= CoreBase.Game.Dictionary.Commons[Braredex.Vikings.Server.API.Dictionary.CommonConstants.AllianceCost].Value);
+		Assert.True(CoreBase.Game.User.Money >= CoreBase.Game.Dictionary.Commons[CommonConstants.AllianceCost].Value);
 		var tab = Assert.IsType<CreateAllianceTabControl>(Find<TabControl>(OpenAlliancePanel()).GetTab(0));
 		var menu = Find<CreateAllianceMenuControl>(tab);
 		var confirm = Find<CreateAllianceConfirmBlock>(tab);
@@ -122,7 +124,7 @@ public class AllianceJobTests : JobTest
 	public void MyAllianceAndItsMembers()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		JoinAlliance(AllianceMemberRoleType.Member);
 		Assert.Equal("Iron Ravens", panel.Caption);
 
 		// The overview shows the alliance, its leader, its power and its members.
@@ -145,14 +147,14 @@ public class AllianceJobTests : JobTest
 	public void HandleApplications()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 		var management = SelectTab<AllianceManagementTabControl>(panel, 2);
 
 		// The management tab's applications entry lists the two applications the server holds.
 		FindAll<AllianceMenuBlockControl>(management).Single(b => b.Type == AlliancePanel.MenuListType.ENTRY_REQUESTS).Clicked();
 		RunUntilRequest("act.rba");
-		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 61, "Sigrid")
-			+ "," + Request("q2", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 62, "Ulf") + "]}");
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", MessageType.FriendshipRequest, 61, "Sigrid")
+			+ "," + Request("q2", MessageType.FriendshipRequest, 62, "Ulf") + "]}");
 		var applications = Assert.IsType<AllianceIncomingRequestsPanel>(PanelManager.Instance.ActivePanel);
 		RunUntil(() => FindAll<AllianceRequestsControl>(applications).Count == 2);
 		var rows = FindAll<AllianceRequestsControl>(applications);
@@ -167,35 +169,6 @@ public class AllianceJobTests : JobTest
 		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
 		Assert.Equal("q2", (string)RunUntilRequest("act.ard")["mkk"]);
 		RunUntilAnswered();
-	}
-
-	[Fact]
-	public void InviteAPlayer()
-	{
-		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
-		FindAll<AllianceMenuBlockControl>(SelectTab<AllianceManagementTabControl>(panel, 2)).Single(b => b.Type == AlliancePanel.MenuListType.ENTRY_REQUESTS).Clicked();
-		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 61, "Sigrid") + "]}");
-		var rows = new List<AllianceRequestsControl>();
-		RunUntil(() => (rows = FindAll<AllianceRequestsControl>(PanelManager.Instance.ActivePanel)).Count == 1);
-
-		// An applicant's info opens the player's statistics (act.stt, usr.stt, in a kingdom the
-		// client knows), whose invite button asks and invites (act.aru).
-		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + @",""n"":""Northmark"",""x"":1,""y"":1}]}");
-		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count > 0);
-		rows[0].ShowInfoClick();
-		Assert.Equal(61, (int)RunUntilRequest("act.stt")["uid"]);
-		Server.Send(@"{""e"":""usr.stt"",""rtn"":[],""stt"":[" + string.Join(",", System.Enum.GetValues<Braredex.Vikings.Server.API.StatisticType>()
-			.Select(t => @"{""sid"":" + (int)t + @",""c"":1}")) + @"],""usr"":" + User(61, "Sigrid") + "}");
-		RunUntil(() => PanelManager.Instance.ActivePanel is EnemyPlayerPanel);
-		var stats = Find<EnemyPlayerStatsControl>(PanelManager.Instance.ActivePanel);
-		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[]}");
-		var invite = FindAll<CommonButton>(stats).Single(b => b.Text == Language.Common.InviteToClan);
-		RunUntil(() => invite.Visible);
-		invite.Click();
-		Frames();
-		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
-		Assert.Equal(61, (int)RunUntilRequest("act.aru")["uid"]);
 	}
 
 	[Fact]
@@ -217,36 +190,47 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("i8", (string)RunUntilRequest("act.rac")["mkk"]);
 	}
 
-	private static string User(int id, string name)
+	[Fact]
+	public void InviteAPlayer()
 	{
-		return @"{""uid"":" + id + @",""fn"":""" + name + @""",""aln"":{""aid"":0},""lcn"":{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + "}}";
-	}
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+		FindAll<AllianceMenuBlockControl>(SelectTab<AllianceManagementTabControl>(panel, 2)).Single(b => b.Type == AlliancePanel.MenuListType.ENTRY_REQUESTS).Clicked();
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", MessageType.FriendshipRequest, 61, "Sigrid") + "]}");
+		var rows = new List<AllianceRequestsControl>();
+		RunUntil(() => (rows = FindAll<AllianceRequestsControl>(PanelManager.Instance.ActivePanel)).Count == 1);
 
-	/// <summary>A player's application to the user's alliance, as the server lists it.</summary>
-	private static string Request(string key, Braredex.Vikings.Server.API.MessageType type, int id, string name)
-	{
-		return @"{""mkk"":""" + key + @""",""tid"":" + (int)type + @",""dt"":1700000000,""usr"":" + User(id, name) + "}";
-	}
-
-	/// <summary>An alliance's invitation to the user; the newer alliance's is listed first.</summary>
-	private static string Invitation(string key, int alliance, string name)
-	{
-		return @"{""mkk"":""" + key + @""",""tid"":" + (int)Braredex.Vikings.Server.API.MessageType.Incoming + @",""dt"":" + (1700000000 + alliance)
-			+ @",""usr"":" + User(CoreBase.Game.User.Id, "Astrid") + @",""aln"":{""aid"":" + alliance + @",""n"":""" + name + @""",""t"":""RVN""," + Leader + "}}";
+		// An applicant's info opens the player's statistics (act.stt, usr.stt, in a kingdom the
+		// client knows), whose invite button asks and invites (act.aru).
+		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + @",""n"":""Northmark"",""x"":1,""y"":1}]}");
+		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count > 0);
+		rows[0].ShowInfoClick();
+		Assert.Equal(61, (int)RunUntilRequest("act.stt")["uid"]);
+		Server.Send(@"{""e"":""usr.stt"",""rtn"":[],""stt"":[" + string.Join(",", System.Enum.GetValues<StatisticType>()
+			.Select(t => @"{""sid"":" + (int)t + @",""c"":1}")) + @"],""usr"":" + User(61, "Sigrid") + "}");
+		RunUntil(() => PanelManager.Instance.ActivePanel is EnemyPlayerPanel);
+		var stats = Find<EnemyPlayerStatsControl>(PanelManager.Instance.ActivePanel);
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[]}");
+		var invite = FindAll<CommonButton>(stats).Single(b => b.Text == Language.Common.InviteToClan);
+		RunUntil(() => invite.Visible);
+		invite.Click();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Assert.Equal(61, (int)RunUntilRequest("act.aru")["uid"]);
 	}
 
 	[Fact]
 	public void ManageMembers()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 		Server.Send(@"{""e"":""mmb.add1"",""mmb"":[" + Member(62, "Sigrid", 5) + "]}");
 		RunUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 3);
 		var members = SelectTab<AllianceMembersTabControl>(panel, 1);
 
 		// A member's menu, its rank entry, a rank's tile and the change: for two members.
-		ChangeRank(members, "Bjorn", Braredex.Vikings.Server.API.AllianceMemberRoleType.Elder);
-		ChangeRank(members, "Sigrid", Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		ChangeRank(members, "Bjorn", AllianceMemberRoleType.Elder);
+		ChangeRank(members, "Sigrid", AllianceMemberRoleType.Member);
 		var ranks = Sent("act.ars").Select(r => (int)r["uid"] + ":" + (int)r["rid"]);
 		Assert.Equal(new[] { "90:3", "62:4" }, ranks);
 
@@ -274,7 +258,7 @@ public class AllianceJobTests : JobTest
 	public void EditTheAlliance()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 		var management = SelectTab<AllianceManagementTabControl>(panel, 2);
 
 		// Name and tag: a blank name is refused; a new name and tag are bought and applied.
@@ -305,7 +289,7 @@ public class AllianceJobTests : JobTest
 		AssertRefused(Language.Message.YouHaventMadeAnyChanges);
 		status.SwitchButtonClick(false);
 		status.SaveButtonClick();
-		Assert.Equal((int)Braredex.Vikings.Server.API.AllianceStatusType.Closed, (int)RunUntilRequest("act.acs")["sid"]);
+		Assert.Equal((int)AllianceStatusType.Closed, (int)RunUntilRequest("act.acs")["sid"]);
 		RunUntilAnswered();
 
 		// Crest: the editor's next icon, then save.
@@ -320,7 +304,7 @@ public class AllianceJobTests : JobTest
 	public void LeaveTheAlliance()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		JoinAlliance(AllianceMemberRoleType.Member);
 
 		// The overview's leave entry asks; yes leaves (act.alv), and the server's removal turns
 		// the screen back to the one of a player outside an alliance.
@@ -340,7 +324,7 @@ public class AllianceJobTests : JobTest
 	public void DisbandTheAlliance()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 		var leave = FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.LEAVE_ALLIANCE);
 
 		// A leader with a member must hand the leadership over first: no keeps the alliance.
@@ -371,7 +355,7 @@ public class AllianceJobTests : JobTest
 	public void WriteOnTheWallAndToAllMembers()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 		var overview = Find<TabControl>(panel).GetTab(0);
 
 		// The wall asks for its messages; its write button opens the form; an empty message is refused.
@@ -408,23 +392,11 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("All ships to the ford", (string)all["m"]);
 	}
 
-	/// <summary>The wall's write button, the text typed and sent.</summary>
-	private static AllianceWallWriteMessageDialogContent WriteOnTheWall(DynamicPanel wall, string text)
-	{
-		Find<AllianceWallInteractiveBlockControl>(wall).WriteMessageButtonClick();
-		Frames();
-		var write = Find<AllianceWallWriteMessageDialogContent>(Assert.IsType<AllianceWallWriteMessageDialog>(PanelManager.Instance.ActivePanel));
-		write.MessageInput = text;
-		write.SendButtonClick();
-		Frames();
-		return write;
-	}
-
 	[Fact]
 	public void ReadAndEditTheRules()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 
 		// Read: the overview's charter lists the rules the server sends.
 		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.CHARTER).Clicked();
@@ -469,20 +441,11 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(new object[] { "r2", "Raids", "Only at night" }, new object[] { (string)changed["id"], (string)changed["ttl"], (string)changed["txt"] });
 	}
 
-	/// <summary>The rules screen asks for the rules (act.arl); the server sends two, and more if given.</summary>
-	private List<AllianceRuleBlock> SendRules(DynamicPanel screen, string more = "")
-	{
-		RunUntilRequest("act.arl");
-		Server.Send(@"{""e"":""aln.arl"",""rls"":[{""id"":""r1"",""pos"":0,""ttl"":""Oaths"",""txt"":""Keep them""},{""id"":""r2"",""pos"":1,""ttl"":""Raids"",""txt"":""Share the loot""}" + more + "]}");
-		RunUntil(() => FindAll<AllianceRuleBlock>(screen).Count(r => r.Rule != null) == (more.Length == 0 ? 2 : 3));
-		return FindAll<AllianceRuleBlock>(screen).Where(r => r.Rule != null).ToList();
-	}
-
 	[Fact]
 	public void AskForHelpAndHelpOthers()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		JoinAlliance(AllianceMemberRoleType.Member);
 		// The farm's upgrade in the city's queue, as the server puts it there.
 		Server.Send(@"{""e"":""blq.add"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""blq"":[{""bid"":2,""bkk"":""farm"",""l"":2,""pid"":2,""ckk"":""c1"",""t"":600,""s"":600}]}");
 		RunUntil(() => CoreBase.Game.User.CurrentCity.BuildingsQueue.Count == 1);
@@ -525,17 +488,11 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(new[] { first == "h1" ? "h2" : "h1" }, Sent("act.hrh")[1]["k"].AsArray().Select(k => (string)k));
 	}
 
-	/// <summary>A member's request for help with a building, as the server lists it.</summary>
-	private static string HelpRequest(string key, int id, string name)
-	{
-		return @"{""k"":""" + key + @""",""ht"":0,""pk"":""p" + key + @""",""cid"":" + id + @",""bid"":2,""lvl"":3,""hc"":1,""mh"":5,""t"":600,""s"":600,""usr"":" + User(id, name) + "}";
-	}
-
 	[Fact]
 	public void OrderForTheAllianceStore()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		JoinAlliance(AllianceMemberRoleType.Member);
 		Server.Send(@"{""e"":""aln.vpn"",""vpn"":30}");
 		RunUntil(() => CoreBase.Game.User.ValourPoints == 30);
 		var overview = Find<TabControl>(panel).GetTab(0);
@@ -576,7 +533,7 @@ public class AllianceJobTests : JobTest
 	public void AllianceStatisticsAndBattleMail()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		JoinAlliance(AllianceMemberRoleType.Member);
 		var overview = Find<TabControl>(panel).GetTab(0);
 
 		// Statistics: asked for the alliance (act.ast), the wins and losses shown as sent.
@@ -609,12 +566,11 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("b1", shown.Key);
 	}
 
-
 	[Fact]
 	public void TheWonderItsDefendersAndDignities()
 	{
 		OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 		PanelManager.CloseAll();
 		// The server's word on the user's town and the kingdom, the world view as the bottom
 		// panel's city/world button opens it, and the kingdom's wonder, which Bjorn holds for the
@@ -624,8 +580,8 @@ public class AllianceJobTests : JobTest
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
 		var bjorn = @"{""uid"":90,""fn"":""Bjorn"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""lcn"":{""x"":120,""y"":300,""kid"":7}}";
-		Server.Send(@"{""e"":""loc.upd"",""x"":250,""y"":250,""kid"":7,""lt"":" + (int)Braredex.Vikings.Server.API.Dictionary.LocationType.Wonder
-			+ @",""ws"":" + (int)Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Captured + @",""lvl"":1,""usr"":" + bjorn + "}");
+		Server.Send(@"{""e"":""loc.upd"",""x"":250,""y"":250,""kid"":7,""lt"":" + (int)LocationType.Wonder
+			+ @",""ws"":" + (int)WonderLocationState.Captured + @",""lvl"":1,""usr"":" + bjorn + "}");
 		RunUntil(() => CoreBase.Game.User.WorldLocations.Count > 0);
 
 		// The wonder's dialog asks for its state (act.wst); held by the alliance, its leader may
@@ -635,7 +591,7 @@ public class AllianceJobTests : JobTest
 		var dialog = Assert.IsType<WorldWonderLocationDialog>(PanelManager.Instance.ActivePanel);
 		Assert.Contains(Language.Locations_Dialog.UnderProtection, Find<WonderStatusControl>(dialog).Status);
 		Assert.Equal(7, (int)RunUntilRequest("act.wst")["kid"]);
-		Server.Send(@"{""e"":""wns.upd"",""sid"":" + (int)Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Captured + @",""sts"":600,""aid"":7}");
+		Server.Send(@"{""e"":""wns.upd"",""sid"":" + (int)WonderLocationState.Captured + @",""sts"":600,""aid"":7}");
 		var buttons = Find<WorldEnemyUserButtonBlock>(dialog);
 		RunUntil(() => buttons.DignityVisible && buttons.DignityButtonEnabled);
 		buttons.DignityClick();
@@ -667,13 +623,59 @@ public class AllianceJobTests : JobTest
 		RunUntil(() => FindAll<EmbassyClassListItem>(troops).Count == 2);
 	}
 
+	/// <summary>A player outside an alliance with a town in the user's kingdom, as the server describes one.</summary>
+	private static string User(int id, string name)
+	{
+		return @"{""uid"":" + id + @",""fn"":""" + name + @""",""aln"":{""aid"":0},""lcn"":{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + "}}";
+	}
+
+	/// <summary>A player's application to the user's alliance, as the server lists it.</summary>
+	private static string Request(string key, MessageType type, int id, string name)
+	{
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)type + @",""dt"":1700000000,""usr"":" + User(id, name) + "}";
+	}
+
+	/// <summary>An alliance's invitation to the user; the newer alliance's is listed first.</summary>
+	private static string Invitation(string key, int alliance, string name)
+	{
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)MessageType.Incoming + @",""dt"":" + (1700000000 + alliance)
+			+ @",""usr"":" + User(CoreBase.Game.User.Id, "Astrid") + @",""aln"":{""aid"":" + alliance + @",""n"":""" + name + @""",""t"":""RVN""," + Leader + "}}";
+	}
+
+	/// <summary>The wall's write button, the text typed and sent.</summary>
+	private static AllianceWallWriteMessageDialogContent WriteOnTheWall(DynamicPanel wall, string text)
+	{
+		Find<AllianceWallInteractiveBlockControl>(wall).WriteMessageButtonClick();
+		Frames();
+		var write = Find<AllianceWallWriteMessageDialogContent>(Assert.IsType<AllianceWallWriteMessageDialog>(PanelManager.Instance.ActivePanel));
+		write.MessageInput = text;
+		write.SendButtonClick();
+		Frames();
+		return write;
+	}
+
+	/// <summary>The rules screen asks for the rules (act.arl); the server sends two, and more if given.</summary>
+	private List<AllianceRuleBlock> SendRules(DynamicPanel screen, string more = "")
+	{
+		RunUntilRequest("act.arl");
+		Server.Send(@"{""e"":""aln.arl"",""rls"":[{""id"":""r1"",""pos"":0,""ttl"":""Oaths"",""txt"":""Keep them""},{""id"":""r2"",""pos"":1,""ttl"":""Raids"",""txt"":""Share the loot""}" + more + "]}");
+		RunUntil(() => FindAll<AllianceRuleBlock>(screen).Count(r => r.Rule != null) == (more.Length == 0 ? 2 : 3));
+		return FindAll<AllianceRuleBlock>(screen).Where(r => r.Rule != null).ToList();
+	}
+
+	/// <summary>A member's request for help with a building, as the server lists it.</summary>
+	private static string HelpRequest(string key, int id, string name)
+	{
+		return @"{""k"":""" + key + @""",""ht"":0,""pk"":""p" + key + @""",""cid"":" + id + @",""bid"":2,""lvl"":3,""hc"":1,""mh"":5,""t"":600,""s"":600,""usr"":" + User(id, name) + "}";
+	}
+
 	/// <summary>An attack of the alliance that the user won, as the battle mail lists it.</summary>
 	private static string BattleMail(string key, long date)
 	{
 		var party = @"{""usr"":{0},""her"":{""nm"":""Hero"",""lvl"":3,""skl"":[],""arm"":[],""set"":[]},""unt"":[{""uid"":1,""tot"":50,""lst"":5,""srv"":45}],""bns"":[],""prs"":[]}";
-		return @"{""mkk"":""" + key + @""",""tid"":" + (int)Braredex.Vikings.Server.API.MailType.Battle + @",""dt"":" + date
-			+ @",""aty"":" + (int)Braredex.Vikings.Server.API.MessageType.AllianceBattleAttack + @",""usr"":" + User(61, "Sigrid")
-			+ @",""btl"":{""tid"":0,""res"":" + (int)Braredex.Vikings.Server.API.BattleResultType.Win + @",""atk"":" + party.Replace("{0}", User(CoreBase.Game.User.Id, "Astrid"))
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)MailType.Battle + @",""dt"":" + date
+			+ @",""aty"":" + (int)MessageType.AllianceBattleAttack + @",""usr"":" + User(61, "Sigrid")
+			+ @",""btl"":{""tid"":0,""res"":" + (int)BattleResultType.Win + @",""atk"":" + party.Replace("{0}", User(CoreBase.Game.User.Id, "Astrid"))
 			+ @",""def"":" + party.Replace("{0}", User(61, "Sigrid")) + @",""rss"":{}}}";
 	}
 
@@ -712,7 +714,7 @@ public class AllianceJobTests : JobTest
 		return Find<AlliancePlayerMenuDialogContent>(Assert.IsType<AlliancePlayerMenuDialog>(PanelManager.Instance.ActivePanel));
 	}
 
-	private void ChangeRank(DynamicControl members, string name, Braredex.Vikings.Server.API.AllianceMemberRoleType rank)
+	private void ChangeRank(DynamicControl members, string name, AllianceMemberRoleType rank)
 	{
 		OpenMemberMenu(members, name).RangControlClick();
 		Frames();
@@ -729,12 +731,12 @@ public class AllianceJobTests : JobTest
 	/// What the server sends when the user is in an alliance: the alliance (the user's rank in
 	/// it), then its two members, the user and Bjorn, its leader unless the user leads.
 	/// </summary>
-	private void JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType role)
+	private void JoinAlliance(AllianceMemberRoleType role)
 	{
 		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""d"":""North"",""pwr"":1500,""mc"":2,""mm"":50,""rid"":"
-			+ (int)role + "," + (role == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader ? @"""ldr"":" + User(CoreBase.Game.User.Id, "Astrid") : Leader) + "}}");
+			+ (int)role + "," + (role == AllianceMemberRoleType.Leader ? @"""ldr"":" + User(CoreBase.Game.User.Id, "Astrid") : Leader) + "}}");
 		RunUntil(() => CoreBase.Game.User.Alliance != null);
-		Server.Send(@"{""e"":""mmb.add"",""mmb"":[" + Member(90, "Bjorn", role == Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader ? 4 : 1) + "," + Member(CoreBase.Game.User.Id, "Astrid", (int)role) + "]}");
+		Server.Send(@"{""e"":""mmb.add"",""mmb"":[" + Member(90, "Bjorn", role == AllianceMemberRoleType.Leader ? 4 : 1) + "," + Member(CoreBase.Game.User.Id, "Astrid", (int)role) + "]}");
 		RunUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 2);
 		Frames();
 	}
