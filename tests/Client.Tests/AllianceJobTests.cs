@@ -42,10 +42,10 @@ public class AllianceJobTests : JobTest
 		var containers = FindAll<AllianceSearchItemControlContainer>(list);
 		containers.ForEach(c => c.Enable());
 		var rows = FindAll<AllianceSearchItemControl>(list);
-		Assert.Equal(new[] { 8, 7 }, rows.Select(r => AllianceOf(r).Id));
+		Assert.Equal(new[] { "[RSH] Raven Shore", "[RVN] Iron Ravens" }, rows.Select(r => r.Name));
 
 		// A row's info asks for the alliance and opens it.
-		var row = rows.Single(r => AllianceOf(r).Id == 7);
+		var row = rows[1];
 		row.InfoBtnClick();
 		Assert.Equal(7, (int)RunUntilRequest("act.ain")["aid"]);
 		Server.Send(@"{""e"":""aln.inf"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":12,""mm"":50,""sid"":1," + Leader + "}}");
@@ -768,12 +768,6 @@ public class AllianceJobTests : JobTest
 		tabs.GetTabButton(index).Click();
 		Frames();
 		return Assert.IsAssignableFrom<T>(tabs.GetTab(index));
-	}
-
-	private static Data.AllianceData AllianceOf(AllianceSearchItemControl row)
-	{
-		return (Data.AllianceData)typeof(AllianceSearchItemControl).GetField("_allianceData",
-			System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(row);
 	}
 
 	private int Count(string e)
