@@ -396,4 +396,39 @@ public class SessionJobTests : JobTest
 		RunUntil(() => !(PanelManager.Instance.ActivePanel is LetGetAcquaintedDialog), "the dialog closed");
 		Assert.Equal("Bjorn Iron", CoreBase.Game.User.Name);
 	}
+
+	[Fact]
+	public void ChangeTheNameAndTheAvatarFromTheProfile()
+	{
+		var profile = OpenProfile("[]");
+		profile.ClickChangeName();
+		var rename = Child<ChangePlayerNameBlock>(Opened<ChangePlayerNamePanel>());
+
+		// The name as it stands is no change.
+		Assert.Equal("Astrid", rename.PlayerNameInput);
+		rename.BuyAndUse();
+		var alert = Opened<AlertDialog>();
+		Assert.Equal((string)Language.Message.YouHaventMadeAnyChangesToNameOfPlayer, alert.Alert.Text);
+		alert.Alert.NoAction();
+		Opened<ChangePlayerNamePanel>();
+
+		rename.PlayerNameInput = " Ivar   Bold ";
+		rename.BuyAndUse();
+		var renamed = RunUntilRequest("act.unm");
+		Assert.Equal("Ivar Bold", (string)renamed["fn"]);
+		Assert.Equal(1, (int)renamed["m"]);
+		RunUntilAnswered();
+		RunUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel, "back at the profile");
+
+		profile.ClickChangeAvatar();
+		// The avatar panel and its block are of types the client keeps internal.
+		RunUntil(() => PanelManager.Instance.ActivePanel.GetType().Name == "ChangePlayerAvatarPanel", "the avatar panel");
+		var avatars = PanelManager.Instance.ActivePanel;
+		avatars.GetChilds<Veltelix.PlayerAvatarItem>(true).Single(a => a.Id == 5).Click();
+		Tap(avatars.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "ChangePlayerAvatarBlock"), "BuyAndUse");
+		var avatar = RunUntilRequest("act.uph");
+		Assert.Equal("GUI/Avatars/avatar_5", (string)avatar["ph"]);
+		Assert.Equal(1, (int)avatar["m"]);
+		RunUntilAnswered();
+	}
 }
