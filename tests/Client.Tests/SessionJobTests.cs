@@ -431,4 +431,48 @@ public class SessionJobTests : JobTest
 		Assert.Equal(1, (int)avatar["m"]);
 		RunUntilAnswered();
 	}
+
+	[Fact]
+	public void TheMainMenuOpensEachItemsScreen()
+	{
+		var screens = new[]
+		{
+			typeof(HelpPanel), typeof(HelpPanel), typeof(NewsPanel), typeof(SettingsPanel), typeof(BuildingPanel), typeof(RatingsPanel),
+			typeof(BuildingPanel), typeof(BuildingPanel), typeof(BuildingPanel), typeof(BuildingPanel), typeof(BlackListPanel),
+			typeof(BookmarksPanel), typeof(BuildingPanel), typeof(TasksPanel), typeof(AboutGamePanel), typeof(BuildingPanel),
+			typeof(GoogleSignInPanel), typeof(Social.SocialPanel)
+		};
+		var buildings = new System.Collections.Generic.Dictionary<int, DictionaryInfo.BuildingType>
+		{
+			{ 4, DictionaryInfo.BuildingType.Castle }, { 6, DictionaryInfo.BuildingType.CommandCenter },
+			{ 7, DictionaryInfo.BuildingType.Academy }, { 8, DictionaryInfo.BuildingType.Forge },
+			{ 9, DictionaryInfo.BuildingType.PalaceWarrior }, { 12, DictionaryInfo.BuildingType.Watchtower },
+			{ 15, DictionaryInfo.BuildingType.Jewelry }
+		};
+		var exceptions = new System.Collections.Generic.List<string>();
+		Action<LogType, string> logged = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
+		Debug.MessageLogged += logged;
+		try
+		{
+			Ngui.gui.BottomPanel.MoreBtnClicked();
+			Assert.Equal(18, Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true).Count);
+			for (int i = 0; i < screens.Length; i++)
+			{
+				PanelManager.CloseAll();
+				var item = MenuItem(i);
+				Assert.NotNull(item.Label);
+
+				item.ClickHandler();
+
+				RunUntil(() => screens[i].IsInstanceOfType(PanelManager.Instance.ActivePanel), item.Label + " opens " + screens[i].Name);
+				if (buildings.ContainsKey(i))
+					Assert.Equal(buildings[i], ((BuildingPanel)PanelManager.Instance.ActivePanel).GetBuildingType());
+			}
+		}
+		finally
+		{
+			Debug.MessageLogged -= logged;
+		}
+		Assert.Empty(exceptions);
+	}
 }
