@@ -45,6 +45,7 @@ public static class MainScene
         var guiCamera = new GameObject("NGUICamera");
         guiCamera.tag = "NGUICamera";
         guiCamera.AddComponent<Camera>();
+        guiCamera.AddComponent<UICamera>();
 
         // The NGUI root with the panels. PanelManager wakes first: the load screen that Ngui's Ui
         // shows at once subscribes to it; Ngui binds its root context in Awake.
@@ -85,7 +86,18 @@ public static class MainScene
         var world = View<KingdomView_v2>(views, "KingdomView");
         world.MarchesContainer = Child(world.gameObject, "Marches");
         switcher.WorldView = world;
-        switcher.KingdomsView = View<KingdomsView>(views, "KingdomsView");
+        var kingdoms = View<KingdomsView>(views, "KingdomsView");
+        // The kingdoms list's prefabs and its 13 back sprites, which the scene sets: blanks, the
+        // prefabs kept under an inactive holder as prefabs don't wake; the marker with its texture.
+        var prefabs = Child(views, "KingdomsPrefabs");
+        prefabs.SetActive(false);
+        kingdoms.KingdomsBackPrefab = Child(prefabs, "KingdomsBack");
+        kingdoms.KingdomsBackPrefab.AddComponent<SpriteRenderer>();
+        kingdoms.KingdomsInfoPrefab = Child(prefabs, "KingdomsInfo");
+        kingdoms.KingdomsInfoPrefab.AddComponent<KingdomsInfoView>().Texture = Child(kingdoms.KingdomsInfoPrefab, "Texture").AddComponent<MeshRenderer>();
+        for (int i = 0; i < 13; i++)
+            kingdoms.BackSprites.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
+        switcher.KingdomsView = kingdoms;
         views.SetActive(true);
 
         var core = new GameObject("Core");
