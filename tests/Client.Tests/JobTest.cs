@@ -44,6 +44,9 @@ public abstract class JobTest : IDisposable
 		// A request left waiting would hold the next test's login back, as Game.CleanupData knows.
 		if (CoreBase.Server != null)
 			CoreBase.Server.Game.Cleanup();
+		// The next start's first loads would find this start's file list and start bundles its
+		// cache doesn't hold; a process starts with none.
+		Bundles.Files = null;
 		EngineHost.Reset();
 		Server.Stop();
 		Debug.WriteToConsole = true;
