@@ -475,4 +475,38 @@ public class SessionJobTests : JobTest
 		}
 		Assert.Empty(exceptions);
 	}
+
+	private static void RunUntilView(GUILocationType view)
+	{
+		RunUntil(() => ViewSwitcher.Instance.CurrentViewType == view && !ViewSwitcher.Instance.IsSwitching, "switched to " + view);
+	}
+
+	[Fact]
+	public void SwitchFromTheCityToTheKingdomMapTheKingdomsListAndBack()
+	{
+		// The kingdoms the server lists: the player's own and a neighbour, each with its wonder.
+		int own = CoreBase.Game.User.CurrentCity.KingdomId;
+		string kingdoms = @"{ ""e"": ""knd.lst"", ""knd"": [ { ""kid"": " + own + @", ""x"": 0, ""y"": 0, ""n"": ""North"", ""wid"": 1, ""cts"": 10 },
+			{ ""kid"": " + (own + 1) + @", ""x"": 1, ""y"": 0, ""n"": ""South"", ""wid"": 2, ""cts"": 5 } ] }";
+		Server.Send(kingdoms);
+		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count == 2, "the kingdoms");
+
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntilView(GUILocationType.World);
+		Assert.Same(ViewSwitcher.Instance.WorldView, ViewSwitcher.Instance.CurrentView);
+
+		// The map button asks for the kingdoms again and shows their list.
+		Ngui.gui.MapButton.Click();
+		RunUntilRequest("act.knd");
+		RunUntilAnswered();
+		Server.Send(kingdoms);
+		RunUntilView(GUILocationType.Kingdoms);
+		Assert.Same(ViewSwitcher.Instance.KingdomsView, ViewSwitcher.Instance.CurrentView);
+		Assert.False(CoreBase.Game.KingdomManager.IsKingdomListExpired);
+		Assert.Equal("South", CoreBase.Game.KingdomManager.KingdomsById[own + 1].Name);
+
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntilView(GUILocationType.City);
+		Assert.Same(ViewSwitcher.Instance.CityView, ViewSwitcher.Instance.CurrentView);
+	}
 }
