@@ -509,4 +509,28 @@ public class SessionJobTests : JobTest
 		RunUntilView(GUILocationType.City);
 		Assert.Same(ViewSwitcher.Instance.CityView, ViewSwitcher.Instance.CurrentView);
 	}
+
+	[Fact]
+	public void ANewAccountStartsTheTutorialAtItsFirstStage()
+	{
+		// The city view reports its city loaded, which starts the tutorial: the city's own map
+		// config isn't shipped, so the test makes the report the view makes once its buildings load.
+		Assert.False(TutorialManager.Instance.IsTutorialActive);
+		typeof(CityView_v2).GetMethod("FireCityLoaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(CityView_v2.Instance, null);
+
+		// No quest is done: the first stage, building a farm, greets the player.
+		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
+		Assert.True(TutorialManager.Instance.IsTutorialActive);
+		Assert.False(TutorialManager.Instance.ForceTutorialFinished);
+		var blocker = Ngui.gui.InputBlockerPanel;
+		Assert.True(blocker.TutorialDialogVisible);
+		Assert.NotNull((string)Language.Tutorial.N1_1Greeting);
+		RunUntil(() => blocker.DescriptionText == Language.Tutorial.N1_1Greeting, "the greeting written out");
+
+		blocker.DialogContinueClick();
+
+		Assert.True(blocker.TutorialDialogVisible);
+		RunUntil(() => blocker.DescriptionText == Language.Tutorial.N2_1BuildFarm, "the farm's task written out");
+	}
 }
