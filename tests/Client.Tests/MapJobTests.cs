@@ -121,6 +121,37 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void SendAnAttack()
+	{
+		OpenTheMap();
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().LeftClick();
+		var send = Find<WorldSendBlock>();
+
+		// Nothing chosen is refused.
+		send.SendClick();
+		Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, Find<AlertDialog>().Alert.Text);
+		Find<AlertContentElements>().YesClick();
+
+		// The attack's rows (its warriors), twenty chosen, sent with the hero.
+		Find<WorldSendUnitItem>().SelectUnits(20);
+		send.SendClick();
+
+		var request = RunUntilRequest("act.mra");
+		Assert.Equal((int)MarchType.Attack, (int)request["mid"]);
+		Assert.Equal(120, (int)request["x"]);
+		Assert.Equal("[{\"uid\":1,\"c\":20}]", request["unt"].ToJsonString());
+		Assert.Equal("true", (string)request["h"]);
+		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+		Assert.Empty(_errors);
+
+		// The march the server queues is the city's (the map draws it from the march prefab,
+		// whose parts are art that isn't shipped).
+		Send("{'e':'mrq.add','cid':1,'mrq':[{'mkk':'m1','mid':3,'did':1,'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':20}]}]}",
+			() => CoreBase.Game.User.CurrentCity.March.ContainsKey("m1"));
+	}
+
 	/// <summary>
 	/// The server's word on where the player's town stands and which kingdoms there are, then the
 	/// world view as BottomPanel's city/world button opens it.
@@ -136,7 +167,7 @@ public class MapJobTests : JobTest
 	/// <summary>The control of type T on the open panel.</summary>
 	private static T Find<T>() where T : DynamicControl
 	{
-		EngineHost.RunFrame();
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
 		var panel = PanelManager.Instance.ActivePanel;
 		return panel as T ?? panel.GetChilds<T>(true).First();
 	}
@@ -145,7 +176,7 @@ public class MapJobTests : JobTest
 	private static WorldLocationDialog TapLocation(int x, int y)
 	{
 		CoreBase.Game.KingdomManager.LocationClicked(new Point(x, y, Kingdom));
-		return Assert.IsType<WorldLocationDialog>(PanelManager.Instance.ActivePanel);
+		return Find<WorldLocationDialog>();
 	}
 
 	/// <summary>The server sends json (single quotes for double); frames run until shown holds.</summary>
