@@ -12,7 +12,9 @@ public partial class PanelManager
 	public static void ShowWorldLocationDialog(Data.WorldLocationData location, Point point)
 	{
 		var data = CityData(CoreBase.Game.User.CurrentCityId);
-		data.WorldLocation = location;
+		// PanelData's setter reads the location's point: an empty place leaves it unset.
+		if (location != null)
+			data.WorldLocation = location;
 		data.WorldLocationPoint = point;
 		Open<WorldLocationDialog>(data);
 	}
@@ -20,7 +22,8 @@ public partial class PanelManager
 	public static void ShowWorldLocationEditBookmarkDialog(Data.WorldLocationData location, bool isEdit, Point point = null)
 	{
 		var data = CityData(CoreBase.Game.User.CurrentCityId);
-		data.WorldLocation = location;
+		if (location != null)
+			data.WorldLocation = location;
 		data.WorldLocationPoint = point ?? (location != null ? location.Point : null);
 		data.Set("BookmarkEdit", isEdit);
 		Open<WorldLocationEditBookmarkDialog>(data);
@@ -45,7 +48,9 @@ public partial class PanelManager
 	public static void ShowWorldWonderPanel(Data.WorldLocationData location, int kingdomId, bool showDignityTab = false)
 	{
 		var data = CityData(CoreBase.Game.User.CurrentCityId);
-		data.WorldLocation = location;
+		// Without a location the panel asks for the kingdom's wonder itself.
+		if (location != null)
+			data.WorldLocation = location;
 		data.Set("kingdomId", kingdomId);
 		data.Set("showDignityTab", showDignityTab);
 		Open<WorldWonderPanel>(data);

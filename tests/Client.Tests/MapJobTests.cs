@@ -152,6 +152,24 @@ public class MapJobTests : JobTest
 			() => CoreBase.Game.User.CurrentCity.March.ContainsKey("m1"));
 	}
 
+	[Fact]
+	public void AskForTheKingdomsWonderFromATitledTown()
+	{
+		OpenTheMap();
+		Send(Town(Bjorn, 120).Replace("'lvl':8", "'lvl':8,'dgn':1,'dgt':3600"), () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// The town dialog's title icon asks for the place of power at the kingdom's centre.
+		TapLocation(120, 340).GetChilds<WorldUserInfoBlock>(true).Single().DignityClick();
+
+		var request = RunUntilRequest("act.knl");
+		Assert.Equal(Kingdom, (int)request["kid"]);
+		Assert.Equal(new[] { 256, 257, 512, 513 }, new[] { "x1", "x2", "y1", "y2" }.Select(k => (int)request[k]));
+		Send("{'e':'knl.upd','kid':7,'x1':256,'x2':257,'y1':512,'y2':513,'cs':[{'x':256,'y':512,'kid':7,'lt':37,'lvl':1}]}",
+			() => PanelManager.Instance.ActivePanel is WorldWonderPanel && Find<WonderDignityContent>() != null);
+		Assert.Equal(new Point(256, 512, Kingdom), PanelManager.Instance.ActivePanel.Data.WorldLocation.Point);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>
 	/// The server's word on where the player's town stands and which kingdoms there are, then the
 	/// world view as BottomPanel's city/world button opens it.
@@ -169,7 +187,7 @@ public class MapJobTests : JobTest
 	{
 		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
 		var panel = PanelManager.Instance.ActivePanel;
-		return panel as T ?? panel.GetChilds<T>(true).First();
+		return panel as T ?? panel.GetChilds<T>(true).FirstOrDefault();
 	}
 
 	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>

@@ -324,26 +324,6 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void SwitchToTheKingdomMapAndRequestALocation()
-	{
-		// BottomPanel's city/world button.
-		CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
-		for (int i = 0; i < 10; i++)
-			UnityEngine.EngineHost.RunFrame();
-		Assert.Equal(GUILocationType.World, ViewSwitcher.Instance.CurrentViewType);
-		Assert.Same(ViewSwitcher.Instance.WorldView, ViewSwitcher.Instance.CurrentView);
-
-		CoreBase.Game.KingdomManager.GetLocationData(120, 340);
-
-		var request = RunUntilRequest("act.knl");
-		Assert.Equal(CoreBase.Game.User.CurrentCity.Point.Z, (int)request["kid"]);
-		Assert.Equal(120, (int)request["x1"]);
-		Assert.Equal(121, (int)request["x2"]);
-		Assert.Equal(341, (int)request["y2"]);
-		RunUntilAnswered();
-	}
-
-	[Fact]
 	public void BrowseCompetitionsAndOpenOnesInfoAndRatings()
 	{
 		Server.Send(@"{""e"":""evn.add"",""evn"":[" + Competition(5, CompetitionsType.Alliances, "Builders") + "," + Competition(6, CompetitionsType.Users, "Hunters") + "]}");
