@@ -148,7 +148,7 @@ public class MapJobTests : JobTest
 
 		// The march the server queues is the city's (the map draws it from the march prefab,
 		// whose parts are art that isn't shipped).
-		Send("{'e':'mrq.add','cid':1,'mrq':[{'mkk':'m1','mid':3,'did':1,'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':20}]}]}",
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "]}",
 			() => CoreBase.Game.User.CurrentCity.March.ContainsKey("m1"));
 	}
 
@@ -168,6 +168,50 @@ public class MapJobTests : JobTest
 			() => PanelManager.Instance.ActivePanel is WorldWonderPanel && Find<WonderDignityContent>() != null);
 		Assert.Equal(new Point(256, 512, Kingdom), PanelManager.Instance.ActivePanel.Data.WorldLocation.Point);
 		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void RecallCancelAndSpeedUpOwnMarches()
+	{
+		// Two marches out, seen from the city (the world view draws marches from the march
+		// prefab, whose parts are art that isn't shipped), a return item and a speed-up held.
+		Send("[{'e':'itm.add','itm':[{'iid':92,'c':1},{'iid':53,'c':1}]},{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "," + March("m2", 10) + "]}]",
+			() => CoreBase.Game.User.CurrentCity.March.Count == 2);
+
+		// The HUD's march button opens the command centre's marches; a row's cancel opens the
+		// recall and cancel choices.
+		Ngui.gui.UserMarchButton.Click();
+		var rows = Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true);
+		Assert.Equal(2, rows.Count);
+		rows[0].CancelClick();
+		Find<MarchCancelReturnBlock>().Click();
+		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
+		RunUntilAnswered();
+
+		rows[1].CancelClick();
+		Find<MarchCancelCancelBlock>().Use();
+		var cancel = RunUntilRequest("act.mrc");
+		Assert.Equal("m2", (string)cancel["mkk"]);
+		Assert.Equal("false", (string)cancel["m"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// The row's speed-up with the held item.
+		Ngui.gui.UserMarchButton.Click();
+		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true)[1].SpeedupClick();
+		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
+		var speedup = RunUntilRequest("act.mrs");
+		Assert.Equal("m2", (string)speedup["mkk"]);
+		Assert.Equal(53, (int)speedup["iid"]);
+		RunUntilAnswered();
+		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1);
+		Assert.Empty(_errors);
+	}
+
+	/// <summary>An attack march of the city on Bjorn's town, with that many spearmen.</summary>
+	private static string March(string key, int spearmen)
+	{
+		return "{'mkk':'" + key + "','mid':3,'did':11,'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':" + spearmen + "}]}";
 	}
 
 	/// <summary>
