@@ -208,6 +208,41 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void SendResourcesToAnAlly()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		Send(Town(Bjorn, 120), () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// An ally's town: the right button asks for the alliance's members, and the member's
+		// caravan panel opens on their answer.
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().RightClick();
+		Assert.Equal(5, (int)RunUntilRequest("act.ain")["aid"]);
+		Send("{'e':'aln.inf','aln':{'aid':5,'n':'Ravens','mmb':[{'rid':1,'usr':" + Bjorn + "}]}}", () => PanelManager.Instance.ActivePanel is SendResourcesPanel);
+		var caravan = Find<SendResourcesPanel>();
+		Assert.Equal("Bjorn", caravan.RecipientName);
+
+		// Nothing chosen sends nothing; wood and food are sent.
+		caravan.SendClick();
+		Assert.Same(caravan, PanelManager.Instance.ActivePanel);
+		caravan.WoodProperty.SetValue(1000);
+		caravan.FoodProperty.SetValue(250);
+		caravan.SendClick();
+
+		var request = RunUntilRequest("act.msa");
+		Assert.Equal(new[] { 120, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("[{\"rid\":1,\"v\":1000},{\"rid\":4,\"v\":250}]", request["rss"].ToJsonString());
+		Assert.Single(Server.Requests.ToArray(), r => (string)r["e"] == "act.msa");
+		Assert.Empty(_errors);
+	}
+
+	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
+	private void JoinBjornsAlliance()
+	{
+		Send("{'e':'aln.add','aln':{'aid':5,'n':'Ravens','t':'RVN','mc':2,'mm':50,'rid':4,'ldr':" + Bjorn + "}}", () => CoreBase.Game.User.Alliance != null);
+	}
+
 	/// <summary>An attack march of the city on Bjorn's town, with that many spearmen.</summary>
 	private static string March(string key, int spearmen)
 	{
