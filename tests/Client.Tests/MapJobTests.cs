@@ -237,6 +237,48 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void ReinforceAnAllyAndSendReinforcementsBack()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// An ally's town: the left button sends reinforcements, of every kind the city has.
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().LeftClick();
+		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
+		rows[0].SelectUnits(10);
+		rows[1].SelectUnits(5);
+		Find<WorldSendBlock>().SendClick();
+		var request = RunUntilRequest("act.mra");
+		Assert.Equal((int)MarchType.Reinforcement, (int)request["mid"]);
+		Assert.Equal("[{\"uid\":1,\"c\":10},{\"uid\":2,\"c\":5}]", request["unt"].ToJsonString());
+		PanelManager.CloseAll();
+
+		// The server: the troops stand in Bjorn's town, and Sven's stand in the user's.
+		Send("[{'e':'rnf.add','cid':1,'rnf':[{'rkk':'r1','usr':" + Bjorn + ",'unt':[{'uid':1,'c':10},{'uid':2,'c':5}]}]},"
+			+ "{'e':'def.add','cid':1,'def':[{'dkk':'d1','usr':" + Player(43, "Sven", 122) + ",'unt':[{'uid':1,'c':7}]}]}]",
+			() => CoreBase.Game.User.CurrentCity.DefenceMarch.Count == 1 && CoreBase.Game.User.CurrentCity.ReinforceMarch.Count == 1);
+
+		// The HUD's camp button: the command centre's garrisons; the row's details, and back home.
+		Ngui.gui.UserCampButton.Click();
+		Find<CommandCenterGarrisonReinforceItem>().DetailsClick();
+		Find<ReinforceSendBackButton>().Click();
+		Assert.Equal("r1", (string)RunUntilRequest("act.rnr")["rkk"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// The embassy's reinforcements tab: Sven's row, sent back after the question.
+		PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Embassy));
+		var tabs = Find<TabControl>();
+		tabs.GetTabButton(1).Click();
+		Find<EmbassyClassListItem>().Click();
+		Find<EmbassySendBackButton>().Click();
+		Find<AlertContentElements>().YesClick();
+		Assert.Equal("d1", (string)RunUntilRequest("act.dfr")["dkk"]);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
 	private void JoinBjornsAlliance()
 	{
