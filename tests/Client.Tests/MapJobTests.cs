@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Xunit;
 
@@ -279,6 +280,35 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void StartAGroupAssault()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		var enemy = Player(44, "Ulf", 124).Replace("'aid':5,'n':'Ravens'", "'aid':6,'n':'Wolves'");
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(enemy, 124) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// An enemy town's storm button: the start time (the one offered), then the assault's forces.
+		TapLocation(124, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().CenterClick();
+		Tap(Named("SelectAssaultStartTimeContent"), "AssaultClick");
+		var assault = Find<WorldSendUnitsPanel>();
+		var send = Find<WorldSendBlock>();
+
+		// Nothing chosen is refused; ten spearmen start it.
+		send.SendClick();
+		Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, Find<AlertDialog>().Alert.Text);
+		Find<AlertContentElements>().YesClick();
+		Assert.Same(assault, PanelManager.Instance.ActivePanel);
+		assault.GetChilds<WorldSendUnitItem>(true).Single(r => r.Unit.Id == UnitId.Spearman).SelectUnits(10);
+		send.SendClick();
+
+		var request = RunUntilRequest("act.aad");
+		Assert.Equal(new[] { 124, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("[{\"uid\":1,\"c\":10}]", request["unt"].ToJsonString());
+		Assert.Equal(1, (int)request["tid"]);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
 	private void JoinBjornsAlliance()
 	{
@@ -309,6 +339,19 @@ public class MapJobTests : JobTest
 		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
 		var panel = PanelManager.Instance.ActivePanel;
 		return panel as T ?? panel.GetChilds<T>(true).FirstOrDefault();
+	}
+
+	/// <summary>The open panel's control of the (internal) class named so.</summary>
+	private static DynamicControl Named(string name)
+	{
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
+		return PanelManager.Instance.ActivePanel.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == name);
+	}
+
+	/// <summary>Calls the control's tap handler of that name, for a control the tests can't name.</summary>
+	private static void Tap(object control, string handler)
+	{
+		control.GetType().GetMethod(handler).Invoke(control, null);
 	}
 
 	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>

@@ -58,8 +58,10 @@ namespace Braredex.Vikings.Server.API
         Transport = 50,
         MergedTransport = 51,
         Storm = 52,
-        AssaultCreate = 53,
-        AssaultJoin = 54,
+        // The storm button creates an assault (AssaultCreate) and an assault party's join sends
+        // Assault (AssaultJoin): one value each under both names.
+        AssaultCreate = Storm,
+        AssaultJoin = Assault,
         CityHelpAndReinforce = 55,
         ONSLAUGHT = 56,
         MONSTER_ONSLAUGHT = 57,
