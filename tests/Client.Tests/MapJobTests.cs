@@ -309,6 +309,32 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void HuntAMonster()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		// The hunting of level 2 monsters learnt, the hero's last hunt (none), a running hunt whose
+		// troll takes 30 of the hero's 40 energy a hit, and the troll at 126,340.
+		Send("[{'e':'rsc.add','rsc':[{'rid':" + (int)ResearchType.MonsterHunting2 + ",'l':1}]},{'e':'hro.upd','cid':1,'her':{'hla':{}}},{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
+			+ "'cap':[{'l':'en','t':'Hunt'}],'mns':[{'mid':3,'lv':2,'ap':30,'mh':1000,'nam':[{'l':'en','t':'Troll'}],'des':[]}]}]},"
+			+ "{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Monster + ",'lvl':2,'mid':3,'mti':5,'mh':800}]",
+			() => CoreBase.Game.User.WorldLocations.Count == 1);
+		var attack = TapLocation(126, 340).GetChilds<WorldMonsterLocationAttackButtonsBlock>(true).Single();
+
+		// The strong attack's two hits need 60: refused with the energy panel; one hit goes.
+		attack.MultiAttack();
+		Assert.Equal("NotEnoughPowerPanel", Find<DynamicPanel>().GetType().Name);
+		PanelManager.Back();
+		attack.SimpleAttack();
+
+		var request = RunUntilRequest("act.mrh");
+		Assert.Equal(new[] { 126, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("false", (string)request["p"]);
+		Assert.Null(PanelManager.Instance.ActivePanel);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
 	private void JoinBjornsAlliance()
 	{
