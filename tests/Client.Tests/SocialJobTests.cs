@@ -369,6 +369,40 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
+	public void TakeTheKingdomsBattlesPresentsAndSeeTheClansmen()
+	{
+		// The user's city in kingdom 7, the user's alliance, and the battle of kingdom 7 against 9.
+		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""},{""kid"":9,""x"":2,""y"":1,""sid"":1,""wid"":2,""n"":""Nine""}]}");
+		Server.Send(@"{""e"":""cty.cod"",""cid"":1,""x"":100,""y"":300,""kid"":7}");
+		var kingdom = RunUntil(() => CoreBase.Game.User.CurrentCity.KingdomId, k => k == 7);
+		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":1,""mm"":50,""rid"":1,""ldr"":" + UserJson(CoreBase.Game.User.Id, "Astrid") + "}}");
+		RunUntil(() => CoreBase.Game.User.Alliance, a => a != null);
+		var battle = string.Format(@"{{""eid"":9,""ik"":true,""ctp"":{0},""cst"":{1},""ft"":1700000000,""et"":4000000000,""ip"":{{""kid1"":{2},""kid2"":9}},""prs"":[{{""pid"":2,""iid"":1,""v"":2}},{{""pid"":2,""iid"":2,""v"":3}}],""cap"":[{{""l"":""en"",""t"":""Kingdoms""}}]}}",
+			(int)CompetitionsType.KingdomsBattle, (int)CompetitionStatus.Started, kingdom);
+		Server.Send(@"{""e"":""evn.add"",""evn"":[" + battle + "]}");
+		RunUntil(() => CoreBase.Game.CompetitionsManager.KingdomCompetitionIsMember, m => m);
+
+		// The left panel's kingdoms battle button; its info tab offers the battle's presents.
+		Ngui.gui.LeftPanel.OpenKingdomsBattle();
+		Assert.Equal(9, (int)RunUntilRequest("act.evo2")["eid"]);
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""evn.opn"",""evn"":" + battle + "}");
+		RunUntilShown<KingdomsCompetitionBonusItemsBlock>().TakeBtnClick();
+
+		Assert.Equal(9, (int)RunUntilRequest("act.csp")["eid"]);
+		RunUntilAnswered();
+
+		// The clansmen tab asks for the alliance members' points.
+		var panel = (CompetitionInfoPanel)PanelManager.Instance.ActivePanel;
+		var tabs = panel.FindChild<TabControl>();
+		Assert.Equal(4, tabs.TabsCount);
+		tabs.SetSelectedIndex(3, true);
+
+		Assert.Equal(9, (int)RunUntilRequest("act.cmm")["eid"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
 	public void ReadTheLeaderboards()
 	{
 		// The bottom panel's leaderboard button: the players' tab asks for its first page.
