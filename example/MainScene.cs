@@ -75,6 +75,10 @@ public static class MainScene
         progressPanel.Items.AddComponent<UITable>();
         progressPanel.UpArrow = Child(progressPanel.gameObject, "UpArrow");
         progressPanel.DownArrow = Child(progressPanel.gameObject, "DownArrow");
+        // The HUD's chat overview: its row prefab and the swiping list it fills.
+        var chat = Child(ui, "ChatMiniPanel").AddComponent<ChatMiniPanel>();
+        chat.ChatMiniItem = Resources.Load<GameObject>("GUI/ChatPanel/ChatMiniItem");
+        chat.MiniChatListBox = Child(chat.gameObject, "MiniChatListBox").AddComponent<MiniChatListBox>();
         ui.SetActive(true);
         Ngui.gui.ProgressWidget.PanelMovable = progress;
 

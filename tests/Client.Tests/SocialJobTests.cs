@@ -236,7 +236,9 @@ public class SocialJobTests : JobTest
 		Server.Send(@"{""e"":""cty.phn"",""x"":5,""y"":6,""kid"":2}");
 		RunUntil(() => CoreBase.Game.User.CurrentCity.CityPhantom, p => p != null);
 		// The chat mini panel's tap.
-		PanelManager.Instance.OpenPanel(typeof(ChatPanel));
+		var mini = UnityEngine.Object.FindObjectOfType<ChatMiniPanel>();
+		RunUntil(() => mini.EnemyKingdomMessage1Label, l => l != null);
+		mini.OpenChatClicked();
 		var tabs = RunUntilShown<ScrollableTabControl>();
 		var kingdom = RunUntilShown<CommonChatTab>();
 
@@ -262,6 +264,9 @@ public class SocialJobTests : JobTest
 		Server.Send("[" + ChatLine(ChatRoomType.Public, 44, "Leif", "hail") + "," + ChatLine(ChatRoomType.Kingdom, 45, "Ragnar", "come then") + "]");
 		Assert.Equal("come then", RunUntil(() => enemy.GetChilds<BaseMessage>(true), l => l.Count == 1)[0].Message.Trim());
 		Assert.Equal("hail", kingdom.GetChilds<BaseMessage>(true).Single().Message.Trim());
+		// The mini panel's kingdom and enemy-kingdom rows show their rooms' last lines.
+		RunUntil(() => mini.CommonMessage1Label.text, t => t.Contains("hail"));
+		Assert.Contains("come then", mini.EnemyKingdomMessage1Label.text);
 	}
 
 	[Fact]
