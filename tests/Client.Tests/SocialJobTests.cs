@@ -230,7 +230,7 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void ChatInTheKingdomAndEnemyKingdomRooms()
+	public void ChatInTheKingdomEnemyKingdomAndAllianceRooms()
 	{
 		// The city stands in an enemy kingdom for the battle, so the chat has that room too.
 		Server.Send(@"{""e"":""cty.phn"",""x"":5,""y"":6,""kid"":2}");
@@ -258,7 +258,14 @@ public class SocialJobTests : JobTest
 		Assert.Equal(new[] { "Skål!", "We come" }, sent.Select(r => (string)r["m"]));
 		// Without an alliance its tab holds the warning and no field to write in.
 		tabs.SetSelectedIndex(2, true);
-		Assert.Null(RunUntilShown<AllianceChatTab>().FindChild<ChatInputFieldControl>());
+		var alliance = RunUntilShown<AllianceChatTab>();
+		Assert.Null(alliance.FindChild<ChatInputFieldControl>());
+		// Once the user is in one, the tab's field writes in the alliance room.
+		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":1,""mm"":50,""rid"":1,""ldr"":" + UserJson(CoreBase.Game.User.Id, "Astrid") + "}}");
+		var field = RunUntil(() => alliance.FindChild<ChatInputFieldControl>(), f => f != null);
+		field.CurrentText = "For the clan";
+		field.SendClicked();
+		Assert.Equal((int)ChatRoomType.Alliance, (int)RunUntil(() => Requests("usr.cht"), l => l.Count == 3)[2]["rid"]);
 
 		// Each room's incoming line shows in its own tab only.
 		Server.Send("[" + ChatLine(ChatRoomType.Public, 44, "Leif", "hail") + "," + ChatLine(ChatRoomType.Kingdom, 45, "Ragnar", "come then") + "]");
