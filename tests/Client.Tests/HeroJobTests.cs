@@ -1,0 +1,451 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The jobs of the hero, forge, jewelry, item, boost, VIP, quest, task, bonus and news screens:
+/// each screen opened as its button opens it, the tap's own handler called, the request the server
+/// saw checked, and what the server sends back pushed through its stand-in.
+/// </summary>
+public class HeroJobTests : JobTest
+{
+	/// <summary>The first control of type T on the open screens, the top one first.</summary>
+	private static T Control<T>() where T : DynamicControl
+	{
+		EngineHost.RunFrame();
+		var found = PanelsFromTop().Select(p => p as T ?? p.GetChilds<T>(true).FirstOrDefault()).FirstOrDefault(c => c != null);
+		if (found != null) return found;
+		throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " on screen; the top panel is " + PanelManager.Instance.ActivePanel);
+	}
+
+	private static System.Collections.Generic.IEnumerable<DynamicPanel> PanelsFromTop()
+	{
+		for (var panel = PanelManager.Instance.ActivePanel; panel != null; panel = PanelManager.Instance.GetPrevSiblingPanel(panel))
+			yield return panel;
+	}
+
+	/// <summary>The rows of type T on the top screen.</summary>
+	private static System.Collections.Generic.List<T> Rows<T>() where T : DynamicControl
+	{
+		EngineHost.RunFrame();
+		return PanelManager.Instance.ActivePanel.GetChilds<T>(true);
+	}
+
+	/// <summary>The server stand-in writes the event; frames run until the client shows it.</summary>
+	private void Push(string json, Func<bool> shown)
+	{
+		Server.Send(json);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			try
+			{
+				if (shown()) return;
+			}
+			catch (Xunit.Sdk.XunitException)
+			{
+			}
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(shown(), json);
+	}
+
+	private static void Yes()
+	{
+		Control<AlertContentElements>().YesClick();
+	}
+
+	private static MaterialTile Tile(int materialId)
+	{
+		return Rows<MaterialTileContent>().First(t => t.MaterialId == materialId).GetChilds<MaterialTile>(true).Single();
+	}
+
+	private static string News(int id, string caption)
+	{
+		return @"{""nid"":" + id + @",""d"":" + (1700000000 + id) + @",""r"":false,""cap"":[{""l"":""en"",""t"":""" + caption + @"""}],""sds"":[],""des"":[{""l"":""en"",""t"":""Text""}]}";
+	}
+
+	private const string Hero = @"{""e"":""hro.upd"",""cid"":1,""her"":{""nm"":""Astrid"",""lvl"":1,""xp"":10,""fp"":3,""sp"":50,""sps"":1,""spm"":100,""arm"":[],""skl"":[{""k"":1,""v"":1}],""set"":[]}}";
+
+	[Fact]
+	public void RenameTheHero()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+		Control<HeroEquipmentBlock>().ChangeNameClick();
+		var content = Control<RenameHeroContent>();
+
+		// A name under three letters is refused with an alert and nothing goes out.
+		var input = content.UIWidget.transform.Find("TopContent/HeroNameInput").GetComponent<UIInputEx>();
+		input.value = " Al ";
+		content.Use();
+		Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
+		PanelManager.Back();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.hrn");
+
+		input.value = "  Ragnar ";
+		content.Use();
+		var request = RunUntilRequest("act.hrn");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal("Ragnar", (string)request["n"]);
+		Assert.Equal(0, (int)request["m"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""nm"":""Ragnar""}}", () => Control<HeroEquipmentBlock>().Name == "Ragnar");
+
+		// The look: the next skin, paid with the look-changing item the player holds.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":82,""c"":1}]}", () => DataHelper.GetUserItem(82) != null);
+		Control<HeroEquipmentBlock>().ChangeViewClick();
+		var look = Control<ChangeSkinContent>();
+		look.NextClick();
+		look.ApplyClick();
+		Assert.Equal(82, (int)RunUntilRequest("act.itu")["iid"]);
+		RunUntilAnswered();
+
+		// A new level shows its panel with the level reached.
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""lvl"":2}}", () => Ngui.gui.NewHeroLevel.Visible);
+		Assert.Equal("2", Ngui.gui.NewHeroLevel.LevelText);
+	}
+
+	[Fact]
+	public void ImproveTwoHeroSkillsAndResetThem()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+		Control<HeroEquipmentBlock>().SkillsClick();
+
+		foreach (var skill in new[] { 1, 2 })
+		{
+			Control<SkillTreeItem>().Click(skill);
+			var improve = Control<HeroSkillImproveBlock>();
+			improve.ImproveClick();
+			Assert.Equal(skill, (int)RunUntilRequest("act.hsu")["skl"]);
+			RunUntilAnswered();
+			// A second tap before the hero comes back sends nothing.
+			var sent = Server.Requests.Count;
+			improve.ImproveClick();
+			EngineHost.RunFrame();
+			Assert.Equal(sent, Server.Requests.Count);
+			Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""skl"":[{""k"":1,""v"":2},{""k"":" + skill + @",""v"":2}]}}",
+				() => Control<HeroSkillImproveBlock>().CurrentLevelBonusText == "4%");
+			PanelManager.Back();
+			Server.Requests.Clear();
+		}
+
+		// The sets tab's reset, with no reset item held: the reset dialog's gold use.
+		PanelManager.Back();
+		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+		Control<CurrentHeroInfoBlock>().ResetClick();
+		Control<HeroSetResetSkillsDialogContent>().BuyAndUse();
+		Assert.Equal(1, (int)RunUntilRequest("act.hrs")["m"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void FeedTheHeroXpAndEnergyWithItems()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":48,""c"":2},{""iid"":148,""c"":1},{""iid"":47,""c"":1},{""iid"":147,""c"":1}]}", () => DataHelper.GetUserItem(147) != null);
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+
+		Control<HeroEquipmentBlock>().PlusClick();
+		var rows = Rows<ResourceItem>();
+		Assert.Equal(new[] { 48, 148 }, rows.Select(r => r.Item.Id).OrderBy(id => id));
+		foreach (var row in rows)
+		{
+			row.Use();
+			Assert.Equal(row.Item.Id, (int)RunUntilRequest("act.itu")["iid"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+		PanelManager.Back();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""xp"":60}}", () => Control<HeroEquipmentBlock>().ExpText == "60");
+
+		Control<HeroEquipmentBlock>().PlusSpellPowerClick();
+		rows = Rows<ResourceItem>();
+		Assert.Equal(new[] { 47, 147 }, rows.Select(r => r.Item.Id).OrderBy(id => id));
+		rows[0].Use();
+		Assert.Equal(rows[0].Item.Id, (int)RunUntilRequest("act.itu")["iid"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""sp"":80}}", () => Control<HeroEquipmentBlock>().PowerText == "80");
+	}
+
+	[Fact]
+	public void CreateRenameResaveActivateAndDeleteAHeroSet()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+
+		// A blank name is refused; "Defence" is created in the first slot.
+		Control<HeroCreateUnblockSetBlock>().CreateSetBtnClick();
+		var form = Control<CreateChangeHeroSetDialogContent>();
+		form.SetNameInput = "   ";
+		form.CreateBtnClick();
+		Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
+		PanelManager.Back();
+		form.SetNameInput = " Defence ";
+		form.CreateBtnClick();
+		var created = RunUntilRequest("act.hsc");
+		Assert.Equal(1, (int)created["sid"]);
+		Assert.Equal("Defence", (string)created["n"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[{""sid"":1,""nm"":""Defence"",""arm"":[]}]}}", () => Control<HeroSetListItem>().Name == "Defence");
+
+		Control<HeroSetListItem>().Click();
+		Control<HeroSetChangeNameBlock>().ChangeBtnClick();
+		form = Control<CreateChangeHeroSetDialogContent>();
+		form.SetNameInput = "Attack";
+		form.CreateBtnClick();
+		Assert.Equal("Attack", (string)RunUntilRequest("act.hsn")["n"]);
+		RunUntilAnswered();
+
+		Control<HeroSetInfoBlock>().ResaveBtnClick();
+		Yes();
+		Assert.Equal(1, (int)RunUntilRequest("act.hss")["sid"]);
+		RunUntilAnswered();
+
+		Control<HeroSetInfoBlock>().ActivateBtnClick();
+		Control<HeroSetActivateDialogContent>().BuyAndUse();
+		var activated = RunUntilRequest("act.hsa");
+		Assert.Equal(1, (int)activated["sid"]);
+		Assert.Equal(1, (int)activated["m"]);
+		RunUntilAnswered();
+		// The activated set shows on the hero's tab, where the activation has gone.
+		Assert.Equal(1, Control<BuildingPanel>().GetChilds<TabControl>(true)[0].SelectedIndex);
+
+		PanelManager.CloseAll();
+		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+		Control<HeroSetListItem>().Click();
+		Control<HeroSetInfoBlock>().DeleteBtnClick();
+		Yes();
+		Assert.Equal(1, (int)RunUntilRequest("act.hsd")["sid"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[]}}", () => Rows<HeroSetListItem>().Count == 0);
+	}
+
+	[Fact]
+	public void PutTwoHelmsOnTheHeroAndTakeOneOff()
+	{
+		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":101,""aid"":3,""uid"":""a101"",""qid"":1,""jwr"":[]},{""akk"":102,""aid"":4,""uid"":""a102"",""qid"":1,""jwr"":[]}]}",
+			() => CoreBase.Game.User.Armor.Count == 2);
+		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
+
+		// The helm slot: both helms are offered, each put on from its own screen.
+		Control<HeroEquipmentBlock>().ShowInventory(1);
+		var helms = Rows<StorehouseArmorItem>();
+		Assert.Equal(2, helms.Count);
+		var put = new System.Collections.Generic.List<int>();
+		foreach (var helm in helms)
+		{
+			helm.Click();
+			Control<StorehouseArmorButtonsBlock>().EquipClick();
+			var request = RunUntilRequest("act.hra");
+			Assert.Equal(1, (int)request["slt"]);
+			put.Add((int)request["akk"]);
+			RunUntilAnswered();
+			PanelManager.Back();
+			Server.Requests.Clear();
+		}
+		Assert.Equal(new[] { 101, 102 }, put.OrderBy(k => k));
+
+		// The hero wears the second: its screen offers to take it off.
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""arm"":[{""akk"":102,""aid"":4,""uid"":""a102"",""qid"":1,""sid"":1,""jwr"":[]}]}}",
+			() => CoreBase.Game.User.GetCity(1).Hero.Armors.List.Count == 1);
+		helms[1].Click();
+		var buttons = Control<StorehouseArmorButtonsBlock>();
+		Assert.Equal(Language.Common.TakeOffFromHero, buttons.EquipText);
+		buttons.EquipClick();
+		Assert.Equal(1, (int)RunUntilRequest("act.hrm")["slt"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void CombineMaterialsInTheForge()
+	{
+		// Iron: 5 simple pieces; leather: 8 usual ones.
+		Push(@"{""e"":""mat.add"",""mat"":[{""mid"":7,""cls"":[{""cid"":1,""c"":5}]},{""mid"":8,""cls"":[{""cid"":2,""c"":8}]}]}",
+			() => CoreBase.Game.User.Materials.Count == 2);
+		PanelManager.OpenCraft();
+		var panel = Control<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Forge, panel.GetBuildingType());
+		panel.SetTab(1);
+
+		// Four simple iron make one usual iron.
+		Tile(7).MaterialClick();
+		Control<CombinationBlock>().CombineClick();
+		var request = RunUntilRequest(global::Server.CraftPlugin.CRAFT_MATERIAL);
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(7, (int)request["mid"]);
+		Assert.Equal((int)MaterialClassType.Usual, (int)request["clid"]);
+		Assert.Equal(1, (int)request["c"]);
+		RunUntilAnswered();
+		Server.Requests.Clear();
+
+		// Eight usual leather make two unusual ones: the count is chosen in the dialog.
+		Tile(8).MaterialClick();
+		Control<CombinationBlock>().CombineClick();
+		Control<MassMaterailCombinationBlock>().CombineClick();
+		request = RunUntilRequest(global::Server.CraftPlugin.CRAFT_MATERIAL);
+		Assert.Equal(8, (int)request["mid"]);
+		Assert.Equal((int)MaterialClassType.Unusual, (int)request["clid"]);
+		Assert.Equal(2, (int)request["c"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""mat.upd"",""mat"":[{""mid"":8,""cls"":[{""cid"":2,""c"":0},{""cid"":3,""c"":2}]}]}",
+			() => Rows<MaterialTileContent>().Any(t => t.MaterialId == 8 && t.ClassType == MaterialClassType.Unusual));
+	}
+
+	[Fact]
+	public void CollectTwoCompletedQuests()
+	{
+		Push(@"{""e"":""qsc.add"",""qsc"":[{""qid"":1},{""qid"":2}]}", () => CoreBase.Game.User.Quests.Completed.Count == 2);
+		Ngui.gui.LeftPanel.OpenQuestList();
+
+		var done = Rows<QuestListItem>().Where(q => q.ShowAwardButton).ToList();
+		Assert.Equal(new[] { 1, 2 }, done.Select(q => q.Quest.Id).OrderBy(id => id));
+		foreach (var quest in done)
+		{
+			quest.AwardClick();
+			Assert.Equal(quest.Quest.Id, (int)RunUntilRequest("act.qsc")["qid"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+		Push(@"{""e"":""qsd.add"",""qsd"":[{""qid"":1},{""qid"":2}]}", () => !Rows<QuestListItem>().Any(q => q.ShowAwardButton));
+	}
+
+	[Fact]
+	public void StartADailyTaskAndTakeAnothersAward()
+	{
+		// Two daily tasks: one waiting, one done.
+		Push(@"{""e"":""tcc.add"",""cid"":0,""tsc"":[{""tid"":""t1"",""tt"":0,""sid"":4,""tx"":1,""t"":600,""s"":600,""prs"":[]},{""tid"":""t2"",""tt"":0,""sid"":0,""tx"":2,""t"":600,""s"":0,""prs"":[]}]}",
+			() => CoreBase.Game.User.Tasks.Count == 2);
+		Ngui.gui.LeftPanel.OpenTasksPanel();
+
+		var tasks = Rows<TaskBlock>();
+		tasks.Single(t => t.Task.Id == "t1").ActivateTaskBtnClick();
+		var started = RunUntilRequest("act.tsa");
+		Assert.Equal("t1", (string)started["tid"]);
+		Assert.Equal((int)TaskClass.Simple, (int)started["tc"]);
+		RunUntilAnswered();
+
+		tasks.Single(t => t.Task.Id == "t2").TakeAwardBtnClick();
+		Assert.Equal("t2", (string)RunUntilRequest("act.tsc")["tid"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""tsc.rmv"",""cid"":0,""tsc"":[{""tid"":""t2""}]}", () => Rows<TaskBlock>().All(t => t.Task.Id != "t2"));
+	}
+
+	[Fact]
+	public void ReadTheNews()
+	{
+		// Two unread news: the HUD's news button counts them.
+		Push(@"{""e"":""nws.add"",""cnt"":2,""nop"":2}", () => Ngui.gui.Common.NewsCount == 2);
+
+		Ngui.gui.Common.NewsButtonClick();
+		Assert.Equal(0, (int)RunUntilRequest("act.lnw")["f"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""nws.lst"",""nws"":[" + News(1, "Old") + "," + News(2, "New") + "]}", () => Rows<NewsItemBlock>().Count == 2);
+
+		// The newest is read first: the server hears of it and the count follows.
+		var newest = Rows<NewsItemBlock>()[0];
+		Assert.Equal(2, newest.NewsData.Id);
+		newest.Click();
+		Assert.Equal(2, (int)RunUntilRequest("act.onw")["nid"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""nws.opn"",""nid"":2}", () => Ngui.gui.Common.NewsCount == 1);
+		Push(@"{""e"":""nws.all""}", () => Ngui.gui.Common.NewsCount == 0 && !Ngui.gui.Common.NewsButtonVisible);
+	}
+
+	[Fact]
+	public void UseTwoVipPointItemsAndReachTheNextVipLevel()
+	{
+		Push(@"{""e"":""vps.add"",""vps"":{""id"":1,""p"":50,""sid"":0,""t"":0,""s"":0}}", () => CoreBase.Game.User.VipStatusData != null);
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":84,""c"":1},{""iid"":184,""c"":1}]}", () => DataHelper.GetUserItem(184) != null);
+		Ngui.gui.UpPanel.OpenVipStatusPanel();
+		Control<VipLevelsBlock>().OnPointsClick();
+
+		var items = Rows<VipItem>();
+		Assert.Equal(new[] { 84, 184 }, items.Select(i => i.Item.Id).OrderBy(id => id));
+		foreach (var item in items)
+		{
+			item.Use();
+			var used = RunUntilRequest("act.itu");
+			Assert.Equal(item.Item.Id, (int)used["iid"]);
+			Assert.Equal(1, (int)used["cid"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+
+		Push(@"{""e"":""vps.upd"",""vps"":{""id"":2,""p"":1150,""sid"":0,""t"":0,""s"":0}}", () => PanelManager.Instance.ActivePanel.GetType().Name == "VipAccountNewLevelDialog");
+	}
+
+	[Fact]
+	public void UseAndBuyABoostAndSeeItActive()
+	{
+		// The HUD's boost button: its prefab's component opens the boosts.
+		new GameObject("BoostButton").AddComponent<BoostPanelHelper>().OpenBoostPanel();
+		var boosts = Rows<BoostItem>();
+		Assert.True(boosts.Count >= 2, "boosts offered: " + boosts.Count);
+		var boost = boosts[0];
+
+		// The first kind of boost: the item held is used, then one more bought and used.
+		boost.Click();
+		var item = Rows<ResourceItem>()[0];
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":" + item.Item.Id + @",""c"":1}]}", () => DataHelper.GetUserItem(item.Item.Id) != null);
+		item.Use();
+		Assert.Equal(item.Item.Id, (int)RunUntilRequest("act.itu")["iid"]);
+		RunUntilAnswered();
+		item.BuyAndUse();
+		Assert.Equal(item.Item.Id, (int)RunUntilRequest("act.ita")["iid"]);
+		RunUntilAnswered();
+
+		// The boosts list shows the boost the server started until it ends.
+		PanelManager.Back();
+		var type = (int)boost.Type;
+		Func<BoostItem> row = () => Rows<BoostItem>().Single(b => (int)b.Type == type);
+		Push(@"{""e"":""bst.add"",""bst"":[{""bid"":" + type + @",""v"":10,""iid"":" + item.Item.Id + @",""t"":3600,""s"":3600}]}", () => row().IsActive);
+		Push(@"{""e"":""bst.del"",""bst"":[{""bid"":" + type + "}]}", () => !row().IsActive);
+	}
+
+	[Fact]
+	public void TakeTheDailyChestAndLoginBonusAndEnterTwoPromoCodes()
+	{
+		// The chest is due: tapped, it opens and the chest's screen asks for it.
+		Push(@"{""e"":""dbn.upd"",""lct"":[{""lti"":1,""cid"":3,""t"":0}]}", () => CoreBase.Game.DailyBonusManager.DailyBonus != null);
+		Ngui.gui.Common.ChestClick();
+		Assert.Equal((int)CityType.Player, (int)RunUntilRequest("act.dbn")["cid"]);
+		Assert.IsType<ChestPanel>(PanelManager.Instance.ActivePanel);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// The login bonus on offer, taken from its screen.
+		Push(@"{""e"":""dlb.add"",""id"":1}", () => CoreBase.Game.DailyBonusManager.DailyLoginBonusID == 1);
+		Ngui.gui.Common.LoginBonusClick();
+		Control<DailyLoginBonusBlock>().Click();
+		Assert.Equal(1, (int)RunUntilRequest("act.dlb")["id"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// Promo codes, as the main menu's PROMOCODES entry opens them (its grid lays out no such
+		// item): an empty code sends nothing, two codes go out.
+		PanelManager.OpenPromocodePanel();
+		var promo = Control<EnterPromocodeBlock>();
+		promo.PromoInput = string.Empty;
+		promo.Activate();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.prc");
+		foreach (var code in new[] { "VIKING1", "ODIN22" })
+		{
+			promo.PromoInput = code;
+			promo.Activate();
+			Assert.Equal(code, (string)RunUntilRequest("act.prc")["cd"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+		Push(@"{""e"":""gme.prm""}", () => PanelManager.Instance.ActivePanel is PromocodeRewardPanel);
+	}
+}

@@ -1,0 +1,399 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The jobs of the session and the account: the start's notices, errors, the keep-alive, the map
+/// switch, the main menu, language, settings, pop-ups, and the profile's screens. Each opens its
+/// screen as its button does and calls the tap's own handler; what the server would send, the
+/// server stand-in sends.
+/// </summary>
+public class SessionJobTests : JobTest
+{
+	private static void RunUntil(Func<bool> done, string what)
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (!done() && DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(done(), what);
+	}
+
+	private static T Opened<T>() where T : DynamicPanel
+	{
+		RunUntil(() => PanelManager.Instance.ActivePanel is T, typeof(T).Name + " opened, not " + PanelManager.Instance.ActivePanel);
+		return (T)PanelManager.Instance.ActivePanel;
+	}
+
+	private static T Child<T>(DynamicControl parent) where T : DynamicControl
+	{
+		return parent.GetChilds<T>(true).Single();
+	}
+
+	/// <summary>A tap on a control of a type the client keeps internal.</summary>
+	private static void Tap(DynamicControl control, string handler)
+	{
+		control.GetType().GetMethod(handler).Invoke(control, null);
+	}
+
+	private static string Caption(DynamicPanel panel)
+	{
+		return Child<DialogCaptionControl>(panel).Text;
+	}
+
+	private int Count(string e)
+	{
+		lock (Server.Requests)
+			return Server.Requests.Count(r => (string)r["e"] == e);
+	}
+
+	private JsonObject RunUntilRequest(string e, int n)
+	{
+		RunUntil(() => Count(e) >= n, "the server saw " + n + " " + e);
+		lock (Server.Requests)
+			return Server.Requests.Where(r => (string)r["e"] == e).ElementAt(n - 1);
+	}
+
+	[Fact]
+	public void RateTheGameWhenTheServerAsks()
+	{
+		Server.Send(@"{ ""e"": ""usr.rtu"", ""t"": 2 }");
+		var dialog = Opened<RateUsDialog>();
+		Assert.Equal(Language.Menu_Dialog.RateTheGame, Caption(dialog));
+		Assert.NotNull(Caption(dialog));
+
+		Child<RateUsContent>(dialog).FourStarClick();
+
+		var rating = RunUntilRequest("act.rtu");
+		Assert.Equal(4, (int)rating["r"]);
+		Assert.Equal(2, (int)rating["t"]);
+		RunUntilAnswered();
+
+		// Asked again, "later" closes the dialog and rates nothing.
+		Server.Send(@"{ ""e"": ""usr.rtu"", ""t"": 3 }");
+		Child<RateUsContent>(Opened<RateUsDialog>()).LaterClick();
+		RunUntil(() => !(PanelManager.Instance.ActivePanel is RateUsDialog), "closed");
+		Assert.Equal(1, Count("act.rtu"));
+	}
+
+	[Fact]
+	public void PopUpsReachTheToastsAndTheReinforcementWarning()
+	{
+		Server.Send(@"[{ ""e"": ""pop.add"", ""t"": 1, ""rid"": 1, ""l"": ""2"" }, { ""e"": ""pop.add"", ""t"": 2, ""iid"": 1, ""c"": ""5"" }]");
+		var toasts = Ngui.gui.NotificationsWidget.Items;
+		RunUntil(() => toasts.Count == 1, "a toast");
+		Assert.Contains((string)Language.Message.Notifications[1], toasts.GetItem(0).Text);
+
+		// The first toast expires and the second shows.
+		toasts.GetItem(0).DoExpired();
+		RunUntil(() => toasts.Count == 1 && toasts.GetItem(0).Id == 2, "the second toast");
+		Assert.Contains((string)Language.Message.Notifications[2], toasts.GetItem(0).Text);
+
+		Server.Send(@"{ ""e"": ""pop.add"", ""t"": 77, ""ou"": 1500 }");
+		var warning = Opened<WorldMaxReinforcementWarningDialog>();
+		Assert.Equal("1 500", Child<WorldMaxReinforcementWarningControl>(warning).UnitsText);
+	}
+
+	[Fact]
+	public void AServerWarningShowsItsTextAndAnErrorStopsTheGameUntilRestarted()
+	{
+		Server.Send(@"{ ""e"": ""act.err"", ""eid"": 1050 }");
+		var warning = Opened<AlertDialog>();
+		Assert.NotNull(warning.Alert.Text);
+		Assert.Equal((string)Language.Message.Warnings[50], warning.Alert.Text);
+		warning.Alert.NoAction();
+		RunUntil(() => PanelManager.Instance.ActivePanel == null, "the warning closed");
+		Assert.True(CoreBase.Game.IsStarted);
+
+		Server.Send(@"{ ""e"": ""act.err"", ""eid"": 1 }");
+		var error = Child<ConnectionErrorContent>(Opened<ConnectionErrorDialog>());
+		Assert.False(CoreBase.Game.IsStarted);
+		Assert.Equal(string.Format(Language.Message.CodeOfError, ((CommonError)1).ToString()), error.ErrorCodeText);
+
+		// Its restart logs in again.
+		error.RestartClick();
+		RunUntilRequest("act.gau", 2);
+		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+	}
+
+	private static MainMenuBlockItem MenuItem(int index)
+	{
+		Ngui.gui.BottomPanel.MoreBtnClicked();
+		return Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)[index];
+	}
+
+	/// <summary>The profile tab as the main menu's profile item opens it, filled with the statistics the server sends.</summary>
+	private ProfileInfoBlock OpenProfile(string statistics)
+	{
+		MenuItem(4).ClickHandler();
+		var castle = Opened<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Castle, castle.GetBuildingType());
+		Assert.Equal(CoreBase.Game.User.Id, (int)RunUntilRequest("act.stt")["uid"]);
+		RunUntilAnswered();
+		Server.Send(@"{ ""e"": ""usr.stt"", ""uid"": " + CoreBase.Game.User.Id + @", ""stt"": " + statistics + @", ""rtn"": [] }");
+		RunUntil(() => castle.GetChilds<ProfileInfoBlock>(true).Count == 1, "the profile block");
+		return Child<ProfileInfoBlock>(castle);
+	}
+
+	[Fact]
+	public void OwnProfileAndTheCitysStatistics()
+	{
+		var profile = OpenProfile(@"[ { ""sid"": " + (int)Braredex.Vikings.Server.API.StatisticType.TotalPlayTime + @", ""c"": 172800 },
+			{ ""sid"": " + (int)Braredex.Vikings.Server.API.StatisticType.ResourcesProducedByHouses + @", ""c"": 4321 } ]");
+		Assert.Equal("Astrid", profile.UserName);
+		Assert.Equal("345", profile.Power);
+		Assert.StartsWith("2", profile.DaysInGame);
+
+		// The statistics tab shows the same reply without asking again.
+		var castle = (BuildingPanel)PanelManager.Instance.ActivePanel;
+		var tabs = castle.GetChilds<TabControl>(true).First();
+		tabs.GetChilds<TabButton>(true)[2].Click();
+		RunUntil(() => castle.GetChilds<DetailTownStatisticValue>(true).Count > 0, "the statistics rows");
+		var produced = castle.GetChilds<DetailTownStatisticValue>(true).Single(v => v.Caption == Language.Stronghold_Statistics_Looted_Screen.ProducedInCity);
+		Assert.Equal("4,321", produced.Value);
+		Assert.Equal(1, Count("act.stt"));
+	}
+
+	[Fact]
+	public void DeleteTheProfileAfterNoThenYes()
+	{
+		var profile = OpenProfile("[]");
+
+		profile.ClickDeleteProfile();
+		var alert = Opened<AlertDialog>();
+		Assert.NotNull(alert.Alert.Caption);
+		Assert.Equal((string)Language.Message.DeleteProfileOfPlayer, alert.Alert.Caption);
+		alert.Alert.NoAction();
+		RunUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel, "back at the profile");
+		Assert.Equal(0, Count("act.urm"));
+
+		profile.ClickDeleteProfile();
+		Opened<AlertDialog>().Alert.YesAction();
+		RunUntilRequest("act.urm");
+		// The server's answer restarts the game, which logs in again.
+		RunUntilRequest("act.gau", 2);
+		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+	}
+
+	/// <summary>Taps each service of the open link or restore panel; each sign-in fails with its warning.</summary>
+	private static void EachSignInFails(DynamicPanel panel)
+	{
+		var services = panel.GetChilds<Social.SocialItem>(true);
+		Assert.Equal(2, services.Count);
+		foreach (var service in services)
+		{
+			service.Click();
+			var warning = Opened<AlertDialog>();
+			Assert.Equal((string)Language.GameAccountConnection_Dialog.AuthorizationFailed_WrongInfo, warning.Alert.Text);
+			Assert.NotNull(warning.Alert.Text);
+			Assert.False(Ngui.gui.Waiting.Visible);
+			warning.Alert.NoAction();
+			RunUntil(() => PanelManager.Instance.ActivePanel == panel, "back at " + panel);
+		}
+	}
+
+	[Fact]
+	public void LinkOrRestoreTheAccountRunsToTheFailedSignIn()
+	{
+		MenuItem(17).ClickHandler();
+		var social = Opened<Social.SocialPanel>();
+		var choices = social.GetChilds<Social.ActionItem>(true);
+
+		choices[0].Click();
+		EachSignInFails(Opened<Social.LinkPanel>());
+		PanelManager.Back();
+		RunUntil(() => PanelManager.Instance.ActivePanel == social, "back at the account panel");
+		choices[1].Click();
+		EachSignInFails(Opened<Social.RestorePanel>());
+
+		Assert.DoesNotContain(Server.Requests, r => ((string)r["e"]).StartsWith("abc."));
+	}
+
+	[Fact]
+	public void PlayGamesSignInFailsWithItsWarning()
+	{
+		MenuItem(16).ClickHandler();
+		var content = Child<GoogleSignInContent>(Opened<GoogleSignInPanel>());
+
+		content.ConnectClick();
+
+		var warning = Opened<AlertDialog>();
+		Assert.NotNull(warning.Alert.Text);
+		Assert.Equal((string)Language.GooglePlay_Dialog.ErrorConnection_Text, warning.Alert.Text);
+		Assert.False(GoogleAchievementManager.IsSignedIn);
+		Assert.NotEqual("ok", PlayerPrefs.GetString("GoogleSignIn"));
+	}
+
+	/// <summary>The language list as the settings' change button opens it, and the tile of one language.</summary>
+	private static DynamicControl LanguageTile(string language)
+	{
+		MenuItem(3).ClickHandler();
+		Child<SettingsControl>(Opened<SettingsPanel>()).ChangeLanguageClick();
+		return Opened<LanguageListDialog>().GetChilds<DynamicControl>(true)
+			.Single(c => c.GetType().Name == "LanguageListItem" && (string)c.GetType().GetProperty("Language").GetValue(c) == language);
+	}
+
+	[Fact]
+	public void ChooseTheLanguageAndRestartInIt()
+	{
+		int logins = 1;
+		foreach (var language in new[] { "ru", "de" })
+		{
+			Tap(LanguageTile(language), "ClickTile");
+			var apply = Opened<LanguageApplyDialog>();
+			Assert.NotNull(Caption(apply));
+			Tap(apply.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "LanguageApplyContent"), "ClickApply");
+
+			Assert.Equal(language, (string)RunUntilRequest("scl.atn", ++logins)["loc"]);
+			RunUntil(() => CoreBase.Game.IsStarted, "started in " + language);
+			Assert.Equal(language, LanguageInitializer.currentLang);
+		}
+
+		// The current language does nothing.
+		Tap(LanguageTile("de"), "ClickTile");
+		for (int i = 0; i < 10; i++)
+			EngineHost.RunFrame();
+		Assert.IsAssignableFrom<LanguageListDialog>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(logins, Count("scl.atn"));
+	}
+
+	[Fact]
+	public void SettingsAndPushNotificationSettingsAreStored()
+	{
+		MenuItem(3).ClickHandler();
+		var settings = Child<SettingsControl>(Opened<SettingsPanel>());
+		Assert.True(settings.IsMusicOn && settings.IsSoundOn && settings.IsDynamicShadows && settings.IsAnimationOn);
+
+		settings.ClickMusic(false);
+		settings.ClickSound(false);
+		settings.ClickShadows(false);
+		settings.ClickAnimation(false);
+
+		foreach (var key in new[] { "Vikings.IsMusic", "Vikings.IsSound", "Vikings.CityShadows", "Vikings.CityAnimation" })
+			Assert.Equal(0, PlayerPrefs.GetInt(key, 1));
+
+		settings.ChangeNotificationsButtonClick();
+		var push = Opened<PushNotificationSettingsPanel>();
+		var groups = push.GetChilds<PushNotificationSettingsItem>(true);
+		Assert.Equal(new[] { (string)Language.Settings_Dialog.EventsInTown, (string)Language.Settings_Dialog.Boosts }, groups.Select(g => g.Title));
+		Assert.DoesNotContain(null, groups.Select(g => g.Title));
+		groups[0].ClickSwitch(false);
+
+		// Opened again, each screen shows what was stored.
+		PanelManager.CloseAll();
+		MenuItem(3).ClickHandler();
+		settings = Child<SettingsControl>(Opened<SettingsPanel>());
+		Assert.False(settings.IsMusicOn || settings.IsSoundOn || settings.IsDynamicShadows || settings.IsAnimationOn);
+		settings.ChangeNotificationsButtonClick();
+		groups = Opened<PushNotificationSettingsPanel>().GetChilds<PushNotificationSettingsItem>(true);
+		Assert.False(groups[0].Switched);
+		Assert.True(groups[1].Switched);
+	}
+
+	[Fact]
+	public void PingAfterQuietPauseResumeAndTheEngineeringWorksNotice()
+	{
+		// The server's last message was 31 seconds ago: the frame's ping goes out, and its answer
+		// stops it.
+		typeof(ServerController).GetProperty("LastMessageTime").SetValue(CoreBase.Server, DateTime.Now.AddSeconds(-31));
+		RunUntilRequest("act.png");
+		RunUntil(() => (DateTime.Now - CoreBase.Server.LastMessageTime).TotalSeconds < 1, "the ping answered");
+		int pings = Count("act.png");
+
+		// The engine pauses and resumes the application: on resume the timers catch up and, with
+		// none run out, a ping checks the connection.
+		CoreBase.Instance.gameObject.SendMessage("OnApplicationPause", true);
+		EngineHost.RunFrame();
+		CoreBase.Instance.gameObject.SendMessage("OnApplicationPause", false);
+		RunUntilRequest("act.png", pings + 1);
+		Assert.True(CoreBase.Game.IsStarted);
+
+		// Works start in ten minutes: the button counts down, and its dialog from the same time.
+		Server.Send(@"{ ""e"": ""ewk.alr"", ""swu"": { ""sec"": 600 } }");
+		var button = Ngui.gui.EngineeringWorksButton;
+		RunUntil(() => button.AlertMode && button.ButtonVisible, "the button in alert mode");
+		Assert.Matches(@"^(10|9)\D", button.TimeText);
+		button.OpenEngineeringWorksDialog();
+		var content = Child<EngineeringWorksContent>(Opened<EngineeringWorksDialog>());
+		Assert.Matches(@"^(10|9)\D", content.TimeText);
+		Assert.Equal((string)Language.GameMaintenance.GameMaintenance_Text, content.TextText);
+	}
+
+	/// <summary>The next start reads the shipped main.json with the test's own entries added.</summary>
+	private static void ServeMainJson(string entries)
+	{
+		var root = Path.Combine(Application.persistentDataPath, "main-" + Guid.NewGuid().ToString("N"));
+		var folder = Path.Combine(root, "versions", MainScene.Version, "and_atc");
+		Directory.CreateDirectory(folder);
+		var shipped = File.ReadAllText(Path.Combine(MainScene.FindResources(), "versions", MainScene.Version, "and_atc", "main.json"));
+		File.WriteAllText(Path.Combine(folder, "main.json"), shipped.TrimEnd().TrimEnd('}') + ", " + entries + " }");
+		CoreBase.Params.MainJsonRoot = new Uri(root + Path.DirectorySeparatorChar).AbsoluteUri;
+	}
+
+	[Fact]
+	public void AnOptionalUpdateDeclinedLogsInAgainAndMaintenanceStopsTheStart()
+	{
+		ServeMainJson(@"""update"": { ""enabled"": true, ""url"": ""https://store.example/throne"", ""required"": false }");
+		CoreBase.Instance.BeginGame();
+
+		var update = Opened<UpdateDialog>();
+		Assert.Equal("https://store.example/throne", update.Data.Get<string>("url"));
+		var content = Child<UpdateContent>(update);
+		Assert.False(content.IsRequired);
+		content.NoClick();
+		RunUntilRequest("act.gau", 2);
+		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+		Assert.NotNull(CoreBase.Game.Dictionary);
+
+		ServeMainJson(@"""maintenance"": { ""enabled"": true }");
+		CoreBase.Instance.BeginGame();
+
+		Opened<MaintenanceDialog>();
+		for (int i = 0; i < 100; i++)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.False(CoreBase.Game.IsStarted);
+		Assert.Equal(2, Count("scl.atn"));
+	}
+
+	[Fact]
+	public void FirstMeetingRefusesAnEmptyAndAShortNameThenTakesNameAndAvatar()
+	{
+		// As the tutorial's report stage opens it.
+		PanelManager.LetGetAcquainted();
+		var content = Child<LetGetAcquaintedContent>(Opened<LetGetAcquaintedDialog>());
+		Assert.Equal(3, (int)RunUntilRequest("act.gst")["stp"]);
+
+		foreach (var refused in new[] { new { Name = "   ", Alert = (string)Language.Message.YouHaveToEnterNewNameOfPlayer },
+			new { Name = "Bj", Alert = (string)Language.Message.YouHaveToEnterAtLeast3Symbols } })
+		{
+			content.PlayerNameInput = refused.Name;
+			content.SaveClick();
+			var alert = Opened<AlertDialog>();
+			Assert.NotNull(alert.Alert.Text);
+			Assert.Equal(refused.Alert, alert.Alert.Text);
+			alert.Alert.NoAction();
+			Opened<LetGetAcquaintedDialog>();
+		}
+		Assert.Equal(0, Count("act.unm"));
+
+		content.IconClick(3);
+		content.PlayerNameInput = " Bjorn  Iron ";
+		content.SaveClick();
+
+		Assert.Equal("Bjorn Iron", (string)RunUntilRequest("act.unm")["fn"]);
+		RunUntilAnswered();
+		// The server sends the renamed profile; the chosen avatar follows and the dialog closes.
+		Server.Send(@"{ ""e"": ""usr.prf"", ""usr"": { ""uid"": " + CoreBase.Game.User.Id + @", ""fn"": ""Bjorn Iron"" } }");
+		Assert.Equal("GUI/Avatars/avatar_3", (string)RunUntilRequest("act.uph")["ph"]);
+		RunUntil(() => !(PanelManager.Instance.ActivePanel is LetGetAcquaintedDialog), "the dialog closed");
+		Assert.Equal("Bjorn Iron", CoreBase.Game.User.Name);
+	}
+}
