@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Xunit;
 
@@ -40,10 +42,10 @@ public class AllianceJobTests : JobTest
 		var containers = FindAll<AllianceSearchItemControlContainer>(list);
 		containers.ForEach(c => c.Enable());
 		var rows = FindAll<AllianceSearchItemControl>(list);
-		Assert.Equal(new[] { 8, 7 }, rows.Select(r => AllianceOf(r).Id));
+		Assert.Equal(new[] { "[RSH] Raven Shore", "[RVN] Iron Ravens" }, rows.Select(r => r.Name));
 
 		// A row's info asks for the alliance and opens it.
-		var row = rows.Single(r => AllianceOf(r).Id == 7);
+		var row = rows[1];
 		row.InfoBtnClick();
 		Assert.Equal(7, (int)RunUntilRequest("act.ain")["aid"]);
 		Server.Send(@"{""e"":""aln.inf"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":12,""mm"":50,""sid"":1," + Leader + "}}");
@@ -64,7 +66,7 @@ public class AllianceJobTests : JobTest
 
 		// The requests tab's outbox lists the request; its cancel asks, and yes withdraws it.
 		var outbox = SelectTab<AllianceUserRequestsControl>(SelectTab<RequestsTabControl>(panel, 2), 1);
-		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[{""mkk"":""r7"",""tid"":" + (int)Braredex.Vikings.Server.API.MessageType.Outgoing
+		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[{""mkk"":""r7"",""tid"":" + (int)MessageType.Outgoing
 			+ @",""dt"":1700000000,""usr"":{""uid"":" + CoreBase.Game.User.Id + @"},""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""," + Leader + "}}]}");
 		RunUntil(() => Find<AllianceRequestItemControl>(outbox) != null);
 		var sent = Find<AllianceRequestItemControl>(outbox);
@@ -81,7 +83,7 @@ public class AllianceJobTests : JobTest
 	public void CreateAnAlliance()
 	{
 		// The account's 1000 gold covers the clan's cost (commons 6).
-		Assert.True(CoreBase.Game.User.Money >= CoreBase.Game.Dictionary.Commons[Braredex.Vikings.Server.API.Dictionary.CommonConstants.AllianceCost].Value);
+		Assert.True(CoreBase.Game.User.Money >= CoreBase.Game.Dictionary.Commons[CommonConstants.AllianceCost].Value);
 		var tab = Assert.IsType<CreateAllianceTabControl>(Find<TabControl>(OpenAlliancePanel()).GetTab(0));
 		var menu = Find<CreateAllianceMenuControl>(tab);
 		var confirm = Find<CreateAllianceConfirmBlock>(tab);
@@ -113,8 +115,8 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("Iron Ravens", (string)create["n"]);
 		Assert.Equal("RVN", (string)create["t"]);
 		Assert.Equal("North", (string)create["d"]);
-		Assert.Equal(menu.Gerb, (string)create["g"]);
-		Assert.False(string.IsNullOrEmpty((string)create["g"]));
+		// The crest the form drew (the form draws another a second after it opens).
+		Assert.Matches(@"^\d+;\d+;\d+;0$", (string)create["g"]);
 		Assert.Equal(LanguageInitializer.currentLang, (string)create["l"]);
 	}
 
@@ -122,7 +124,7 @@ public class AllianceJobTests : JobTest
 	public void MyAllianceAndItsMembers()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Member);
+		JoinAlliance(AllianceMemberRoleType.Member);
 		Assert.Equal("Iron Ravens", panel.Caption);
 
 		// The overview shows the alliance, its leader, its power and its members.
@@ -145,14 +147,14 @@ public class AllianceJobTests : JobTest
 	public void HandleApplications()
 	{
 		var panel = OpenAlliancePanel();
-		JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType.Leader);
+		JoinAlliance(AllianceMemberRoleType.Leader);
 		var management = SelectTab<AllianceManagementTabControl>(panel, 2);
 
 		// The management tab's applications entry lists the two applications the server holds.
 		FindAll<AllianceMenuBlockControl>(management).Single(b => b.Type == AlliancePanel.MenuListType.ENTRY_REQUESTS).Clicked();
 		RunUntilRequest("act.rba");
-		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 61, "Sigrid")
-			+ "," + Request("q2", Braredex.Vikings.Server.API.MessageType.FriendshipRequest, 62, "Ulf") + "]}");
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", MessageType.FriendshipRequest, 61, "Sigrid")
+			+ "," + Request("q2", MessageType.FriendshipRequest, 62, "Ulf") + "]}");
 		var applications = Assert.IsType<AllianceIncomingRequestsPanel>(PanelManager.Instance.ActivePanel);
 		RunUntil(() => FindAll<AllianceRequestsControl>(applications).Count == 2);
 		var rows = FindAll<AllianceRequestsControl>(applications);
@@ -188,13 +190,447 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("i8", (string)RunUntilRequest("act.rac")["mkk"]);
 	}
 
+	[Fact]
+	public void InviteAPlayer()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+		FindAll<AllianceMenuBlockControl>(SelectTab<AllianceManagementTabControl>(panel, 2)).Single(b => b.Type == AlliancePanel.MenuListType.ENTRY_REQUESTS).Clicked();
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[" + Request("q1", MessageType.FriendshipRequest, 61, "Sigrid") + "]}");
+		var rows = new List<AllianceRequestsControl>();
+		RunUntil(() => (rows = FindAll<AllianceRequestsControl>(PanelManager.Instance.ActivePanel)).Count == 1);
+
+		// An applicant's info opens the player's statistics (act.stt, usr.stt, in a kingdom the
+		// client knows), whose invite button asks and invites (act.aru).
+		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + @",""n"":""Northmark"",""x"":1,""y"":1}]}");
+		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count > 0);
+		rows[0].ShowInfoClick();
+		Assert.Equal(61, (int)RunUntilRequest("act.stt")["uid"]);
+		Server.Send(@"{""e"":""usr.stt"",""rtn"":[],""stt"":[" + string.Join(",", System.Enum.GetValues<StatisticType>()
+			.Select(t => @"{""sid"":" + (int)t + @",""c"":1}")) + @"],""usr"":" + User(61, "Sigrid") + "}");
+		RunUntil(() => PanelManager.Instance.ActivePanel is EnemyPlayerPanel);
+		var stats = Find<EnemyPlayerStatsControl>(PanelManager.Instance.ActivePanel);
+		Server.Send(@"{""e"":""rqa.add"",""lst"":true,""req"":[]}");
+		var invite = FindAll<CommonButton>(stats).Single(b => b.Text == Language.Common.InviteToClan);
+		RunUntil(() => invite.Visible);
+		invite.Click();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Assert.Equal(61, (int)RunUntilRequest("act.aru")["uid"]);
+	}
+
+	[Fact]
+	public void ManageMembers()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+		Server.Send(@"{""e"":""mmb.add1"",""mmb"":[" + Member(62, "Sigrid", 5) + "]}");
+		RunUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 3);
+		var members = SelectTab<AllianceMembersTabControl>(panel, 1);
+
+		// A member's menu, its rank entry, a rank's tile and the change: for two members.
+		ChangeRank(members, "Bjorn", AllianceMemberRoleType.Elder);
+		ChangeRank(members, "Sigrid", AllianceMemberRoleType.Member);
+		var ranks = Sent("act.ars").Select(r => (int)r["uid"] + ":" + (int)r["rid"]);
+		Assert.Equal(new[] { "90:3", "62:4" }, ranks);
+
+		// Expel: the member's menu, its remove entry, yes.
+		OpenMemberMenu(members, "Sigrid").RemoveButtonClick();
+		Frames();
+		Assert.IsType<AllianceExpelUserDialog>(PanelManager.Instance.ActivePanel);
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Assert.Equal(62, (int)RunUntilRequest("act.afa")["uid"]);
+		RunUntilAnswered();
+
+		// Leadership: the management tab's transfer entry, the member's row, the appointment.
+		PanelManager.CloseAll();
+		var management = SelectTab<AllianceManagementTabControl>(OpenAlliancePanel(), 2);
+		FindAll<AllianceMenuBlockControl>(management).Single(b => b.Type == AlliancePanel.MenuListType.TRANSFER_LEADERSHIP).Clicked();
+		Frames();
+		var heirs = FindAll<AllianceGiveLeadershipMemberControl>(Assert.IsType<AllianceGiveLeadershipPanel>(PanelManager.Instance.ActivePanel));
+		heirs.Single(h => h.MemberName == "Bjorn").SetAsLeaderButtonClick();
+		Frames();
+		Find<AllianceSetMemberAsLeaderDialogContent>(Assert.IsType<AllianceSetMemberAsLeaderDialog>(PanelManager.Instance.ActivePanel)).SetAsLeaderButtonClick();
+		Assert.Equal(90, (int)RunUntilRequest("act.ald")["uid"]);
+	}
+
+	[Fact]
+	public void EditTheAlliance()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+		var management = SelectTab<AllianceManagementTabControl>(panel, 2);
+
+		// Name and tag: a blank name is refused; a new name and tag are bought and applied.
+		var rename = OpenEntry<AllianceChangeNameDialog, AllianceChangeNameDialogContent>(management, AlliancePanel.MenuListType.CHANGE_NAME);
+		Assert.Equal("Iron Ravens", rename.NameInputText);
+		rename.NameInputText = " ";
+		rename.BuyAndApplyButtonClick();
+		AssertRefused(Language.Message.YouHaveToEnterFieldClanName);
+		rename.NameInputText = "Sea  Ravens";
+		rename.TagInputText = "SEA";
+		rename.BuyAndApplyButtonClick();
+		var renamed = RunUntilRequest("act.ara");
+		Assert.Equal("Sea Ravens", (string)renamed["n"]);
+		Assert.Equal("SEA", (string)renamed["t"]);
+		Assert.Equal(1, (int)renamed["m"]);
+		RunUntilAnswered();
+
+		// Description.
+		var description = OpenEntry<AllianceChangeDescriptionDialog, AllianceChangeDescriptionDialogContent>(management, AlliancePanel.MenuListType.CHANGE_DESCRIPTION);
+		description.MessageInput = "Raiders of the western sea";
+		description.SendButtonClick();
+		Assert.Equal("Raiders of the western sea", (string)RunUntilRequest("act.ads")["d"]);
+		RunUntilAnswered();
+
+		// Enlistment: saving the status unchanged is refused; the open alliance switched to closed is sent.
+		var status = OpenEntry<AllianceStatusChangeDialog, AllianceStatusChangeDialogContent>(management, 11);
+		status.SaveButtonClick();
+		AssertRefused(Language.Message.YouHaventMadeAnyChanges);
+		status.SwitchButtonClick(false);
+		status.SaveButtonClick();
+		Assert.Equal((int)AllianceStatusType.Closed, (int)RunUntilRequest("act.acs")["sid"]);
+		RunUntilAnswered();
+
+		// Crest: the editor's next icon, then save.
+		var crest = OpenEntry<AllianceCrestEditDialog, AllianceCrestEditContent>(management, AlliancePanel.MenuListType.CHANGE_EMBLEM);
+		crest.NextIconClick();
+		var gerb = crest.Gerb;
+		crest.SaveClick();
+		Assert.Equal(gerb, (string)RunUntilRequest("act.agb")["g"]);
+	}
+
+	[Fact]
+	public void LeaveTheAlliance()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Member);
+
+		// The overview's leave entry asks; yes leaves (act.alv), and the server's removal turns
+		// the screen back to the one of a player outside an alliance.
+		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.LEAVE_ALLIANCE).Clicked();
+		Frames();
+		var question = Find<AlertContentElements>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(Language.Message.YouSureYouWantToQuitClan, question.Text);
+		question.YesClick();
+		RunUntilRequest("act.alv");
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""aln.rmv""}");
+		RunUntil(() => CoreBase.Game.User.Alliance == null);
+		Assert.IsType<CreateAllianceTabControl>(Find<TabControl>(OpenAlliancePanel()).GetTab(0));
+	}
+
+	[Fact]
+	public void DisbandTheAlliance()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+		var leave = FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.LEAVE_ALLIANCE);
+
+		// A leader with a member must hand the leadership over first: no keeps the alliance.
+		leave.Clicked();
+		Frames();
+		var refusal = Find<AlertContentElements>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(Language.Message.YouCantQuitClanCauseYouAreItsLeaderToBeAbleToLeaveClanYouMustFirstDelegatePowerAnotherClanParticipantChooseNewClanLeader, refusal.Text);
+		refusal.NoClick();
+		Frames();
+
+		// Alone, the leader leaves by disbanding, after two questions (act.arm).
+		Server.Send(@"{""e"":""mmb.del"",""usr"":{""uid"":90}}");
+		RunUntil(() => CoreBase.Game.User.AllianceMembersCount == 1);
+		Frames();
+		leave.Clicked();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		Frames();
+		var last = Find<AlertContentElements>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(Language.Message.YouSureYouWantToDisbandClan, last.Text);
+		last.YesClick();
+		RunUntilRequest("act.arm");
+		RunUntilAnswered();
+		Assert.Null(PanelManager.Instance.ActivePanel);
+	}
+
+	[Fact]
+	public void WriteOnTheWallAndToAllMembers()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+		var overview = Find<TabControl>(panel).GetTab(0);
+
+		// The wall asks for its messages; its write button opens the form; an empty message is refused.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.WALL_WITH_POSTS).Clicked();
+		Frames();
+		var wall = Assert.IsType<AllianceWallPanel>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(7, (int)RunUntilRequest("act.wll")["aid"]);
+		RunUntilAnswered();
+		var write = WriteOnTheWall(wall, string.Empty);
+		AssertRefused(Language.Message.EnterTextOfMessage);
+		write.MessageInput = "Shields at dawn";
+		write.SendButtonClick();
+		WriteOnTheWall(wall, "Bring mead");
+		RunUntil(() => Count("act.wad") == 2);
+		Assert.Equal(new[] { "Shields at dawn", "Bring mead" }, Sent("act.wad").Select(r => (string)r["m"]));
+
+		// The posts the server adds are listed.
+		Server.Send(@"{""e"":""wll.add"",""msg"":[{""mkk"":""w1"",""dt"":1700000000,""m"":""Shields at dawn"",""usr"":" + User(CoreBase.Game.User.Id, "Astrid")
+			+ @"},{""mkk"":""w2"",""dt"":1700000100,""m"":""Bring mead"",""usr"":" + User(CoreBase.Game.User.Id, "Astrid") + "}]}");
+		RunUntil(() => FindAll<AllianceWallMessageControl>(wall).Count == 2);
+		Assert.Equal(new[] { "Bring mead", "Shields at dawn" }.OrderBy(m => m), FindAll<AllianceWallMessageControl>(wall).Select(m => m.Message).OrderBy(m => m));
+		PanelManager.Back();
+		Frames();
+
+		// A message to all members: subject and text.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.SMS_TO_ALL).Clicked();
+		Frames();
+		var message = Find<AllianceMessageToAllControl>(Assert.IsType<AllianceMessageToAllPanel>(PanelManager.Instance.ActivePanel));
+		message.ThemeBlockText = "Muster";
+		message.MessageBlockText = "All ships to the ford";
+		message.SendButtonClick();
+		var all = RunUntilRequest("act.alm");
+		Assert.Equal("Muster", (string)all["t"]);
+		Assert.Equal("All ships to the ford", (string)all["m"]);
+	}
+
+	[Fact]
+	public void ReadAndEditTheRules()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+
+		// Read: the overview's charter lists the rules the server sends.
+		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.CHARTER).Clicked();
+		Frames();
+		var rules = SendRules(Assert.IsType<AllianceRulesPanel>(PanelManager.Instance.ActivePanel));
+		Assert.Equal(new[] { "Oaths", "Raids" }, rules.Select(r => r.Title));
+		PanelManager.Back();
+		Frames();
+
+		// Edit, as leader: the management tab's charter; add a part (an empty one refused)...
+		FindAll<AllianceMenuBlockControl>(SelectTab<AllianceManagementTabControl>(panel, 2)).Single(b => b.Type == AlliancePanel.MenuListType.CHARTER).Clicked();
+		Frames();
+		var editor = Assert.IsType<AllianceRulesPanel>(PanelManager.Instance.ActivePanel);
+		rules = SendRules(editor);
+		Find<AllianceRulesEditBlock>(editor).AddClick();
+		Frames();
+		var part = Assert.IsType<AllianceChangeRulePanel>(PanelManager.Instance.ActivePanel);
+		Find<AllianceChangeRuleButtons>(part).SaveClick();
+		AssertRefused(Language.ClanStatute.EnterNamePartAndContent);
+		Find<AllianceChangeRulePanelContent>(part).Title = "Tribute";
+		Find<AllianceChangeRulePanelContent>(part).Text = "A tenth of all loot";
+		Find<AllianceChangeRuleButtons>(part).SaveClick();
+		var added = RunUntilRequest("act.ari");
+		Assert.Equal(new object[] { 2, "Tribute", "A tenth of all loot" }, new object[] { (int)added["pos"], (string)added["ttl"], (string)added["txt"] });
+		Server.Send(@"{""e"":""aln.ard"",""id"":""r3"",""pos"":2,""ttl"":""Tribute"",""txt"":""A tenth of all loot""}");
+		RunUntil(() => PanelManager.Instance.ActivePanel == editor);
+		// Back on the rules, the screen asks for them again.
+		RunUntil(() => Count("act.arl") == 3);
+		rules = SendRules(editor, @",{""id"":""r3"",""pos"":2,""ttl"":""Tribute"",""txt"":""A tenth of all loot""}");
+		Assert.Equal(new[] { "Oaths", "Raids", "Tribute" }, rules.Select(r => r.Title));
+
+		// ... and change one: the part opened, its edit, the new text saved.
+		rules[1].OnClick();
+		Frames();
+		Find<AllianceRuleDescriptionBlock>(rules[1]).EditClick();
+		Frames();
+		part = Assert.IsType<AllianceChangeRulePanel>(PanelManager.Instance.ActivePanel);
+		Assert.Equal("Raids", Find<AllianceChangeRulePanelContent>(part).Title);
+		Find<AllianceChangeRulePanelContent>(part).Text = "Only at night";
+		Find<AllianceChangeRuleButtons>(part).SaveClick();
+		var changed = RunUntilRequest("act.arp");
+		Assert.Equal(new object[] { "r2", "Raids", "Only at night" }, new object[] { (string)changed["id"], (string)changed["ttl"], (string)changed["txt"] });
+	}
+
+	[Fact]
+	public void AskForHelpAndHelpOthers()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Member);
+		// The farm's upgrade in the city's queue, as the server puts it there.
+		Server.Send(@"{""e"":""blq.add"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""blq"":[{""bid"":2,""bkk"":""farm"",""l"":2,""pid"":2,""ckk"":""c1"",""t"":600,""s"":600}]}");
+		RunUntil(() => CoreBase.Game.User.CurrentCity.BuildingsQueue.Count == 1);
+		// The help points the user has earned today.
+		Server.Send(@"{""e"":""cpn.upd"",""lp"":10,""vp"":5}");
+		RunUntil(() => CoreBase.Game.User.HelpPointsData != null);
+
+		// The overview's help entry; the own requests' tab asks help for the farm (act.hrc).
+		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.HELPS).Clicked();
+		Frames();
+		var help = Assert.IsType<AllianceHelpPanel>(PanelManager.Instance.ActivePanel);
+		var mine = SelectTab<AllianceMyHelpTab>(help, 1);
+		// (MyHelpRequestItem is internal to the client: its tap is called by name.)
+		var farm = FindAll<DynamicControl>(mine).Single(c => c.GetType().Name == "MyHelpRequestItem");
+		farm.GetType().GetMethod("HelpClick").Invoke(farm, null);
+		var asked = RunUntilRequest("act.hrc");
+		Assert.Equal("c1", (string)asked["ckk"]);
+		Assert.Equal(CoreBase.Game.User.CurrentCityId, (int)asked["cid"]);
+		RunUntilAnswered();
+
+		// Two members ask; the HUD's help button counts them and the other tab lists them.
+		Server.Send(@"{""e"":""hur.add"",""hur"":[" + HelpRequest("h1", 61, "Sigrid") + "," + HelpRequest("h2", 62, "Ulf") + "]}");
+		RunUntil(() => Ngui.gui.AllianceHelpButton.Count == 2);
+		var others = SelectTab<AllianceHelpForOthersTab>(help, 0);
+		var requests = FindAll<AllianceHelpListItem>(others);
+		Assert.Equal(2, requests.Count);
+
+		// Help one (act.hrh with its id); once the server drops it, the count follows.
+		requests[0].HelpClick();
+		var helped = RunUntilRequest("act.hrh");
+		Assert.Single(helped["k"].AsArray());
+		var first = (string)helped["k"][0];
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""hur.del"",""ids"":[""" + first + @"""]}");
+		RunUntil(() => Ngui.gui.AllianceHelpButton.Count == 1);
+
+		// Help all: the other one.
+		Find<AllianceHelpAllContent>(others).HelpClick();
+		RunUntil(() => Count("act.hrh") == 2);
+		Assert.Equal(new[] { first == "h1" ? "h2" : "h1" }, Sent("act.hrh")[1]["k"].AsArray().Select(k => (string)k));
+	}
+
+	[Fact]
+	public void OrderForTheAllianceStore()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Member);
+		Server.Send(@"{""e"":""aln.vpn"",""vpn"":30}");
+		RunUntil(() => CoreBase.Game.User.ValourPoints == 30);
+		var overview = Find<TabControl>(panel).GetTab(0);
+
+		// The store's catalogue lists the clan item; its order opens the order form.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.ALLIANCE_STORE).Clicked();
+		Frames();
+		FindAll<AllianceMarketMenuBlockControl>(Assert.IsType<AllianceMarketMainMenuPanel>(PanelManager.Instance.ActivePanel))
+			.Single(b => b.Type == AlliancePanel.MenuListType.CATALOGUE).Clicked();
+		Frames();
+		var item = FindAll<AllianceMarketItem>(Assert.IsType<AllianceCatalogPanel>(PanelManager.Instance.ActivePanel)).Single();
+		Assert.Equal(63, item.Item.Id);
+		// With 30 valour the item (50) can't be ordered; with 120, two are (act.bic).
+		Order(item, 1);
+		AssertRefused(Language.Message.NotEnoughPointsOfValorForMakingOrder);
+		PanelManager.Back();
+		Frames();
+		Server.Send(@"{""e"":""aln.vpn"",""vpn"":120}");
+		RunUntil(() => CoreBase.Game.User.ValourPoints == 120);
+		Order(item, 2);
+		var ordered = RunUntilRequest("act.bic");
+		Assert.Equal(63, (int)ordered["iid"]);
+		Assert.Equal(2, (int)ordered["c"]);
+		RunUntilAnswered();
+
+		// The order stocked, the store lists the item.
+		Server.Send(@"{""e"":""sit.upd"",""itm"":[{""iid"":63,""c"":2}]}");
+		RunUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(63));
+		PanelManager.Back();
+		Frames();
+		FindAll<AllianceMarketMenuBlockControl>(Assert.IsType<AllianceMarketMainMenuPanel>(PanelManager.Instance.ActivePanel))
+			.Single(b => b.Type == AlliancePanel.MenuListType.STORE).Clicked();
+		Frames();
+		Assert.Equal(63, FindAll<AllianceMarketItem>(Assert.IsType<AllianceMarketPanel>(PanelManager.Instance.ActivePanel)).Single().Item.Id);
+	}
+
+	[Fact]
+	public void AllianceStatisticsAndBattleMail()
+	{
+		var panel = OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Member);
+		var overview = Find<TabControl>(panel).GetTab(0);
+
+		// Statistics: asked for the alliance (act.ast), the wins and losses shown as sent.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.STATISTICS).Clicked();
+		Frames();
+		var statistics = Assert.IsType<AllianceStatisticsPanel>(PanelManager.Instance.ActivePanel);
+		Assert.Equal(7, (int)RunUntilRequest("act.ast")["aid"]);
+		Server.Send(@"{""e"":""aln.sts"",""sts"":[{""k"":0,""v"":0},{""k"":1,""v"":30},{""k"":2,""v"":12}]}");
+		RunUntil(() => FindAll<AllianceStatisticItem>(statistics).Count == 3);
+		Assert.Equal(new[] { "30", "12" }, FindAll<AllianceStatisticItem>(statistics).Skip(1).Select(i => i.CountText));
+		PanelManager.Back();
+		Frames();
+
+		// Battle mail: its count (act.abc), the battles read (act.aba), one opened.
+		FindAll<AllianceMenuBlockControl>(overview).Single(b => b.Type == AlliancePanel.MenuListType.BATTLES).Clicked();
+		Frames();
+		var mail = Assert.IsType<AllianceBattleMailPanel>(PanelManager.Instance.ActivePanel);
+		RunUntilRequest("act.abc");
+		Server.Send(@"{""e"":""bat.cnt"",""cnt"":2}");
+		var read = RunUntilRequest("act.aba");
+		Assert.Equal(new[] { 0, 2 }, new[] { (int)read["f"], (int)read["c"] });
+		Server.Send(@"{""e"":""bat.add"",""mls"":[" + BattleMail("b1", 1700000000) + "," + BattleMail("b2", 1700000100) + "]}");
+		RunUntil(() => FindAll<AllianceBattleMailListItem>(mail).Count == 2);
+		var battles = FindAll<AllianceBattleMailListItem>(mail);
+		Assert.Equal(new[] { "b2", "b1" }, battles.Select(b => b.Mail.Key));
+		battles[1].Click();
+		Frames();
+		var opened = Find<AllianceBattleMailDetails>(mail);
+		var shown = (Data.MailData)typeof(MailDialog).GetProperty("MailData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(opened);
+		Assert.Equal("b1", shown.Key);
+	}
+
+	[Fact]
+	public void TheWonderItsDefendersAndDignities()
+	{
+		OpenAlliancePanel();
+		JoinAlliance(AllianceMemberRoleType.Leader);
+		PanelManager.CloseAll();
+		// The server's word on the user's town and the kingdom, the world view as the bottom
+		// panel's city/world button opens it, and the kingdom's wonder, which Bjorn holds for the
+		// user's alliance.
+		Server.Send(@"[{""e"":""cty.cod"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""x"":100,""y"":300,""kid"":7},{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""}]}]");
+		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count == 1 && CoreBase.Game.User.CurrentCity.KingdomId == 7);
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
+		var bjorn = @"{""uid"":90,""fn"":""Bjorn"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""lcn"":{""x"":120,""y"":300,""kid"":7}}";
+		Server.Send(@"{""e"":""loc.upd"",""x"":250,""y"":250,""kid"":7,""lt"":" + (int)LocationType.Wonder
+			+ @",""ws"":" + (int)WonderLocationState.Captured + @",""lvl"":1,""usr"":" + bjorn + "}");
+		RunUntil(() => CoreBase.Game.User.WorldLocations.Count > 0);
+
+		// The wonder's dialog asks for its state (act.wst); held by the alliance, its leader may
+		// give the holder a dignity: the dignities still free (act.dgu), one chosen, yes (act.sdg).
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(250, 250, 7));
+		Frames();
+		var dialog = Assert.IsType<WorldWonderLocationDialog>(PanelManager.Instance.ActivePanel);
+		Assert.Contains(Language.Locations_Dialog.UnderProtection, Find<WonderStatusControl>(dialog).Status);
+		Assert.Equal(7, (int)RunUntilRequest("act.wst")["kid"]);
+		Server.Send(@"{""e"":""wns.upd"",""sid"":" + (int)WonderLocationState.Captured + @",""sts"":600,""aid"":7}");
+		var buttons = Find<WorldEnemyUserButtonBlock>(dialog);
+		RunUntil(() => buttons.DignityVisible && buttons.DignityButtonEnabled);
+		buttons.DignityClick();
+		Frames();
+		var dignities = Assert.IsType<DignitySelectPanel>(PanelManager.Instance.ActivePanel);
+		RunUntilRequest("act.dgu");
+		Server.Send(@"{""e"":""dgu.add"",""dgn"":[{""did"":1}]}");
+		RunUntil(() => FindAll<DignityListItem>(dignities).Count == 1);
+		FindAll<DignityListItem>(dignities).Single().DetailsClick();
+		Frames();
+		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).YesClick();
+		var given = RunUntilRequest("act.sdg");
+		Assert.Equal(90, (int)given["uid"]);
+		Assert.Equal(1, (int)given["did"]);
+		RunUntilAnswered();
+
+		// The wonder's screen, from its dialog's status: its troops tab lists the defenders the
+		// server sends (act.wdf, wnd.def).
+		PanelManager.CloseAll();
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(250, 250, 7));
+		Frames();
+		Find<WonderStatusControl>(Assert.IsType<WorldWonderLocationDialog>(PanelManager.Instance.ActivePanel)).EnterClick();
+		Frames();
+		var wonder = Assert.IsType<WorldWonderPanel>(PanelManager.Instance.ActivePanel);
+		var troops = SelectTab<EmbassyContent>(wonder, 1);
+		RunUntilRequest("act.wdf");
+		Server.Send(@"{""e"":""wnd.def"",""def"":[{""dkk"":""d1"",""usr"":" + bjorn + @",""unt"":[{""uid"":1,""c"":40}]},{""dkk"":""d2"",""usr"":" + User(CoreBase.Game.User.Id, "Astrid")
+			+ @",""unt"":[{""uid"":1,""c"":25}]}],""dfl"":{""unt"":[{""uid"":1,""c"":65}]}}");
+		RunUntil(() => FindAll<EmbassyClassListItem>(troops).Count == 2);
+	}
+
+	/// <summary>A player outside an alliance with a town in the user's kingdom, as the server describes one.</summary>
 	private static string User(int id, string name)
 	{
 		return @"{""uid"":" + id + @",""fn"":""" + name + @""",""aln"":{""aid"":0},""lcn"":{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + "}}";
 	}
 
 	/// <summary>A player's application to the user's alliance, as the server lists it.</summary>
-	private static string Request(string key, Braredex.Vikings.Server.API.MessageType type, int id, string name)
+	private static string Request(string key, MessageType type, int id, string name)
 	{
 		return @"{""mkk"":""" + key + @""",""tid"":" + (int)type + @",""dt"":1700000000,""usr"":" + User(id, name) + "}";
 	}
@@ -202,20 +638,105 @@ public class AllianceJobTests : JobTest
 	/// <summary>An alliance's invitation to the user; the newer alliance's is listed first.</summary>
 	private static string Invitation(string key, int alliance, string name)
 	{
-		return @"{""mkk"":""" + key + @""",""tid"":" + (int)Braredex.Vikings.Server.API.MessageType.Incoming + @",""dt"":" + (1700000000 + alliance)
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)MessageType.Incoming + @",""dt"":" + (1700000000 + alliance)
 			+ @",""usr"":" + User(CoreBase.Game.User.Id, "Astrid") + @",""aln"":{""aid"":" + alliance + @",""n"":""" + name + @""",""t"":""RVN""," + Leader + "}}";
+	}
+
+	/// <summary>The wall's write button, the text typed and sent.</summary>
+	private static AllianceWallWriteMessageDialogContent WriteOnTheWall(DynamicPanel wall, string text)
+	{
+		Find<AllianceWallInteractiveBlockControl>(wall).WriteMessageButtonClick();
+		Frames();
+		var write = Find<AllianceWallWriteMessageDialogContent>(Assert.IsType<AllianceWallWriteMessageDialog>(PanelManager.Instance.ActivePanel));
+		write.MessageInput = text;
+		write.SendButtonClick();
+		Frames();
+		return write;
+	}
+
+	/// <summary>The rules screen asks for the rules (act.arl); the server sends two, and more if given.</summary>
+	private List<AllianceRuleBlock> SendRules(DynamicPanel screen, string more = "")
+	{
+		RunUntilRequest("act.arl");
+		Server.Send(@"{""e"":""aln.arl"",""rls"":[{""id"":""r1"",""pos"":0,""ttl"":""Oaths"",""txt"":""Keep them""},{""id"":""r2"",""pos"":1,""ttl"":""Raids"",""txt"":""Share the loot""}" + more + "]}");
+		RunUntil(() => FindAll<AllianceRuleBlock>(screen).Count(r => r.Rule != null) == (more.Length == 0 ? 2 : 3));
+		return FindAll<AllianceRuleBlock>(screen).Where(r => r.Rule != null).ToList();
+	}
+
+	/// <summary>A member's request for help with a building, as the server lists it.</summary>
+	private static string HelpRequest(string key, int id, string name)
+	{
+		return @"{""k"":""" + key + @""",""ht"":0,""pk"":""p" + key + @""",""cid"":" + id + @",""bid"":2,""lvl"":3,""hc"":1,""mh"":5,""t"":600,""s"":600,""usr"":" + User(id, name) + "}";
+	}
+
+	/// <summary>An attack of the alliance that the user won, as the battle mail lists it.</summary>
+	private static string BattleMail(string key, long date)
+	{
+		var party = @"{""usr"":{0},""her"":{""nm"":""Hero"",""lvl"":3,""skl"":[],""arm"":[],""set"":[]},""unt"":[{""uid"":1,""tot"":50,""lst"":5,""srv"":45}],""bns"":[],""prs"":[]}";
+		return @"{""mkk"":""" + key + @""",""tid"":" + (int)MailType.Battle + @",""dt"":" + date
+			+ @",""aty"":" + (int)MessageType.AllianceBattleAttack + @",""usr"":" + User(61, "Sigrid")
+			+ @",""btl"":{""tid"":0,""res"":" + (int)BattleResultType.Win + @",""atk"":" + party.Replace("{0}", User(CoreBase.Game.User.Id, "Astrid"))
+			+ @",""def"":" + party.Replace("{0}", User(61, "Sigrid")) + @",""rss"":{}}}";
+	}
+
+	/// <summary>The item's order, the count chosen on the form's slider, the form's order.</summary>
+	private static void Order(AllianceMarketItem item, int count)
+	{
+		item.Order();
+		Frames();
+		var order = Find<AllianceMarketOrderBlock>(Assert.IsType<AllianceMarketOrderPanel>(PanelManager.Instance.ActivePanel));
+		order.Slider.SetSelectedCount(count);
+		order.Order();
+		Frames();
+	}
+
+	/// <summary>Taps a management entry and returns the content of the dialog it opens.</summary>
+	private static TContent OpenEntry<TDialog, TContent>(DynamicControl management, int entry) where TDialog : DynamicPanel where TContent : DynamicControl
+	{
+		FindAll<AllianceMenuBlockControl>(management).Single(b => b.Type == entry).Clicked();
+		Frames();
+		return Find<TContent>(Assert.IsAssignableFrom<TDialog>(PanelManager.Instance.ActivePanel));
+	}
+
+	/// <summary>The alert of a refusal shows the text; its button closes it.</summary>
+	private static void AssertRefused(string text)
+	{
+		var alert = Find<AlertContentElements>(Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel));
+		Assert.Equal(text, alert.Text);
+		alert.NoClick();
+		Frames();
+	}
+
+	private static AlliancePlayerMenuDialogContent OpenMemberMenu(DynamicControl members, string name)
+	{
+		FindAll<AllianceMemberInfoControl>(members).Single(m => m.Nickname == name).Click();
+		Frames();
+		return Find<AlliancePlayerMenuDialogContent>(Assert.IsType<AlliancePlayerMenuDialog>(PanelManager.Instance.ActivePanel));
+	}
+
+	private void ChangeRank(DynamicControl members, string name, AllianceMemberRoleType rank)
+	{
+		OpenMemberMenu(members, name).RangControlClick();
+		Frames();
+		var dialog = Find<AllianceRoleChangeDialogContent>(Assert.IsType<AllianceRoleChangeDialog>(PanelManager.Instance.ActivePanel));
+		FindAll<AllianceRangChangeDialogItemControl>(dialog).Single(i => i.Rang == rank).ClickTile();
+		dialog.ChangeRoleButtonClick();
+		RunUntilRequest("act.ars");
+		RunUntilAnswered();
+		PanelManager.Back();
+		Frames();
 	}
 
 	/// <summary>
 	/// What the server sends when the user is in an alliance: the alliance (the user's rank in
-	/// it), then its two members, the leader Bjorn and the user.
+	/// it), then its two members, the user and Bjorn, its leader unless the user leads.
 	/// </summary>
-	private void JoinAlliance(Braredex.Vikings.Server.API.AllianceMemberRoleType role)
+	private void JoinAlliance(AllianceMemberRoleType role)
 	{
 		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""d"":""North"",""pwr"":1500,""mc"":2,""mm"":50,""rid"":"
-			+ (int)role + "," + Leader + "}}");
+			+ (int)role + "," + (role == AllianceMemberRoleType.Leader ? @"""ldr"":" + User(CoreBase.Game.User.Id, "Astrid") : Leader) + "}}");
 		RunUntil(() => CoreBase.Game.User.Alliance != null);
-		Server.Send(@"{""e"":""mmb.add"",""mmb"":[" + Member(90, "Bjorn", 1) + "," + Member(CoreBase.Game.User.Id, "Astrid", (int)role) + "]}");
+		Server.Send(@"{""e"":""mmb.add"",""mmb"":[" + Member(90, "Bjorn", role == AllianceMemberRoleType.Leader ? 4 : 1) + "," + Member(CoreBase.Game.User.Id, "Astrid", (int)role) + "]}");
 		RunUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 2);
 		Frames();
 	}
@@ -249,16 +770,15 @@ public class AllianceJobTests : JobTest
 		return Assert.IsAssignableFrom<T>(tabs.GetTab(index));
 	}
 
-	private static Data.AllianceData AllianceOf(AllianceSearchItemControl row)
-	{
-		return (Data.AllianceData)typeof(AllianceSearchItemControl).GetField("_allianceData",
-			System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(row);
-	}
-
 	private int Count(string e)
 	{
+		return Sent(e).Count;
+	}
+
+	private List<System.Text.Json.Nodes.JsonObject> Sent(string e)
+	{
 		lock (Server.Requests)
-			return Server.Requests.Count(r => (string)r["e"] == e);
+			return Server.Requests.Where(r => (string)r["e"] == e).ToList();
 	}
 
 	private static void RunUntil(System.Func<bool> done)
@@ -269,6 +789,7 @@ public class AllianceJobTests : JobTest
 			EngineHost.RunFrame();
 			System.Threading.Thread.Sleep(2);
 		}
+		Assert.True(done(), "the client got there");
 	}
 
 	private static void Frames()
