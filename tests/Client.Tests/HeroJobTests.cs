@@ -361,6 +361,44 @@ public class HeroJobTests : JobTest
 	}
 
 	[Fact]
+	public void BuyTwoItemsUseOneAndLackTheGoldForAThird()
+	{
+		Ngui.gui.BottomPanel.ItemsBtnClicked();
+		// The resources tab.
+		Control<Scripts.ItemTabsContainer>().GroupTabs.GetChilds<TabButton>()[1].Click();
+
+		foreach (var id in new[] { 58, 158 })
+		{
+			Rows<ShopItem>().First(i => i.Visible && i.Item.Id == id).Buy();
+			var bought = RunUntilRequest("act.itb");
+			Assert.Equal(id, (int)bought["iid"]);
+			Assert.Equal(1, (int)bought["m"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+
+		// The food the player now holds is used from the shop.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":58,""c"":1}]}", () => Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).UseButtonVisible);
+		Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).Use();
+		var used = RunUntilRequest("act.itu");
+		Assert.Equal(58, (int)used["iid"]);
+		Assert.Equal(1, (int)used["cid"]);
+		RunUntilAnswered();
+		Server.Requests.Clear();
+
+		// Too little gold: the shortfall's bank button opens the bank (one offer) and nothing is bought.
+		Push(@"{""e"":""bnk.add"",""bnk"":[{""ppi"":11,""tid"":" + (int)ProposalType.Regular + @",""pid"":""gold_1"",""m"":500,""ds"":1700000000,""de"":4000000000,""prs"":[{""pid"":1,""v"":500}]}]}",
+			() => CoreBase.Game.User.Proposals.Count > 0);
+		Push(@"{""e"":""usr.mny"",""mny"":5}", () => CoreBase.Game.User.Money == 5);
+		Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 158).Buy();
+		Assert.IsType<NotEnoughMoneyDialog>(PanelManager.Instance.ActivePanel);
+		Control<AlertContentElements>().YesClick();
+		EngineHost.RunFrame();
+		Assert.IsType<BankPanelSwiped.BankPanel>(PanelManager.Instance.ActivePanel);
+		Assert.Empty(Server.Requests);
+	}
+
+	[Fact]
 	public void UseTwoVipPointItemsAndReachTheNextVipLevel()
 	{
 		Push(@"{""e"":""vps.add"",""vps"":{""id"":1,""p"":50,""sid"":0,""t"":0,""s"":0}}", () => CoreBase.Game.User.VipStatusData != null);
