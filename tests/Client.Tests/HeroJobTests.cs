@@ -544,4 +544,42 @@ public class HeroJobTests : JobTest
 		Assert.Equal(1, (int)RunUntilRequest("act.har2")["sid"]);
 		RunUntilAnswered();
 	}
+
+	[Fact]
+	public void CombineJewelsCancelAndFinishTheQueue()
+	{
+		Push(@"{""e"":""jwr.add"",""jwr"":[{""jid"":1,""cls"":[{""cid"":1,""c"":8}]}]}", () => CoreBase.Game.User.Jewels.Count == 1);
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":7,""v"":5000}]}", () => DataHelper.GetResourceCount(ResourceType.Jewel) == 5000);
+		// The main menu's workshop.
+		Ngui.gui.BottomPanel.MoreBtnClicked();
+		Rows<MainMenuBlockItem>()[(int)MainMenuElements.WORKSHOP].ClickHandler();
+		Assert.Equal(DictionaryInfo.BuildingType.Jewelry, Control<BuildingPanel>().GetBuildingType());
+
+		// Eight simple stones of the first kind make one usual.
+		Rows<JewelryElement>().First().MaterialClick();
+		var block = Control<JewelryCombinationBlock>();
+		block.CombineClick();
+		var combine = RunUntilRequest("act.scj");
+		Assert.Equal(1, (int)combine["jid"]);
+		Assert.Equal((int)MaterialClassType.Usual, (int)combine["clid"]);
+		RunUntilAnswered();
+
+		// In the queue: cancelled after the question.
+		Push(@"{""e"":""jct.add"",""jct"":[{""jkk"":""j1"",""tid"":1,""qid"":2,""t"":600,""s"":600}]}", () => Rows<JewelryCombinationLayer>().Count == 1);
+		Control<JewelryCombinationLayer>().CancelClick();
+		Yes();
+		Assert.Equal("j1", (string)RunUntilRequest("act.ccj")["jkk"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""jct.del"",""jct"":[{""jkk"":""j1"",""tid"":1,""qid"":2}]}", () => Rows<JewelryCombinationLayer>().Count == 0);
+
+		// Combined again and finished for free in its last minutes.
+		Server.Requests.Clear();
+		block.CombineClick();
+		RunUntilRequest("act.scj");
+		RunUntilAnswered();
+		Push(@"{""e"":""jct.add"",""jct"":[{""jkk"":""j2"",""tid"":1,""qid"":2,""t"":600,""s"":60}]}", () => Rows<JewelryCombinationLayer>().Count == 1);
+		Control<JewelryCombinationLayer>().FreeBoostClick();
+		Assert.Equal("j2", (string)RunUntilRequest("act.cjc")["jkk"]);
+		RunUntilAnswered();
+	}
 }
