@@ -581,5 +581,13 @@ public class HeroJobTests : JobTest
 		Control<JewelryCombinationLayer>().FreeBoostClick();
 		Assert.Equal("j2", (string)RunUntilRequest("act.cjc")["jkk"]);
 		RunUntilAnswered();
+
+		// The inlay tab: the helmets' kind lists the player's own helmet, whose jewel slots open.
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":1,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
+		Control<BuildingPanel>().SetTab(2);
+		Rows<JewelryInlayCategory>().First(c => c.CategoryType == ProtectionType.Helmet).Click();
+		Control<JewelryInlaySubCategory>().OpenStandartItems();
+		Rows<JewelryArmorItem>().Single().Click();
+		Assert.IsType<InsertJewelPanel>(PanelManager.Instance.ActivePanel);
 	}
 }
