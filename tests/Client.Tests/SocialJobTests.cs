@@ -288,6 +288,8 @@ public class SocialJobTests : JobTest
 		var content = RunUntilShown<BankPanelSwiped.BankPanelContent>();
 		// The carousel shows cash offers first and the plain gold last.
 		Assert.Equal(new[] { 13, 12, 11 }, content.GetChilds<BankPanelSwiped.BankOffer>(true).Select(o => o.ProposalData.ProposalId));
+		// The chosen offer's gold and resources show under it.
+		Assert.Equal(2, content.GetChilds<BankPanelSwiped.BankOfferItemsBlock>(true).Single().GetChilds<BankPanelSwiped.BankBonusItem>(true).Count);
 
 		content.GetChilds<BankPanelSwiped.BankPanelRefreshOffersControl>(true).Single().RefreshBtnClick();
 
