@@ -383,7 +383,7 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void TakeTheKingdomsBattlesPresentsAndSeeTheClansmen()
+	public void TakeTheKingdomsBattlesPresentsSeeTheClansmenAndWriteToTheChieftains()
 	{
 		// The user's city in kingdom 7, the user's alliance, and the battle of kingdom 7 against 9.
 		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""},{""kid"":9,""x"":2,""y"":1,""sid"":1,""wid"":2,""n"":""Nine""}]}");
@@ -414,6 +414,14 @@ public class SocialJobTests : JobTest
 
 		Assert.Equal(9, (int)RunUntilRequest("act.cmm")["eid"]);
 		RunUntilAnswered();
+
+		// The leader writes in the battle's chieftains' room of the chat.
+		UnityEngine.Object.FindObjectOfType<ChatMiniPanel>().OpenChatClicked();
+		RunUntilShown<ScrollableTabControl>().SetSelectedIndex(2, true);
+		var field = RunUntil(() => RunUntilShown<CompetitionChatTab>().FindChild<ChatInputFieldControl>(), f => f != null);
+		field.CurrentText = "Hold the bridge";
+		field.SendClicked();
+		Assert.Equal((int)ChatRoomType.Competition, (int)RunUntilRequest("usr.cht")["rid"]);
 	}
 
 	[Fact]
