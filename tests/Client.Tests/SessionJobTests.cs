@@ -396,4 +396,141 @@ public class SessionJobTests : JobTest
 		RunUntil(() => !(PanelManager.Instance.ActivePanel is LetGetAcquaintedDialog), "the dialog closed");
 		Assert.Equal("Bjorn Iron", CoreBase.Game.User.Name);
 	}
+
+	[Fact]
+	public void ChangeTheNameAndTheAvatarFromTheProfile()
+	{
+		var profile = OpenProfile("[]");
+		profile.ClickChangeName();
+		var rename = Child<ChangePlayerNameBlock>(Opened<ChangePlayerNamePanel>());
+
+		// The name as it stands is no change.
+		Assert.Equal("Astrid", rename.PlayerNameInput);
+		rename.BuyAndUse();
+		var alert = Opened<AlertDialog>();
+		Assert.Equal((string)Language.Message.YouHaventMadeAnyChangesToNameOfPlayer, alert.Alert.Text);
+		alert.Alert.NoAction();
+		Opened<ChangePlayerNamePanel>();
+
+		rename.PlayerNameInput = " Ivar   Bold ";
+		rename.BuyAndUse();
+		var renamed = RunUntilRequest("act.unm");
+		Assert.Equal("Ivar Bold", (string)renamed["fn"]);
+		Assert.Equal(1, (int)renamed["m"]);
+		RunUntilAnswered();
+		RunUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel, "back at the profile");
+
+		profile.ClickChangeAvatar();
+		// The avatar panel and its block are of types the client keeps internal.
+		RunUntil(() => PanelManager.Instance.ActivePanel.GetType().Name == "ChangePlayerAvatarPanel", "the avatar panel");
+		var avatars = PanelManager.Instance.ActivePanel;
+		avatars.GetChilds<Veltelix.PlayerAvatarItem>(true).Single(a => a.Id == 5).Click();
+		Tap(avatars.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "ChangePlayerAvatarBlock"), "BuyAndUse");
+		var avatar = RunUntilRequest("act.uph");
+		Assert.Equal("GUI/Avatars/avatar_5", (string)avatar["ph"]);
+		Assert.Equal(1, (int)avatar["m"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void TheMainMenuOpensEachItemsScreen()
+	{
+		var screens = new[]
+		{
+			typeof(HelpPanel), typeof(HelpPanel), typeof(NewsPanel), typeof(SettingsPanel), typeof(BuildingPanel), typeof(RatingsPanel),
+			typeof(BuildingPanel), typeof(BuildingPanel), typeof(BuildingPanel), typeof(BuildingPanel), typeof(BlackListPanel),
+			typeof(BookmarksPanel), typeof(BuildingPanel), typeof(TasksPanel), typeof(AboutGamePanel), typeof(BuildingPanel),
+			typeof(GoogleSignInPanel), typeof(Social.SocialPanel)
+		};
+		var buildings = new System.Collections.Generic.Dictionary<int, DictionaryInfo.BuildingType>
+		{
+			{ 4, DictionaryInfo.BuildingType.Castle }, { 6, DictionaryInfo.BuildingType.CommandCenter },
+			{ 7, DictionaryInfo.BuildingType.Academy }, { 8, DictionaryInfo.BuildingType.Forge },
+			{ 9, DictionaryInfo.BuildingType.PalaceWarrior }, { 12, DictionaryInfo.BuildingType.Watchtower },
+			{ 15, DictionaryInfo.BuildingType.Jewelry }
+		};
+		var exceptions = new System.Collections.Generic.List<string>();
+		Action<LogType, string> logged = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
+		Debug.MessageLogged += logged;
+		try
+		{
+			Ngui.gui.BottomPanel.MoreBtnClicked();
+			Assert.Equal(18, Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true).Count);
+			for (int i = 0; i < screens.Length; i++)
+			{
+				PanelManager.CloseAll();
+				var item = MenuItem(i);
+				Assert.NotNull(item.Label);
+
+				item.ClickHandler();
+
+				RunUntil(() => screens[i].IsInstanceOfType(PanelManager.Instance.ActivePanel), item.Label + " opens " + screens[i].Name);
+				if (buildings.ContainsKey(i))
+					Assert.Equal(buildings[i], ((BuildingPanel)PanelManager.Instance.ActivePanel).GetBuildingType());
+			}
+		}
+		finally
+		{
+			Debug.MessageLogged -= logged;
+		}
+		Assert.Empty(exceptions);
+	}
+
+	private static void RunUntilView(GUILocationType view)
+	{
+		RunUntil(() => ViewSwitcher.Instance.CurrentViewType == view && !ViewSwitcher.Instance.IsSwitching, "switched to " + view);
+	}
+
+	[Fact]
+	public void SwitchFromTheCityToTheKingdomMapTheKingdomsListAndBack()
+	{
+		// The kingdoms the server lists: the player's own and a neighbour, each with its wonder.
+		int own = CoreBase.Game.User.CurrentCity.KingdomId;
+		string kingdoms = @"{ ""e"": ""knd.lst"", ""knd"": [ { ""kid"": " + own + @", ""x"": 0, ""y"": 0, ""n"": ""North"", ""wid"": 1, ""cts"": 10 },
+			{ ""kid"": " + (own + 1) + @", ""x"": 1, ""y"": 0, ""n"": ""South"", ""wid"": 2, ""cts"": 5 } ] }";
+		Server.Send(kingdoms);
+		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count == 2, "the kingdoms");
+
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntilView(GUILocationType.World);
+		Assert.Same(ViewSwitcher.Instance.WorldView, ViewSwitcher.Instance.CurrentView);
+
+		// The map button asks for the kingdoms again and shows their list.
+		Ngui.gui.MapButton.Click();
+		RunUntilRequest("act.knd");
+		RunUntilAnswered();
+		Server.Send(kingdoms);
+		RunUntilView(GUILocationType.Kingdoms);
+		Assert.Same(ViewSwitcher.Instance.KingdomsView, ViewSwitcher.Instance.CurrentView);
+		Assert.False(CoreBase.Game.KingdomManager.IsKingdomListExpired);
+		Assert.Equal("South", CoreBase.Game.KingdomManager.KingdomsById[own + 1].Name);
+
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntilView(GUILocationType.City);
+		Assert.Same(ViewSwitcher.Instance.CityView, ViewSwitcher.Instance.CurrentView);
+	}
+
+	[Fact]
+	public void ANewAccountStartsTheTutorialAtItsFirstStage()
+	{
+		// The city view reports its city loaded, which starts the tutorial: the city's own map
+		// config isn't shipped, so the test makes the report the view makes once its buildings load.
+		Assert.False(TutorialManager.Instance.IsTutorialActive);
+		typeof(CityView_v2).GetMethod("FireCityLoaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(CityView_v2.Instance, null);
+
+		// No quest is done: the first stage, building a farm, greets the player.
+		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
+		Assert.True(TutorialManager.Instance.IsTutorialActive);
+		Assert.False(TutorialManager.Instance.ForceTutorialFinished);
+		var blocker = Ngui.gui.InputBlockerPanel;
+		Assert.True(blocker.TutorialDialogVisible);
+		Assert.NotNull((string)Language.Tutorial.N1_1Greeting);
+		RunUntil(() => blocker.DescriptionText == Language.Tutorial.N1_1Greeting, "the greeting written out");
+
+		blocker.DialogContinueClick();
+
+		Assert.True(blocker.TutorialDialogVisible);
+		RunUntil(() => blocker.DescriptionText == Language.Tutorial.N2_1BuildFarm, "the farm's task written out");
+	}
 }
