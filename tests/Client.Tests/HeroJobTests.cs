@@ -188,6 +188,8 @@ public class HeroJobTests : JobTest
 		form.CreateBtnClick();
 		Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
 		PanelManager.Back();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.hsc");
 		form.SetNameInput = " Defence ";
 		form.CreateBtnClick();
 		var created = RunUntilRequest("act.hsc");
