@@ -335,6 +335,34 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void SearchWithTheNavigatorAndWatchIncomingMarches()
+	{
+		OpenTheMap();
+
+		// UpPanel's navigator: the watchtower's search asks for towns around the city at once.
+		Ngui.gui.UpPanel.ShowNavigatorPanel();
+		var search = RunUntilRequest("act.wlt");
+		Assert.Equal("[" + (int)LocationType.City + "]", search["lts"].ToJsonString());
+		Send("{'e':'wlt.upd','cs':[" + Town(Bjorn, 120).Replace("'e':'loc.upd',", "") + "," + Town(Player(43, "Sven", 122), 122).Replace("'e':'loc.upd',", "") + "]}",
+			() => Find<SentinelContent>().GetChilds<SentinelItemContent>(true).Count == 2);
+		Assert.Equal("2", Find<SentinelSearchFilterBlock>().ResultText);
+
+		// The type button, and another kind of place chosen: searched for.
+		Server.Requests.Clear();
+		Find<SentinelSearchFilterBlock>().LocationClick();
+		Find<SelectBuildingTypeDialog>().GetChilds<SearchFilterElementControl>(true)[1].Activate();
+		Assert.NotEqual(search["lts"].ToJsonString(), RunUntilRequest("act.wlt")["lts"].ToJsonString());
+		RunUntilAnswered();
+
+		// Marches coming at the city are held, and go when the server says so.
+		var target = ",'lcn':{'x':100,'y':300,'kid':7,'lt':5,'cid':1},'usr':" + Bjorn + "}";
+		Send("{'e':'mnt.add','mnt':[{'nkk':'f1','mid':3,'t':60,'s':60" + target + ",{'nkk':'f2','mid':25,'t':90,'s':90" + target + "]}",
+			() => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 2);
+		Send("{'e':'mnt.del','mnt':[{'nkk':'f1'" + target + "]}", () => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 1);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
 	private void JoinBjornsAlliance()
 	{
