@@ -84,6 +84,15 @@ public static class MainScene
         switcher.CityView = View<CityViewImpl>(views, "CityView");
         var world = View<KingdomView_v2>(views, "KingdomView");
         world.MarchesContainer = Child(world.gameObject, "Marches");
+        // The map's blocks stand under their own node. The block prefab the scene links is art that
+        // isn't shipped: the blank placeholder Resources gives, with the 4 by 8 places a block holds.
+        world.BlockTransform = Child(world.gameObject, "Blocks").transform;
+        world.KingdomBlockPrefab = Resources.Load<GameObject>("ViewPrefabs/GlobalMap/KingdomBlock");
+        var block = world.KingdomBlockPrefab.GetComponent<KingdomBlock>();
+        for (var y = 0; y < KingdomManager.Y_COUNT_LOCATIONS; y++)
+            for (var x = 0; x < KingdomManager.X_COUNT_LOCATIONS; x++)
+                block.Config.Add(new KingdomBlock.KingdomBlockConfig
+                    { Index = new Vector2(x, y), Location = block.ChildsTransform.Find("Place" + x + "_" + y).GetComponent<KingdomLocation>() });
         switcher.WorldView = world;
         switcher.KingdomsView = View<KingdomsView>(views, "KingdomsView");
         views.SetActive(true);

@@ -312,7 +312,11 @@ namespace UnityEngine
                 {
                     cc = (Component)c.CloneAsset();
                     var mb = cc as MonoBehaviour;
-                    if (mb != null) mb.Awakened = mb.Started = mb.EnabledOn = false;
+                    if (mb != null)
+                    {
+                        mb.Awakened = mb.Started = mb.EnabledOn = false;
+                        Unserialized(mb);
+                    }
                 }
                 cc.Owner = copy;
                 copy.Components.Add(cc);
@@ -327,10 +331,22 @@ namespace UnityEngine
             return copy;
         }
 
-        // References to objects inside the copied hierarchy are pointed at their copies.
-        private static void Remap(Object target, Dictionary<Object, Object> map)
+        // Unity builds a copy from what it serializes: a script's unserialized fields (private without
+        // [SerializeField], [NonSerialized], readonly) start as a new instance has them.
+        private static void Unserialized(MonoBehaviour copy)
         {
-            for (var type = target.GetType(); type != typeof(Component) && type != null; type = type.BaseType)
+            var fresh = Activator.CreateInstance(copy.GetType(), true);
+            for (var type = copy.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)))
+                        f.SetValue(copy, f.GetValue(fresh));
+        }
+
+        // References to objects inside the copied hierarchy are pointed at their copies; a list of a
+        // serializable class is the copy's own, each entry copied with its links remapped.
+        private static void Remap(object target, Dictionary<Object, Object> map)
+        {
+            for (var type = target.GetType(); type != typeof(Component) && type != typeof(object) && type != null; type = type.BaseType)
             {
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -352,10 +368,26 @@ namespace UnityEngine
                             if (!ReferenceEquals(item, null) && map.TryGetValue(item, out mapped)) copy.SetValue(mapped, i);
                         }
                         f.SetValue(target, copy);
+                        continue;
+                    }
+                    var list = value as System.Collections.IList;
+                    var entry = list != null && value.GetType().IsGenericType ? value.GetType().GetGenericArguments()[0] : null;
+                    if (entry != null && entry.IsClass && !typeof(Object).IsAssignableFrom(entry) && entry.IsDefined(typeof(SerializableAttribute), false))
+                    {
+                        var own = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+                        foreach (var item in list)
+                        {
+                            var clone = item == null ? null : MemberwiseCopy.Invoke(item, null);
+                            if (clone != null) Remap(clone, map);
+                            own.Add(clone);
+                        }
+                        f.SetValue(target, own);
                     }
                 }
             }
         }
+
+        private static readonly MethodInfo MemberwiseCopy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         internal static IEnumerable<Object> LiveObjects(Type type, bool activeOnly)
         {

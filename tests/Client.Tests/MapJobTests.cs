@@ -41,6 +41,26 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
+	public void BrowseTheMapAndInspectALocation()
+	{
+		OpenTheMap();
+
+		// The view asks for the sectors it shows, the town's (25,37) among them.
+		var sectors = RunUntilRequest("act.kns")["scs"].AsArray();
+		Assert.Contains(sectors, s => (int)s["sx"] == 25 && (int)s["sy"] == 37 && (int)s["kid"] == Kingdom);
+		Send("{'e':'sct.upd','sx':25,'sy':37,'kid':7,'cs':[" + Town(Bjorn, 101).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':300")
+			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301") + "]}",
+			() => CoreBase.Game.User.WorldLocations.Count == 2);
+
+		// A tap on Bjorn's town shows its owner; one on an empty place of the sector opens nothing.
+		Assert.Equal("Bjorn", TapLocation(101, 300).GetChilds<WorldUserInfoBlock>(true).Single().Name);
+		PanelManager.Back();
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(103, 303, Kingdom));
+		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
 	public void InspectAnotherPlayer()
 	{
 		OpenTheMap();
