@@ -230,13 +230,15 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
-	public void ChatInTheKingdomAndEnemyKingdomRooms()
+	public void ChatInTheKingdomEnemyKingdomAndAllianceRooms()
 	{
 		// The city stands in an enemy kingdom for the battle, so the chat has that room too.
 		Server.Send(@"{""e"":""cty.phn"",""x"":5,""y"":6,""kid"":2}");
 		RunUntil(() => CoreBase.Game.User.CurrentCity.CityPhantom, p => p != null);
 		// The chat mini panel's tap.
-		PanelManager.Instance.OpenPanel(typeof(ChatPanel));
+		var mini = UnityEngine.Object.FindObjectOfType<ChatMiniPanel>();
+		RunUntil(() => mini.EnemyKingdomMessage1Label, l => l != null);
+		mini.OpenChatClicked();
 		var tabs = RunUntilShown<ScrollableTabControl>();
 		var kingdom = RunUntilShown<CommonChatTab>();
 
@@ -256,12 +258,22 @@ public class SocialJobTests : JobTest
 		Assert.Equal(new[] { "Skål!", "We come" }, sent.Select(r => (string)r["m"]));
 		// Without an alliance its tab holds the warning and no field to write in.
 		tabs.SetSelectedIndex(2, true);
-		Assert.Null(RunUntilShown<AllianceChatTab>().FindChild<ChatInputFieldControl>());
+		var alliance = RunUntilShown<AllianceChatTab>();
+		Assert.Null(alliance.FindChild<ChatInputFieldControl>());
+		// Once the user is in one, the tab's field writes in the alliance room.
+		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":1,""mm"":50,""rid"":1,""ldr"":" + UserJson(CoreBase.Game.User.Id, "Astrid") + "}}");
+		var field = RunUntil(() => alliance.FindChild<ChatInputFieldControl>(), f => f != null);
+		field.CurrentText = "For the clan";
+		field.SendClicked();
+		Assert.Equal((int)ChatRoomType.Alliance, (int)RunUntil(() => Requests("usr.cht"), l => l.Count == 3)[2]["rid"]);
 
 		// Each room's incoming line shows in its own tab only.
 		Server.Send("[" + ChatLine(ChatRoomType.Public, 44, "Leif", "hail") + "," + ChatLine(ChatRoomType.Kingdom, 45, "Ragnar", "come then") + "]");
 		Assert.Equal("come then", RunUntil(() => enemy.GetChilds<BaseMessage>(true), l => l.Count == 1)[0].Message.Trim());
 		Assert.Equal("hail", kingdom.GetChilds<BaseMessage>(true).Single().Message.Trim());
+		// The mini panel's kingdom and enemy-kingdom rows show their rooms' last lines.
+		RunUntil(() => mini.CommonMessage1Label.text, t => t.Contains("hail"));
+		Assert.Contains("come then", mini.EnemyKingdomMessage1Label.text);
 	}
 
 	[Fact]
@@ -345,6 +357,40 @@ public class SocialJobTests : JobTest
 
 		var rating = RunUntilRequest("act.evr2");
 		Assert.Equal(6, (int)rating["eid"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void TakeTheKingdomsBattlesPresentsAndSeeTheClansmen()
+	{
+		// The user's city in kingdom 7, the user's alliance, and the battle of kingdom 7 against 9.
+		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""},{""kid"":9,""x"":2,""y"":1,""sid"":1,""wid"":2,""n"":""Nine""}]}");
+		Server.Send(@"{""e"":""cty.cod"",""cid"":1,""x"":100,""y"":300,""kid"":7}");
+		var kingdom = RunUntil(() => CoreBase.Game.User.CurrentCity.KingdomId, k => k == 7);
+		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":1,""mm"":50,""rid"":1,""ldr"":" + UserJson(CoreBase.Game.User.Id, "Astrid") + "}}");
+		RunUntil(() => CoreBase.Game.User.Alliance, a => a != null);
+		var battle = string.Format(@"{{""eid"":9,""ik"":true,""ctp"":{0},""cst"":{1},""ft"":1700000000,""et"":4000000000,""ip"":{{""kid1"":{2},""kid2"":9}},""prs"":[{{""pid"":2,""iid"":1,""v"":2}},{{""pid"":2,""iid"":2,""v"":3}}],""cap"":[{{""l"":""en"",""t"":""Kingdoms""}}]}}",
+			(int)CompetitionsType.KingdomsBattle, (int)CompetitionStatus.Started, kingdom);
+		Server.Send(@"{""e"":""evn.add"",""evn"":[" + battle + "]}");
+		RunUntil(() => CoreBase.Game.CompetitionsManager.KingdomCompetitionIsMember, m => m);
+
+		// The left panel's kingdoms battle button; its info tab offers the battle's presents.
+		Ngui.gui.LeftPanel.OpenKingdomsBattle();
+		Assert.Equal(9, (int)RunUntilRequest("act.evo2")["eid"]);
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""evn.opn"",""evn"":" + battle + "}");
+		RunUntilShown<KingdomsCompetitionBonusItemsBlock>().TakeBtnClick();
+
+		Assert.Equal(9, (int)RunUntilRequest("act.csp")["eid"]);
+		RunUntilAnswered();
+
+		// The clansmen tab asks for the alliance members' points.
+		var panel = (CompetitionInfoPanel)PanelManager.Instance.ActivePanel;
+		var tabs = panel.FindChild<TabControl>();
+		Assert.Equal(4, tabs.TabsCount);
+		tabs.SetSelectedIndex(3, true);
+
+		Assert.Equal(9, (int)RunUntilRequest("act.cmm")["eid"]);
 		RunUntilAnswered();
 	}
 
