@@ -185,7 +185,7 @@ public class MapJobTests : JobTest
 		var request = RunUntilRequest("act.knl");
 		Assert.Equal(Kingdom, (int)request["kid"]);
 		Assert.Equal(new[] { 256, 257, 512, 513 }, new[] { "x1", "x2", "y1", "y2" }.Select(k => (int)request[k]));
-		Send("{'e':'knl.upd','kid':7,'x1':256,'x2':257,'y1':512,'y2':513,'cs':[{'x':256,'y':512,'kid':7,'lt':37,'lvl':1}]}",
+		Send("{'e':'knl.upd','kid':7,'x1':256,'x2':257,'y1':512,'y2':513,'cs':[{'x':256,'y':512,'kid':7,'lt':" + (int)LocationType.WorldWonder + ",'lvl':1}]}",
 			() => PanelManager.Instance.ActivePanel is WorldWonderPanel && Find<WonderDignityContent>() != null);
 		Assert.Equal(new Point(256, 512, Kingdom), PanelManager.Instance.ActivePanel.Data.WorldLocation.Point);
 		Assert.Empty(_errors);
