@@ -108,6 +108,8 @@ public static class MainScene
         kingdoms.KingdomsBackPrefab.AddComponent<SpriteRenderer>();
         kingdoms.KingdomsInfoPrefab = Child(prefabs, "KingdomsInfo");
         kingdoms.KingdomsInfoPrefab.AddComponent<KingdomsInfoView>().Texture = Child(kingdoms.KingdomsInfoPrefab, "Texture").AddComponent<MeshRenderer>();
+        // Its texture's material is blank too: the marker's tap shines it.
+        kingdoms.KingdomsInfoPrefab.GetComponent<KingdomsInfoView>().Texture.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
         for (int i = 0; i < 13; i++)
             kingdoms.BackSprites.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
         switcher.KingdomsView = kingdoms;

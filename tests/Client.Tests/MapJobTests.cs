@@ -77,7 +77,7 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
-	public void GoToCoordinatesFindAKingdomAndGoToIt()
+	public void GoToCoordinatesListKingdomsFindOneAndGoToIt()
 	{
 		OpenTheMap();
 		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
@@ -95,6 +95,12 @@ public class MapJobTests : JobTest
 		goTo.RightBtnClick();
 		RunUntil(() => world.TargetLocationPoint == new Point(120, 340, Kingdom) && PanelManager.Instance.ActivePanel == null);
 
+		// The map button: the kingdoms list, asked for and shown.
+		Ngui.gui.MapButton.Click();
+		RunUntilRequest("act.knd");
+		Send("{'e':'knd.lst','knd':[{'kid':7,'x':1,'y':1,'sid':1,'n':'Seven','cts':30,'wid':1},{'kid':8,'x':2,'y':1,'sid':1,'n':'Eight','cts':12,'wid':2}]}",
+			() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
+
 		// UpPanel's kingdom search: a number no kingdom has is refused, a known one is looked at.
 		Ngui.gui.UpPanel.FindKingdom();
 		var find = Find<KingdomFindControl>();
@@ -105,6 +111,15 @@ public class MapJobTests : JobTest
 		find.KingdomNumber = " 8 ";
 		find.FindClick();
 		Assert.Null(PanelManager.Instance.ActivePanel);
+
+		// Kingdom 8's marker: its information, and the go button to a place in it.
+		var data = typeof(KingdomsInfoView).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		ViewSwitcher.Instance.KingdomsView.GetComponentsInChildren<KingdomsInfoView>().Single(v => ((Data.KingdomData)data.GetValue(v)).KingdomId == 8).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is KingdomInfoDialog);
+		var info = Find<KingdomInfoControl>();
+		Assert.Equal(new[] { "8", "Eight", "12" }, new[] { info.Number, info.Name, info.Cities });
+		info.GoToClick();
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == 8);
 		Assert.Empty(_errors);
 	}
 
