@@ -89,6 +89,15 @@ public static class MainScene
         switcher.CityView = View<CityViewImpl>(views, "CityView");
         var world = View<KingdomView_v2>(views, "KingdomView");
         world.MarchesContainer = Child(world.gameObject, "Marches");
+        // The map's blocks stand under their own node. The block prefab the scene links is art that
+        // isn't shipped: the blank placeholder Resources gives, with the 4 by 8 places a block holds.
+        world.BlockTransform = Child(world.gameObject, "Blocks").transform;
+        world.KingdomBlockPrefab = Resources.Load<GameObject>("ViewPrefabs/GlobalMap/KingdomBlock");
+        var block = world.KingdomBlockPrefab.GetComponent<KingdomBlock>();
+        for (var y = 0; y < KingdomManager.Y_COUNT_LOCATIONS; y++)
+            for (var x = 0; x < KingdomManager.X_COUNT_LOCATIONS; x++)
+                block.Config.Add(new KingdomBlock.KingdomBlockConfig
+                    { Index = new Vector2(x, y), Location = block.ChildsTransform.Find("Place" + x + "_" + y).GetComponent<KingdomLocation>() });
         switcher.WorldView = world;
         var kingdoms = View<KingdomsView>(views, "KingdomsView");
         // The kingdoms list's prefabs and its 13 back sprites, which the scene sets: blanks, the
@@ -99,6 +108,8 @@ public static class MainScene
         kingdoms.KingdomsBackPrefab.AddComponent<SpriteRenderer>();
         kingdoms.KingdomsInfoPrefab = Child(prefabs, "KingdomsInfo");
         kingdoms.KingdomsInfoPrefab.AddComponent<KingdomsInfoView>().Texture = Child(kingdoms.KingdomsInfoPrefab, "Texture").AddComponent<MeshRenderer>();
+        // Its texture's material is blank too: the marker's tap shines it.
+        kingdoms.KingdomsInfoPrefab.GetComponent<KingdomsInfoView>().Texture.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
         for (int i = 0; i < 13; i++)
             kingdoms.BackSprites.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
         switcher.KingdomsView = kingdoms;

@@ -41,6 +41,26 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
+	public void BrowseTheMapAndInspectALocation()
+	{
+		OpenTheMap();
+
+		// The view asks for the sectors it shows, the town's (25,37) among them.
+		var sectors = RunUntilRequest("act.kns")["scs"].AsArray();
+		Assert.Contains(sectors, s => (int)s["sx"] == 25 && (int)s["sy"] == 37 && (int)s["kid"] == Kingdom);
+		Send("{'e':'sct.upd','sx':25,'sy':37,'kid':7,'cs':[" + Town(Bjorn, 101).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':300")
+			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301") + "]}",
+			() => CoreBase.Game.User.WorldLocations.Count == 2);
+
+		// A tap on Bjorn's town shows its owner; one on an empty place of the sector opens nothing.
+		Assert.Equal("Bjorn", TapLocation(101, 300).GetChilds<WorldUserInfoBlock>(true).Single().Name);
+		PanelManager.Back();
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(103, 303, Kingdom));
+		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
 	public void InspectAnotherPlayer()
 	{
 		OpenTheMap();
@@ -57,7 +77,7 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
-	public void GoToCoordinatesFindAKingdomAndGoToIt()
+	public void GoToCoordinatesListKingdomsFindOneAndGoToIt()
 	{
 		OpenTheMap();
 		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
@@ -75,6 +95,12 @@ public class MapJobTests : JobTest
 		goTo.RightBtnClick();
 		RunUntil(() => world.TargetLocationPoint == new Point(120, 340, Kingdom) && PanelManager.Instance.ActivePanel == null);
 
+		// The map button: the kingdoms list, asked for and shown.
+		Ngui.gui.MapButton.Click();
+		RunUntilRequest("act.knd");
+		Send("{'e':'knd.lst','knd':[{'kid':7,'x':1,'y':1,'sid':1,'n':'Seven','cts':30,'wid':1},{'kid':8,'x':2,'y':1,'sid':1,'n':'Eight','cts':12,'wid':2}]}",
+			() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
+
 		// UpPanel's kingdom search: a number no kingdom has is refused, a known one is looked at.
 		Ngui.gui.UpPanel.FindKingdom();
 		var find = Find<KingdomFindControl>();
@@ -85,6 +111,15 @@ public class MapJobTests : JobTest
 		find.KingdomNumber = " 8 ";
 		find.FindClick();
 		Assert.Null(PanelManager.Instance.ActivePanel);
+
+		// Kingdom 8's marker: its information, and the go button to a place in it.
+		var data = typeof(KingdomsInfoView).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		ViewSwitcher.Instance.KingdomsView.GetComponentsInChildren<KingdomsInfoView>().Single(v => ((Data.KingdomData)data.GetValue(v)).KingdomId == 8).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is KingdomInfoDialog);
+		var info = Find<KingdomInfoControl>();
+		Assert.Equal(new[] { "8", "Eight", "12" }, new[] { info.Number, info.Name, info.Cities });
+		info.GoToClick();
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == 8);
 		Assert.Empty(_errors);
 	}
 
@@ -165,7 +200,7 @@ public class MapJobTests : JobTest
 		var request = RunUntilRequest("act.knl");
 		Assert.Equal(Kingdom, (int)request["kid"]);
 		Assert.Equal(new[] { 256, 257, 512, 513 }, new[] { "x1", "x2", "y1", "y2" }.Select(k => (int)request[k]));
-		Send("{'e':'knl.upd','kid':7,'x1':256,'x2':257,'y1':512,'y2':513,'cs':[{'x':256,'y':512,'kid':7,'lt':37,'lvl':1}]}",
+		Send("{'e':'knl.upd','kid':7,'x1':256,'x2':257,'y1':512,'y2':513,'cs':[{'x':256,'y':512,'kid':7,'lt':" + (int)LocationType.WorldWonder + ",'lvl':1}]}",
 			() => PanelManager.Instance.ActivePanel is WorldWonderPanel && Find<WonderDignityContent>() != null);
 		Assert.Equal(new Point(256, 512, Kingdom), PanelManager.Instance.ActivePanel.Data.WorldLocation.Point);
 		Assert.Empty(_errors);
@@ -332,6 +367,34 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { 126, 340 }, new[] { (int)request["x"], (int)request["y"] });
 		Assert.Equal("false", (string)request["p"]);
 		Assert.Null(PanelManager.Instance.ActivePanel);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void SearchWithTheNavigatorAndWatchIncomingMarches()
+	{
+		OpenTheMap();
+
+		// UpPanel's navigator: the watchtower's search asks for towns around the city at once.
+		Ngui.gui.UpPanel.ShowNavigatorPanel();
+		var search = RunUntilRequest("act.wlt");
+		Assert.Equal("[" + (int)LocationType.City + "]", search["lts"].ToJsonString());
+		Send("{'e':'wlt.upd','cs':[" + Town(Bjorn, 120).Replace("'e':'loc.upd',", "") + "," + Town(Player(43, "Sven", 122), 122).Replace("'e':'loc.upd',", "") + "]}",
+			() => Find<SentinelContent>().GetChilds<SentinelItemContent>(true).Count == 2);
+		Assert.Equal("2", Find<SentinelSearchFilterBlock>().ResultText);
+
+		// The type button, and another kind of place chosen: searched for.
+		Server.Requests.Clear();
+		Find<SentinelSearchFilterBlock>().LocationClick();
+		Find<SelectBuildingTypeDialog>().GetChilds<SearchFilterElementControl>(true)[1].Activate();
+		Assert.NotEqual(search["lts"].ToJsonString(), RunUntilRequest("act.wlt")["lts"].ToJsonString());
+		RunUntilAnswered();
+
+		// Marches coming at the city are held, and go when the server says so.
+		var target = ",'lcn':{'x':100,'y':300,'kid':7,'lt':5,'cid':1},'usr':" + Bjorn + "}";
+		Send("{'e':'mnt.add','mnt':[{'nkk':'f1','mid':3,'t':60,'s':60" + target + ",{'nkk':'f2','mid':25,'t':90,'s':90" + target + "]}",
+			() => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 2);
+		Send("{'e':'mnt.del','mnt':[{'nkk':'f1'" + target + "]}", () => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 1);
 		Assert.Empty(_errors);
 	}
 
