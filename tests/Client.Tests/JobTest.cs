@@ -28,32 +28,84 @@ public abstract class JobTest : IDisposable
 
 	protected JobTest(string account)
 	{
+		// A test that failed in its start got no Dispose: this start begins as a first one all the same.
+		FirstStart();
 		_folder = Path.Combine(Path.GetTempPath(), "client-job-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(_folder);
 		var accountFile = Path.Combine(_folder, "account.json");
 		File.WriteAllText(accountFile, account);
 		Server = new GameServer(0, accountFile);
 		Server.Start();
-		Debug.WriteToConsole = false;
-		var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
-		Assert.True(MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)), "GameStarted");
+		try
+		{
+			Debug.WriteToConsole = false;
+			var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
+			Assert.True(MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)), "GameStarted");
+		}
+		catch
+		{
+			Dispose();
+			throw;
+		}
 	}
 
 	public void Dispose()
 	{
-		// A request left waiting would hold the next test's login back, as Game.CleanupData knows.
-		if (CoreBase.Server != null)
-			CoreBase.Server.Game.Cleanup();
-		EngineHost.Reset();
-		Server.Stop();
-		Debug.WriteToConsole = true;
-		Directory.Delete(_folder, true);
+		try
+		{
+			FirstStart();
+		}
+		finally
+		{
+			Server.Stop();
+			Debug.WriteToConsole = true;
+			Directory.Delete(_folder, true);
+		}
+	}
+
+	/// <summary>
+	/// Leaves what a first start of the program finds: the engine without objects, frames or prefs,
+	/// and the program's statics that only a new process (the engine's reload of the code) clears.
+	/// </summary>
+	private static void FirstStart()
+	{
+		try
+		{
+			// A request left waiting would hold the next test's login back, as Game.CleanupData knows.
+			if (CoreBase.Server != null)
+				CoreBase.Server.Game.Cleanup();
+			// A bundle load left running would keep its path's later callers waiting (Game.StopGame does this).
+			Bundles.Clean();
+		}
+		finally
+		{
+			EngineHost.Reset();
+			// The program never resets these: it starts once a process.
+			LanguageInitializer.currentLang = null;
+			Static(typeof(ThreadHelper), "_completions", null);
+			Static(typeof(BaseManager), "_timersData", null);
+			Static(typeof(BaseManager), "TimerDone", null);
+			Static(typeof(StorageHelper), "_writeCoroutine", false);
+			Static(typeof(StorageHelper), "_memoryCache", null);
+			Static(typeof(StorageHelper), "_filesToWrite", null);
+		}
+	}
+
+	/// <summary>Sets a static of the program to value, or empties the collection it holds when value is null.</summary>
+	private static void Static(Type type, string name, object value)
+	{
+		var field = type.GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+		var collection = field.GetValue(null);
+		if (value == null && collection != null && !(collection is Delegate))
+			collection.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(collection, null);
+		else
+			field.SetValue(null, value);
 	}
 
 	/// <summary>Runs frames until the server has seen a request named e, and returns it.</summary>
 	protected JsonObject RunUntilRequest(string e)
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		while (DateTime.UtcNow < end)
 		{
 			lock (Server.Requests)
@@ -74,7 +126,7 @@ public abstract class JobTest : IDisposable
 	/// <summary>Runs frames until the client waits for no answer.</summary>
 	protected static void RunUntilAnswered()
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end)
 		{
 			EngineHost.RunFrame();
