@@ -79,6 +79,9 @@ public abstract class JobTest : IDisposable
 		}
 		finally
 		{
+			// The next start's first loads would find this start's file list and start bundles its
+			// cache doesn't hold; a process starts with none.
+			Bundles.Files = null;
 			EngineHost.Reset();
 			// The program never resets these: it starts once a process.
 			LanguageInitializer.currentLang = null;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Xunit;
 
@@ -121,6 +122,231 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void SendAnAttack()
+	{
+		OpenTheMap();
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().LeftClick();
+		var send = Find<WorldSendBlock>();
+
+		// Nothing chosen is refused.
+		send.SendClick();
+		Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, Find<AlertDialog>().Alert.Text);
+		Find<AlertContentElements>().YesClick();
+
+		// The attack's rows (its warriors), twenty chosen, sent with the hero.
+		Find<WorldSendUnitItem>().SelectUnits(20);
+		send.SendClick();
+
+		var request = RunUntilRequest("act.mra");
+		Assert.Equal((int)MarchType.Attack, (int)request["mid"]);
+		Assert.Equal(120, (int)request["x"]);
+		Assert.Equal("[{\"uid\":1,\"c\":20}]", request["unt"].ToJsonString());
+		Assert.Equal("true", (string)request["h"]);
+		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+		Assert.Empty(_errors);
+
+		// The march the server queues is the city's (the map draws it from the march prefab,
+		// whose parts are art that isn't shipped).
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "]}",
+			() => CoreBase.Game.User.CurrentCity.March.ContainsKey("m1"));
+	}
+
+	[Fact]
+	public void AskForTheKingdomsWonderFromATitledTown()
+	{
+		OpenTheMap();
+		Send(Town(Bjorn, 120).Replace("'lvl':8", "'lvl':8,'dgn':1,'dgt':3600"), () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// The town dialog's title icon asks for the place of power at the kingdom's centre.
+		TapLocation(120, 340).GetChilds<WorldUserInfoBlock>(true).Single().DignityClick();
+
+		var request = RunUntilRequest("act.knl");
+		Assert.Equal(Kingdom, (int)request["kid"]);
+		Assert.Equal(new[] { 256, 257, 512, 513 }, new[] { "x1", "x2", "y1", "y2" }.Select(k => (int)request[k]));
+		Send("{'e':'knl.upd','kid':7,'x1':256,'x2':257,'y1':512,'y2':513,'cs':[{'x':256,'y':512,'kid':7,'lt':37,'lvl':1}]}",
+			() => PanelManager.Instance.ActivePanel is WorldWonderPanel && Find<WonderDignityContent>() != null);
+		Assert.Equal(new Point(256, 512, Kingdom), PanelManager.Instance.ActivePanel.Data.WorldLocation.Point);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void RecallCancelAndSpeedUpOwnMarches()
+	{
+		// Two marches out, seen from the city (the world view draws marches from the march
+		// prefab, whose parts are art that isn't shipped), a return item and a speed-up held.
+		Send("[{'e':'itm.add','itm':[{'iid':92,'c':1},{'iid':53,'c':1}]},{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "," + March("m2", 10) + "]}]",
+			() => CoreBase.Game.User.CurrentCity.March.Count == 2);
+
+		// The HUD's march button opens the command centre's marches; a row's cancel opens the
+		// recall and cancel choices.
+		Ngui.gui.UserMarchButton.Click();
+		var rows = Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true);
+		Assert.Equal(2, rows.Count);
+		rows[0].CancelClick();
+		Find<MarchCancelReturnBlock>().Click();
+		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
+		RunUntilAnswered();
+
+		rows[1].CancelClick();
+		Find<MarchCancelCancelBlock>().Use();
+		var cancel = RunUntilRequest("act.mrc");
+		Assert.Equal("m2", (string)cancel["mkk"]);
+		Assert.Equal("false", (string)cancel["m"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// The row's speed-up with the held item.
+		Ngui.gui.UserMarchButton.Click();
+		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true)[1].SpeedupClick();
+		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
+		var speedup = RunUntilRequest("act.mrs");
+		Assert.Equal("m2", (string)speedup["mkk"]);
+		Assert.Equal(53, (int)speedup["iid"]);
+		RunUntilAnswered();
+		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void SendResourcesToAnAlly()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		Send(Town(Bjorn, 120), () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// An ally's town: the right button asks for the alliance's members, and the member's
+		// caravan panel opens on their answer.
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().RightClick();
+		Assert.Equal(5, (int)RunUntilRequest("act.ain")["aid"]);
+		Send("{'e':'aln.inf','aln':{'aid':5,'n':'Ravens','mmb':[{'rid':1,'usr':" + Bjorn + "}]}}", () => PanelManager.Instance.ActivePanel is SendResourcesPanel);
+		var caravan = Find<SendResourcesPanel>();
+		Assert.Equal("Bjorn", caravan.RecipientName);
+
+		// Nothing chosen sends nothing; wood and food are sent.
+		caravan.SendClick();
+		Assert.Same(caravan, PanelManager.Instance.ActivePanel);
+		caravan.WoodProperty.SetValue(1000);
+		caravan.FoodProperty.SetValue(250);
+		caravan.SendClick();
+
+		var request = RunUntilRequest("act.msa");
+		Assert.Equal(new[] { 120, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("[{\"rid\":1,\"v\":1000},{\"rid\":4,\"v\":250}]", request["rss"].ToJsonString());
+		Assert.Single(Server.Requests.ToArray(), r => (string)r["e"] == "act.msa");
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void ReinforceAnAllyAndSendReinforcementsBack()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// An ally's town: the left button sends reinforcements, of every kind the city has.
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().LeftClick();
+		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
+		rows[0].SelectUnits(10);
+		rows[1].SelectUnits(5);
+		Find<WorldSendBlock>().SendClick();
+		var request = RunUntilRequest("act.mra");
+		Assert.Equal((int)MarchType.Reinforcement, (int)request["mid"]);
+		Assert.Equal("[{\"uid\":1,\"c\":10},{\"uid\":2,\"c\":5}]", request["unt"].ToJsonString());
+		PanelManager.CloseAll();
+
+		// The server: the troops stand in Bjorn's town, and Sven's stand in the user's.
+		Send("[{'e':'rnf.add','cid':1,'rnf':[{'rkk':'r1','usr':" + Bjorn + ",'unt':[{'uid':1,'c':10},{'uid':2,'c':5}]}]},"
+			+ "{'e':'def.add','cid':1,'def':[{'dkk':'d1','usr':" + Player(43, "Sven", 122) + ",'unt':[{'uid':1,'c':7}]}]}]",
+			() => CoreBase.Game.User.CurrentCity.DefenceMarch.Count == 1 && CoreBase.Game.User.CurrentCity.ReinforceMarch.Count == 1);
+
+		// The HUD's camp button: the command centre's garrisons; the row's details, and back home.
+		Ngui.gui.UserCampButton.Click();
+		Find<CommandCenterGarrisonReinforceItem>().DetailsClick();
+		Find<ReinforceSendBackButton>().Click();
+		Assert.Equal("r1", (string)RunUntilRequest("act.rnr")["rkk"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// The embassy's reinforcements tab: Sven's row, sent back after the question.
+		PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Embassy));
+		var tabs = Find<TabControl>();
+		tabs.GetTabButton(1).Click();
+		Find<EmbassyClassListItem>().Click();
+		Find<EmbassySendBackButton>().Click();
+		Find<AlertContentElements>().YesClick();
+		Assert.Equal("d1", (string)RunUntilRequest("act.dfr")["dkk"]);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void StartAGroupAssault()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		var enemy = Player(44, "Ulf", 124).Replace("'aid':5,'n':'Ravens'", "'aid':6,'n':'Wolves'");
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(enemy, 124) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+
+		// An enemy town's storm button: the start time (the one offered), then the assault's forces.
+		TapLocation(124, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().CenterClick();
+		Tap(Named("SelectAssaultStartTimeContent"), "AssaultClick");
+		var assault = Find<WorldSendUnitsPanel>();
+		var send = Find<WorldSendBlock>();
+
+		// Nothing chosen is refused; ten spearmen start it.
+		send.SendClick();
+		Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, Find<AlertDialog>().Alert.Text);
+		Find<AlertContentElements>().YesClick();
+		Assert.Same(assault, PanelManager.Instance.ActivePanel);
+		assault.GetChilds<WorldSendUnitItem>(true).Single(r => r.Unit.Id == UnitId.Spearman).SelectUnits(10);
+		send.SendClick();
+
+		var request = RunUntilRequest("act.aad");
+		Assert.Equal(new[] { 124, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("[{\"uid\":1,\"c\":10}]", request["unt"].ToJsonString());
+		Assert.Equal(1, (int)request["tid"]);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void HuntAMonster()
+	{
+		OpenTheMap();
+		JoinBjornsAlliance();
+		// The hunting of level 2 monsters learnt, the hero's last hunt (none), a running hunt whose
+		// troll takes 30 of the hero's 40 energy a hit, and the troll at 126,340.
+		Send("[{'e':'rsc.add','rsc':[{'rid':" + (int)ResearchType.MonsterHunting2 + ",'l':1}]},{'e':'hro.upd','cid':1,'her':{'hla':{}}},{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
+			+ "'cap':[{'l':'en','t':'Hunt'}],'mns':[{'mid':3,'lv':2,'ap':30,'mh':1000,'nam':[{'l':'en','t':'Troll'}],'des':[]}]}]},"
+			+ "{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Monster + ",'lvl':2,'mid':3,'mti':5,'mh':800}]",
+			() => CoreBase.Game.User.WorldLocations.Count == 1);
+		var attack = TapLocation(126, 340).GetChilds<WorldMonsterLocationAttackButtonsBlock>(true).Single();
+
+		// The strong attack's two hits need 60: refused with the energy panel; one hit goes.
+		attack.MultiAttack();
+		Assert.Equal("NotEnoughPowerPanel", Find<DynamicPanel>().GetType().Name);
+		PanelManager.Back();
+		attack.SimpleAttack();
+
+		var request = RunUntilRequest("act.mrh");
+		Assert.Equal(new[] { 126, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("false", (string)request["p"]);
+		Assert.Null(PanelManager.Instance.ActivePanel);
+		Assert.Empty(_errors);
+	}
+
+	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
+	private void JoinBjornsAlliance()
+	{
+		Send("{'e':'aln.add','aln':{'aid':5,'n':'Ravens','t':'RVN','mc':2,'mm':50,'rid':4,'ldr':" + Bjorn + "}}", () => CoreBase.Game.User.Alliance != null);
+	}
+
+	/// <summary>An attack march of the city on Bjorn's town, with that many spearmen.</summary>
+	private static string March(string key, int spearmen)
+	{
+		return "{'mkk':'" + key + "','mid':3,'did':11,'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':" + spearmen + "}]}";
+	}
+
 	/// <summary>
 	/// The server's word on where the player's town stands and which kingdoms there are, then the
 	/// world view as BottomPanel's city/world button opens it.
@@ -136,16 +362,29 @@ public class MapJobTests : JobTest
 	/// <summary>The control of type T on the open panel.</summary>
 	private static T Find<T>() where T : DynamicControl
 	{
-		EngineHost.RunFrame();
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
 		var panel = PanelManager.Instance.ActivePanel;
-		return panel as T ?? panel.GetChilds<T>(true).First();
+		return panel as T ?? panel.GetChilds<T>(true).FirstOrDefault();
+	}
+
+	/// <summary>The open panel's control of the (internal) class named so.</summary>
+	private static DynamicControl Named(string name)
+	{
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
+		return PanelManager.Instance.ActivePanel.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == name);
+	}
+
+	/// <summary>Calls the control's tap handler of that name, for a control the tests can't name.</summary>
+	private static void Tap(object control, string handler)
+	{
+		control.GetType().GetMethod(handler).Invoke(control, null);
 	}
 
 	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>
 	private static WorldLocationDialog TapLocation(int x, int y)
 	{
 		CoreBase.Game.KingdomManager.LocationClicked(new Point(x, y, Kingdom));
-		return Assert.IsType<WorldLocationDialog>(PanelManager.Instance.ActivePanel);
+		return Find<WorldLocationDialog>();
 	}
 
 	/// <summary>The server sends json (single quotes for double); frames run until shown holds.</summary>
