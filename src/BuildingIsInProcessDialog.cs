@@ -1,6 +1,7 @@
 /// <summary>
-/// Notice that the builders are busy: the dialog that hosts the in-process container, whose
-/// content closes it.
+/// Notice that the builders are busy, closed through its caption button: the dialog that hosts the
+/// busy-builder content with its offer of a second builder, as ResearchIsInProcessDialog hosts the
+/// researcher's.
 /// </summary>
 public class BuildingIsInProcessDialog : DynamicDialog
 {
@@ -11,6 +12,13 @@ public class BuildingIsInProcessDialog : DynamicDialog
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		AddChild(IoCSetup.Resolve<BuildingIsInProcessContainer>());
+		DialogCaptionControl caption = new DialogCaptionControl();
+		caption.Text = Language.Message.Attention;
+		caption.CloseButtonVisible = true;
+		caption.CloseClicked += PanelManager.Back;
+		AddChild(caption);
+		DontCleanPanel = true;
+
+		AddChild(IoCSetup.Resolve<BuildingIsInProgressWithSecondBuilder>());
 	}
 }

@@ -67,8 +67,14 @@ public class CityJobTests : JobTest
 		PanelManager.OpenBuildingPanel(city.Buildings["castle"]);
 		OpenedPanel<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
 		EngineHost.RunFrame();
-		Assert.NotEmpty(PanelManager.Instance.ActivePanel.GetChilds<BuildingIsInProcessContainer>(true));
+		Assert.IsType<BuildingIsInProcessDialog>(PanelManager.Instance.ActivePanel);
 		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.bdu" && (string)r["bkk"] == "castle");
+
+		// The dialog offers a second builder: its hire tap lists the item, which is bought and used.
+		PanelManager.Instance.ActivePanel.GetChilds<HireSecondBuilderBlock>(true).Single().OnHireClick();
+		OpenedPanel<HireSecondBuilderPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 49).BuyAndUse();
+		Assert.Equal(49, (int)RunUntilRequest("act.ita")["iid"]);
+		RunUntilAnswered();
 
 		// The upgrade ends: the farm stands at level 2.
 		Send(new JsonObject { ["e"] = "blq.del", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject { ["ckk"] = "q1", ["bkk"] = "farm" }) });
