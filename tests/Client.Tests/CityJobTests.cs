@@ -254,8 +254,9 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void RelocateTheCity()
 	{
-		// The city stands at 100,300 of kingdom 7; the map button shows the kingdom.
-		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven" }) });
+		// The city stands at 100,300 of kingdom 7, beside kingdom 8; the map button shows the kingdom.
+		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven" },
+			new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight" }) });
 		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 100, ["y"] = 300, ["kid"] = 7 });
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 42, ["c"] = 1 }) });
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
@@ -276,6 +277,21 @@ public class CityJobTests : JobTest
 		RunUntilAnswered();
 		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 130, ["y"] = 350, ["kid"] = 7 });
 		Assert.Equal(new Point(130, 350, 7), CoreBase.Game.User.GetCity(1).Point);
+
+		// Another kingdom's empty tile, the newbie teleport held: confirmed, it moves the city into kingdom 8 (act.ctk).
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 192, ["c"] = 1 }) });
+		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 40, ["y"] = 60, ["kid"] = 8, ["lt"] = (int)LocationType.Standart });
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(40, 60, 8));
+		OpenedPanel<WorldLocationDialog>().GetChilds<WorldCityEmptyDescriptionBlock>(true).Single().Use();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		request = RunUntilRequest("act.ctk");
+		Assert.Equal(1, (int)request["cid"]);
+		Assert.Equal(40, (int)request["lx"]);
+		Assert.Equal(60, (int)request["ly"]);
+		Assert.Equal(8, (int)request["kid"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 40, ["y"] = 60, ["kid"] = 8 });
+		Assert.Equal(new Point(40, 60, 8), CoreBase.Game.User.GetCity(1).Point);
 	}
 
 	[Fact]
