@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
@@ -158,10 +159,10 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
-	public void SendAnAttack()
+	public void SendAnAttackAndSpies()
 	{
 		OpenTheMap();
-		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30},{'uid':22,'c':5}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
 		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().LeftClick();
 		var send = Find<WorldSendBlock>();
 
@@ -179,6 +180,15 @@ public class MapJobTests : JobTest
 		Assert.Equal(120, (int)request["x"]);
 		Assert.Equal("[{\"uid\":1,\"c\":20}]", request["unt"].ToJsonString());
 		Assert.Equal("true", (string)request["h"]);
+		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+
+		// The right button spies: its rows are the scouts; three go.
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().RightClick();
+		Find<WorldSendUnitItem>().SelectUnits(3);
+		Find<WorldSendBlock>().SendClick();
+		request = RunUntilRequest("act.mra", 2);
+		Assert.Equal((int)MarchType.Spy, (int)request["mid"]);
+		Assert.Equal("[{\"uid\":22,\"c\":3}]", request["unt"].ToJsonString());
 		RunUntil(() => PanelManager.Instance.ActivePanel == null);
 		Assert.Empty(_errors);
 
@@ -428,6 +438,14 @@ public class MapJobTests : JobTest
 		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
 		var panel = PanelManager.Instance.ActivePanel;
 		return panel as T ?? panel.GetChilds<T>(true).FirstOrDefault();
+	}
+
+	/// <summary>Runs frames until the server has seen the nth request named e, and returns it.</summary>
+	private JsonObject RunUntilRequest(string e, int nth)
+	{
+		JsonObject[] seen = null;
+		RunUntil(() => (seen = Server.Requests.ToArray().Where(r => (string)r["e"] == e).ToArray()).Length >= nth);
+		return seen[nth - 1];
 	}
 
 	/// <summary>The open panel's control of the (internal) class named so.</summary>

@@ -41,7 +41,9 @@ namespace Braredex.Vikings.Server.API
         AttackWonderByGuests = 34,
         AttackResourcesByGuests_2 = 35,
         Reinforce = 36,
-        Espionage = 37,
+        // The spy button sends Spy; the send panel's spy rules and the march screens read it as
+        // Espionage: one value.
+        Espionage = Spy,
         ESPIONAGE = Espionage,
         AllianceSupport = 38,
         JoinEvent = 39,

@@ -25,6 +25,7 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Legionist = 10,
         Approach = 11,
         Clan = 12,
-        TRAP = 13
+        // The send panel counts the spy unit (Scout) as TRAP: one value.
+        TRAP = Scout
     }
 }
