@@ -67,6 +67,9 @@ public class AssaultPartyListItem : DynamicControl
 		_index = index;
 		_partyData = party;
 		_assaultData = assaultassault;
+		// The target's place, which the join checks read and nothing else set.
+		if (assaultassault.UserDestination != null)
+			userDestinationLocation = assaultassault.UserDestination.Location;
 
 		ItemState = itemState;
 		_isUserInAssault = isUserInAssault;

@@ -326,7 +326,7 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
-	public void StartAGroupAssault()
+	public void StartAndJoinGroupAssaults()
 	{
 		OpenTheMap();
 		JoinBjornsAlliance();
@@ -351,6 +351,24 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { 124, 340 }, new[] { (int)request["x"], (int)request["y"] });
 		Assert.Equal("[{\"uid\":1,\"c\":10}]", request["unt"].ToJsonString());
 		Assert.Equal(1, (int)request["tid"]);
+		PanelManager.CloseAll();
+
+		// Bjorn's assault on Ulf's town, with its one party: the alliance's military entry opens
+		// it (act.aao), and a free slot's button joins it with five spearmen.
+		var target = enemy.Replace("'lt':5}", "'lt':5,'usr':" + enemy.Replace("'pwr'", "'cl':9,'pwr'") + "}");
+		Send("{'e':'ass.add','ass':[{'aid':'a1','st':0,'usr':" + Bjorn + ",'dst':" + target + ",'tid':1,'cu':100,'mu':1000,'cm':1,'mm':5,'t':600,'s':900}]}",
+			() => CoreBase.Game.User.CurrentCity.Assault.Count == 1);
+		Ngui.gui.BottomPanel.AllianceBtnClicked();
+		Find<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 8).Clicked();
+		Assert.Equal("a1", (string)RunUntilRequest("act.aao")["aid"]);
+		Send("{'e':'ass.pas','aid':'a1','pas':[{'pid':'p1','usr':" + Bjorn + ",'unt':[{'uid':1,'c':100}],'did':1}]}",
+			() => Find<AssaultPartyListItem>() != null);
+		Find<DynamicPanel>().GetChilds<AssaultPartyListItem>(true).First(r => r.ItemState == AssaultPartyListItem.PartyItemState.Free).ButtonClick();
+		Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true).Single(r => r.Unit.Id == UnitId.Spearman).SelectUnits(5);
+		Find<WorldSendBlock>().SendClick();
+		var join = RunUntilRequest("act.aaj");
+		Assert.Equal("a1", (string)join["aid"]);
+		Assert.Equal("[{\"uid\":1,\"c\":5}]", join["unt"].ToJsonString());
 		Assert.Empty(_errors);
 	}
 
