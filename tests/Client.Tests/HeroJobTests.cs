@@ -188,6 +188,8 @@ public class HeroJobTests : JobTest
 		form.CreateBtnClick();
 		Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
 		PanelManager.Back();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.hsc");
 		form.SetNameInput = " Defence ";
 		form.CreateBtnClick();
 		var created = RunUntilRequest("act.hsc");
@@ -361,6 +363,44 @@ public class HeroJobTests : JobTest
 	}
 
 	[Fact]
+	public void BuyTwoItemsUseOneAndLackTheGoldForAThird()
+	{
+		Ngui.gui.BottomPanel.ItemsBtnClicked();
+		// The resources tab.
+		Control<Scripts.ItemTabsContainer>().GroupTabs.GetChilds<TabButton>()[1].Click();
+
+		foreach (var id in new[] { 58, 158 })
+		{
+			Rows<ShopItem>().First(i => i.Visible && i.Item.Id == id).Buy();
+			var bought = RunUntilRequest("act.itb");
+			Assert.Equal(id, (int)bought["iid"]);
+			Assert.Equal(1, (int)bought["m"]);
+			RunUntilAnswered();
+			Server.Requests.Clear();
+		}
+
+		// The food the player now holds is used from the shop.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":58,""c"":1}]}", () => Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).UseButtonVisible);
+		Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).Use();
+		var used = RunUntilRequest("act.itu");
+		Assert.Equal(58, (int)used["iid"]);
+		Assert.Equal(1, (int)used["cid"]);
+		RunUntilAnswered();
+		Server.Requests.Clear();
+
+		// Too little gold: the shortfall's bank button opens the bank (one offer) and nothing is bought.
+		Push(@"{""e"":""bnk.add"",""bnk"":[{""ppi"":11,""tid"":" + (int)ProposalType.Regular + @",""pid"":""gold_1"",""m"":500,""ds"":1700000000,""de"":4000000000,""prs"":[{""pid"":1,""v"":500}]}]}",
+			() => CoreBase.Game.User.Proposals.Count > 0);
+		Push(@"{""e"":""usr.mny"",""mny"":5}", () => CoreBase.Game.User.Money == 5);
+		Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 158).Buy();
+		Assert.IsType<NotEnoughMoneyDialog>(PanelManager.Instance.ActivePanel);
+		Control<AlertContentElements>().YesClick();
+		EngineHost.RunFrame();
+		Assert.IsType<BankPanelSwiped.BankPanel>(PanelManager.Instance.ActivePanel);
+		Assert.Empty(Server.Requests);
+	}
+
+	[Fact]
 	public void UseTwoVipPointItemsAndReachTheNextVipLevel()
 	{
 		Push(@"{""e"":""vps.add"",""vps"":{""id"":1,""p"":50,""sid"":0,""t"":0,""s"":0}}", () => CoreBase.Game.User.VipStatusData != null);
@@ -447,5 +487,109 @@ public class HeroJobTests : JobTest
 			Server.Requests.Clear();
 		}
 		Push(@"{""e"":""gme.prm""}", () => PanelManager.Instance.ActivePanel is PromocodeRewardPanel);
+	}
+
+	[Fact]
+	public void CraftArmorCancelAndFinishItsQueueAndDisassembleTwo()
+	{
+		Push(@"{""e"":""mat.add"",""mat"":[{""mid"":7,""cls"":[{""cid"":1,""c"":5}]},{""mid"":8,""cls"":[{""cid"":1,""c"":5}]}]}",
+			() => CoreBase.Game.User.Materials.Count == 2);
+		PanelManager.OpenCraft();
+		// The helms' kind, the player's armors, the first helm.
+		Rows<CraftItemsCategory>().First(c => c.CategoryType == ProtectionType.Head).Click();
+		Rows<CraftInlaySubCategory>().First().Click();
+		Rows<InformationBlock>().First().Click();
+		var improve = Control<CraftArmorImproveBlock>();
+		improve.ImproveClick();
+		var craft = RunUntilRequest("act.crs");
+		var helm = (int)craft["aid"];
+		Assert.Contains(helm, new[] { 3, 4 });
+		Assert.Equal(2, craft["mtr"].AsArray().Count);
+		RunUntilAnswered();
+
+		// In the queue: cancelled after the question.
+		Push(@"{""e"":""cft.add"",""cft"":[{""ckk"":""c1"",""aid"":" + helm + @",""t"":600,""s"":600}]}", () => Rows<CraftProgressLayer>().Count == 1);
+		Control<CraftProgressLayer>().CancelClick();
+		Yes();
+		Assert.Equal("c1", (string)RunUntilRequest("act.acc")["ckk"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""cft.del"",""cft"":[{""ckk"":""c1"",""aid"":" + helm + "}]}", () => Rows<CraftProgressLayer>().Count == 0);
+
+		// Crafted again, and finished for free in its last minutes.
+		Server.Requests.Clear();
+		improve.ImproveClick();
+		RunUntilRequest("act.crs");
+		RunUntilAnswered();
+		Push(@"{""e"":""cft.add"",""cft"":[{""ckk"":""c2"",""aid"":" + helm + @",""t"":600,""s"":60}]}", () => Rows<CraftProgressLayer>().Count == 1);
+		Control<CraftProgressLayer>().FreeBoostClick();
+		Assert.Equal("c2", (string)RunUntilRequest("act.acm")["ckk"]);
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// Two helms, one stored, one worn: both disassembled from the storage.
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":201,""aid"":3,""uid"":""a201"",""qid"":1,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""arm"":[{""akk"":202,""aid"":4,""uid"":""a202"",""qid"":1,""sid"":1,""jwr"":[]}]}}",
+			() => CoreBase.Game.User.GetCity(1).Hero.Armors.List.Count == 1);
+		PanelManager.OpenCraft();
+		Control<BuildingPanel>().SetTab(3);
+		// The hero's armor comes first.
+		Rows<JewelryArmorItem>()[1].Click();
+		Control<StorehouseArmorButtonsBlock>().DestroyClick();
+		Control<DisassembleitemControl>().YesClick();
+		Assert.Equal(201, (int)RunUntilRequest("act.arr")["akk"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""arm.del"",""arm"":[{""akk"":201,""aid"":3,""uid"":""a201"",""jwr"":[]}]}", () => Rows<JewelryArmorItem>().Count == 1);
+
+		Rows<JewelryArmorItem>()[0].Click();
+		Control<StorehouseArmorButtonsBlock>().DestroyClick();
+		Control<DisassembleitemControl>().YesClick();
+		Assert.Equal(1, (int)RunUntilRequest("act.har2")["sid"]);
+		RunUntilAnswered();
+	}
+
+	[Fact]
+	public void CombineJewelsCancelAndFinishTheQueue()
+	{
+		Push(@"{""e"":""jwr.add"",""jwr"":[{""jid"":1,""cls"":[{""cid"":1,""c"":8}]}]}", () => CoreBase.Game.User.Jewels.Count == 1);
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":7,""v"":5000}]}", () => DataHelper.GetResourceCount(ResourceType.Jewel) == 5000);
+		// The main menu's workshop.
+		Ngui.gui.BottomPanel.MoreBtnClicked();
+		Rows<MainMenuBlockItem>()[(int)MainMenuElements.WORKSHOP].ClickHandler();
+		Assert.Equal(DictionaryInfo.BuildingType.Jewelry, Control<BuildingPanel>().GetBuildingType());
+
+		// Eight simple stones of the first kind make one usual.
+		Rows<JewelryElement>().First().MaterialClick();
+		var block = Control<JewelryCombinationBlock>();
+		block.CombineClick();
+		var combine = RunUntilRequest("act.scj");
+		Assert.Equal(1, (int)combine["jid"]);
+		Assert.Equal((int)MaterialClassType.Usual, (int)combine["clid"]);
+		RunUntilAnswered();
+
+		// In the queue: cancelled after the question.
+		Push(@"{""e"":""jct.add"",""jct"":[{""jkk"":""j1"",""tid"":1,""qid"":2,""t"":600,""s"":600}]}", () => Rows<JewelryCombinationLayer>().Count == 1);
+		Control<JewelryCombinationLayer>().CancelClick();
+		Yes();
+		Assert.Equal("j1", (string)RunUntilRequest("act.ccj")["jkk"]);
+		RunUntilAnswered();
+		Push(@"{""e"":""jct.del"",""jct"":[{""jkk"":""j1"",""tid"":1,""qid"":2}]}", () => Rows<JewelryCombinationLayer>().Count == 0);
+
+		// Combined again and finished for free in its last minutes.
+		Server.Requests.Clear();
+		block.CombineClick();
+		RunUntilRequest("act.scj");
+		RunUntilAnswered();
+		Push(@"{""e"":""jct.add"",""jct"":[{""jkk"":""j2"",""tid"":1,""qid"":2,""t"":600,""s"":60}]}", () => Rows<JewelryCombinationLayer>().Count == 1);
+		Control<JewelryCombinationLayer>().FreeBoostClick();
+		Assert.Equal("j2", (string)RunUntilRequest("act.cjc")["jkk"]);
+		RunUntilAnswered();
+
+		// The inlay tab: the helmets' kind lists the player's own helmet, whose jewel slots open.
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":1,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
+		Control<BuildingPanel>().SetTab(2);
+		Rows<JewelryInlayCategory>().First(c => c.CategoryType == ProtectionType.Helmet).Click();
+		Control<JewelryInlaySubCategory>().OpenStandartItems();
+		Rows<JewelryArmorItem>().Single().Click();
+		Assert.IsType<InsertJewelPanel>(PanelManager.Instance.ActivePanel);
 	}
 }
