@@ -231,11 +231,11 @@ public class HeroJobTests : JobTest
 	}
 
 	[Fact]
-	public void PutTwoHelmsOnTheHeroAndTakeOneOff()
+	public void PutTwoHelmsAndAWeaponOnTheHeroAndTakeOneOff()
 	{
 		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
-		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":101,""aid"":3,""uid"":""a101"",""qid"":1,""jwr"":[]},{""akk"":102,""aid"":4,""uid"":""a102"",""qid"":1,""jwr"":[]}]}",
-			() => CoreBase.Game.User.Armor.Count == 2);
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":101,""aid"":3,""uid"":""a101"",""qid"":1,""jwr"":[]},{""akk"":102,""aid"":4,""uid"":""a102"",""qid"":1,""jwr"":[]},{""akk"":103,""aid"":2,""uid"":""a103"",""qid"":1,""jwr"":[]}]}",
+			() => CoreBase.Game.User.Armor.Count == 3);
 		PanelManager.OpenHeroPanel(HeroSectionType.Hero);
 
 		// The helm slot: both helms are offered, each put on from its own screen.
@@ -255,6 +255,15 @@ public class HeroJobTests : JobTest
 			Server.Requests.Clear();
 		}
 		Assert.Equal(new[] { 101, 102 }, put.OrderBy(k => k));
+
+		// The weapon slot offers the weapon, put on in slot 4.
+		Control<HeroEquipmentBlock>().ShowInventory(4);
+		Rows<StorehouseArmorItem>().Single().Click();
+		Control<StorehouseArmorButtonsBlock>().EquipClick();
+		var weapon = RunUntilRequest("act.hra");
+		Assert.Equal(new[] { 103, 4 }, new[] { (int)weapon["akk"], (int)weapon["slt"] });
+		RunUntilAnswered();
+		PanelManager.Back();
 
 		// The hero wears the second: its screen offers to take it off.
 		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""arm"":[{""akk"":102,""aid"":4,""uid"":""a102"",""qid"":1,""sid"":1,""jwr"":[]}]}}",
