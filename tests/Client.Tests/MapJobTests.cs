@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
@@ -158,10 +159,10 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
-	public void SendAnAttack()
+	public void SendAnAttackAndSpies()
 	{
 		OpenTheMap();
-		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30},{'uid':22,'c':5}]}," + Town(Bjorn, 120) + "]", () => CoreBase.Game.User.WorldLocations.Count == 1);
 		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().LeftClick();
 		var send = Find<WorldSendBlock>();
 
@@ -179,6 +180,15 @@ public class MapJobTests : JobTest
 		Assert.Equal(120, (int)request["x"]);
 		Assert.Equal("[{\"uid\":1,\"c\":20}]", request["unt"].ToJsonString());
 		Assert.Equal("true", (string)request["h"]);
+		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+
+		// The right button spies: its rows are the scouts; three go.
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().RightClick();
+		Find<WorldSendUnitItem>().SelectUnits(3);
+		Find<WorldSendBlock>().SendClick();
+		request = RunUntilRequest("act.mra", 2);
+		Assert.Equal((int)MarchType.Spy, (int)request["mid"]);
+		Assert.Equal("[{\"uid\":22,\"c\":3}]", request["unt"].ToJsonString());
 		RunUntil(() => PanelManager.Instance.ActivePanel == null);
 		Assert.Empty(_errors);
 
@@ -316,7 +326,7 @@ public class MapJobTests : JobTest
 	}
 
 	[Fact]
-	public void StartAGroupAssault()
+	public void StartAndJoinGroupAssaults()
 	{
 		OpenTheMap();
 		JoinBjornsAlliance();
@@ -341,6 +351,24 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { 124, 340 }, new[] { (int)request["x"], (int)request["y"] });
 		Assert.Equal("[{\"uid\":1,\"c\":10}]", request["unt"].ToJsonString());
 		Assert.Equal(1, (int)request["tid"]);
+		PanelManager.CloseAll();
+
+		// Bjorn's assault on Ulf's town, with its one party: the alliance's military entry opens
+		// it (act.aao), and a free slot's button joins it with five spearmen.
+		var target = enemy.Replace("'lt':5}", "'lt':5,'usr':" + enemy.Replace("'pwr'", "'cl':9,'pwr'") + "}");
+		Send("{'e':'ass.add','ass':[{'aid':'a1','st':0,'usr':" + Bjorn + ",'dst':" + target + ",'tid':1,'cu':100,'mu':1000,'cm':1,'mm':5,'t':600,'s':900}]}",
+			() => CoreBase.Game.User.CurrentCity.Assault.Count == 1);
+		Ngui.gui.BottomPanel.AllianceBtnClicked();
+		Find<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 8).Clicked();
+		Assert.Equal("a1", (string)RunUntilRequest("act.aao")["aid"]);
+		Send("{'e':'ass.pas','aid':'a1','pas':[{'pid':'p1','usr':" + Bjorn + ",'unt':[{'uid':1,'c':100}],'did':1}]}",
+			() => Find<AssaultPartyListItem>() != null);
+		Find<DynamicPanel>().GetChilds<AssaultPartyListItem>(true).First(r => r.ItemState == AssaultPartyListItem.PartyItemState.Free).ButtonClick();
+		Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true).Single(r => r.Unit.Id == UnitId.Spearman).SelectUnits(5);
+		Find<WorldSendBlock>().SendClick();
+		var join = RunUntilRequest("act.aaj");
+		Assert.Equal("a1", (string)join["aid"]);
+		Assert.Equal("[{\"uid\":1,\"c\":5}]", join["unt"].ToJsonString());
 		Assert.Empty(_errors);
 	}
 
@@ -428,6 +456,14 @@ public class MapJobTests : JobTest
 		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
 		var panel = PanelManager.Instance.ActivePanel;
 		return panel as T ?? panel.GetChilds<T>(true).FirstOrDefault();
+	}
+
+	/// <summary>Runs frames until the server has seen the nth request named e, and returns it.</summary>
+	private JsonObject RunUntilRequest(string e, int nth)
+	{
+		JsonObject[] seen = null;
+		RunUntil(() => (seen = Server.Requests.ToArray().Where(r => (string)r["e"] == e).ToArray()).Length >= nth);
+		return seen[nth - 1];
 	}
 
 	/// <summary>The open panel's control of the (internal) class named so.</summary>
