@@ -83,26 +83,58 @@ public abstract class JobTest : IDisposable
 			// cache doesn't hold; a process starts with none.
 			Bundles.Files = null;
 			EngineHost.Reset();
-			// The program never resets these: it starts once a process.
-			LanguageInitializer.currentLang = null;
-			Static(typeof(ThreadHelper), "_completions", null);
-			Static(typeof(BaseManager), "_timersData", null);
+			// The program never resets these: it starts once a process, and the engine's reload of
+			// the code clears them. Handlers that objects of the test before left on static events:
+			Static(typeof(global::Server.BasePlugin), "Waiting", null);
+			Static(typeof(LanguageInitializer), "LanguageChanged", null);
+			Static(typeof(PanelControl), "PanelShowed", null);
+			Static(typeof(PanelControl), "PanelHided", null);
+			Static(typeof(Control), "PanelClose", null);
+			Static(typeof(TutorialManager), "TutorialFinished", null);
+			Static(typeof(TutorialManager), "TutorialStarted", null);
+			Static(typeof(BankRefreshOffersControl), "ClickedEvent", null);
+			Static(typeof(BankPanelSwiped.BankPanelRefreshOffersControl), "ClickedEvent", null);
+			Static(typeof(IntroManager), "Callback", null);
 			Static(typeof(BaseManager), "TimerDone", null);
+			// Its queues and timers, whose coroutines or objects are gone:
+			Static(typeof(ThreadHelper), "_completions", null);
+			Static(typeof(Helper), "_pendingCalls", null);
+			Static(typeof(BaseManager), "_timersData", null);
 			Static(typeof(StorageHelper), "_writeCoroutine", false);
 			Static(typeof(StorageHelper), "_memoryCache", null);
 			Static(typeof(StorageHelper), "_filesToWrite", null);
+			// Pools of objects that are gone, built once:
+			Static(typeof(KingdomLocation), "needInitPool", true);
+			Static(typeof(KingdomLocation), "needPreparePool", true);
+			Static(typeof(KingdomsInfoView), "initPool", true);
+			Static(typeof(HintBehaviour), "needInitPool", true);
+			// What a dialog or wait that was open sets until it closes (an open update dialog holds the
+			// next preload back, an open connection error dialog the next one):
+			LanguageInitializer.currentLang = null;
+			UpdateDialog.IsOpened = false;
+			Static(typeof(ConnectionErrorDialog), "IsExist", false);
+			Static(typeof(BuyableItem), "WaitingForUse", false);
+			Static(typeof(PanelControl), "CurrentPanel", null);
+			Static(typeof(PanelControl), "IsInputControllerBlocked", false);
+			Static(typeof(NguiOnClickWithLongTapBinding), "_coroutineStarted", false);
+			Game.ClosingGame = false;
 		}
 	}
 
-	/// <summary>Sets a static of the program to value, or empties the collection it holds when value is null.</summary>
+	/// <summary>
+	/// Sets a static field or property of the program to value; a collection it holds is emptied.
+	/// </summary>
 	private static void Static(Type type, string name, object value)
 	{
-		var field = type.GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-		var collection = field.GetValue(null);
-		if (value == null && collection != null && !(collection is Delegate))
-			collection.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(collection, null);
-		else
+		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
+		var field = type.GetField(name, flags);
+		var held = field != null ? field.GetValue(null) : null;
+		if (held is System.Collections.ICollection)
+			held.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(held, null);
+		else if (field != null)
 			field.SetValue(null, value);
+		else
+			type.GetProperty(name, flags).SetValue(null, value);
 	}
 
 	/// <summary>Runs frames until the server has seen a request named e, and returns it.</summary>
