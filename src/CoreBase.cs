@@ -80,6 +80,8 @@ public class CoreBase : MonoBehaviour
 
     protected virtual IEnumerator Start()
     {
+        // The pool starts loading the prefabs the GUI and the city view take from it.
+        PoolManager.Create();
         // The views come first: the managers' constructors use the city view.
         ViewSwitcher.Instance.InitViews();
         Game.InitStage1();

@@ -23,6 +23,13 @@ namespace UnityEngine
 
         private Component Fill(Type type)
         {
+            // A prefab's renderer, asked for as any Renderer, is a mesh's, with a blank material.
+            if (Placeholder && type == typeof(Renderer))
+            {
+                var renderer = (Renderer)AddComponent(typeof(MeshRenderer));
+                renderer.sharedMaterial = new Material((Shader)null);
+                return renderer;
+            }
             var fills = Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
                 && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
             if (!fills) return null;

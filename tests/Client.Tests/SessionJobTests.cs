@@ -509,28 +509,60 @@ public class SessionJobTests : JobTest
 		RunUntilView(GUILocationType.City);
 		Assert.Same(ViewSwitcher.Instance.CityView, ViewSwitcher.Instance.CurrentView);
 	}
+}
+
+/// <summary>
+/// The tutorial, on an account of its own: the example's account has the tutorial's quests done.
+/// </summary>
+public class TutorialJobTests : JobTest
+{
+	/// <summary>The example's account with no quest done.</summary>
+	private static string NewAccount
+	{
+		get
+		{
+			var account = JsonNode.Parse(Account).AsObject();
+			account.Remove("quests");
+			return account.ToJsonString();
+		}
+	}
+
+	public TutorialJobTests() : base(NewAccount)
+	{
+	}
+
+	private static void RunUntil(Func<bool> done, string what)
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		while (!done() && DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(done(), what);
+	}
+
+	private static void Continue(InputBlockerPanel blocker, string text)
+	{
+		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == text, "the dialog says " + text);
+		blocker.DialogContinueClick();
+	}
 
 	[Fact]
 	public void ANewAccountStartsTheTutorialAtItsFirstStage()
 	{
-		// The city view reports its city loaded, which starts the tutorial: the city's own map
-		// config isn't shipped, so the test makes the report the view makes once its buildings load.
-		Assert.False(TutorialManager.Instance.IsTutorialActive);
-		typeof(CityView_v2).GetMethod("FireCityLoaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-			.Invoke(CityView_v2.Instance, null);
-
-		// No quest is done: the first stage, building a farm, greets the player.
+		// The city view reports its city loaded once its buildings load, which starts the tutorial.
 		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
 		Assert.True(TutorialManager.Instance.IsTutorialActive);
 		Assert.False(TutorialManager.Instance.ForceTutorialFinished);
 		var blocker = Ngui.gui.InputBlockerPanel;
-		Assert.True(blocker.TutorialDialogVisible);
+
+		// Stage 1, quest 1: a farm on an empty resource cell.
 		Assert.NotNull((string)Language.Tutorial.N1_1Greeting);
-		RunUntil(() => blocker.DescriptionText == Language.Tutorial.N1_1Greeting, "the greeting written out");
-
-		blocker.DialogContinueClick();
-
-		Assert.True(blocker.TutorialDialogVisible);
-		RunUntil(() => blocker.DescriptionText == Language.Tutorial.N2_1BuildFarm, "the farm's task written out");
+		Continue(blocker, Language.Tutorial.N1_1Greeting);
+		Continue(blocker, Language.Tutorial.N2_1BuildFarm);
+		// The dialog goes: the tutorial turns to the city for the tap on an empty resource cell.
+		Assert.False(blocker.TutorialDialogVisible);
+		Assert.True(TutorialManager.Instance.IsTutorialActive);
 	}
 }
