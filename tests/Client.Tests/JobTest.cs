@@ -158,16 +158,23 @@ public abstract class JobTest : IDisposable
 		throw new Xunit.Sdk.XunitException("the server saw no " + e + "; it saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
 	}
 
-	/// <summary>Runs frames until the client waits for no answer.</summary>
+	/// <summary>
+	/// Runs frames until the client waits for no answer, also after the frame that follows: an
+	/// answer may lead the client to a next request, whose answer is waited for too.
+	/// </summary>
 	protected static void RunUntilAnswered()
 	{
 		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
-		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end)
+		do
 		{
+			while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end)
+			{
+				EngineHost.RunFrame();
+				System.Threading.Thread.Sleep(2);
+			}
 			EngineHost.RunFrame();
-			System.Threading.Thread.Sleep(2);
 		}
-		EngineHost.RunFrame();
+		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end);
 		Assert.False(global::Server.BasePlugin.IsWaitCommand, "answered");
 	}
 }
