@@ -40,7 +40,8 @@ public abstract class JobTest : IDisposable
 		{
 			Debug.WriteToConsole = false;
 			var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
-			Assert.True(MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)), "GameStarted");
+			if (!MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)))
+				throw new Xunit.Sdk.XunitException("GameStarted; the server saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
 		}
 		catch
 		{
