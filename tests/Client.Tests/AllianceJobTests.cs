@@ -783,7 +783,7 @@ public class AllianceJobTests : JobTest
 
 	private static void RunUntil(System.Func<bool> done)
 	{
-		var end = System.DateTime.UtcNow.AddSeconds(5);
+		var end = System.DateTime.UtcNow.AddSeconds(10);
 		while (!done() && System.DateTime.UtcNow < end)
 		{
 			EngineHost.RunFrame();

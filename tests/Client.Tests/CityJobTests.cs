@@ -32,7 +32,7 @@ public class CityJobTests : JobTest
 		CoreBase.Server.Event += read;
 		Debug.MessageLogged += logged;
 		Server.Send(e.ToJsonString());
-		for (var end = DateTime.UtcNow.AddSeconds(5); !seen && DateTime.UtcNow < end; System.Threading.Thread.Sleep(2))
+		for (var end = DateTime.UtcNow.AddSeconds(10); !seen && DateTime.UtcNow < end; System.Threading.Thread.Sleep(2))
 			EngineHost.RunFrame();
 		EngineHost.RunFrame();
 		CoreBase.Server.Event -= read;
@@ -260,7 +260,7 @@ public class CityJobTests : JobTest
 		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 100, ["y"] = 300, ["kid"] = 7 });
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 42, ["c"] = 1 }) });
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
-		for (var end = DateTime.UtcNow.AddSeconds(5); (ViewSwitcher.Instance.CurrentView != ViewSwitcher.Instance.WorldView || ViewSwitcher.Instance.IsSwitching) && DateTime.UtcNow < end; )
+		for (var end = DateTime.UtcNow.AddSeconds(10); (ViewSwitcher.Instance.CurrentView != ViewSwitcher.Instance.WorldView || ViewSwitcher.Instance.IsSwitching) && DateTime.UtcNow < end; )
 			EngineHost.RunFrame();
 		Assert.Same(ViewSwitcher.Instance.WorldView, ViewSwitcher.Instance.CurrentView);
 

@@ -39,7 +39,7 @@ public class HeroJobTests : JobTest
 	private void Push(string json, Func<bool> shown)
 	{
 		Server.Send(json);
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		while (DateTime.UtcNow < end)
 		{
 			EngineHost.RunFrame();

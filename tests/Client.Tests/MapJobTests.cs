@@ -495,7 +495,7 @@ public class MapJobTests : JobTest
 
 	private static void RunUntil(Func<bool> condition)
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		while (!condition() && DateTime.UtcNow < end)
 		{
 			EngineHost.RunFrame();

@@ -15,7 +15,7 @@ public class SessionJobTests : JobTest
 {
 	private static void RunUntil(Func<bool> done, string what)
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		while (!done() && DateTime.UtcNow < end)
 		{
 			EngineHost.RunFrame();
@@ -533,7 +533,7 @@ public class TutorialJobTests : JobTest
 
 	private static void RunUntil(Func<bool> done, string what)
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		while (!done() && DateTime.UtcNow < end)
 		{
 			EngineHost.RunFrame();

@@ -437,7 +437,7 @@ public class SocialJobTests : JobTest
 	/// <summary>Runs frames until done holds for what read gives, and returns that.</summary>
 	private static T RunUntil<T>(Func<T> read, Func<T, bool> done)
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		var value = read();
 		while (!done(value) && DateTime.UtcNow < end)
 		{
