@@ -770,26 +770,10 @@ public class AllianceJobTests : JobTest
 		return Assert.IsAssignableFrom<T>(tabs.GetTab(index));
 	}
 
-	private int Count(string e)
-	{
-		return Sent(e).Count;
-	}
-
 	private List<System.Text.Json.Nodes.JsonObject> Sent(string e)
 	{
 		lock (Server.Requests)
 			return Server.Requests.Where(r => (string)r["e"] == e).ToList();
-	}
-
-	private static void RunUntil(System.Func<bool> done)
-	{
-		var end = System.DateTime.UtcNow.AddSeconds(10);
-		while (!done() && System.DateTime.UtcNow < end)
-		{
-			EngineHost.RunFrame();
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.True(done(), "the client got there");
 	}
 
 	private static void Frames()

@@ -138,15 +138,15 @@ public abstract class JobTest : IDisposable
 			type.GetProperty(name, flags).SetValue(null, value);
 	}
 
-	/// <summary>Runs frames until the server has seen a request named e, and returns it.</summary>
-	protected JsonObject RunUntilRequest(string e)
+	/// <summary>Runs frames until the server has seen the nth request named e, and returns it.</summary>
+	protected JsonObject RunUntilRequest(string e, int nth = 1)
 	{
 		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
 		while (DateTime.UtcNow < end)
 		{
 			lock (Server.Requests)
 			{
-				var request = Server.Requests.FirstOrDefault(r => (string)r["e"] == e);
+				var request = Server.Requests.Where(r => (string)r["e"] == e).ElementAtOrDefault(nth - 1);
 				if (request != null)
 				{
 					EngineHost.RunFrame();
@@ -157,6 +157,25 @@ public abstract class JobTest : IDisposable
 			System.Threading.Thread.Sleep(2);
 		}
 		throw new Xunit.Sdk.XunitException("the server saw no " + e + "; it saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
+	}
+
+	/// <summary>How many requests named e the server has seen.</summary>
+	protected int Count(string e)
+	{
+		lock (Server.Requests)
+			return Server.Requests.Count(r => (string)r["e"] == e);
+	}
+
+	/// <summary>Runs frames until done holds; fails, saying what, if it doesn't in time.</summary>
+	protected static void RunUntil(Func<bool> done, string what = "the client got there")
+	{
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
+		while (!done() && DateTime.UtcNow < end)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(done(), what);
 	}
 
 	/// <summary>

@@ -458,14 +458,6 @@ public class MapJobTests : JobTest
 		return panel as T ?? panel.GetChilds<T>(true).FirstOrDefault();
 	}
 
-	/// <summary>Runs frames until the server has seen the nth request named e, and returns it.</summary>
-	private JsonObject RunUntilRequest(string e, int nth)
-	{
-		JsonObject[] seen = null;
-		RunUntil(() => (seen = Server.Requests.ToArray().Where(r => (string)r["e"] == e).ToArray()).Length >= nth);
-		return seen[nth - 1];
-	}
-
 	/// <summary>The open panel's control of the (internal) class named so.</summary>
 	private static DynamicControl Named(string name)
 	{
@@ -490,17 +482,6 @@ public class MapJobTests : JobTest
 	private void Send(string json, Func<bool> shown)
 	{
 		Server.Send(json.Replace('\'', '"'));
-		RunUntil(shown);
-	}
-
-	private static void RunUntil(Func<bool> condition)
-	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
-		while (!condition() && DateTime.UtcNow < end)
-		{
-			EngineHost.RunFrame();
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.True(condition(), "shown");
+		RunUntil(shown, "shown");
 	}
 }

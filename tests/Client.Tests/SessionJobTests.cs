@@ -13,17 +13,6 @@ using Xunit;
 /// </summary>
 public class SessionJobTests : JobTest
 {
-	private static void RunUntil(Func<bool> done, string what)
-	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
-		while (!done() && DateTime.UtcNow < end)
-		{
-			EngineHost.RunFrame();
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.True(done(), what);
-	}
-
 	private static T Opened<T>() where T : DynamicPanel
 	{
 		RunUntil(() => PanelManager.Instance.ActivePanel is T, typeof(T).Name + " opened, not " + PanelManager.Instance.ActivePanel);
@@ -44,19 +33,6 @@ public class SessionJobTests : JobTest
 	private static string Caption(DynamicPanel panel)
 	{
 		return Child<DialogCaptionControl>(panel).Text;
-	}
-
-	private int Count(string e)
-	{
-		lock (Server.Requests)
-			return Server.Requests.Count(r => (string)r["e"] == e);
-	}
-
-	private JsonObject RunUntilRequest(string e, int n)
-	{
-		RunUntil(() => Count(e) >= n, "the server saw " + n + " " + e);
-		lock (Server.Requests)
-			return Server.Requests.Where(r => (string)r["e"] == e).ElementAt(n - 1);
 	}
 
 	[Fact]
@@ -529,17 +505,6 @@ public class TutorialJobTests : JobTest
 
 	public TutorialJobTests() : base(NewAccount)
 	{
-	}
-
-	private static void RunUntil(Func<bool> done, string what)
-	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
-		while (!done() && DateTime.UtcNow < end)
-		{
-			EngineHost.RunFrame();
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.True(done(), what);
 	}
 
 	private static void Continue(InputBlockerPanel blocker, string text)

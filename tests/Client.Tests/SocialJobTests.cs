@@ -437,15 +437,8 @@ public class SocialJobTests : JobTest
 	/// <summary>Runs frames until done holds for what read gives, and returns that.</summary>
 	private static T RunUntil<T>(Func<T> read, Func<T, bool> done)
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
-		var value = read();
-		while (!done(value) && DateTime.UtcNow < end)
-		{
-			UnityEngine.EngineHost.RunFrame();
-			System.Threading.Thread.Sleep(2);
-			value = read();
-		}
-		Assert.True(done(value), "not reached: " + value);
+		var value = default(T);
+		RunUntil(() => done(value = read()), "not reached");
 		return value;
 	}
 
