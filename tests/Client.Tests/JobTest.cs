@@ -99,7 +99,6 @@ public abstract class JobTest : IDisposable
 			Static(typeof(BaseManager), "TimerDone", null);
 			// Its queues and timers, whose coroutines or objects are gone:
 			Static(typeof(ThreadHelper), "_completions", null);
-			Static(typeof(Helper), "_pendingCalls", null);
 			Static(typeof(BaseManager), "_timersData", null);
 			Static(typeof(StorageHelper), "_writeCoroutine", false);
 			Static(typeof(StorageHelper), "_memoryCache", null);
