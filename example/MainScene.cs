@@ -38,10 +38,13 @@ public static class MainScene
         EngineHost.RunFrame();
         EngineHost.RunFrame();
 
-        var camera = new GameObject("Main Camera");
+        // The camera stands under its helper, which moves and tilts it; the camera keeps its distance
+        // from the map (its own local z) and takes the map's taps.
+        var camera = Child(new GameObject("CameraHelper"), "Main Camera");
         camera.tag = "MainCamera";
-        camera.AddComponent<CameraHelper>().TargetCamera = camera.AddComponent<Camera>();
+        camera.transform.parent.gameObject.AddComponent<CameraHelper>().TargetCamera = camera.AddComponent<Camera>();
         camera.AddComponent<AudioListener>();
+        camera.AddComponent<InputController_v2>();
         var guiCamera = new GameObject("NGUICamera");
         guiCamera.tag = "NGUICamera";
         guiCamera.AddComponent<Camera>();

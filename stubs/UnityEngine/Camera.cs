@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Camera. Nothing is drawn; the screen, viewport and world conversions are
-// computed for real for an orthographic camera (a perspective one is treated the same way).
+// computed for real for an orthographic camera and for a perspective one (its fieldOfView).
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -54,17 +54,24 @@ namespace UnityEngine
             return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z);
         }
 
-        // Viewport (0..1) to world: the view is 2*orthographicSize high and aspect times as wide, centred on the camera.
+        // Half the view's height at distance z: orthographicSize, or for a perspective camera z*tan(fieldOfView/2).
+        private float HalfHeight(float z)
+        {
+            return orthographic ? orthographicSize : z * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        }
+
+        // Viewport (0..1) to world: the view at distance p.z is twice HalfHeight high and aspect times as wide, centred on the camera.
         public Vector3 ViewportToWorldPoint(Vector3 p)
         {
-            var local = new Vector3((p.x - 0.5f) * 2f * orthographicSize * aspect, (p.y - 0.5f) * 2f * orthographicSize, p.z);
+            var h = HalfHeight(p.z);
+            var local = new Vector3((p.x - 0.5f) * 2f * h * aspect, (p.y - 0.5f) * 2f * h, p.z);
             return transform.position + transform.rotation * local;
         }
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            var h = 2f * orthographicSize;
+            var h = 2f * HalfHeight(local.z);
             return new Vector3(local.x / (h * aspect) + 0.5f, local.y / h + 0.5f, local.z);
         }
 
@@ -75,7 +82,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p)
         {
             var origin = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
-            return new Ray(origin, transform.forward);
+            return new Ray(origin, orthographic ? transform.forward : origin - transform.position);
         }
 
         public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }

@@ -211,6 +211,9 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy) Deactivate(go);
                 DestroyTree(go);
+                // One pass for the whole tree: a destroyed object equals every other destroyed one, so
+                // removing each by itself would search the list for each.
+                GameObjects.RemoveAll(o => o.IsDestroyed);
                 return;
             }
             var c = obj as Component;
@@ -234,7 +237,6 @@ namespace UnityEngine
             foreach (var c in go.Components.ToArray()) DestroyComponent(c);
             go.transform.DetachFromParent();
             go.IsDestroyed = true;
-            GameObjects.Remove(go);
         }
 
         private static void DestroyComponent(Component c)
