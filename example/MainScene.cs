@@ -85,6 +85,19 @@ public static class MainScene
         chat.MiniChatListBox = Child(chat.gameObject, "MiniChatListBox").AddComponent<MiniChatListBox>();
         ui.SetActive(true);
         Ngui.gui.ProgressWidget.PanelMovable = progress;
+        // The tutorial's blocker as the scene binds it: its art is a blank placeholder, with the
+        // screen-wide collider that takes the taps.
+        var blocker = Ngui.gui.InputBlockerPanel;
+        var blockerView = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/InputBlockerPanel")).transform;
+        blockerView.parent = ui.transform;
+        blocker.Spot = blockerView.Find("Spot").gameObject;
+        blocker.Arrow = blockerView.Find("Arrow").gameObject;
+        blocker.AnimationEffect = blockerView.Find("AnimationEffect").gameObject;
+        blocker.ScrollBlocker = blockerView.Find("ScrollBlocker").gameObject;
+        blocker.ScrollBlocker.AddComponent<BoxCollider>();
+        // The HUD's quest button, which the tutorial spotlights.
+        Ngui.gui.LeftPanel.QuestButtonGameObject = Child(ui, "QuestButton");
+        Ngui.gui.LeftPanel.QuestButtonGameObject.AddComponent<UIWidget>();
 
         var views = new GameObject("Views");
         views.SetActive(false);

@@ -261,7 +261,8 @@ public partial class PanelManager : MonoBehaviour
 
 		panel.OpenTween(OpenTweenDone);
 		panel.FireOpened();
-		if (PanelOpened != null) PanelOpened(panel);
+		// Told a frame later: those who open a panel listen for it after the call (the tutorial's steps).
+		Helper.Wait1Frame(() => { if (PanelOpened != null) PanelOpened(panel); });
 	}
 
 	private void OpenTweenDone(DynamicControl control)

@@ -492,6 +492,12 @@ public class SessionJobTests : JobTest
 /// </summary>
 public class TutorialJobTests : JobTest
 {
+	private static T Opened<T>() where T : DynamicPanel
+	{
+		RunUntil(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, typeof(T).Name + " opened, not " + PanelManager.Instance.ActivePanel);
+		return (T)PanelManager.Instance.ActivePanel;
+	}
+
 	/// <summary>The example's account with no quest done.</summary>
 	private static string NewAccount
 	{
@@ -513,8 +519,35 @@ public class TutorialJobTests : JobTest
 		blocker.DialogContinueClick();
 	}
 
+	/// <summary>
+	/// The player's tap on what the tutorial spotlights (target), at the spot's middle, as the
+	/// blocker's screen-wide collider takes it.
+	/// </summary>
+	private static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
+	{
+		RunUntil(() => blocker.SpotVisible && blocker.TargetObject != null && target(blocker.TargetObject), "the tutorial spotlights " + what);
+		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		var x = (float)typeof(InputBlockerPanel).GetField("X", flags).GetValue(blocker);
+		var y = (float)typeof(InputBlockerPanel).GetField("Y", flags).GetValue(blocker);
+		Input.Touches.Add(new Touch { position = Ngui.Camera.ViewportToScreenPoint(new Vector3(x, y)), phase = TouchPhase.Ended });
+		try
+		{
+			blocker.ScrollBlockerClick();
+		}
+		finally
+		{
+			Input.Touches.Clear();
+		}
+	}
+
+	/// <summary>The server sends json (single quotes for double).</summary>
+	private void Send(string json)
+	{
+		Server.Send(json.Replace('\'', '"'));
+	}
+
 	[Fact]
-	public void ANewAccountStartsTheTutorialAtItsFirstStage()
+	public void ANewAccountRunsTheTutorialsFirstTwoStages()
 	{
 		// The city view reports its city loaded once its buildings load, which starts the tutorial.
 		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
@@ -522,12 +555,46 @@ public class TutorialJobTests : JobTest
 		Assert.False(TutorialManager.Instance.ForceTutorialFinished);
 		var blocker = Ngui.gui.InputBlockerPanel;
 
-		// Stage 1, quest 1: a farm on an empty resource cell.
+		// Stage 1, quest 1: a farm on an empty resource cell, chosen in its store, built (act.bda).
 		Assert.NotNull((string)Language.Tutorial.N1_1Greeting);
 		Continue(blocker, Language.Tutorial.N1_1Greeting);
 		Continue(blocker, Language.Tutorial.N2_1BuildFarm);
-		// The dialog goes: the tutorial turns to the city for the tap on an empty resource cell.
-		Assert.False(blocker.TutorialDialogVisible);
+		TapTheSpot(blocker, o => o.GetComponent<CellView>() != null, "an empty resource cell");
+		var farm = Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Type == DictionaryInfo.BuildingType.Food);
+		var farmId = farm.Building.Id;
+		TapTheSpot(blocker, o => o == farm.UIWidget.gameObject, "the farm in the store");
+		farm.Click();
+		var improve = Opened<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(improve.ImproveButtonGameObject.transform), "the build button");
+		var build = RunUntilRequest("act.bda");
+		Assert.Equal(farmId, (int)build["bid"]);
+		RunUntilAnswered();
+
+		// The server puts the farm up and queues it; its free boost (act.bdc) finishes it, which
+		// completes quest 1; its reward is taken from the quest list (act.qsc).
+		var farmData = "'bid':" + farmId + ",'bkk':'farm2','pid':" + (int)build["pid"];
+		Send("[{'e':'bld.add','cid':1,'bld':[{" + farmData + ",'l':0}]},{'e':'blq.add','cid':1,'blq':[{'ckk':'q1'," + farmData + ",'l':1,'t':60,'s':60}]}]");
+		Continue(blocker, Language.Tutorial.N2_12SpeedUpFarmConstructionForFree);
+		var progress = Opened<BuildingPanel>().GetChilds<BuildingProgressBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(progress.FreeBoostButtonGameObject.transform), "the free boost");
+		progress.FreeBoostClick();
+		Assert.Equal("q1", (string)RunUntilRequest("act.bdc")["ckk"]);
+		RunUntilAnswered();
+		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q1','bkk':'farm2'}]},{'e':'bld.upd','cid':1,'bld':[{" + farmData + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':1}]}]");
+		Continue(blocker, Language.Tutorial.N2_16TakeYourReward);
+		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		var quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 1);
+		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "the farm quest's reward");
+		quest.AwardClick();
+		Assert.Equal(1, (int)RunUntilRequest("act.qsc")["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsc.del','qsc':[{'qid':1}]},{'e':'qsd.add','qsd':[{'qid':1}]}]");
+		Continue(blocker, Language.Tutorial.N2_23CompleteRecommendedQuests);
+
+		// Stage 2, quest 2: the tutorial spotlights the lumber mill's quest in the list.
+		var lumberMill = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 2);
+		RunUntil(() => blocker.SpotVisible && blocker.TargetObject == lumberMill.UIWidget.gameObject, "stage 2 spotlights the lumber mill's quest");
 		Assert.True(TutorialManager.Instance.IsTutorialActive);
 	}
 }

@@ -48,6 +48,15 @@ public class NguiBaseBinding : MonoBehaviour
     /// <summary>The item context above this binding changed: bind again.</summary>
     public void UpdateBinding(NguiDataContext context)
     {
+        // A binding a placeholder made stands for the bindings of a prefab that isn't shipped: the
+        // context's GameObject links left empty point at blank children named after them.
+        if (gameObject.Placeholder && context.Context != null)
+            foreach (var p in context.Context.GetType().GetProperties())
+            {
+                var link = p.PropertyType == typeof(Property<GameObject>) ? (Property<GameObject>)p.GetValue(context.Context) : null;
+                if (link != null && link.GetValue() == null)
+                    link.SetValue(transform.Find(p.Name.Replace("Property", string.Empty)).gameObject);
+            }
         UpdateBinding();
     }
 
