@@ -40,6 +40,8 @@ namespace UnityEngine
                 foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
                 {
                     var t = field.FieldType;
+                    // An inspector list of plain values (colours, numbers) holds blank entries.
+                    if (t.IsArray && t.GetElementType().IsValueType && field.GetValue(component) == null) field.SetValue(component, Array.CreateInstance(t.GetElementType(), 8));
                     if (field.GetValue(component) != null || t.IsAbstract || (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))) continue;
                     var child = transform.Find(field.Name).gameObject;
                     field.SetValue(component, t == typeof(GameObject) ? (object)child : child.Components.Find(t.IsInstanceOfType) ?? child.AddComponent(t));

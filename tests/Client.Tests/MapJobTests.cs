@@ -190,12 +190,10 @@ public class MapJobTests : JobTest
 		Assert.Equal((int)MarchType.Spy, (int)request["mid"]);
 		Assert.Equal("[{\"uid\":22,\"c\":3}]", request["unt"].ToJsonString());
 		RunUntil(() => PanelManager.Instance.ActivePanel == null);
-		Assert.Empty(_errors);
 
-		// The march the server queues is the city's (the map draws it from the march prefab,
-		// whose parts are art that isn't shipped).
-		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "]}",
-			() => CoreBase.Game.User.CurrentCity.March.ContainsKey("m1"));
+		// The march the server queues is the city's, and the map draws it.
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "]}", () => MarchOnTheMap("m1") != null);
+		Assert.Empty(_errors);
 	}
 
 	[Fact]
@@ -219,10 +217,10 @@ public class MapJobTests : JobTest
 	[Fact]
 	public void RecallCancelAndSpeedUpOwnMarches()
 	{
-		// Two marches out, seen from the city (the world view draws marches from the march
-		// prefab, whose parts are art that isn't shipped), a return item and a speed-up held.
+		// Two marches out on the map, a return item and a speed-up held.
+		OpenTheMap();
 		Send("[{'e':'itm.add','itm':[{'iid':92,'c':1},{'iid':53,'c':1}]},{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "," + March("m2", 10) + "]}]",
-			() => CoreBase.Game.User.CurrentCity.March.Count == 2);
+			() => MarchOnTheMap("m1") != null && MarchOnTheMap("m2") != null);
 
 		// The HUD's march button opens the command centre's marches; a row's cancel opens the
 		// recall and cancel choices.
@@ -250,7 +248,7 @@ public class MapJobTests : JobTest
 		Assert.Equal("m2", (string)speedup["mkk"]);
 		Assert.Equal(53, (int)speedup["iid"]);
 		RunUntilAnswered();
-		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1);
+		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1 && MarchOnTheMap("m1") == null);
 		Assert.Empty(_errors);
 	}
 
@@ -436,6 +434,12 @@ public class MapJobTests : JobTest
 	private static string March(string key, int spearmen)
 	{
 		return "{'mkk':'" + key + "','mid':3,'did':11,'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':" + spearmen + "}]}";
+	}
+
+	/// <summary>The view the map shows for the city's march of that key, if any.</summary>
+	private static MarchView MarchOnTheMap(string key)
+	{
+		return ViewSwitcher.Instance.WorldView.GetComponentsInChildren<MarchView>().FirstOrDefault(v => v.marchData.IntKey == key);
 	}
 
 	/// <summary>
