@@ -40,7 +40,7 @@ namespace UnityEngine
                 foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
                 {
                     var t = field.FieldType;
-                    // An inspector list of plain values (colours, numbers) holds blank entries.
+                    // An inspector list of plain values (colours, numbers) holds eight blank entries.
                     if (t.IsArray && t.GetElementType().IsValueType && field.GetValue(component) == null) field.SetValue(component, Array.CreateInstance(t.GetElementType(), 8));
                     if (field.GetValue(component) != null || t.IsAbstract || (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))) continue;
                     var child = transform.Find(field.Name).gameObject;
