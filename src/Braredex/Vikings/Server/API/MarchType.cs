@@ -68,6 +68,7 @@ namespace Braredex.Vikings.Server.API
         ONSLAUGHT = 56,
         MONSTER_ONSLAUGHT = 57,
         EASYBEER = 58,
-        RAID = 59
+        // The navigator's attack sends Raid; the send panel's unit filter reads it as RAID: one value.
+        RAID = Raid
     }
 }

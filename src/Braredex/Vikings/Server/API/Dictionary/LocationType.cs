@@ -82,7 +82,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
         SilverProduction = 74,
         Off = 75,
         ResConfrontation = 76,
-        Town = 77,
+        // The navigator searches for cities as City and its rows read a city as Town: one value.
+        Town = City,
         InvasionNPC = 78,
         Competition = 79,
         Capital = 80,
