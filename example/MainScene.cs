@@ -90,14 +90,19 @@ public static class MainScene
         var world = View<KingdomView_v2>(views, "KingdomView");
         world.MarchesContainer = Child(world.gameObject, "Marches");
         // The map's blocks stand under their own node. The block prefab the scene links is art that
-        // isn't shipped: the blank placeholder Resources gives, with the 4 by 8 places a block holds.
+        // isn't shipped: the blank placeholder Resources gives, with the 4 by 8 places a block holds,
+        // each with its tile and decoration.
         world.BlockTransform = Child(world.gameObject, "Blocks").transform;
         world.KingdomBlockPrefab = Resources.Load<GameObject>("ViewPrefabs/GlobalMap/KingdomBlock");
         var block = world.KingdomBlockPrefab.GetComponent<KingdomBlock>();
         for (var y = 0; y < KingdomManager.Y_COUNT_LOCATIONS; y++)
             for (var x = 0; x < KingdomManager.X_COUNT_LOCATIONS; x++)
                 block.Config.Add(new KingdomBlock.KingdomBlockConfig
-                    { Index = new Vector2(x, y), Location = block.ChildsTransform.Find("Place" + x + "_" + y).GetComponent<KingdomLocation>() });
+                    { Index = new Vector2(x, y), Location = block.ChildsTransform.Find("Place" + x + "_" + y).GetComponent<KingdomLocation>(),
+                        Tile = block.ChildsTransform.Find("Tile" + x + "_" + y).GetComponent<KingdomTile>(), Decor = block.ChildsTransform.Find("Decor" + x + "_" + y).GetComponent<KingdomTile>() });
+        // The highlight a tapped place shines with is a blank material too.
+        var highlight = new Material(Shader.Find("Unlit/Transparent"));
+        block.Config.ForEach(c => c.Location.SharedMaterial = highlight);
         switcher.WorldView = world;
         var kingdoms = View<KingdomsView>(views, "KingdomsView");
         // The kingdoms list's prefabs and its 13 back sprites, which the scene sets: blanks, the

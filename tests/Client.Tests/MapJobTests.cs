@@ -53,11 +53,15 @@ public class MapJobTests : JobTest
 			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301") + "]}",
 			() => CoreBase.Game.User.WorldLocations.Count == 2);
 
-		// A tap on Bjorn's town shows its owner; one on an empty place of the sector opens nothing.
-		Assert.Equal("Bjorn", TapLocation(101, 300).GetChilds<WorldUserInfoBlock>(true).Single().Name);
+		// The map's own tap on Bjorn's town, standing in the sector's block, shows its owner; one on
+		// an empty place of the sector opens nothing.
+		var town = Place(101, 300);
+		Assert.True(town.gameObject.activeInHierarchy);
+		town.OnClick();
+		Assert.Equal("Bjorn", Find<WorldLocationDialog>().GetChilds<WorldUserInfoBlock>(true).Single().Name);
 		PanelManager.Back();
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(103, 303, Kingdom));
-		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+		Place(103, 303).OnClick();
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening && PanelManager.Instance.ActivePanel == null);
 		Assert.Empty(_errors);
 	}
 
@@ -469,6 +473,13 @@ public class MapJobTests : JobTest
 	private static void Tap(object control, string handler)
 	{
 		control.GetType().GetMethod(handler).Invoke(control, null);
+	}
+
+	/// <summary>The world view's place (in its block) of the location at x, y of the kingdom.</summary>
+	private static KingdomLocation Place(int x, int y)
+	{
+		var block = KingdomView_v2.Instance.ActiveBlocks[new Point(x / KingdomManager.X_COUNT_LOCATIONS, y / KingdomManager.Y_COUNT_LOCATIONS, Kingdom)];
+		return block.Config.Single(c => c.Index == new Vector2(x % KingdomManager.X_COUNT_LOCATIONS, y % KingdomManager.Y_COUNT_LOCATIONS)).Location;
 	}
 
 	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>
