@@ -234,7 +234,9 @@ namespace UnityEngine
             foreach (var c in go.Components.ToArray()) DestroyComponent(c);
             go.transform.DetachFromParent();
             go.IsDestroyed = true;
-            GameObjects.Remove(go);
+            // By reference: a destroyed object equals null, and so every other destroyed one.
+            var index = GameObjects.FindLastIndex(o => ReferenceEquals(o, go));
+            if (index >= 0) GameObjects.RemoveAt(index);
         }
 
         private static void DestroyComponent(Component c)
