@@ -141,7 +141,7 @@ public abstract class JobTest : IDisposable
 	protected JsonObject RunUntilRequest(string e, int nth = 1)
 	{
 		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
-		while (DateTime.UtcNow < end)
+		while (true)
 		{
 			lock (Server.Requests)
 			{
@@ -152,6 +152,8 @@ public abstract class JobTest : IDisposable
 					return request;
 				}
 			}
+			// A last look after the frame that passed the limit.
+			if (DateTime.UtcNow >= end) break;
 			EngineHost.RunFrame();
 			System.Threading.Thread.Sleep(2);
 		}
