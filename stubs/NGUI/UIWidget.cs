@@ -54,11 +54,15 @@ public class UIWidget : UIRect
 	UIPanel mPanel;
 	Vector3[] mCorners = new Vector3[4];
 
+	// As NGUI's, a widget is never smaller than its minimum size.
+	const int MinSize = 2;
+
 	public int width
 	{
 		get { return mWidth; }
 		set
 		{
+			if (value < MinSize) value = MinSize;
 			if (mWidth == value) return;
 			mWidth = value;
 			if (keepAspectRatio == AspectRatioSource.BasedOnWidth) mHeight = Mathf.RoundToInt(mWidth / aspectRatio);
@@ -72,6 +76,7 @@ public class UIWidget : UIRect
 		get { return mHeight; }
 		set
 		{
+			if (value < MinSize) value = MinSize;
 			if (mHeight == value) return;
 			mHeight = value;
 			if (keepAspectRatio == AspectRatioSource.BasedOnHeight) mWidth = Mathf.RoundToInt(mHeight * aspectRatio);

@@ -57,7 +57,9 @@ namespace UnityEngine
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
+        // A value past int's range (an infinity, a NaN) gives int.MinValue, as the engine's Mono
+        // runtime converts it on x86-64 (.NET would saturate to int.MaxValue).
+        public static int RoundToInt(float f) { var r = Math.Round(f, MidpointRounding.ToEven); return r >= int.MinValue && r <= int.MaxValue ? (int)r : int.MinValue; }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
         public static float Clamp(float value, float min, float max)

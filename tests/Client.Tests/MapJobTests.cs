@@ -428,6 +428,37 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void RaidATownFromTheNavigator()
+	{
+		OpenTheMap();
+		Send("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}", () => CoreBase.Game.User.CurrentCity.Units.Count == 2);
+
+		// The navigator lists the towns the server finds; Bjorn's row's attack button raids it.
+		Ngui.gui.UpPanel.ShowNavigatorPanel();
+		RunUntilRequest("act.wlt");
+		var towns = "{'e':'wlt.upd','cs':[" + Town(Bjorn, 120).Replace("'e':'loc.upd',", "") + "," + Town(Player(43, "Sven", 122), 122).Replace("'e':'loc.upd',", "") + "]}";
+		Send(towns, () => Find<SentinelContent>().GetChilds<CityLocation>(true).Count == 2);
+		var bjorn = Find<SentinelContent>().GetChilds<CityLocation>(true).Single(r => r.Title == "Bjorn");
+		bjorn.GetChilds<SentinelButton>(true).Single(b => b.ButtonText == Language.Common.Attack).OnButtonClick();
+
+		// The send panel's rows are the raid's warriors (the archers stay home); ten spearmen go.
+		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
+		Assert.Equal(new[] { UnitId.Spearman }, rows.Select(r => r.Unit.Id));
+		rows[0].SelectUnits(10);
+		Find<WorldSendBlock>().SendClick();
+
+		var request = RunUntilRequest("act.mra");
+		Assert.Equal((int)MarchType.Raid, (int)request["mid"]);
+		Assert.Equal(new[] { 120, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("[{\"uid\":1,\"c\":10}]", request["unt"].ToJsonString());
+		RunUntilAnswered();
+
+		// The raid the server queues is the city's, and the map draws it.
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("r1", 10).Replace("'mid':3", "'mid':" + (int)MarchType.Raid) + "]}", () => MarchOnTheMap("r1") != null);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
 	private void JoinBjornsAlliance()
 	{
