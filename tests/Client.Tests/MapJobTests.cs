@@ -486,10 +486,22 @@ public class MapJobTests : JobTest
 		return block.Config.Single(c => c.Index == new Vector2(x % KingdomManager.X_COUNT_LOCATIONS, y % KingdomManager.Y_COUNT_LOCATIONS)).Location;
 	}
 
-	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>
-	private static WorldLocationDialog TapLocation(int x, int y)
+	/// <summary>
+	/// The view moved to x, y as UpPanel's go-to-coordinates dialog moves it, its sectors asked for
+	/// and answered, then the map's own tap on the place there; returns the dialog it opens.
+	/// </summary>
+	private WorldLocationDialog TapLocation(int x, int y)
 	{
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(x, y, Kingdom));
+		RunUntilAnswered();
+		var asked = Count("act.kns");
+		Ngui.gui.UpPanel.ShowGoToPositionDialog();
+		var goTo = Find<GoToPositionBlock>();
+		goTo.PositionX = x.ToString();
+		goTo.PositionY = y.ToString();
+		goTo.RightBtnClick();
+		RunUntilRequest("act.kns", asked + 1);
+		RunUntilAnswered();
+		Place(x, y).OnClick();
 		return Find<WorldLocationDialog>();
 	}
 
