@@ -23,10 +23,10 @@ namespace UnityEngine
 
         private Component Fill(Type type)
         {
-            // A prefab's renderer, asked for as any Renderer, is a mesh's, with a blank material.
-            if (Placeholder && type == typeof(Renderer))
+            // A prefab's renderer (a mesh's, when asked for as any Renderer) has a blank material.
+            if (Placeholder && typeof(Renderer).IsAssignableFrom(type))
             {
-                var renderer = (Renderer)AddComponent(typeof(MeshRenderer));
+                var renderer = (Renderer)AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
                 renderer.sharedMaterial = new Material((Shader)null);
                 return renderer;
             }
@@ -44,7 +44,7 @@ namespace UnityEngine
                     if (t.IsArray && t.GetElementType().IsValueType && field.GetValue(component) == null) field.SetValue(component, Array.CreateInstance(t.GetElementType(), 8));
                     if (field.GetValue(component) != null || t.IsAbstract || (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))) continue;
                     var child = transform.Find(field.Name).gameObject;
-                    field.SetValue(component, t == typeof(GameObject) ? (object)child : child.Components.Find(t.IsInstanceOfType) ?? child.AddComponent(t));
+                    field.SetValue(component, t == typeof(GameObject) ? (object)child : child.GetComponent(t) ?? child.AddComponent(t));
                 }
             return component;
         }

@@ -231,6 +231,10 @@ public class MapJobTests : JobTest
 		Find<MarchCancelReturnBlock>().Click();
 		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
 		RunUntilAnswered();
+		// The server's answer: the march comes back, drawn on the map with its arrow and icon.
+		Send("{'e':'mrq.upd','cid':1,'mrq':[" + March("m1", 20).Replace("'did':11", "'did':36") + "]}",
+			() => MarchOnTheMap("m1").marchData.Direction == MarchDirection.ReturnJourney);
+		Assert.True(MarchOnTheMap("m1").arrow.gameObject.activeSelf && MarchOnTheMap("m1").icon.activeSelf);
 
 		rows[1].CancelClick();
 		Find<MarchCancelCancelBlock>().Use();
@@ -240,9 +244,9 @@ public class MapJobTests : JobTest
 		RunUntilAnswered();
 		PanelManager.CloseAll();
 
-		// The row's speed-up with the held item.
+		// The row's speed-up with the held item; the returning march is no longer listed.
 		Ngui.gui.UserMarchButton.Click();
-		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true)[1].SpeedupClick();
+		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Single().SpeedupClick();
 		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
 		var speedup = RunUntilRequest("act.mrs");
 		Assert.Equal("m2", (string)speedup["mkk"]);
