@@ -211,9 +211,6 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy) Deactivate(go);
                 DestroyTree(go);
-                // One pass for the whole tree: a destroyed object equals every other destroyed one, so
-                // removing each by itself would search the list for each.
-                GameObjects.RemoveAll(o => o.IsDestroyed);
                 return;
             }
             var c = obj as Component;
@@ -237,6 +234,9 @@ namespace UnityEngine
             foreach (var c in go.Components.ToArray()) DestroyComponent(c);
             go.transform.DetachFromParent();
             go.IsDestroyed = true;
+            // By reference: a destroyed object equals null, and so every other destroyed one.
+            var index = GameObjects.FindLastIndex(o => ReferenceEquals(o, go));
+            if (index >= 0) GameObjects.RemoveAt(index);
         }
 
         private static void DestroyComponent(Component c)

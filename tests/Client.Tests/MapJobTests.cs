@@ -53,11 +53,15 @@ public class MapJobTests : JobTest
 			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301") + "]}",
 			() => CoreBase.Game.User.WorldLocations.Count == 2);
 
-		// A tap on Bjorn's town shows its owner; one on an empty place of the sector opens nothing.
-		Assert.Equal("Bjorn", TapLocation(101, 300).GetChilds<WorldUserInfoBlock>(true).Single().Name);
+		// The map's own tap on Bjorn's town, standing in the sector's block, shows its owner; one on
+		// an empty place of the sector opens nothing.
+		var town = Place(101, 300);
+		Assert.True(town.gameObject.activeInHierarchy);
+		town.OnClick();
+		Assert.Equal("Bjorn", Find<WorldLocationDialog>().GetChilds<WorldUserInfoBlock>(true).Single().Name);
 		PanelManager.Back();
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(103, 303, Kingdom));
-		RunUntil(() => PanelManager.Instance.ActivePanel == null);
+		Place(103, 303).OnClick();
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening && PanelManager.Instance.ActivePanel == null);
 		Assert.Empty(_errors);
 	}
 
@@ -190,12 +194,10 @@ public class MapJobTests : JobTest
 		Assert.Equal((int)MarchType.Spy, (int)request["mid"]);
 		Assert.Equal("[{\"uid\":22,\"c\":3}]", request["unt"].ToJsonString());
 		RunUntil(() => PanelManager.Instance.ActivePanel == null);
-		Assert.Empty(_errors);
 
-		// The march the server queues is the city's (the map draws it from the march prefab,
-		// whose parts are art that isn't shipped).
-		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "]}",
-			() => CoreBase.Game.User.CurrentCity.March.ContainsKey("m1"));
+		// The march the server queues is the city's, and the map draws it.
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "]}", () => MarchOnTheMap("m1") != null);
+		Assert.Empty(_errors);
 	}
 
 	[Fact]
@@ -219,10 +221,10 @@ public class MapJobTests : JobTest
 	[Fact]
 	public void RecallCancelAndSpeedUpOwnMarches()
 	{
-		// Two marches out, seen from the city (the world view draws marches from the march
-		// prefab, whose parts are art that isn't shipped), a return item and a speed-up held.
+		// Two marches out on the map, a return item and a speed-up held.
+		OpenTheMap();
 		Send("[{'e':'itm.add','itm':[{'iid':92,'c':1},{'iid':53,'c':1}]},{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "," + March("m2", 10) + "]}]",
-			() => CoreBase.Game.User.CurrentCity.March.Count == 2);
+			() => MarchOnTheMap("m1") != null && MarchOnTheMap("m2") != null);
 
 		// The HUD's march button opens the command centre's marches; a row's cancel opens the
 		// recall and cancel choices.
@@ -233,6 +235,10 @@ public class MapJobTests : JobTest
 		Find<MarchCancelReturnBlock>().Click();
 		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
 		RunUntilAnswered();
+		// The server's answer: the march comes back, drawn on the map with its arrow and icon.
+		Send("{'e':'mrq.upd','cid':1,'mrq':[" + March("m1", 20).Replace("'did':11", "'did':36") + "]}",
+			() => MarchOnTheMap("m1").marchData.Direction == MarchDirection.ReturnJourney);
+		Assert.True(MarchOnTheMap("m1").arrow.gameObject.activeSelf && MarchOnTheMap("m1").icon.activeSelf);
 
 		rows[1].CancelClick();
 		Find<MarchCancelCancelBlock>().Use();
@@ -242,15 +248,15 @@ public class MapJobTests : JobTest
 		RunUntilAnswered();
 		PanelManager.CloseAll();
 
-		// The row's speed-up with the held item.
+		// The row's speed-up with the held item; the returning march is no longer listed.
 		Ngui.gui.UserMarchButton.Click();
-		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true)[1].SpeedupClick();
+		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Single().SpeedupClick();
 		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
 		var speedup = RunUntilRequest("act.mrs");
 		Assert.Equal("m2", (string)speedup["mkk"]);
 		Assert.Equal(53, (int)speedup["iid"]);
 		RunUntilAnswered();
-		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1);
+		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1 && MarchOnTheMap("m1") == null);
 		Assert.Empty(_errors);
 	}
 
@@ -426,6 +432,37 @@ public class MapJobTests : JobTest
 		Assert.Empty(_errors);
 	}
 
+	[Fact]
+	public void RaidATownFromTheNavigator()
+	{
+		OpenTheMap();
+		Send("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}", () => CoreBase.Game.User.CurrentCity.Units.Count == 2);
+
+		// The navigator lists the towns the server finds; Bjorn's row's attack button raids it.
+		Ngui.gui.UpPanel.ShowNavigatorPanel();
+		RunUntilRequest("act.wlt");
+		var towns = "{'e':'wlt.upd','cs':[" + Town(Bjorn, 120).Replace("'e':'loc.upd',", "") + "," + Town(Player(43, "Sven", 122), 122).Replace("'e':'loc.upd',", "") + "]}";
+		Send(towns, () => Find<SentinelContent>().GetChilds<CityLocation>(true).Count == 2);
+		var bjorn = Find<SentinelContent>().GetChilds<CityLocation>(true).Single(r => r.Title == "Bjorn");
+		bjorn.GetChilds<SentinelButton>(true).Single(b => b.ButtonText == Language.Common.Attack).OnButtonClick();
+
+		// The send panel's rows are the raid's warriors (the archers stay home); ten spearmen go.
+		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
+		Assert.Equal(new[] { UnitId.Spearman }, rows.Select(r => r.Unit.Id));
+		rows[0].SelectUnits(10);
+		Find<WorldSendBlock>().SendClick();
+
+		var request = RunUntilRequest("act.mra");
+		Assert.Equal((int)MarchType.Raid, (int)request["mid"]);
+		Assert.Equal(new[] { 120, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("[{\"uid\":1,\"c\":10}]", request["unt"].ToJsonString());
+		RunUntilAnswered();
+
+		// The raid the server queues is the city's, and the map draws it.
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("r1", 10).Replace("'mid':3", "'mid':" + (int)MarchType.Raid) + "]}", () => MarchOnTheMap("r1") != null);
+		Assert.Empty(_errors);
+	}
+
 	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>
 	private void JoinBjornsAlliance()
 	{
@@ -436,6 +473,12 @@ public class MapJobTests : JobTest
 	private static string March(string key, int spearmen)
 	{
 		return "{'mkk':'" + key + "','mid':3,'did':11,'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':" + spearmen + "}]}";
+	}
+
+	/// <summary>The view the map shows for the city's march of that key, if any.</summary>
+	private static MarchView MarchOnTheMap(string key)
+	{
+		return ViewSwitcher.Instance.WorldView.GetComponentsInChildren<MarchView>().FirstOrDefault(v => v.marchData.IntKey == key);
 	}
 
 	/// <summary>
@@ -471,10 +514,29 @@ public class MapJobTests : JobTest
 		control.GetType().GetMethod(handler).Invoke(control, null);
 	}
 
-	/// <summary>What a tap on the location at x, y of the kingdom ends in; returns the dialog it opens.</summary>
-	private static WorldLocationDialog TapLocation(int x, int y)
+	/// <summary>The world view's place (in its block) of the location at x, y of the kingdom.</summary>
+	private static KingdomLocation Place(int x, int y)
 	{
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(x, y, Kingdom));
+		var block = KingdomView_v2.Instance.ActiveBlocks[new Point(x / KingdomManager.X_COUNT_LOCATIONS, y / KingdomManager.Y_COUNT_LOCATIONS, Kingdom)];
+		return block.Config.Single(c => c.Index == new Vector2(x % KingdomManager.X_COUNT_LOCATIONS, y % KingdomManager.Y_COUNT_LOCATIONS)).Location;
+	}
+
+	/// <summary>
+	/// The view moved to x, y as UpPanel's go-to-coordinates dialog moves it, its sectors asked for
+	/// and answered, then the map's own tap on the place there; returns the dialog it opens.
+	/// </summary>
+	private WorldLocationDialog TapLocation(int x, int y)
+	{
+		RunUntilAnswered();
+		var asked = Count("act.kns");
+		Ngui.gui.UpPanel.ShowGoToPositionDialog();
+		var goTo = Find<GoToPositionBlock>();
+		goTo.PositionX = x.ToString();
+		goTo.PositionY = y.ToString();
+		goTo.RightBtnClick();
+		RunUntilRequest("act.kns", asked + 1);
+		RunUntilAnswered();
+		Place(x, y).OnClick();
 		return Find<WorldLocationDialog>();
 	}
 
