@@ -211,6 +211,9 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy) Deactivate(go);
                 DestroyTree(go);
+                // The tree's objects leave the list in one pass (one search and shift for each made
+                // the world view's thousands of blocks slow to destroy).
+                GameObjects.RemoveAll(o => o.IsDestroyed);
                 return;
             }
             var c = obj as Component;
@@ -234,9 +237,6 @@ namespace UnityEngine
             foreach (var c in go.Components.ToArray()) DestroyComponent(c);
             go.transform.DetachFromParent();
             go.IsDestroyed = true;
-            // By reference: a destroyed object equals null, and so every other destroyed one.
-            var index = GameObjects.FindLastIndex(o => ReferenceEquals(o, go));
-            if (index >= 0) GameObjects.RemoveAt(index);
         }
 
         private static void DestroyComponent(Component c)
