@@ -586,7 +586,7 @@ public class AllianceJobTests : JobTest
 
 		// The wonder's dialog asks for its state (act.wst); held by the alliance, its leader may
 		// give the holder a dignity: the dignities still free (act.dgu), one chosen, yes (act.sdg).
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(250, 250, 7));
+		TapLocation(250, 250);
 		Frames();
 		var dialog = Assert.IsType<WorldWonderLocationDialog>(PanelManager.Instance.ActivePanel);
 		Assert.Contains(Language.Locations_Dialog.UnderProtection, Find<WonderStatusControl>(dialog).Status);
@@ -611,7 +611,7 @@ public class AllianceJobTests : JobTest
 		// The wonder's screen, from its dialog's status: its troops tab lists the defenders the
 		// server sends (act.wdf, wnd.def).
 		PanelManager.CloseAll();
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(250, 250, 7));
+		TapLocation(250, 250);
 		Frames();
 		Find<WonderStatusControl>(Assert.IsType<WorldWonderLocationDialog>(PanelManager.Instance.ActivePanel)).EnterClick();
 		Frames();

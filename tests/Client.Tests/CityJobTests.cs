@@ -266,7 +266,7 @@ public class CityJobTests : JobTest
 
 		// An empty tile's teleport, held: confirmed, it moves the city there (act.ctp).
 		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 130, ["y"] = 350, ["kid"] = 7, ["lt"] = (int)LocationType.Standart });
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(130, 350, 7));
+		TapLocation(130, 350);
 		OpenedPanel<WorldLocationDialog>().GetChilds<WorldCityEmptyDescriptionBlock>(true).Single().Use();
 		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
 		var request = RunUntilRequest("act.ctp");
@@ -280,8 +280,23 @@ public class CityJobTests : JobTest
 
 		// Another kingdom's empty tile, the newbie teleport held: confirmed, it moves the city into kingdom 8 (act.ctk).
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 192, ["c"] = 1 }) });
+		// The map button's kingdoms list, kingdom 8's marker and its information's go-to, to its king's
+		// town at 41,60; the server's word on the tile beside it, and its tap.
+		Ngui.gui.MapButton.Click();
+		RunUntilRequest("act.knd");
+		var king = new JsonObject { ["uid"] = 60, ["fn"] = "Harald", ["lcn"] = new JsonObject { ["x"] = 41, ["y"] = 60, ["kid"] = 8 } };
+		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven", ["wid"] = 1 },
+			new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight", ["wid"] = 2, ["usr"] = king }) });
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
+		var data = typeof(KingdomsInfoView).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		ViewSwitcher.Instance.KingdomsView.GetComponentsInChildren<KingdomsInfoView>().Single(v => ((Data.KingdomData)data.GetValue(v)).KingdomId == 8).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is KingdomInfoDialog);
+		OpenedPanel<KingdomInfoDialog>().GetChilds<KingdomInfoControl>(true).Single().GoToClick();
+		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == 8);
 		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 40, ["y"] = 60, ["kid"] = 8, ["lt"] = (int)LocationType.Standart });
-		CoreBase.Game.KingdomManager.LocationClicked(new Point(40, 60, 8));
+		Place(40, 60).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is WorldLocationDialog);
 		OpenedPanel<WorldLocationDialog>().GetChilds<WorldCityEmptyDescriptionBlock>(true).Single().Use();
 		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
 		request = RunUntilRequest("act.ctk");

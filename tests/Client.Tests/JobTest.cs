@@ -198,4 +198,32 @@ public abstract class JobTest : IDisposable
 		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end);
 		Assert.False(global::Server.BasePlugin.IsWaitCommand, "answered");
 	}
+
+	/// <summary>The world view's place (in its block) of the location at x, y of the kingdom it shows.</summary>
+	protected static KingdomLocation Place(int x, int y)
+	{
+		var block = KingdomView_v2.Instance.ActiveBlocks[new Point(x / KingdomManager.X_COUNT_LOCATIONS, y / KingdomManager.Y_COUNT_LOCATIONS, KingdomView_v2.Instance.CurrentKingdomId)];
+		return block.Config.Single(c => c.Index == new Vector2(x % KingdomManager.X_COUNT_LOCATIONS, y % KingdomManager.Y_COUNT_LOCATIONS)).Location;
+	}
+
+	/// <summary>
+	/// The view moved to x, y as UpPanel's go-to-coordinates dialog moves it, its sectors asked for
+	/// and answered, then the map's own tap on the place there; returns the dialog it opens.
+	/// </summary>
+	protected DynamicPanel TapLocation(int x, int y)
+	{
+		RunUntilAnswered();
+		var asked = Count("act.kns");
+		Ngui.gui.UpPanel.ShowGoToPositionDialog();
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
+		var goTo = PanelManager.Instance.ActivePanel.GetChilds<GoToPositionBlock>(true).FirstOrDefault();
+		goTo.PositionX = x.ToString();
+		goTo.PositionY = y.ToString();
+		goTo.RightBtnClick();
+		RunUntilRequest("act.kns", asked + 1);
+		RunUntilAnswered();
+		Place(x, y).OnClick();
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
+		return PanelManager.Instance.ActivePanel;
+	}
 }

@@ -479,32 +479,6 @@ public class MapJobTests : JobTest
 		control.GetType().GetMethod(handler).Invoke(control, null);
 	}
 
-	/// <summary>The world view's place (in its block) of the location at x, y of the kingdom.</summary>
-	private static KingdomLocation Place(int x, int y)
-	{
-		var block = KingdomView_v2.Instance.ActiveBlocks[new Point(x / KingdomManager.X_COUNT_LOCATIONS, y / KingdomManager.Y_COUNT_LOCATIONS, Kingdom)];
-		return block.Config.Single(c => c.Index == new Vector2(x % KingdomManager.X_COUNT_LOCATIONS, y % KingdomManager.Y_COUNT_LOCATIONS)).Location;
-	}
-
-	/// <summary>
-	/// The view moved to x, y as UpPanel's go-to-coordinates dialog moves it, its sectors asked for
-	/// and answered, then the map's own tap on the place there; returns the dialog it opens.
-	/// </summary>
-	private WorldLocationDialog TapLocation(int x, int y)
-	{
-		RunUntilAnswered();
-		var asked = Count("act.kns");
-		Ngui.gui.UpPanel.ShowGoToPositionDialog();
-		var goTo = Find<GoToPositionBlock>();
-		goTo.PositionX = x.ToString();
-		goTo.PositionY = y.ToString();
-		goTo.RightBtnClick();
-		RunUntilRequest("act.kns", asked + 1);
-		RunUntilAnswered();
-		Place(x, y).OnClick();
-		return Find<WorldLocationDialog>();
-	}
-
 	/// <summary>The server sends json (single quotes for double); frames run until shown holds.</summary>
 	private void Send(string json, Func<bool> shown)
 	{
