@@ -235,6 +235,10 @@ public class MapJobTests : JobTest
 		Find<MarchCancelReturnBlock>().Click();
 		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
 		RunUntilAnswered();
+		// The server's answer: the march comes back, drawn on the map with its arrow and icon.
+		Send("{'e':'mrq.upd','cid':1,'mrq':[" + March("m1", 20).Replace("'did':11", "'did':36") + "]}",
+			() => MarchOnTheMap("m1").marchData.Direction == MarchDirection.ReturnJourney);
+		Assert.True(MarchOnTheMap("m1").arrow.gameObject.activeSelf && MarchOnTheMap("m1").icon.activeSelf);
 
 		rows[1].CancelClick();
 		Find<MarchCancelCancelBlock>().Use();
@@ -244,9 +248,9 @@ public class MapJobTests : JobTest
 		RunUntilAnswered();
 		PanelManager.CloseAll();
 
-		// The row's speed-up with the held item.
+		// The row's speed-up with the held item; the returning march is no longer listed.
 		Ngui.gui.UserMarchButton.Click();
-		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true)[1].SpeedupClick();
+		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Single().SpeedupClick();
 		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
 		var speedup = RunUntilRequest("act.mrs");
 		Assert.Equal("m2", (string)speedup["mkk"]);
@@ -425,6 +429,37 @@ public class MapJobTests : JobTest
 		Send("{'e':'mnt.add','mnt':[{'nkk':'f1','mid':3,'t':60,'s':60" + target + ",{'nkk':'f2','mid':25,'t':90,'s':90" + target + "]}",
 			() => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 2);
 		Send("{'e':'mnt.del','mnt':[{'nkk':'f1'" + target + "]}", () => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 1);
+		Assert.Empty(_errors);
+	}
+
+	[Fact]
+	public void RaidATownFromTheNavigator()
+	{
+		OpenTheMap();
+		Send("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50},{'uid':2,'c':30}]}", () => CoreBase.Game.User.CurrentCity.Units.Count == 2);
+
+		// The navigator lists the towns the server finds; Bjorn's row's attack button raids it.
+		Ngui.gui.UpPanel.ShowNavigatorPanel();
+		RunUntilRequest("act.wlt");
+		var towns = "{'e':'wlt.upd','cs':[" + Town(Bjorn, 120).Replace("'e':'loc.upd',", "") + "," + Town(Player(43, "Sven", 122), 122).Replace("'e':'loc.upd',", "") + "]}";
+		Send(towns, () => Find<SentinelContent>().GetChilds<CityLocation>(true).Count == 2);
+		var bjorn = Find<SentinelContent>().GetChilds<CityLocation>(true).Single(r => r.Title == "Bjorn");
+		bjorn.GetChilds<SentinelButton>(true).Single(b => b.ButtonText == Language.Common.Attack).OnButtonClick();
+
+		// The send panel's rows are the raid's warriors (the archers stay home); ten spearmen go.
+		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
+		Assert.Equal(new[] { UnitId.Spearman }, rows.Select(r => r.Unit.Id));
+		rows[0].SelectUnits(10);
+		Find<WorldSendBlock>().SendClick();
+
+		var request = RunUntilRequest("act.mra");
+		Assert.Equal((int)MarchType.Raid, (int)request["mid"]);
+		Assert.Equal(new[] { 120, 340 }, new[] { (int)request["x"], (int)request["y"] });
+		Assert.Equal("[{\"uid\":1,\"c\":10}]", request["unt"].ToJsonString());
+		RunUntilAnswered();
+
+		// The raid the server queues is the city's, and the map draws it.
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("r1", 10).Replace("'mid':3", "'mid':" + (int)MarchType.Raid) + "]}", () => MarchOnTheMap("r1") != null);
 		Assert.Empty(_errors);
 	}
 
