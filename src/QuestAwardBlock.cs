@@ -3,12 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// The awards of the quest the panel shows (PanelData.QuestKey), and the button that takes them
-/// once the quest is completed.
+/// once the quest is completed, or takes the active quest on (back to the city to do it).
 /// </summary>
 public class QuestAwardBlock : DynamicControl
 {
     private readonly Property<string> _privateAwardsTextProperty = new Property<string>();
-    private readonly Property<bool> _privateTakeButtonVisibleProperty = new Property<bool>();
+    private readonly Property<bool> _privateCompletedProperty = new Property<bool>();
     private readonly Property<GameObject> _privateTakeQuestButtonGameObjectProperty = new Property<GameObject>();
 
     public QuestAwardBlock()
@@ -23,11 +23,11 @@ public class QuestAwardBlock : DynamicControl
         set { AwardsTextProperty.SetValue(value); }
     }
 
-    public Property<bool> TakeButtonVisibleProperty { get { return _privateTakeButtonVisibleProperty; } }
-    public bool TakeButtonVisible
+    public Property<bool> CompletedProperty { get { return _privateCompletedProperty; } }
+    public bool Completed
     {
-        get { return TakeButtonVisibleProperty.GetValue(); }
-        set { TakeButtonVisibleProperty.SetValue(value); }
+        get { return CompletedProperty.GetValue(); }
+        set { CompletedProperty.SetValue(value); }
     }
 
     public Property<GameObject> TakeQuestButtonGameObjectProperty { get { return _privateTakeQuestButtonGameObjectProperty; } }
@@ -51,13 +51,20 @@ public class QuestAwardBlock : DynamicControl
             text += award.GetLocalizedDescription() + "\n";
         }
         AwardsText = text.TrimEnd('\n');
-        TakeButtonVisible = CoreBase.Game.User.Quests.GetQuestStatus(quest.Id) == QuestStatus.Completed;
+        Completed = CoreBase.Game.User.Quests.GetQuestStatus(quest.Id) == QuestStatus.Completed;
     }
 
     public void TakeClick()
     {
         SoundManager.Instance.PlaySoundByName("click_base");
-        CoreBase.Server.Quest.Close(Data.QuestKey);
-        PanelManager.Back();
+        if (Completed)
+        {
+            CoreBase.Server.Quest.Close(Data.QuestKey);
+            PanelManager.Back();
+        }
+        else
+        {
+            PanelManager.CloseAll();
+        }
     }
 }

@@ -11,19 +11,18 @@ public class QuestListItem : DynamicControl
     private readonly Property<string> _privateIconNameProperty = new Property<string>();
     private readonly Property<bool> _privateShowAwardButtonProperty = new Property<bool>();
     private readonly Property<bool> _privateArrowEnableProperty = new Property<bool>();
-    private readonly Property<bool> _privateClickableProperty = new Property<bool>();
     private readonly Property<GameObject> _privateAwardButtonGameObjectProperty = new Property<GameObject>();
     private readonly Property<GameObject> _privateTutorialRectGameObjectProperty = new Property<GameObject>();
 
-    public QuestListItem(DictionaryInfo.QuestBase quest, bool clickable)
-        : this(quest, clickable, false, string.Empty)
+    public QuestListItem(DictionaryInfo.QuestBase quest, bool isCompleted)
+        : this(quest, isCompleted, false, string.Empty)
     {
     }
 
-    public QuestListItem(DictionaryInfo.QuestBase quest, bool clickable, bool completed, string iconName)
+    public QuestListItem(DictionaryInfo.QuestBase quest, bool isCompleted, bool completed, string iconName)
         : base("Quests/QuestListItem")
     {
-        SetContent(quest, clickable, completed, iconName);
+        SetContent(quest, isCompleted, completed, iconName);
     }
 
     public DictionaryInfo.QuestBase Quest { get; private set; }
@@ -56,13 +55,6 @@ public class QuestListItem : DynamicControl
         set { ArrowEnableProperty.SetValue(value); }
     }
 
-    public Property<bool> ClickableProperty { get { return _privateClickableProperty; } }
-    public bool Clickable
-    {
-        get { return ClickableProperty.GetValue(); }
-        set { ClickableProperty.SetValue(value); }
-    }
-
     public Property<GameObject> AwardButtonGameObjectProperty { get { return _privateAwardButtonGameObjectProperty; } }
     public GameObject AwardButtonGameObject
     {
@@ -77,20 +69,22 @@ public class QuestListItem : DynamicControl
         set { TutorialRectGameObjectProperty.SetValue(value); }
     }
 
-    /// <summary>A completed quest shows its award button in place of the arrow.</summary>
-    public void SetContent(DictionaryInfo.QuestBase quest, bool clickable, bool completed, string iconName)
+    /// <summary>
+    /// A completed quest shows its award button in place of the arrow. isCompleted (so named by the
+    /// recommended item's caller, true for every quest of the list) gates nothing: each item opens.
+    /// </summary>
+    public void SetContent(DictionaryInfo.QuestBase quest, bool isCompleted, bool completed, string iconName)
     {
         Quest = quest;
         Name = quest != null ? quest.Name : string.Empty;
         IconName = string.IsNullOrEmpty(iconName) && quest != null ? quest.Icon : iconName;
-        Clickable = clickable;
         ShowAwardButton = completed;
         ArrowEnable = !completed;
     }
 
     public void Click()
     {
-        if (!Clickable || Quest == null || PanelManager.Instance.IsPanelOpening)
+        if (Quest == null || PanelManager.Instance.IsPanelOpening)
         {
             return;
         }

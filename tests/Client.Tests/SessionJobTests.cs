@@ -592,9 +592,47 @@ public class TutorialJobTests : JobTest
 		Send("[{'e':'qsc.del','qsc':[{'qid':1}]},{'e':'qsd.add','qsd':[{'qid':1}]}]");
 		Continue(blocker, Language.Tutorial.N2_23CompleteRecommendedQuests);
 
-		// Stage 2, quest 2: the tutorial spotlights the lumber mill's quest in the list.
+		// Stage 2, quest 2: the lumber mill's quest, the recommended one, opened from the list and
+		// taken on; a lumber mill on an empty resource cell, built with the Tutorial obtain type.
 		var lumberMill = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 2);
-		RunUntil(() => blocker.SpotVisible && blocker.TargetObject == lumberMill.UIWidget.gameObject, "stage 2 spotlights the lumber mill's quest");
-		Assert.True(TutorialManager.Instance.IsTutorialActive);
+		TapTheSpot(blocker, o => o == lumberMill.UIWidget.gameObject, "the lumber mill's quest");
+		lumberMill.Click();
+		var take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take.TakeClick();
+		TapTheSpot(blocker, o => o.GetComponent<CellView>() != null, "an empty resource cell");
+		var mill = Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Type == DictionaryInfo.BuildingType.Wood);
+		var millId = mill.Building.Id;
+		TapTheSpot(blocker, o => o == mill.UIWidget.gameObject, "the lumber mill in the store");
+		mill.Click();
+		improve = Opened<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(improve.ImproveButtonGameObject.transform), "the build button");
+		build = RunUntilRequest("act.bda", 2);
+		Assert.Equal(millId, (int)build["bid"]);
+		Assert.Equal((int)Braredex.Vikings.Server.API.Dictionary.ObtainType.Tutorial, (int)build["oid"]);
+		RunUntilAnswered();
+		Assert.Equal(1, Count("act.qsc")); // taking the active quest on closes nothing
+
+		// Its free boost finishes it, which completes quest 2; its reward is taken from the list.
+		var millData = "'bid':" + millId + ",'bkk':'wood2','pid':" + (int)build["pid"];
+		Send("[{'e':'bld.add','cid':1,'bld':[{" + millData + ",'l':0}]},{'e':'blq.add','cid':1,'blq':[{'ckk':'q2'," + millData + ",'l':1,'t':60,'s':60}]}]");
+		Continue(blocker, Language.Tutorial.N3_14SpeedUpLumberConstructionForFree);
+		progress = Opened<BuildingPanel>().GetChilds<BuildingProgressBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(progress.FreeBoostButtonGameObject.transform), "the free boost");
+		progress.FreeBoostClick();
+		Assert.Equal("q2", (string)RunUntilRequest("act.bdc", 2)["ckk"]);
+		RunUntilAnswered();
+		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q2','bkk':'wood2'}]},{'e':'bld.upd','cid':1,'bld':[{" + millData + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':2}]}]");
+		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 2 && i.ShowAwardButton);
+		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "the lumber mill quest's reward");
+		quest.AwardClick();
+		Assert.Equal(2, (int)RunUntilRequest("act.qsc", 2)["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsc.del','qsc':[{'qid':2}]},{'e':'qsd.add','qsd':[{'qid':2}]}]");
+		// The tutorial's one step (act.gst 6) went at its start; the stages send none.
+		Assert.Equal(1, Count("act.gst"));
+		Continue(blocker, Language.Tutorial.N3_23ComplimentNowThereIsLumber);
 	}
 }
