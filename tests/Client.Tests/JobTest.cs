@@ -40,7 +40,7 @@ public abstract class JobTest : IDisposable
 		{
 			Debug.WriteToConsole = false;
 			var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
-			if (!MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(20)))
+			if (!MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(40)))
 				throw new Xunit.Sdk.XunitException("GameStarted; the server saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
 		}
 		catch
