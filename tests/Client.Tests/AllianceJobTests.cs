@@ -231,7 +231,7 @@ public class AllianceJobTests : JobTest
 		// A member's menu, its rank entry, a rank's tile and the change: for two members.
 		ChangeRank(members, "Bjorn", AllianceMemberRoleType.Elder);
 		ChangeRank(members, "Sigrid", AllianceMemberRoleType.Member);
-		var ranks = Sent("act.ars").Select(r => (int)r["uid"] + ":" + (int)r["rid"]);
+		var ranks = Requests("act.ars").Select(r => (int)r["uid"] + ":" + (int)r["rid"]);
 		Assert.Equal(new[] { "90:3", "62:4" }, ranks);
 
 		// Expel: the member's menu, its remove entry, yes.
@@ -370,7 +370,7 @@ public class AllianceJobTests : JobTest
 		write.SendButtonClick();
 		WriteOnTheWall(wall, "Bring mead");
 		RunUntil(() => Count("act.wad") == 2);
-		Assert.Equal(new[] { "Shields at dawn", "Bring mead" }, Sent("act.wad").Select(r => (string)r["m"]));
+		Assert.Equal(new[] { "Shields at dawn", "Bring mead" }, Requests("act.wad").Select(r => (string)r["m"]));
 
 		// The posts the server adds are listed.
 		Server.Send(@"{""e"":""wll.add"",""msg"":[{""mkk"":""w1"",""dt"":1700000000,""m"":""Shields at dawn"",""usr"":" + User(CoreBase.Game.User.Id, "Astrid")
@@ -485,7 +485,7 @@ public class AllianceJobTests : JobTest
 		// Help all: the other one.
 		Find<AllianceHelpAllContent>(others).HelpClick();
 		RunUntil(() => Count("act.hrh") == 2);
-		Assert.Equal(new[] { first == "h1" ? "h2" : "h1" }, Sent("act.hrh")[1]["k"].AsArray().Select(k => (string)k));
+		Assert.Equal(new[] { first == "h1" ? "h2" : "h1" }, Requests("act.hrh")[1]["k"].AsArray().Select(k => (string)k));
 	}
 
 	[Fact]
@@ -768,12 +768,6 @@ public class AllianceJobTests : JobTest
 		tabs.GetTabButton(index).Click();
 		Frames();
 		return Assert.IsAssignableFrom<T>(tabs.GetTab(index));
-	}
-
-	private List<System.Text.Json.Nodes.JsonObject> Sent(string e)
-	{
-		lock (Server.Requests)
-			return Server.Requests.Where(r => (string)r["e"] == e).ToList();
 	}
 
 	private static void Frames()

@@ -145,7 +145,7 @@ public abstract class JobTest : IDisposable
 		{
 			lock (Server.Requests)
 			{
-				var request = Server.Requests.Where(r => (string)r["e"] == e).ElementAtOrDefault(nth - 1);
+				var request = Requests(e).ElementAtOrDefault(nth - 1);
 				if (request != null)
 				{
 					EngineHost.RunFrame();
@@ -160,11 +160,23 @@ public abstract class JobTest : IDisposable
 		throw new Xunit.Sdk.XunitException("the server saw no " + e + "; it saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
 	}
 
+	/// <summary>The requests named e the server saw, in order.</summary>
+	protected System.Collections.Generic.List<JsonObject> Requests(string e)
+	{
+		lock (Server.Requests)
+			return Server.Requests.Where(r => (string)r["e"] == e).ToList();
+	}
+
 	/// <summary>How many requests named e the server has seen.</summary>
 	protected int Count(string e)
 	{
-		lock (Server.Requests)
-			return Server.Requests.Count(r => (string)r["e"] == e);
+		return Requests(e).Count;
+	}
+
+	/// <summary>Calls the control's tap handler of that name, for a control of a class the client keeps internal.</summary>
+	protected static void Tap(object control, string handler)
+	{
+		control.GetType().GetMethod(handler).Invoke(control, null);
 	}
 
 	/// <summary>Runs frames until done holds; fails, saying what, if it doesn't in time.</summary>

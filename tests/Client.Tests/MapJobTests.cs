@@ -508,12 +508,6 @@ public class MapJobTests : JobTest
 		return PanelManager.Instance.ActivePanel.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == name);
 	}
 
-	/// <summary>Calls the control's tap handler of that name, for a control the tests can't name.</summary>
-	private static void Tap(object control, string handler)
-	{
-		control.GetType().GetMethod(handler).Invoke(control, null);
-	}
-
 	/// <summary>The server sends json (single quotes for double); frames run until shown holds.</summary>
 	private void Send(string json, Func<bool> shown)
 	{

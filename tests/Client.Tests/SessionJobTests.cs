@@ -24,12 +24,6 @@ public class SessionJobTests : JobTest
 		return parent.GetChilds<T>(true).Single();
 	}
 
-	/// <summary>A tap on a control of a type the client keeps internal.</summary>
-	private static void Tap(DynamicControl control, string handler)
-	{
-		control.GetType().GetMethod(handler).Invoke(control, null);
-	}
-
 	private static string Caption(DynamicPanel panel)
 	{
 		return Child<DialogCaptionControl>(panel).Text;

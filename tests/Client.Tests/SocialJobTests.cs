@@ -442,13 +442,6 @@ public class SocialJobTests : JobTest
 		return value;
 	}
 
-	/// <summary>The requests named e the server saw, in order.</summary>
-	private List<JsonObject> Requests(string e)
-	{
-		lock (Server.Requests)
-			return Server.Requests.Where(r => (string)r["e"] == e).ToList();
-	}
-
 	private static Data.UserData User(int id, string name)
 	{
 		return new Data.UserData(SimpleJson.JSON.Parse(UserJson(id, name)));
