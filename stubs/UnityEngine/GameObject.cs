@@ -188,9 +188,7 @@ namespace UnityEngine
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
-            foreach (var c in EngineHost.ComponentsInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
-            var filled = results.Count == 0 ? Fill(typeof(T)) : null;
-            if (filled != null) results.Add((T)(object)filled);
+            foreach (var c in GetComponentsInChildren(typeof(T), includeInactive)) results.Add((T)(object)c);
         }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
