@@ -507,6 +507,14 @@ public class TutorialJobTests : JobTest
 	{
 	}
 
+	/// <summary>The tutorial's errors (TutorialHelper.ErrorHandler's warnings) while the test ran.</summary>
+	internal static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
+
+	internal static void Logged(LogType type, string message)
+	{
+		if (message.StartsWith("Error in tutorial")) Errors.Add(message);
+	}
+
 	private static void Continue(InputBlockerPanel blocker, string text)
 	{
 		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == text, "the dialog says " + text);
@@ -519,7 +527,7 @@ public class TutorialJobTests : JobTest
 	/// </summary>
 	private static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
 	{
-		RunUntil(() => blocker.SpotVisible && blocker.TargetObject != null && target(blocker.TargetObject), "the tutorial spotlights " + what);
+		RunUntil(() => blocker.SpotVisible && blocker.TargetObject != null && target(blocker.TargetObject), "the tutorial spotlights " + what + string.Join(", ", Errors));
 		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 		var x = (float)typeof(InputBlockerPanel).GetField("X", flags).GetValue(blocker);
 		var y = (float)typeof(InputBlockerPanel).GetField("Y", flags).GetValue(blocker);
@@ -541,7 +549,22 @@ public class TutorialJobTests : JobTest
 	}
 
 	[Fact]
-	public void ANewAccountRunsTheTutorialsFirstTwoStages()
+	public void ANewAccountRunsTheTutorial()
+	{
+		Errors.Clear();
+		Debug.MessageLogged += Logged;
+		try
+		{
+			RunTheTutorial();
+		}
+		finally
+		{
+			Debug.MessageLogged -= Logged;
+		}
+		Assert.Empty(Errors);
+	}
+
+	private void RunTheTutorial()
 	{
 		// The city view reports its city loaded once its buildings load, which starts the tutorial.
 		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
@@ -628,5 +651,17 @@ public class TutorialJobTests : JobTest
 		// The tutorial's one step (act.gst 6) went at its start; the stages send none.
 		Assert.Equal(1, Count("act.gst"));
 		Continue(blocker, Language.Tutorial.N3_23ComplimentNowThereIsLumber);
+
+		// Stage 3, quest 347: the research quest in the open list, taken on; the academy's research
+		// of the advanced technologies' army tactic started (act.rsa).
+		var research = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 347);
+		TapTheSpot(blocker, o => o == research.UIWidget.gameObject, "the research quest");
+		research.Click();
+		take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take.TakeClick();
+		// Its next step spotlights the academy in the city, which needs the building's art (a blank
+		// placeholder while it isn't shipped): the test stops at the dialog before it.
+		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == Language.Tutorial.N4_7AdvantagesOfResearches, "the research dialog");
 	}
 }
