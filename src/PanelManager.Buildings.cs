@@ -26,6 +26,7 @@ public partial class PanelManager
 		var data = CityData(cityId);
 		data.PlacementId = placementId;
 		data.Set("building", building);
+		data.Set("isBuilding", true);
 		Open<BuildingPanel>(data);
 	}
 

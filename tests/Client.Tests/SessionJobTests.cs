@@ -486,7 +486,7 @@ public class SessionJobTests : JobTest
 /// </summary>
 public class TutorialJobTests : JobTest
 {
-	private static T Opened<T>() where T : DynamicPanel
+	internal static T Opened<T>() where T : DynamicPanel
 	{
 		RunUntil(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, typeof(T).Name + " opened, not " + PanelManager.Instance.ActivePanel);
 		return (T)PanelManager.Instance.ActivePanel;
@@ -507,15 +507,15 @@ public class TutorialJobTests : JobTest
 	{
 	}
 
-	/// <summary>The tutorial's errors (TutorialHelper.ErrorHandler's warnings) while the test ran.</summary>
+	/// <summary>The errors logged while the test ran, the tutorial's (TutorialHelper.ErrorHandler's warnings) among them.</summary>
 	internal static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
 
 	internal static void Logged(LogType type, string message)
 	{
-		if (message.StartsWith("Error in tutorial")) Errors.Add(message);
+		if (type == LogType.Error || type == LogType.Exception || message.StartsWith("Error in tutorial")) Errors.Add(message);
 	}
 
-	private static void Continue(InputBlockerPanel blocker, string text)
+	internal static void Continue(InputBlockerPanel blocker, string text)
 	{
 		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == text, "the dialog says " + text);
 		blocker.DialogContinueClick();
@@ -525,9 +525,9 @@ public class TutorialJobTests : JobTest
 	/// The player's tap on what the tutorial spotlights (target), at the spot's middle, as the
 	/// blocker's screen-wide collider takes it.
 	/// </summary>
-	private static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
+	internal static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
 	{
-		RunUntil(() => blocker.SpotVisible && blocker.TargetObject != null && target(blocker.TargetObject), "the tutorial spotlights " + what + string.Join(", ", Errors));
+		RunUntil(() => blocker.SpotVisible && blocker.TargetObject != null && target(blocker.TargetObject), "the tutorial spotlights " + what + "; logged: " + string.Join(", ", Errors));
 		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 		var x = (float)typeof(InputBlockerPanel).GetField("X", flags).GetValue(blocker);
 		var y = (float)typeof(InputBlockerPanel).GetField("Y", flags).GetValue(blocker);
@@ -663,5 +663,110 @@ public class TutorialJobTests : JobTest
 		// Its next step spotlights the academy in the city, which needs the building's art (a blank
 		// placeholder while it isn't shipped): the test stops at the dialog before it.
 		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == Language.Tutorial.N4_7AdvantagesOfResearches, "the research dialog");
+	}
+}
+
+/// <summary>
+/// The tutorial's later stages for an account that has done its first three quests (the farm, the
+/// lumber mill, the research): the tutorial starts at stage 4.
+/// </summary>
+public class TutorialLaterStagesJobTests : JobTest
+{
+	private static string AccountPastTheResearch
+	{
+		get
+		{
+			var account = JsonNode.Parse(Account).AsObject();
+			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347}]");
+			return account.ToJsonString();
+		}
+	}
+
+	public TutorialLaterStagesJobTests() : base(AccountPastTheResearch)
+	{
+	}
+
+	/// <summary>The server sends json (single quotes for double).</summary>
+	private void Send(string json)
+	{
+		Server.Send(json.Replace('\'', '"'));
+	}
+
+	[Fact]
+	public void AnAccountPastTheResearchRunsTheTutorialsLaterStages()
+	{
+		TutorialJobTests.Errors.Clear();
+		Debug.MessageLogged += TutorialJobTests.Logged;
+		try
+		{
+			RunTheLaterStages();
+		}
+		finally
+		{
+			Debug.MessageLogged -= TutorialJobTests.Logged;
+		}
+		Assert.Empty(TutorialJobTests.Errors);
+	}
+
+	/// <summary>
+	/// A quest of the open list taken on, a building of that type put up on an empty cell (act.bda,
+	/// the Tutorial obtain type but for the barracks, which the stage buys as any), its free boost
+	/// (act.bdc), and the quest's reward taken from the list (act.qsc).
+	/// </summary>
+	private void Build(InputBlockerPanel blocker, int questId, DictionaryInfo.BuildingType type, int nth)
+	{
+		var listed = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId);
+		TutorialJobTests.TapTheSpot(blocker, o => o == listed.UIWidget.gameObject, "quest " + questId);
+		listed.Click();
+		var take = TutorialJobTests.Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take.TakeClick();
+		if (type == DictionaryInfo.BuildingType.Barracks)
+			TutorialJobTests.Continue(blocker, Language.Tutorial.N7_7BuildBarrack);
+		TutorialJobTests.TapTheSpot(blocker, o => o.GetComponent<CellView>() != null, "an empty cell");
+		var item = TutorialJobTests.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Type == type);
+		var id = item.Building.Id;
+		TutorialJobTests.TapTheSpot(blocker, o => o == item.UIWidget.gameObject, type + " in the store");
+		item.Click();
+		var improve = TutorialJobTests.Opened<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(improve.ImproveButtonGameObject.transform), "the build button");
+		var build = RunUntilRequest("act.bda", nth);
+		Assert.Equal(id, (int)build["bid"]);
+		var obtain = type == DictionaryInfo.BuildingType.Barracks ? Braredex.Vikings.Server.API.Dictionary.ObtainType.CashPurchase : Braredex.Vikings.Server.API.Dictionary.ObtainType.Tutorial;
+		Assert.Equal((int)obtain, (int)build["oid"]);
+		RunUntilAnswered();
+
+		var data = "'bid':" + id + ",'bkk':'b" + questId + "','pid':" + (int)build["pid"];
+		Send("[{'e':'bld.add','cid':1,'bld':[{" + data + ",'l':0}]},{'e':'blq.add','cid':1,'blq':[{'ckk':'q" + questId + "'," + data + ",'l':1,'t':60,'s':60}]}]");
+		// The stage opens the new building's own panel over the store's.
+		BuildingProgressBlock progress = null;
+		TutorialJobTests.TapTheSpot(blocker, o => (progress = PanelManager.Instance.ActivePanel.GetChilds<BuildingProgressBlock>(true).SingleOrDefault(p => o.transform.IsChildOf(p.FreeBoostButtonGameObject.transform))) != null, "the free boost");
+		progress.FreeBoostClick();
+		Assert.Equal("q" + questId, (string)RunUntilRequest("act.bdc", nth)["ckk"]);
+		RunUntilAnswered();
+		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q" + questId + "','bkk':'b" + questId + "'}]},{'e':'bld.upd','cid':1,'bld':[{" + data + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':" + questId + "}]}]");
+		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		var quest = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId && i.ShowAwardButton);
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "quest " + questId + "'s reward");
+		quest.AwardClick();
+		Assert.Equal(questId, (int)RunUntilRequest("act.qsc", nth)["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsc.del','qsc':[{'qid':" + questId + "}]},{'e':'qsd.add','qsd':[{'qid':" + questId + "}]}]");
+	}
+
+	private void RunTheLaterStages()
+	{
+		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
+		Assert.True(TutorialManager.Instance.IsTutorialActive);
+		var blocker = Ngui.gui.InputBlockerPanel;
+
+		// Stage 4, quest 3: a quarry; stage 5, quest 4: a mine, each on an empty resource cell.
+		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		Build(blocker, 3, DictionaryInfo.BuildingType.Stone, 1);
+		Build(blocker, 4, DictionaryInfo.BuildingType.Metal, 2);
+		// Stage 6, quest 5: barracks on an empty residential cell.
+		Build(blocker, 5, DictionaryInfo.BuildingType.Barracks, 3);
 	}
 }
