@@ -770,3 +770,87 @@ public class TutorialLaterStagesJobTests : JobTest
 		Build(blocker, 5, DictionaryInfo.BuildingType.Barracks, 3);
 	}
 }
+
+/// <summary>
+/// The tutorial's last stages for an account past the march's quest (974): the report stage's
+/// acquaintance part, then the VIP stage, to the tutorial's end.
+/// </summary>
+public class TutorialLastStagesJobTests : JobTest
+{
+	private static string AccountPastTheMarch
+	{
+		get
+		{
+			var account = JsonNode.Parse(Account).AsObject();
+			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347},{\"qid\":3},{\"qid\":4},{\"qid\":5},{\"qid\":836},{\"qid\":974}]");
+			return account.ToJsonString();
+		}
+	}
+
+	public TutorialLastStagesJobTests() : base(AccountPastTheMarch)
+	{
+	}
+
+	/// <summary>The server sends json (single quotes for double).</summary>
+	private void Send(string json)
+	{
+		Server.Send(json.Replace('\'', '"'));
+	}
+
+	[Fact]
+	public void AnAccountPastTheMarchRunsTheTutorialToItsEnd()
+	{
+		var finished = 0;
+		EmptyHandler count = () => finished++;
+		TutorialManager.TutorialFinished += count;
+		TutorialJobTests.Errors.Clear();
+		Debug.MessageLogged += TutorialJobTests.Logged;
+		try
+		{
+			RunTheLastStages();
+		}
+		finally
+		{
+			Debug.MessageLogged -= TutorialJobTests.Logged;
+			TutorialManager.TutorialFinished -= count;
+		}
+		Assert.Empty(TutorialJobTests.Errors);
+		// The tutorial ends once (TutorialFinished), with nothing left to force.
+		Assert.Equal(1, finished);
+		Assert.True(TutorialManager.Instance.ForceTutorialFinished);
+		Assert.False(TutorialManager.Instance.IsTutorialActive);
+	}
+
+	private void RunTheLastStages()
+	{
+		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
+		Assert.True(TutorialManager.Instance.IsTutorialActive);
+		var blocker = Ngui.gui.InputBlockerPanel;
+
+		// Stage 9, quest 975, with the march's quest closed: the player's acquaintance dialog, the
+		// name saved (act.unm), then the quest closed (act.cqs).
+		TutorialJobTests.Continue(blocker, Language.Tutorial.BeforeAcquaintanceWithPlayerDialog);
+		var acquaintance = TutorialJobTests.Opened<LetGetAcquaintedDialog>().GetChilds<LetGetAcquaintedContent>(true).Single();
+		Assert.Equal(3, (int)RunUntilRequest("act.gst", 2)["stp"]);
+		acquaintance.PlayerNameInput = "Sigrid";
+		acquaintance.SaveClick();
+		Assert.Equal("Sigrid", (string)RunUntilRequest("act.unm")["fn"]);
+		RunUntilAnswered();
+		Send("{'e':'usr.prf','usr':{'ul':1,'cl':1,'pwr':345,'vl':0,'fn':'Sigrid','f':'','p':'','ph':''}}");
+		Assert.Equal(975, (int)RunUntilRequest("act.cqs")["qid"]);
+		RunUntilAnswered();
+		Send("{'e':'qsd.add','qsd':[{'qid':975}]}");
+
+		// Stage 10, quest 986: the VIP gift; closing its quest (act.cqs) brings the VIP status, whose
+		// dialog's close button the tutorial spotlights; closing it shows the final dialog.
+		TutorialJobTests.Continue(blocker, Language.Tutorial.LordGodsFavorYouForSuccessfulCompletionOfInitialTasksYouGetASpecialGiftVIPStatusFor1DayUseItWisely);
+		Assert.Equal(TutorialManager.VIP_QUEST_ID, (int)RunUntilRequest("act.cqs", 2)["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsd.add','qsd':[{'qid':986}]},{'e':'vps.add','vps':{'id':1,'p':0,'sid':1,'t':86400,'s':86400}}]");
+		RunUntil(() => PanelManager.Instance.ActivePanel != null && PanelManager.Instance.ActivePanel.GetType().Name == "VipAccountNewLevelDialog" && !PanelManager.Instance.IsPanelOpening, "the VIP dialog opened");
+		var vip = PanelManager.Instance.ActivePanel.GetChilds<VipAccountNewLevelContent>(true).Single();
+		TutorialJobTests.TapTheSpot(blocker, o => o == vip.CloseButtonGameObject, "the VIP dialog's close button");
+		vip.OnCloseClick();
+		TutorialJobTests.Continue(blocker, Language.Tutorial.FinalStep);
+	}
+}
