@@ -98,6 +98,14 @@ public static class MainScene
         // The HUD's quest button, which the tutorial spotlights.
         Ngui.gui.LeftPanel.QuestButtonGameObject = Child(ui, "QuestButton");
         Ngui.gui.LeftPanel.QuestButtonGameObject.AddComponent<UIWidget>();
+        // The bottom panel's mail and city/world buttons with the rects the tutorial spotlights.
+        var bottom = Ngui.gui.BottomPanel;
+        bottom.MailsButtonGameObject = Child(ui, "MailsButton");
+        bottom.CityWorldBtnGameObject = Child(ui, "CityWorldButton");
+        bottom.TutorialRectMailButtonGameObject = Child(bottom.MailsButtonGameObject, "TutorialRect");
+        bottom.TutorialRectMapButtonGameObject = Child(bottom.CityWorldBtnGameObject, "TutorialRect");
+        foreach (var part in new[] { bottom.MailsButtonGameObject, bottom.CityWorldBtnGameObject, bottom.TutorialRectMailButtonGameObject, bottom.TutorialRectMapButtonGameObject })
+            part.AddComponent<UIWidget>();
 
         var views = new GameObject("Views");
         views.SetActive(false);

@@ -175,6 +175,8 @@ namespace GameServerStandIn
             yield return new JsonObject { ["e"] = "bld.add", ["cid"] = city, ["bld"] = _account["buildings"].DeepClone() };
             if (_account["quests"] != null)
                 yield return new JsonObject { ["e"] = "qsd.add", ["qsd"] = _account["quests"].DeepClone() };
+            if (_account["completedQuests"] != null)
+                yield return new JsonObject { ["e"] = "qsc.add", ["qsc"] = _account["completedQuests"].DeepClone() };
             if (_account["hero"] != null)
                 yield return new JsonObject { ["e"] = "hro.add", ["cid"] = city, ["her"] = _account["hero"].DeepClone() };
             yield return new JsonObject { ["e"] = "gme.str" };

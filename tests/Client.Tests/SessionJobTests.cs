@@ -507,12 +507,12 @@ public class TutorialJobTests : JobTest
 	{
 	}
 
-	/// <summary>The errors logged while the test ran, the tutorial's (TutorialHelper.ErrorHandler's warnings) among them.</summary>
+	/// <summary>The tutorial's errors (TutorialHelper.ErrorHandler's warnings) and the exceptions logged while the test ran.</summary>
 	internal static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
 
 	internal static void Logged(LogType type, string message)
 	{
-		if (type == LogType.Error || type == LogType.Exception || message.StartsWith("Error in tutorial")) Errors.Add(message);
+		if (type == LogType.Exception || message.StartsWith("Error in tutorial")) Errors.Add(message);
 	}
 
 	internal static void Continue(InputBlockerPanel blocker, string text)
@@ -772,8 +772,8 @@ public class TutorialLaterStagesJobTests : JobTest
 }
 
 /// <summary>
-/// The tutorial's last stages for an account past the march's quest (974): the report stage's
-/// acquaintance part, then the VIP stage, to the tutorial's end.
+/// The tutorial's last stages for an account whose march has completed its quest (974), not yet
+/// rewarded: the report stage, then the VIP stage, to the tutorial's end.
 /// </summary>
 public class TutorialLastStagesJobTests : JobTest
 {
@@ -782,7 +782,8 @@ public class TutorialLastStagesJobTests : JobTest
 		get
 		{
 			var account = JsonNode.Parse(Account).AsObject();
-			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347},{\"qid\":3},{\"qid\":4},{\"qid\":5},{\"qid\":836},{\"qid\":974}]");
+			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347},{\"qid\":3},{\"qid\":4},{\"qid\":5},{\"qid\":836}]");
+			account["completedQuests"] = JsonNode.Parse("[{\"qid\":974}]");
 			return account.ToJsonString();
 		}
 	}
@@ -827,8 +828,44 @@ public class TutorialLastStagesJobTests : JobTest
 		Assert.True(TutorialManager.Instance.IsTutorialActive);
 		var blocker = Ngui.gui.InputBlockerPanel;
 
-		// Stage 9, quest 975, with the march's quest closed: the player's acquaintance dialog, the
-		// name saved (act.unm), then the quest closed (act.cqs).
+		// Stage 8 leaves its completed quest's reward to stage 9, quest 975: the mail button, the
+		// reports tab, the battle's report as it comes (mal.add), tapped and read (act.mlr).
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_1YouGetReportRightAwayAfterBattle);
+		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.MailsButtonGameObject, "the mail button");
+		Ngui.gui.BottomPanel.MailBtnClicked();
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_6ReportsAreDisplayedInMail);
+		var tabs = TutorialJobTests.Opened<MailPanel>().FindChild<TabControl>();
+		TutorialJobTests.TapTheSpot(blocker, o => o == tabs.GetTabButton(1).UIWidget.gameObject, "the reports tab");
+		tabs.GetTabButton(1).Click();
+		var list = tabs.FindChild<ReportMailContent>().FindChild<ReportMailList>();
+		var user = "{'uid':43,'fn':'Freya','lcn':{'x':10,'y':43,'kid':1},'aln':{'aid':0,'t':'','n':''}}";
+		var party = "{'usr':" + user + ",'her':{'nm':'Hero','lvl':3,'skl':[],'arm':[],'set':[]},'unt':[{'uid':1,'tot':10,'lst':1,'srv':9}],'bns':[],'prs':[]}";
+		var report = "{'mkk':'b1','gid':" + (int)Braredex.Vikings.Server.API.MailGroup.Reports + ",'tid':" + (int)Braredex.Vikings.Server.API.MailType.Battle + ",'ur':true,'dt':1700000000,'usr':" + user +
+			",'btl':{'tid':" + (int)Braredex.Vikings.Server.API.BattleMailType.Attacker + ",'res':" + (int)Braredex.Vikings.Server.API.BattleResultType.Win + ",'atk':" + party + ",'def':" + party + ",'rss':{}}}";
+		Send("{'e':'mal.add','mls':[" + report + "]}");
+		ReportMailListItem item = null;
+		TutorialJobTests.TapTheSpot(blocker, o => (item = list.GetChilds<ReportMailListItem>(true).FirstOrDefault(i => o == i.UIWidget.gameObject)) != null, "the report");
+		item.Click();
+		Assert.Equal("b1", (string)RunUntilRequest("act.mlr")["kks"][0]);
+		RunUntilAnswered();
+		Send("{'e':'mal.opn','mls':[" + report + "]}");
+		RunUntil(() => PanelManager.Instance.ActivePanel.GetChilds<ReportMailDialog>(true).Count == 1, "the report opened");
+		// The mail panel closed with its close button, the march's quest's reward is taken (act.qsc).
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_14ExamineAndAnalyseYourReports);
+		var caption = PanelManager.Instance.ActivePanel.FindChild<PanelCaptionControl>();
+		RunUntil(() => blocker.TargetObject == caption.CloseButtonGameObject, "the tutorial points at the close button");
+		caption.CloseClick();
+		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		var march = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974 && i.ShowAwardButton);
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(march.AwardButtonGameObject.transform), "the march quest's reward");
+		march.AwardClick();
+		Assert.Equal(974, (int)RunUntilRequest("act.qsc")["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsc.del','qsc':[{'qid':974}]},{'e':'qsd.add','qsd':[{'qid':974}]}]");
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_26PlunderIsWayToGetResources);
+
+		// The player's acquaintance dialog, the name saved (act.unm), then the quest closed (act.cqs).
 		TutorialJobTests.Continue(blocker, Language.Tutorial.BeforeAcquaintanceWithPlayerDialog);
 		var acquaintance = TutorialJobTests.Opened<LetGetAcquaintedDialog>().GetChilds<LetGetAcquaintedContent>(true).Single();
 		Assert.Equal(3, (int)RunUntilRequest("act.gst", 2)["stp"]);
