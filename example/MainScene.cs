@@ -106,6 +106,23 @@ public static class MainScene
         bottom.TutorialRectMapButtonGameObject = Child(bottom.CityWorldBtnGameObject, "TutorialRect");
         foreach (var part in new[] { bottom.MailsButtonGameObject, bottom.CityWorldBtnGameObject, bottom.TutorialRectMailButtonGameObject, bottom.TutorialRectMapButtonGameObject })
             part.AddComponent<UIWidget>();
+        // The research trees' prefabs hold a node for each research of their class, which taps the
+        // tree's Click with its research.
+        var trees = new[] { "Economy", "Forces", "Learning", "Spy", "Hero" };
+        for (var i = 0; i < trees.Length; i++)
+        {
+            var researchClass = (ResearchClass)(i + 1);
+            EngineHost.PrefabFills["GUI/Dynamics/Controls/Research/Research" + trees[i]] = prefab =>
+            {
+                foreach (var research in CoreBase.Game.Dictionary.Research.Values)
+                    if (research.Class == researchClass)
+                    {
+                        var node = prefab.transform.Find("ResearchesPanel/" + research.Type).GetComponent<ResearchNodeContextBinding>();
+                        node.ResearchType = research.Type;
+                        node.Path = "Click";
+                    }
+            };
+        }
 
         var views = new GameObject("Views");
         views.SetActive(false);

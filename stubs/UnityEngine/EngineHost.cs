@@ -15,6 +15,9 @@ namespace UnityEngine
         private static string _persistentDataPath;
 
         internal static readonly List<GameObject> GameObjects = new List<GameObject>();
+        // What a prefab that isn't shipped holds, by its Resources path, as the example gives it:
+        // Resources.Load fills the blank placeholder with it.
+        public static readonly Dictionary<string, Action<GameObject>> PrefabFills = new Dictionary<string, Action<GameObject>>();
         private static readonly List<Routine> Routines = new List<Routine>();
         private static readonly List<KeyValuePair<Object, float>> Destroys = new List<KeyValuePair<Object, float>>();
         private static readonly List<Invocation> Invocations = new List<Invocation>();

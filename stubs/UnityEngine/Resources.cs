@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources. An asset is a file under EngineHost.ResourcesPath, named by its
 // path without extension; it loads as a TextAsset (text and bytes). Other kinds of asset are not rebuilt: null;
-// but a GameObject (a prefab) that isn't shipped loads as a blank placeholder, outside the scene.
+// but a GameObject (a prefab) that isn't shipped loads as a blank placeholder, outside the scene, with what
+// EngineHost.PrefabFills gives it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +38,8 @@ namespace UnityEngine
             if (file != null || systemTypeInstance != typeof(GameObject) || string.IsNullOrEmpty(path)) return LoadFile(file, systemTypeInstance);
             var prefab = GameObject.NewPlaceholder(Path.GetFileName(path));
             EngineHost.GameObjects.Remove(prefab);
+            Action<GameObject> fill;
+            if (EngineHost.PrefabFills.TryGetValue(path, out fill)) fill(prefab);
             return prefab;
         }
 
