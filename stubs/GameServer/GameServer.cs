@@ -177,6 +177,8 @@ namespace GameServerStandIn
                 yield return new JsonObject { ["e"] = "qsd.add", ["qsd"] = _account["quests"].DeepClone() };
             if (_account["completedQuests"] != null)
                 yield return new JsonObject { ["e"] = "qsc.add", ["qsc"] = _account["completedQuests"].DeepClone() };
+            if (_account["items"] != null)
+                yield return new JsonObject { ["e"] = "itm.add", ["itm"] = _account["items"].DeepClone() };
             if (_account["hero"] != null)
                 yield return new JsonObject { ["e"] = "hro.add", ["cid"] = city, ["her"] = _account["hero"].DeepClone() };
             yield return new JsonObject { ["e"] = "gme.str" };

@@ -22,7 +22,7 @@ namespace Braredex.Vikings.Server.API.Dictionary
         EliteInfantry = 8,
         SiegeMachine = EliteInfantry,
         Hero = 9,
-        Legionist = 10,
+        Legionist = Infantry,
         Approach = 11,
         Clan = 12,
         // The send panel counts the spy unit (Scout) as TRAP: one value.
