@@ -205,14 +205,14 @@ namespace Data
         }
 
         /// <summary>
-        /// A location made on the client for the tutorial's first march: a level 1 monster at the
-        /// given point.
+        /// A location made on the client for the tutorial's first march: a level 1 resource field
+        /// at the given point, which the march attacks for its resources (the grab button the
+        /// tutorial spotlights in its dialog).
         /// </summary>
         public static LocationData GetDemo(Point point)
         {
-            JSONClass node = MakeNode(point, LocationType.Monster);
+            JSONClass node = MakeNode(point, LocationType.HumanResourceField);
             node["lvl"] = 1;
-            node["mh"] = 100;
             return new LocationData(node);
         }
 

@@ -179,6 +179,12 @@ namespace GameServerStandIn
                 yield return new JsonObject { ["e"] = "qsc.add", ["qsc"] = _account["completedQuests"].DeepClone() };
             if (_account["items"] != null)
                 yield return new JsonObject { ["e"] = "itm.add", ["itm"] = _account["items"].DeepClone() };
+            if (_account["studyPlace"] != null)
+            {
+                var study = _account["studyPlace"].DeepClone().AsObject();
+                study["e"] = "gme.stl";
+                yield return study;
+            }
             if (_account["hero"] != null)
                 yield return new JsonObject { ["e"] = "hro.add", ["cid"] = city, ["her"] = _account["hero"].DeepClone() };
             yield return new JsonObject { ["e"] = "gme.str" };
