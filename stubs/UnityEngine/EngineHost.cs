@@ -124,6 +124,7 @@ namespace UnityEngine
 
         private static void AwakeAndEnable(MonoBehaviour mb)
         {
+            if (mb.transform.root.gameObject.Asset) return;
             if (!mb.Awakened)
             {
                 mb.Awakened = true;

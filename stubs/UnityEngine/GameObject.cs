@@ -14,6 +14,10 @@ namespace UnityEngine
         // components and children that the code asks it for.
         internal bool Placeholder;
 
+        // A prefab that Resources loads is an asset, outside the scene: its scripts don't wake until
+        // it is instantiated.
+        internal bool Asset;
+
         internal static GameObject NewPlaceholder(string name)
         {
             var go = new GameObject(name);

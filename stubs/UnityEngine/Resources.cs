@@ -37,6 +37,7 @@ namespace UnityEngine
             if (file != null || systemTypeInstance != typeof(GameObject) || string.IsNullOrEmpty(path)) return LoadFile(file, systemTypeInstance);
             var prefab = GameObject.NewPlaceholder(Path.GetFileName(path));
             EngineHost.GameObjects.Remove(prefab);
+            prefab.Asset = true;
             return prefab;
         }
 
