@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The client's start, on the scene's "Core" object next to Parameters, Game and the GuiManager.
 /// Awake creates the connections and the server plugins; Start makes the views and the managers,
-/// subscribes the game to the server, and then begins the game: preload, language texts, the GUI
-/// (the first time), Game.StartGame. BeginGame also restarts it. Every frame the socket's events and the finished
+/// and then begins the game: preload, language texts, the first time the game's subscriptions to
+/// the server (which let the views activate) and the GUI, then Game.StartGame. BeginGame also restarts it. Every frame the socket's events and the finished
 /// worker jobs are handed to the main thread.
 /// </summary>
 public class CoreBase : MonoBehaviour
@@ -78,7 +78,7 @@ public class CoreBase : MonoBehaviour
         GuiManager = GetComponent<GuiManager>();
     }
 
-    protected virtual IEnumerator Start()
+    protected virtual void Start()
     {
         // The pool starts loading the prefabs the GUI and the city view take from it.
         PoolManager.Create();
@@ -86,12 +86,6 @@ public class CoreBase : MonoBehaviour
         ViewSwitcher.Instance.InitViews();
         Game.InitStage1();
         Game.GameStarted += GameStartedHandler;
-
-        yield return StartCoroutine(Game.InitStage2());
-        while (!Game.IsReady)
-        {
-            yield return null;
-        }
 
         BeginGame();
     }
@@ -116,14 +110,22 @@ public class CoreBase : MonoBehaviour
     }
 
     /// <summary>
-    /// The GUI's controls read the language texts as they init, so the GUI inits once, when the
-    /// first texts are in, and before the game starts: its controls listen for the game's events.
+    /// The first time, the game gets ready (Game.InitStage2) once the preload is done: the views
+    /// activate as soon as it is, and the city view loads its map art from the bundles' file list
+    /// that the preload fills. The GUI's controls read the language texts as they init, so the GUI
+    /// inits once, when the first texts are in, and before the game starts: its controls listen for
+    /// the game's events.
     /// </summary>
     private IEnumerator StartGame()
     {
         if (!_guiInitialized)
         {
             _guiInitialized = true;
+            yield return StartCoroutine(Game.InitStage2());
+            while (!Game.IsReady)
+            {
+                yield return null;
+            }
             yield return StartCoroutine(GuiManager.InitNGui());
         }
         yield return Game.StartCoroutine(Game.StartGame());

@@ -89,6 +89,8 @@ public class SessionJobTests : JobTest
 		error.RestartClick();
 		RunUntilRequest("act.gau", 2);
 		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+		Assert.True(Ngui.gui.LoadScreenPanel.Visible);
+		RunUntil(() => !Ngui.gui.LoadScreenPanel.Visible, "the load screen hid again");
 	}
 
 	private static MainMenuBlockItem MenuItem(int index)

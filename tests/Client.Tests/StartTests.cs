@@ -12,8 +12,19 @@ public class StartTests : JobTest
   ""buildings"": [ { ""bid"": 1, ""bkk"": ""castle"", ""l"": 2, ""pid"": 1 }, { ""bid"": 2, ""bkk"": ""farm"", ""l"": 1, ""pid"": 2 } ]
 }";
 
+	// What the client logs as an exception from its start on: a field's initializer runs before
+	// JobTest's constructor starts the program.
+	private readonly System.Collections.Generic.List<string> _exceptions = Logged();
+
 	public StartTests() : base(StartAccount)
 	{
+	}
+
+	private static System.Collections.Generic.List<string> Logged()
+	{
+		var exceptions = new System.Collections.Generic.List<string>();
+		UnityEngine.Debug.MessageLogged += (type, message) => { if (type == UnityEngine.LogType.Exception) exceptions.Add(message); };
+		return exceptions;
 	}
 
 	[Fact]
@@ -34,6 +45,11 @@ public class StartTests : JobTest
 		Assert.Equal(2, city.Buildings.Count);
 		Assert.Equal(1234f, city.Resources[ResourceType.Wood].Gain);
 		Assert.Equal(4000, city.Resources[ResourceType.Stone].Capacity);
+
+		// The city's map art loads and the load screen gives way to the city.
+		RunUntil(() => !Ngui.gui.LoadScreenPanel.Visible, "the load screen hid");
+		Assert.True(CityView_v2.Instance.IsSpritesExist);
+		Assert.True(_exceptions.Count == 0, string.Join("\n", _exceptions));
 	}
 
 	[Fact]
