@@ -173,6 +173,19 @@ namespace GameServerStandIn
                 yield return new JsonObject { ["e"] = "usr.mny", ["mny"] = _account["money"].DeepClone() };
             yield return new JsonObject { ["e"] = "rss.upd", ["cid"] = city, ["rss"] = _account["resources"].DeepClone() };
             yield return new JsonObject { ["e"] = "bld.add", ["cid"] = city, ["bld"] = _account["buildings"].DeepClone() };
+            if (_account["cityName"] != null)
+                yield return new JsonObject { ["e"] = "cty.nam", ["cid"] = city, ["n"] = _account["cityName"].DeepClone() };
+            if (_account["place"] != null)
+            {
+                var place = _account["place"].DeepClone().AsObject();
+                place["e"] = "cty.cod";
+                place["cid"] = city;
+                yield return place;
+            }
+            if (_account["kingdoms"] != null)
+                yield return new JsonObject { ["e"] = "knd.lst", ["knd"] = _account["kingdoms"].DeepClone() };
+            if (_account["bank"] != null)
+                yield return new JsonObject { ["e"] = "bnk.add", ["bnk"] = _account["bank"].DeepClone() };
             if (_account["quests"] != null)
                 yield return new JsonObject { ["e"] = "qsd.add", ["qsd"] = _account["quests"].DeepClone() };
             if (_account["hero"] != null)

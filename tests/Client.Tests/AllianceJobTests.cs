@@ -202,8 +202,6 @@ public class AllianceJobTests : JobTest
 
 		// An applicant's info opens the player's statistics (act.stt, usr.stt, in a kingdom the
 		// client knows), whose invite button asks and invites (act.aru).
-		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + @",""n"":""Northmark"",""x"":1,""y"":1}]}");
-		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count > 0);
 		rows[0].ShowInfoClick();
 		Assert.Equal(61, (int)RunUntilRequest("act.stt")["uid"]);
 		Server.Send(@"{""e"":""usr.stt"",""rtn"":[],""stt"":[" + string.Join(",", System.Enum.GetValues<StatisticType>()
@@ -572,11 +570,8 @@ public class AllianceJobTests : JobTest
 		OpenAlliancePanel();
 		JoinAlliance(AllianceMemberRoleType.Leader);
 		PanelManager.CloseAll();
-		// The server's word on the user's town and the kingdom, the world view as the bottom
-		// panel's city/world button opens it, and the kingdom's wonder, which Bjorn holds for the
-		// user's alliance.
-		Server.Send(@"[{""e"":""cty.cod"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""x"":100,""y"":300,""kid"":7},{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""}]}]");
-		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count == 1 && CoreBase.Game.User.CurrentCity.KingdomId == 7);
+		// The world view as the bottom panel's city/world button opens it, at the user's town in
+		// kingdom 7, and the kingdom's wonder, which Bjorn holds for the user's alliance.
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
 		var bjorn = @"{""uid"":90,""fn"":""Bjorn"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""lcn"":{""x"":120,""y"":300,""kid"":7}}";

@@ -254,10 +254,8 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void RelocateTheCity()
 	{
-		// The city stands at 100,300 of kingdom 7, beside kingdom 8; the map button shows the kingdom.
-		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven" },
-			new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight" }) });
-		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 100, ["y"] = 300, ["kid"] = 7 });
+		// The city stands at 100,300 of kingdom 7, beside kingdom 8 (as the login gave them); the map
+		// button shows the kingdom.
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 42, ["c"] = 1 }) });
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		for (var end = DateTime.UtcNow.AddSeconds(10); (ViewSwitcher.Instance.CurrentView != ViewSwitcher.Instance.WorldView || ViewSwitcher.Instance.IsSwitching) && DateTime.UtcNow < end; )

@@ -397,9 +397,7 @@ public class HeroJobTests : JobTest
 		RunUntilAnswered();
 		Server.Requests.Clear();
 
-		// Too little gold: the shortfall's bank button opens the bank (one offer) and nothing is bought.
-		Push(@"{""e"":""bnk.add"",""bnk"":[{""ppi"":11,""tid"":" + (int)ProposalType.Regular + @",""pid"":""gold_1"",""m"":500,""ds"":1700000000,""de"":4000000000,""prs"":[{""pid"":1,""v"":500}]}]}",
-			() => CoreBase.Game.User.Proposals.Count > 0);
+		// Too little gold: the shortfall's bank button opens the bank (the login's offer) and nothing is bought.
 		Push(@"{""e"":""usr.mny"",""mny"":5}", () => CoreBase.Game.User.Money == 5);
 		Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 158).Buy();
 		Assert.IsType<NotEnoughMoneyDialog>(PanelManager.Instance.ActivePanel);

@@ -42,6 +42,8 @@ public abstract class JobTest : IDisposable
 			var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
 			if (!MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(40)))
 				throw new Xunit.Sdk.XunitException("GameStarted; the server saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
+			// The player's taps begin when the load screen has given way to the loaded city.
+			RunUntil(() => !Ngui.gui.LoadScreenPanel.Visible, "the load screen hid");
 		}
 		catch
 		{

@@ -383,9 +383,9 @@ public class MapJobTests : JobTest
 	{
 		OpenTheMap();
 		JoinBjornsAlliance();
-		// The hunting of level 2 monsters learnt, the hero's last hunt (none), a running hunt whose
-		// troll takes 30 of the hero's 40 energy a hit, and the troll at 126,340.
-		Send("[{'e':'rsc.add','rsc':[{'rid':" + (int)ResearchType.MonsterHunting2 + ",'l':1}]},{'e':'hro.upd','cid':1,'her':{'hla':{}}},{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
+		// The hunting of level 2 monsters learnt, a running hunt whose troll takes 30 of the hero's
+		// 40 energy a hit, and the troll at 126,340.
+		Send("[{'e':'rsc.add','rsc':[{'rid':" + (int)ResearchType.MonsterHunting2 + ",'l':1}]},{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
 			+ "'cap':[{'l':'en','t':'Hunt'}],'mns':[{'mid':3,'lv':2,'ap':30,'mh':1000,'nam':[{'l':'en','t':'Troll'}],'des':[]}]}]},"
 			+ "{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Monster + ",'lvl':2,'mid':3,'mti':5,'mh':800}]",
 			() => CoreBase.Game.User.WorldLocations.Count == 1);
@@ -482,13 +482,11 @@ public class MapJobTests : JobTest
 	}
 
 	/// <summary>
-	/// The server's word on where the player's town stands and which kingdoms there are, then the
-	/// world view as BottomPanel's city/world button opens it.
+	/// The world view as BottomPanel's city/world button opens it, at the player's town (100,300 of
+	/// kingdom 7, which the login gave with the kingdoms).
 	/// </summary>
 	private void OpenTheMap()
 	{
-		Send("[{'e':'cty.cod','cid':1,'x':100,'y':300,'kid':7},{'e':'knd.lst','knd':[{'kid':7,'x':1,'y':1,'sid':1,'n':'Seven'},{'kid':8,'x':2,'y':1,'sid':1,'n':'Eight'}]}]",
-			() => CoreBase.Game.KingdomManager.KingdomsById.Count == 2);
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
 	}

@@ -338,10 +338,11 @@ public class SessionJobTests : JobTest
 	[Fact]
 	public void FirstMeetingRefusesAnEmptyAndAShortNameThenTakesNameAndAvatar()
 	{
-		// As the tutorial's report stage opens it.
+		// As the tutorial's report stage opens it (after the loaded city's own report).
+		var reported = Count("act.gst");
 		PanelManager.LetGetAcquainted();
 		var content = Child<LetGetAcquaintedContent>(Opened<LetGetAcquaintedDialog>());
-		Assert.Equal(3, (int)RunUntilRequest("act.gst")["stp"]);
+		Assert.Equal(3, (int)RunUntilRequest("act.gst", reported + 1)["stp"]);
 
 		foreach (var refused in new[] { new { Name = "   ", Alert = (string)Language.Message.YouHaveToEnterNewNameOfPlayer },
 			new { Name = "Bj", Alert = (string)Language.Message.YouHaveToEnterAtLeast3Symbols } })
@@ -456,12 +457,10 @@ public class SessionJobTests : JobTest
 	[Fact]
 	public void SwitchFromTheCityToTheKingdomMapTheKingdomsListAndBack()
 	{
-		// The kingdoms the server lists: the player's own and a neighbour, each with its wonder.
+		// The kingdoms the server lists when asked: the player's own and a neighbour, each with its wonder.
 		int own = CoreBase.Game.User.CurrentCity.KingdomId;
 		string kingdoms = @"{ ""e"": ""knd.lst"", ""knd"": [ { ""kid"": " + own + @", ""x"": 0, ""y"": 0, ""n"": ""North"", ""wid"": 1, ""cts"": 10 },
 			{ ""kid"": " + (own + 1) + @", ""x"": 1, ""y"": 0, ""n"": ""South"", ""wid"": 2, ""cts"": 5 } ] }";
-		Server.Send(kingdoms);
-		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count == 2, "the kingdoms");
 
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntilView(GUILocationType.World);

@@ -279,7 +279,8 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void BrowseAndRefreshTheBanksOffers()
 	{
-		Server.Send(Offers("bnk.add", Offer(11, (int)ProposalType.Regular, "gold_1"), Offer(12, (int)ProposalType.BigPack, "pack_1"), Offer(13, (int)ProposalType.Cash, "cash_1")));
+		// Beside the login's plain gold offer, 11.
+		Server.Send(Offers("bnk.add", Offer(12, (int)ProposalType.BigPack, "pack_1"), Offer(13, (int)ProposalType.Cash, "cash_1")));
 		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 3);
 
 		// The upper panel's bank button.
@@ -305,8 +306,7 @@ public class SocialJobTests : JobTest
 	public void ABankPurchaseStaysUnpaid()
 	{
 		Server.Send(@"{""e"":""prd.add"",""bnk"":[{""pid"":""gold_1"",""pkk"":""g1"",""p"":""0.99""}]}");
-		Server.Send(Offers("bnk.add", Offer(11, (int)ProposalType.Regular, "gold_1")));
-		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 1);
+		// The login's offer, 11.
 		Ngui.gui.UpPanel.BankBtnClick();
 		var price = RunUntilShown<BankPanelSwiped.BankOfferPriceBlock>();
 		var gold = CoreBase.Game.User.Money;
@@ -327,7 +327,7 @@ public class SocialJobTests : JobTest
 	public void TakeAFreeOffer()
 	{
 		Server.Send(Offers("bnk.add", Offer(31, (int)ProposalType.Cash, "free_1")));
-		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 1);
+		RunUntil(() => CoreBase.Game.User.Proposals.Count, n => n == 2);
 		Ngui.gui.UpPanel.BankBtnClick();
 		var price = RunUntilShown<BankPanelSwiped.BankOfferPriceBlock>();
 
@@ -365,13 +365,12 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void TakeTheKingdomsBattlesPresentsSeeTheClansmenAndWriteToTheChieftains()
 	{
-		// The user's city in kingdom 7, the user's alliance, and the battle of kingdom 7 against 9.
-		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""},{""kid"":9,""x"":2,""y"":1,""sid"":1,""wid"":2,""n"":""Nine""}]}");
-		Server.Send(@"{""e"":""cty.cod"",""cid"":1,""x"":100,""y"":300,""kid"":7}");
-		var kingdom = RunUntil(() => CoreBase.Game.User.CurrentCity.KingdomId, k => k == 7);
+		// The user's city in kingdom 7 (as the login gave it), the user's alliance, and the battle of
+		// kingdom 7 against 8.
+		var kingdom = CoreBase.Game.User.CurrentCity.KingdomId;
 		Server.Send(@"{""e"":""aln.add"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN"",""mc"":1,""mm"":50,""rid"":1,""ldr"":" + UserJson(CoreBase.Game.User.Id, "Astrid") + "}}");
 		RunUntil(() => CoreBase.Game.User.Alliance, a => a != null);
-		var battle = string.Format(@"{{""eid"":9,""ik"":true,""ctp"":{0},""cst"":{1},""ft"":1700000000,""et"":4000000000,""ip"":{{""kid1"":{2},""kid2"":9}},""prs"":[{{""pid"":2,""iid"":1,""v"":2}},{{""pid"":2,""iid"":2,""v"":3}}],""cap"":[{{""l"":""en"",""t"":""Kingdoms""}}]}}",
+		var battle = string.Format(@"{{""eid"":9,""ik"":true,""ctp"":{0},""cst"":{1},""ft"":1700000000,""et"":4000000000,""ip"":{{""kid1"":{2},""kid2"":8}},""prs"":[{{""pid"":2,""iid"":1,""v"":2}},{{""pid"":2,""iid"":2,""v"":3}}],""cap"":[{{""l"":""en"",""t"":""Kingdoms""}}]}}",
 			(int)CompetitionsType.KingdomsBattle, (int)CompetitionStatus.Started, kingdom);
 		Server.Send(@"{""e"":""evn.add"",""evn"":[" + battle + "]}");
 		RunUntil(() => CoreBase.Game.CompetitionsManager.KingdomCompetitionIsMember, m => m);

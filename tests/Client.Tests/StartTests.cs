@@ -46,8 +46,8 @@ public class StartTests : JobTest
 		Assert.Equal(1234f, city.Resources[ResourceType.Wood].Gain);
 		Assert.Equal(4000, city.Resources[ResourceType.Stone].Capacity);
 
-		// The city's map art loads and the load screen gives way to the city.
-		RunUntil(() => !Ngui.gui.LoadScreenPanel.Visible, "the load screen hid");
+		// The city's map art loaded and the load screen gave way to the city (JobTest's start waits for it).
+		Assert.False(Ngui.gui.LoadScreenPanel.Visible);
 		Assert.True(CityView_v2.Instance.IsSpritesExist);
 		Assert.True(_exceptions.Count == 0, string.Join("\n", _exceptions));
 	}
