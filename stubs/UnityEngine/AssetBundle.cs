@@ -24,6 +24,8 @@ namespace UnityEngine
 
         public Object[] LoadAllAssets(Type type)
         {
+            // A prefab asked of a bundle that holds none is art that isn't shipped: a blank placeholder.
+            if (type == typeof(GameObject) && _asset != null) return new Object[] { Resources.BlankPrefab(name) };
             return _asset != null && type.IsInstanceOfType(_asset) ? new Object[] { _asset } : new Object[0];
         }
 

@@ -31,18 +31,19 @@ namespace UnityEngine
             if (Placeholder && typeof(Renderer).IsAssignableFrom(type))
             {
                 var renderer = (Renderer)AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
-                renderer.sharedMaterial = new Material((Shader)null);
+                renderer.sharedMaterial = new Material(Shader.Find("Standard"));
                 return renderer;
             }
             var fills = Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
                 && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
             if (!fills) return null;
             var component = AddComponent(type);
-            // A script's inspector links (its public GameObject and component fields) point at
-            // blank children of the placeholder, named after the field.
+            // A script's inspector links (its public or [SerializeField] GameObject and component
+            // fields) point at blank children of the placeholder, named after the field.
             if (component is MonoBehaviour)
-                foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+                foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
                 {
+                    if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) continue;
                     var t = field.FieldType;
                     // An inspector list of plain values (colours, numbers) holds eight blank entries.
                     if (t.IsArray && t.GetElementType().IsValueType && field.GetValue(component) == null) field.SetValue(component, Array.CreateInstance(t.GetElementType(), 8));

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources. An asset is a file under EngineHost.ResourcesPath, named by its
 // path without extension; it loads as a TextAsset (text and bytes). Other kinds of asset are not rebuilt: null;
-// but a GameObject (a prefab) that isn't shipped loads as a blank placeholder, outside the scene.
+// but a GameObject (a prefab) that isn't shipped loads as a blank placeholder, outside the scene, and a
+// Material that isn't shipped as a blank material.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,8 +35,16 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             var file = FindFile(path);
+            // A material that isn't shipped is blank art too.
+            if (file == null && systemTypeInstance == typeof(Material) && !string.IsNullOrEmpty(path)) return new Material(Shader.Find("Standard")) { name = Path.GetFileName(path) };
             if (file != null || systemTypeInstance != typeof(GameObject) || string.IsNullOrEmpty(path)) return LoadFile(file, systemTypeInstance);
-            var prefab = GameObject.NewPlaceholder(Path.GetFileName(path));
+            return BlankPrefab(Path.GetFileName(path));
+        }
+
+        // A prefab that isn't shipped: a blank placeholder asset, outside the scene.
+        internal static GameObject BlankPrefab(string name)
+        {
+            var prefab = GameObject.NewPlaceholder(name);
             EngineHost.GameObjects.Remove(prefab);
             prefab.Asset = true;
             return prefab;

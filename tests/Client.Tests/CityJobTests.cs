@@ -45,8 +45,7 @@ public class CityJobTests : JobTest
 	public void UpgradeABuilding()
 	{
 		var city = CoreBase.Game.User.GetCity(1);
-		PanelManager.OpenBuildingPanel(city.Buildings["farm"]);
-		var panel = OpenedPanel<BuildingPanel>();
+		var panel = TapBuilding("farm");
 		var improve = panel.GetChilds<BuildingImproveBlock>(true).Single();
 		improve.ImproveClick();
 
@@ -64,8 +63,8 @@ public class CityJobTests : JobTest
 		Assert.True(panel.GetChilds<BuildingProgressBlock>(true).Single().Visible);
 
 		// A second upgrade while the builder is busy is refused with the busy-builder dialog.
-		PanelManager.OpenBuildingPanel(city.Buildings["castle"]);
-		OpenedPanel<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+		PanelManager.Back();
+		TapBuilding("castle").GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
 		EngineHost.RunFrame();
 		Assert.IsType<BuildingIsInProcessDialog>(PanelManager.Instance.ActivePanel);
 		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.bdu" && (string)r["bkk"] == "castle");
@@ -90,8 +89,7 @@ public class CityJobTests : JobTest
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 2 }) });
 		Send(new JsonObject { ["e"] = "blq.add", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject
 			{ ["ckk"] = "q1", ["bkk"] = "farm", ["bid"] = 2, ["l"] = 2, ["pid"] = 2, ["t"] = 7200, ["s"] = 7200 }) });
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["farm"]);
-		var progress = OpenedPanel<BuildingPanel>().GetChilds<BuildingProgressBlock>(true).Single();
+		var progress = TapBuilding("farm").GetChilds<BuildingProgressBlock>(true).Single();
 		Assert.True(progress.Visible);
 
 		// The speed-up panel: a five-minute item the user holds, then an hour bought with gold.
@@ -201,8 +199,7 @@ public class CityJobTests : JobTest
 	public void DemolishABuilding()
 	{
 		var city = CoreBase.Game.User.GetCity(1);
-		PanelManager.OpenBuildingPanel(city.Buildings["farm"]);
-		var panel = OpenedPanel<BuildingPanel>();
+		var panel = TapBuilding("farm");
 		panel.GetChilds<BuildingRemoveBlock>(true).Single().RemoveBuilding();
 
 		// No torch held: one is bought with gold (act.itb), then burns the farm down at once (act.bdd).
@@ -344,7 +341,7 @@ public class CityJobTests : JobTest
 	/// <summary>The castle's profile tab, filled with the statistics the server sends: its town block.</summary>
 	private TownInfoBlock OpenTownInfo()
 	{
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["castle"], 1);
+		TapBuilding("castle").GetChilds<TabControl>(true).First().GetTabButton(1).Click();
 		RunUntilRequest("act.stt");
 		Server.Requests.Clear();
 		Send(new JsonObject { ["e"] = "usr.stt", ["usr"] = new JsonObject { ["uid"] = CoreBase.Game.User.Id, ["fn"] = "Astrid" }, ["stt"] = new JsonArray(new JsonObject
@@ -357,8 +354,8 @@ public class CityJobTests : JobTest
 	{
 		Send(new JsonObject { ["e"] = "lzr.add", ["cid"] = 1, ["unt"] = new JsonArray(
 			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 10 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 6 }) });
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["hospital"], 1);
-		var hospital = OpenedPanel<BuildingPanel>();
+		var hospital = TapBuilding("hospital");
+		hospital.GetChilds<TabControl>(true).First().GetTabButton(1).Click();
 		var heal = hospital.GetChilds<HospitalHealBlock>(true).Single();
 
 		// None chosen: refused with an alert.
@@ -448,7 +445,7 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void TrainUnitsInTheBarracks()
 	{
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 1);
+		TapBuilding("barracks");
 		var train = Train();
 		train.Slider.SetSelectedCount(5);
 		train.ImproveClick();
@@ -484,7 +481,7 @@ public class CityJobTests : JobTest
 
 		// A training of four more is cancelled from the barracks' training tab, confirmed (act.utd).
 		PanelManager.CloseAll();
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 1);
+		TapBuilding("barracks");
 		train = Train();
 		train.Slider.SetSelectedCount(4);
 		train.ImproveClick();

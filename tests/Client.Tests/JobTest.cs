@@ -61,7 +61,7 @@ public abstract class JobTest : IDisposable
 		finally
 		{
 			Server.Stop();
-			Debug.WriteToConsole = true;
+			Debug.WriteToConsole = false;
 			Directory.Delete(_folder, true);
 		}
 	}
@@ -211,6 +211,14 @@ public abstract class JobTest : IDisposable
 		}
 		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end);
 		Assert.False(global::Server.BasePlugin.IsWaitCommand, "answered");
+	}
+
+	/// <summary>The player's tap on the city view's building of that key; runs frames until the building's screen has opened.</summary>
+	protected static BuildingPanel TapBuilding(string key)
+	{
+		CityView_v2.Instance.GetBuildingViewByKey(key).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel && !PanelManager.Instance.IsPanelOpening, "the " + key + "'s screen opened");
+		return (BuildingPanel)PanelManager.Instance.ActivePanel;
 	}
 
 	/// <summary>The world view's place (in its block) of the location at x, y of the kingdom it shows.</summary>

@@ -320,9 +320,10 @@ public class MapJobTests : JobTest
 		RunUntilAnswered();
 		PanelManager.CloseAll();
 
-		// The embassy's reinforcements tab: Sven's row, sent back after the question.
-		PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Embassy));
-		var tabs = Find<TabControl>();
+		// Back in the city, the embassy's reinforcements tab: Sven's row, sent back after the question.
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.CityView && !ViewSwitcher.Instance.IsSwitching);
+		var tabs = TapBuilding("embassy").GetChilds<TabControl>(true).First();
 		tabs.GetTabButton(1).Click();
 		Find<EmbassyClassListItem>().Click();
 		Find<EmbassySendBackButton>().Click();
