@@ -61,7 +61,7 @@ public abstract class JobTest : IDisposable
 		finally
 		{
 			Server.Stop();
-			Debug.WriteToConsole = false;
+			Debug.WriteToConsole = true;
 			Directory.Delete(_folder, true);
 		}
 	}
