@@ -105,6 +105,11 @@ public static class MainScene
         switcher.CityView = View<CityViewImpl>(views, "CityView");
         var world = View<KingdomView_v2>(views, "KingdomView");
         world.MarchesContainer = Child(world.gameObject, "Marches");
+        // The map's grid, which shows while a finger drags the map: its renderer has a blank material.
+        var grid = Child(world.gameObject, "Grid");
+        world.Grid = grid.AddComponent<GridHelper>();
+        world.Grid.Target = grid.AddComponent<MeshRenderer>();
+        world.Grid.Target.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
         // The map's blocks stand under their own node. The block prefab the scene links is art that
         // isn't shipped: the blank placeholder Resources gives, with the 4 by 8 places a block holds,
         // each with its tile and decoration.

@@ -62,6 +62,18 @@ public class MapJobTests : JobTest
 		PanelManager.Back();
 		Place(103, 303).OnClick();
 		RunUntil(() => !PanelManager.Instance.IsPanelOpening && PanelManager.Instance.ActivePanel == null);
+
+		// A finger's drag moves the map.
+		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
+		var offset = world.Offset;
+		foreach (var touch in new[] { (500f, TouchPhase.Began), (450f, TouchPhase.Moved), (300f, TouchPhase.Moved), (300f, TouchPhase.Ended) })
+		{
+			Input.Touches.Clear();
+			Input.Touches.Add(new Touch { position = new Vector2(touch.Item1, 400), phase = touch.Item2 });
+			EngineHost.RunFrame();
+		}
+		Input.Touches.Clear();
+		Assert.NotEqual(offset, world.Offset);
 		Assert.Empty(_errors);
 	}
 
