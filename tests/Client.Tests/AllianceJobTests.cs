@@ -465,6 +465,15 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("c1", (string)asked["ckk"]);
 		Assert.Equal(CoreBase.Game.User.CurrentCityId, (int)asked["cid"]);
 		RunUntilAnswered();
+		// The HUD's progress row of the farm offers help until the server holds the request (hrq.add,
+		// a building's); then its help is off, and its tap asks no second time.
+		var row = Ngui.gui.ProgressWidget.Items.Items.OfType<BuildingProgressItem>().Single();
+		RunUntil(() => row.HelpEnabled);
+		Server.Send(@"{""e"":""hrq.add"",""hrq"":[{""k"":""q1"",""ht"":0,""pk"":""c1"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""bid"":2,""lvl"":2,""hc"":0,""mh"":5,""t"":600,""s"":600}]}");
+		RunUntil(() => !row.HelpEnabled);
+		row.HelpProcess();
+		Frames();
+		Assert.Equal(1, Count("act.hrc"));
 
 		// Two members ask; the HUD's help button counts them and the other tab lists them.
 		Server.Send(@"{""e"":""hur.add"",""hur"":[" + HelpRequest("h1", 61, "Sigrid") + "," + HelpRequest("h2", 62, "Ulf") + "]}");
