@@ -346,6 +346,7 @@ public class SocialJobTests : JobTest
 		// The left panel's competitions button lists both; a row's tap opens its info.
 		Ngui.gui.LeftPanel.OpenEventsPanel();
 		var rows = RunUntil(() => RunUntilShown<Scroll>().GetChilds<CompetitionListItem>(true), l => l.Count == 2);
+		Assert.Contains(Language.DailyCompetitions_Dialog.Personal, rows.Single(r => r.Name == "Hunters").Caption);
 		rows.Single(r => r.Name == "Hunters").Click();
 
 		Assert.Equal(6, (int)RunUntilRequest("act.evo2")["eid"]);
@@ -360,6 +361,10 @@ public class SocialJobTests : JobTest
 		var rating = RunUntilRequest("act.evr2");
 		Assert.Equal(6, (int)rating["eid"]);
 		RunUntilAnswered();
+		// The players ranked in it, as the server sends them back, are its rows.
+		Server.Send(string.Format(@"{{""e"":""evn.trn"",""rtn"":{{""eid"":6,""tot"":2,""mmb"":[{{""usr"":{0},""p"":80,""pl"":2}},{{""usr"":{1},""p"":95,""pl"":1}}]}}}}", UserJson(42, "Bjorn"), UserJson(43, "Freya")));
+		var ranked = RunUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true), l => l.Count == 2);
+		Assert.Equal(new[] { "Freya", "Bjorn" }, ranked.Select(r => r.Nickname));
 	}
 
 	[Fact]
@@ -390,6 +395,13 @@ public class SocialJobTests : JobTest
 		var panel = (CompetitionInfoPanel)PanelManager.Instance.ActivePanel;
 		var tabs = panel.FindChild<TabControl>();
 		Assert.Equal(4, tabs.TabsCount);
+		// The clans tab asks for the battle's clans (the alliance rating) and lists those sent back.
+		tabs.SetSelectedIndex(2, true);
+		Assert.Equal(1, (int)RunUntilRequest("act.evr2")["ar"]);
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""evn.trn"",""rtn"":{""eid"":9,""tot"":2,""aln"":[{""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""p"":40,""pl"":1},{""aln"":{""aid"":8,""n"":""Sea Wolves"",""t"":""SWF""},""p"":30,""pl"":2}]}}");
+		var clans = RunUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true), l => l.Count == 2);
+		Assert.Equal(new[] { "1", "2" }, clans.Select(c => c.PlaceValue));
 		tabs.SetSelectedIndex(3, true);
 
 		Assert.Equal(9, (int)RunUntilRequest("act.cmm")["eid"]);
