@@ -50,8 +50,9 @@ public class MapJobTests : JobTest
 		var sectors = RunUntilRequest("act.kns")["scs"].AsArray();
 		Assert.Contains(sectors, s => (int)s["sx"] == 25 && (int)s["sy"] == 37 && (int)s["kid"] == Kingdom);
 		Send("{'e':'sct.upd','sx':25,'sy':37,'kid':7,'cs':[" + Town(Bjorn, 101).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':300")
-			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301") + "]}",
-			() => CoreBase.Game.User.WorldLocations.Count == 2);
+			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301")
+			+ ",{'x':103,'y':302,'kid':7,'lt':" + (int)LocationType.Mine + ",'lvl':3,'rq':5000}]}",
+			() => CoreBase.Game.User.WorldLocations.Count == 3);
 
 		// The map's own tap on Bjorn's town, standing in the sector's block, shows its owner; one on
 		// an empty place of the sector opens nothing.
@@ -59,6 +60,11 @@ public class MapJobTests : JobTest
 		Assert.True(town.gameObject.activeInHierarchy);
 		town.OnClick();
 		Assert.Equal("Bjorn", Find<WorldLocationDialog>().GetChilds<WorldUserInfoBlock>(true).Single().Name);
+		PanelManager.Back();
+		// One on the mine shows how much metal it holds.
+		Place(103, 302).OnClick();
+		var mine = Find<WorldLocationDialog>().GetChilds<WorldLocationInfoBlock>(true).Single();
+		Assert.Equal(new[] { (string)Language.Locations_Dialog.MetalAmount, Helper.ConvertIntNumberToString(5000) }, new[] { mine.ResourcesText, mine.Resources });
 		PanelManager.Back();
 		Place(103, 303).OnClick();
 		RunUntil(() => !PanelManager.Instance.IsPanelOpening && PanelManager.Instance.ActivePanel == null);
@@ -417,12 +423,15 @@ public class MapJobTests : JobTest
 			() => Find<SentinelContent>().GetChilds<SentinelItemContent>(true).Count == 2);
 		Assert.Equal("2", Find<SentinelSearchFilterBlock>().ResultText);
 
-		// The type button, and another kind of place chosen: searched for.
+		// The type button, and the resource places chosen: searched for, and a wood place found is a row.
 		Server.Requests.Clear();
 		Find<SentinelSearchFilterBlock>().LocationClick();
-		Find<SelectBuildingTypeDialog>().GetChilds<SearchFilterElementControl>(true)[1].Activate();
-		Assert.NotEqual(search["lts"].ToJsonString(), RunUntilRequest("act.wlt")["lts"].ToJsonString());
+		Find<SelectBuildingTypeDialog>().GetChilds<SearchFilterElementControl>(true)[9].Activate();
+		Assert.Contains((int)LocationType.WoodRes, RunUntilRequest("act.wlt")["lts"].AsArray().Select(t => (int)t));
 		RunUntilAnswered();
+		Send("{'e':'wlt.upd','cs':[{'x':130,'y':340,'kid':7,'lt':" + (int)LocationType.WoodRes + ",'lvl':2,'rq':900}]}",
+			() => Find<SentinelContent>().GetChilds<ResourceLocation>(true).Count == 1);
+		Assert.Equal("wood_icon", Find<SentinelContent>().GetChilds<ResourceLocation>(true).Single().ResourceIcon);
 
 		// Marches coming at the city are held, and go when the server says so.
 		var target = ",'lcn':{'x':100,'y':300,'kid':7,'lt':5,'cid':1},'usr':" + Bjorn + "}";
