@@ -131,6 +131,13 @@ public static class MainScene
         kingdoms.KingdomsInfoPrefab.AddComponent<KingdomsInfoView>().Texture = Child(kingdoms.KingdomsInfoPrefab, "Texture").AddComponent<MeshRenderer>();
         // Its texture's material is blank too: the marker's tap shines it.
         kingdoms.KingdomsInfoPrefab.GetComponent<KingdomsInfoView>().Texture.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+        // The arrow a kingdoms battle draws between the two kingdoms: its ends and its line.
+        var arrow = (kingdoms.CompetitionsArrowEffectPrefab = Child(prefabs, "CompetitionsArrowEffect")).AddComponent<KingdomsCompetitionArrowEffect>();
+        arrow.begin = Child(arrow.gameObject, "Begin").transform;
+        arrow.lineBegin = Child(arrow.begin.gameObject, "LineBegin").transform;
+        arrow.end = Child(arrow.gameObject, "End").transform;
+        arrow.lineEnd = Child(arrow.end.gameObject, "LineEnd").transform;
+        arrow.lineRenderer = Child(arrow.gameObject, "Line").AddComponent<MeshRenderer>();
         for (int i = 0; i < 13; i++)
             kingdoms.BackSprites.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
         switcher.KingdomsView = kingdoms;

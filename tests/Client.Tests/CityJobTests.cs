@@ -280,20 +280,26 @@ public class CityJobTests : JobTest
 
 		// Another kingdom's empty tile, the newbie teleport held: confirmed, it moves the city into kingdom 8 (act.ctk).
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 192, ["c"] = 1 }) });
-		// The map button's kingdoms list, kingdom 8's marker and its information's go-to, to its king's
-		// town at 41,60; the server's word on the tile beside it, and its tap.
-		Ngui.gui.MapButton.Click();
-		RunUntilRequest("act.knd");
-		var king = new JsonObject { ["uid"] = 60, ["fn"] = "Harald", ["lcn"] = new JsonObject { ["x"] = 41, ["y"] = 60, ["kid"] = 8 } };
-		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven", ["wid"] = 1 },
-			new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight", ["wid"] = 2, ["usr"] = king }) });
-		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
-		var data = typeof(KingdomsInfoView).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		ViewSwitcher.Instance.KingdomsView.GetComponentsInChildren<KingdomsInfoView>().Single(v => ((Data.KingdomData)data.GetValue(v)).KingdomId == 8).OnClick();
-		RunUntil(() => PanelManager.Instance.ActivePanel is KingdomInfoDialog);
-		OpenedPanel<KingdomInfoDialog>().GetChilds<KingdomInfoControl>(true).Single().GoToClick();
+		// The map button's kingdoms list, a kingdom's marker and its information's go-to, to its king's
+		// town (kingdom 8's at 41,60, 7's at 101,300); the server's word on the tile beside it, and its tap.
 		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
-		RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == 8);
+		void GoToKingdom(int kingdom)
+		{
+			var asked = Requests("act.knd").Count;
+			Ngui.gui.MapButton.Click();
+			RunUntilRequest("act.knd", asked + 1);
+			var king = new JsonObject { ["uid"] = 60, ["fn"] = "Harald", ["lcn"] = new JsonObject { ["x"] = 41, ["y"] = 60, ["kid"] = 8 } };
+			var jarl = new JsonObject { ["uid"] = 61, ["fn"] = "Sigurd", ["lcn"] = new JsonObject { ["x"] = 101, ["y"] = 300, ["kid"] = 7 } };
+			Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven", ["wid"] = 1, ["usr"] = jarl },
+				new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight", ["wid"] = 2, ["usr"] = king }) });
+			RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
+			var data = typeof(KingdomsInfoView).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			ViewSwitcher.Instance.KingdomsView.GetComponentsInChildren<KingdomsInfoView>().Single(v => ((Data.KingdomData)data.GetValue(v)).KingdomId == kingdom).OnClick();
+			RunUntil(() => PanelManager.Instance.ActivePanel is KingdomInfoDialog);
+			OpenedPanel<KingdomInfoDialog>().GetChilds<KingdomInfoControl>(true).Single().GoToClick();
+			RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == kingdom);
+		}
+		GoToKingdom(8);
 		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 40, ["y"] = 60, ["kid"] = 8, ["lt"] = (int)LocationType.Standart });
 		Place(40, 60).OnClick();
 		RunUntil(() => PanelManager.Instance.ActivePanel is WorldLocationDialog);
@@ -307,6 +313,41 @@ public class CityJobTests : JobTest
 		RunUntilAnswered();
 		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 40, ["y"] = 60, ["kid"] = 8 });
 		Assert.Equal(new Point(40, 60, 8), CoreBase.Game.User.GetCity(1).Point);
+
+		// The kingdoms battle of 8 against 7, the player in a clan holding the battle's move and return:
+		// an empty tile of kingdom 7 moves the city into it (act.ckb) ...
+		Send(new JsonObject { ["e"] = "aln.add", ["aln"] = new JsonObject { ["aid"] = 5, ["n"] = "Ravens", ["t"] = "RVN", ["mc"] = 2, ["mm"] = 50, ["rid"] = 4,
+			["ldr"] = new JsonObject { ["uid"] = 61, ["fn"] = "Sigurd", ["lcn"] = new JsonObject { ["x"] = 101, ["y"] = 300, ["kid"] = 7 } } } });
+		Send(new JsonObject { ["e"] = "evn.add", ["evn"] = new JsonArray(new JsonObject { ["eid"] = 9, ["ik"] = true, ["ctp"] = (int)CompetitionsType.KingdomsBattle,
+			["cst"] = (int)CompetitionStatus.Started, ["t"] = 86400, ["s"] = 86400, ["ft"] = 1700000000, ["et"] = 4000000000, ["ip"] = new JsonObject { ["kid1"] = 8, ["kid2"] = 7 } }) });
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 94, ["c"] = 1 }, new JsonObject { ["iid"] = 89, ["c"] = 1 }) });
+		GoToKingdom(7);
+		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 100, ["y"] = 301, ["kid"] = 7, ["lt"] = (int)LocationType.Standart });
+		Place(100, 301).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is WorldLocationDialog);
+		BattleMove(ItemType.KingdomTeleport).Use();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		request = RunUntilRequest("act.ckb");
+		Assert.Equal(new[] { 1, 100, 301, 7, 9, 0 }, new[] { "cid", "lx", "ly", "kid", "eid", "m" }.Select(k => (int)request[k]));
+		RunUntilAnswered();
+		// ... where the city stands as a phantom, whose tile takes it home (act.ckr).
+		Send(new JsonObject { ["e"] = "cty.phn", ["x"] = 100, ["y"] = 301, ["kid"] = 7 });
+		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 100, ["y"] = 301, ["kid"] = 7, ["lt"] = (int)LocationType.CityPhantom,
+			["usr"] = new JsonObject { ["uid"] = CoreBase.Game.User.Id, ["fn"] = CoreBase.Game.User.Name } });
+		Place(100, 301).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is WorldLocationDialog);
+		BattleMove(ItemType.ReturnTeleport).Use();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		request = RunUntilRequest("act.ckr");
+		Assert.Equal(new[] { 1, 9, 0 }, new[] { "cid", "eid", "m" }.Select(k => (int)request[k]));
+		RunUntilAnswered();
+	}
+
+	/// <summary>The open location dialog's kingdoms battle block for that move.</summary>
+	private static WorldKingdomsBattleBlock BattleMove(ItemType move)
+	{
+		var item = typeof(WorldKingdomsBattleBlock).GetField("_itemType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		return OpenedPanel<WorldLocationDialog>().GetChilds<WorldKingdomsBattleBlock>(true).Single(b => (ItemType)item.GetValue(b) == move);
 	}
 
 	[Fact]

@@ -93,12 +93,15 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Vip1 = 85,
         KingdomCityReplaceKitForMoney = 86,
         KingdomCityReplaceKit = NewbieTeleport,
-        ReturnBackItem = 88,
+        // The kingdom battle's moves: the location dialog hands its block the move into the enemy
+        // kingdom, the move within the battle's kingdom and the return home as KingdomTeleport,
+        // Teleport and ReturnTeleport; the block uses and looks them up under these names.
+        ReturnBackItem = KingdomTeleport,
         KingdomCityReturnItem = 89,
         MoveYourTownInBeginner = NewbieTeleport,
-        MoveYourTownInKingdomBattle = 91,
+        MoveYourTownInKingdomBattle = Teleport,
         NewbieTeleport = 92,
-        ReturnTeleport = 93,
+        ReturnTeleport = KingdomCityReturnItem,
         KingdomTeleport = 94
     }
 }
