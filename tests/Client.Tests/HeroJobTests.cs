@@ -123,6 +123,8 @@ public class HeroJobTests : JobTest
 		{
 			Control<SkillTreeItem>().Click(skill);
 			var improve = Control<HeroSkillImproveBlock>();
+			// A common skill spends the hero's free points (3): the improve block shows, not "no points".
+			Assert.Equal(new object[] { true, true, "3", false }, new object[] { improve.Visible, improve.CanLearn, improve.PointsPriceText, Control<HeroSkillNoPointsBlock>().Visible });
 			improve.ImproveClick();
 			Assert.Equal(skill, (int)RunUntilRequest("act.hsu")["skl"]);
 			RunUntilAnswered();
