@@ -181,14 +181,19 @@ public class MapJobTests : JobTest
 		Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, Find<AlertDialog>().Alert.Text);
 		Find<AlertContentElements>().YesClick();
 
-		// The attack's rows (its warriors), twenty chosen, sent with the hero.
-		Find<WorldSendUnitItem>().SelectUnits(20);
+		// The attack's rows are its warriors, spearmen and archers; twenty and ten chosen (the others
+		// left for the choose-all), sent with the hero.
+		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
+		Assert.Equal(new[] { UnitId.Spearman, UnitId.Archer }, rows.Select(r => r.Unit.Id));
+		rows[0].SelectUnits(20);
+		rows[1].SelectUnits(10);
+		Assert.Equal(1, send.ButtonStateVisibility);
 		send.SendClick();
 
 		var request = RunUntilRequest("act.mra");
 		Assert.Equal((int)MarchType.Attack, (int)request["mid"]);
 		Assert.Equal(120, (int)request["x"]);
-		Assert.Equal("[{\"uid\":1,\"c\":20}]", request["unt"].ToJsonString());
+		Assert.Equal("[{\"uid\":1,\"c\":20},{\"uid\":2,\"c\":10}]", request["unt"].ToJsonString());
 		Assert.Equal("true", (string)request["h"]);
 		RunUntil(() => PanelManager.Instance.ActivePanel == null);
 
@@ -455,9 +460,9 @@ public class MapJobTests : JobTest
 		var bjorn = Find<SentinelContent>().GetChilds<CityLocation>(true).Single(r => r.Title == "Bjorn");
 		bjorn.GetChilds<SentinelButton>(true).Single(b => b.ButtonText == Language.Common.Attack).OnButtonClick();
 
-		// The send panel's rows are the raid's warriors (the archers stay home); ten spearmen go.
+		// The send panel's rows are the raid's warriors, spearmen and archers; ten spearmen go.
 		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
-		Assert.Equal(new[] { UnitId.Spearman }, rows.Select(r => r.Unit.Id));
+		Assert.Equal(new[] { UnitId.Spearman, UnitId.Archer }, rows.Select(r => r.Unit.Id));
 		rows[0].SelectUnits(10);
 		Find<WorldSendBlock>().SendClick();
 

@@ -7,8 +7,10 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Scout = 1,
         SPY = Scout,
         SpyPlane = 2,
-        Cavalry = 3,
-        Archer = 4,
-        Pikeman = 5
+        // An attack, a raid and an assault take the fighting troops, spearmen, archers and riders
+        // alike; the send block counts them for its choose-all under these names: one value.
+        Cavalry = Offensive,
+        Archer = Offensive,
+        Pikeman = Offensive
     }
 }
