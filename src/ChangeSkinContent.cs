@@ -88,10 +88,18 @@ public class ChangeSkinContent : DynamicControl
 
 	public void PrevClick() { Select(_skinItemsScroll - 1); }
 
-	/// <summary>Uses the player's look-changing item; without one, opens the shop for it.</summary>
+	/// <summary>
+	/// Uses the player's look-changing item; without one, opens the shop for it. With no look chosen
+	/// (none listed, or the hero's own still selected) it does nothing.
+	/// </summary>
 	public void ApplyClick()
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
+		var hero = CoreBase.Game.User.GetCity(Data.CityId).Hero;
+		if (_skinItemsScroll >= _skins.Count || _skins[_skinItemsScroll] == null || hero != null && _skins[_skinItemsScroll].Id == hero.SkinId)
+		{
+			return;
+		}
 		foreach (var item in CoreBase.Game.Dictionary.Items.Values)
 		{
 			if (item.Type != ItemType.ChangeHeroSkinCitizen)

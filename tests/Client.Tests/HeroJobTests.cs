@@ -98,10 +98,14 @@ public class HeroJobTests : JobTest
 		RunUntilAnswered();
 		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""nm"":""Ragnar""}}", () => Control<HeroEquipmentBlock>().Name == "Ragnar");
 
-		// The look: the next skin, paid with the look-changing item the player holds.
+		// The look: the hero's own still chosen, apply uses nothing; the next of the people's looks,
+		// paid with the look-changing item the player holds.
 		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":82,""c"":1}]}", () => DataHelper.GetUserItem(82) != null);
 		Control<HeroEquipmentBlock>().ChangeViewClick();
 		var look = Control<ChangeSkinContent>();
+		look.ApplyClick();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.itu");
 		look.NextClick();
 		look.ApplyClick();
 		Assert.Equal(82, (int)RunUntilRequest("act.itu")["iid"]);
