@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The palace's sets tab: every set slot of the hero in order; a saved set opens, an empty or
-/// locked slot offers to create or unlock it.
+/// The palace's sets tab: every set slot of the hero in order; a saved (named) set opens, a slot
+/// the hero holds unsaved offers to create it, one it doesn't hold to unlock it.
 /// </summary>
 public class HeroSetContent : DynamicControl
 {
@@ -40,7 +40,7 @@ public class HeroSetContent : DynamicControl
 		foreach (var set in sets)
 		{
 			Data.HeroSetData saved;
-			if (hero != null && hero.Sets != null && hero.Sets.TryGetValue(set.SetId, out saved))
+			if (hero != null && hero.Sets != null && hero.Sets.TryGetValue(set.SetId, out saved) && !string.IsNullOrEmpty(saved.Name))
 			{
 				_scroll.AddChild(new HeroSetListItem(set.SetId, saved.Name));
 			}

@@ -178,11 +178,16 @@ public class HeroJobTests : JobTest
 	[Fact]
 	public void CreateRenameResaveActivateAndDeleteAHeroSet()
 	{
-		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		// The hero holds slot 1 unsaved: it offers create; slot 2, not held, stays locked.
+		Push(Hero.Replace(@"""set"":[]", @"""set"":[{""sid"":1}]"), () => CoreBase.Game.User.GetCity(1).Hero.Sets.ContainsKey(1));
 		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+		var slots = Rows<HeroCreateUnblockSetBlock>();
+		Assert.True(slots[0].CanCreateSave);
+		Assert.False(slots[1].CanCreateSave);
+		Assert.Empty(Rows<HeroSetListItem>());
 
 		// A blank name is refused; "Defence" is created in the first slot.
-		Control<HeroCreateUnblockSetBlock>().CreateSetBtnClick();
+		slots[0].CreateSetBtnClick();
 		var form = Control<CreateChangeHeroSetDialogContent>();
 		form.SetNameInput = "   ";
 		form.CreateBtnClick();
@@ -227,7 +232,8 @@ public class HeroJobTests : JobTest
 		Yes();
 		Assert.Equal(1, (int)RunUntilRequest("act.hsd")["sid"]);
 		RunUntilAnswered();
-		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[]}}", () => Rows<HeroSetListItem>().Count == 0);
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[{""sid"":1}]}}", () => Rows<HeroSetListItem>().Count == 0);
+		Assert.True(Rows<HeroCreateUnblockSetBlock>()[0].CanCreateSave);
 	}
 
 	[Fact]
