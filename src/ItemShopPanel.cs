@@ -3,7 +3,8 @@ using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// The item shop (PanelManager.OpenItemShop): the item groups as tabs over the shop's content.
-/// It opens on the tab asked for, else on the group of the asked item type (Data "itemType").
+/// It opens on the tab asked for, else on the group of the asked item type (Data "itemType"). Two
+/// tabs above switch the content between the store and the player's own items (its inventory mode).
 /// </summary>
 public class ItemShopPanel : CaptionPanel
 {
@@ -12,12 +13,19 @@ public class ItemShopPanel : CaptionPanel
 
 	private Scripts.ItemTabsContainer _tabs;
 	private Scripts.ItemShopContent _content;
+	private TabsContainer _modeTabs;
+	private bool _isInventory;
 
 	protected override void CreateControls()
 	{
 		base.CreateControls();
 		DontCleanPanel = true;
 		Caption = Language.Common.Store;
+		_modeTabs = AddChild(new TabsContainer());
+		_modeTabs.GroupTabs.AddTab().Text = Language.Items_Store_Dialog.Tab_ItemsStore;
+		_modeTabs.GroupTabs.AddTab().Text = Language.Items_Store_Dialog.Tab_MyItems;
+		_modeTabs.GroupTabs.SelectedTab = _isInventory ? 1 : 0;
+		_modeTabs.SelectedTabChanged += ModeTabChangedHandler;
 		_tabs = AddChild(new Scripts.ItemTabsContainer());
 		_content = AddChild(IoCSetup.Resolve<Scripts.ItemShopContent>());
 		_tabs.SelectedTabChanged += SelectedTabChangedHandler;
@@ -29,7 +37,9 @@ public class ItemShopPanel : CaptionPanel
 		if (_tabs != null)
 		{
 			_tabs.SelectedTabChanged -= SelectedTabChangedHandler;
+			_modeTabs.SelectedTabChanged -= ModeTabChangedHandler;
 		}
+		_modeTabs = null;
 		_tabs = null;
 		_content = null;
 		base.Clean();
@@ -61,6 +71,13 @@ public class ItemShopPanel : CaptionPanel
 			return;
 		}
 		Data.Set("tabIndex", index);
-		_content.RebuildItems(false, TabGroups[index]);
+		_content.RebuildItems(_isInventory, TabGroups[index]);
+	}
+
+	private void ModeTabChangedHandler(int index)
+	{
+		_isInventory = index == 1;
+		_modeTabs.GroupTabs.SelectedTab = index;
+		SelectedTabChangedHandler(Data.Get<int>("tabIndex"));
 	}
 }

@@ -394,14 +394,20 @@ public class HeroJobTests : JobTest
 			Server.Requests.Clear();
 		}
 
-		// The food the player now holds is used from the shop.
-		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":58,""c"":1}]}", () => Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).UseButtonVisible);
-		Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).Use();
+		// The food the player now holds is listed alone among the player's own resources and used from there.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":58,""c"":1}]}", () => DataHelper.GetUserItem(58) != null);
+		var modes = Control<ItemShopPanel>().GetChilds<TabsContainer>(true).Single(t => !(t is Scripts.ItemTabsContainer)).GroupTabs.GetChilds<TabButton>();
+		modes[1].Click();
+		var held = Rows<InventoryItem>().Where(i => i.Visible).ToList();
+		Assert.Equal(new[] { 58 }, held.Select(i => i.Item.Id));
+		Assert.True(held[0].UseButtonVisible);
+		held[0].Use();
 		var used = RunUntilRequest("act.itu");
 		Assert.Equal(58, (int)used["iid"]);
 		Assert.Equal(1, (int)used["cid"]);
 		RunUntilAnswered();
 		Server.Requests.Clear();
+		modes[0].Click();
 
 		// Too little gold: the shortfall's bank button opens the bank (one offer) and nothing is bought.
 		Push(@"{""e"":""bnk.add"",""bnk"":[{""ppi"":11,""tid"":" + (int)ProposalType.Regular + @",""pid"":""gold_1"",""m"":500,""ds"":1700000000,""de"":4000000000,""prs"":[{""pid"":1,""v"":500}]}]}",
