@@ -56,7 +56,8 @@ public abstract class MailContent : DynamicControl
     protected abstract void CreateList();
 
     /// <summary>
-    /// Shows the current mail in the dialog, which subclasses create first, and hides the list.
+    /// Shows the current mail in the dialog, which subclasses create first, and hides the list. A
+    /// report is drawn once it is full; until then its dialog waits for the server's mal.opn.
     /// </summary>
     protected virtual void CreateDialog()
     {
@@ -69,7 +70,11 @@ public abstract class MailContent : DynamicControl
         {
             _list.Visible = false;
         }
-        _dialog.UpdateMail();
+        var report = _current as Data.ReportMailData;
+        if (report == null || report.IsFull)
+        {
+            _dialog.UpdateMail();
+        }
         Update();
     }
 

@@ -17,8 +17,8 @@ public partial class PanelManager
 	}
 
 	/// <summary>
-	/// Fills the scroll with the blocks of a report. A battle report gets a details toggle and its
-	/// details, returned to the caller; the others return null.
+	/// Fills the scroll with the blocks of a report. A battle or monster report gets a details
+	/// toggle and its details, returned to the caller; the others return null.
 	/// </summary>
 	public static MailReportResult ShowMailReport(DynamicControl scroll, Data.ReportMailData mail)
 	{
@@ -28,6 +28,13 @@ public partial class PanelManager
 		{
 			case MailType.Battle:
 				return ShowBattleReport(scroll, mail);
+			case MailType.Monster:
+				scroll.AddChild(new ReportMailImage());
+				scroll.AddChild(new ReportMailShortInfo());
+				scroll.AddChild(new ReportHeroMonsterAttack(true));
+				scroll.AddChild(new ReportMonsterInfoBlock(false));
+				scroll.AddChild(new ReportMailMonsterPresents());
+				return AddDetails(scroll, mail);
 			case MailType.ReinforceAction:
 				scroll.AddChild(new ReportMailShortInfo());
 				scroll.AddChild(IoCSetup.Resolve<ReportMailUserReinforce>(mail.Reinforce.Sender, mail.Reinforce.Direction == ReinforceDirection.ToRelocation));
@@ -63,6 +70,11 @@ public partial class PanelManager
 		scroll.AddChild(new ReportMailUserUnitsBlock(true));
 		scroll.AddChild(new ReportMailUserHero(false, !victory));
 		scroll.AddChild(new ReportMailUserUnitsBlock(false));
+		return AddDetails(scroll, mail);
+	}
+
+	private static MailReportResult AddDetails(DynamicControl scroll, Data.ReportMailData mail)
+	{
 		var result = new MailReportResult
 		{
 			DetailsSwitcher = new ReportMailDetails(true),

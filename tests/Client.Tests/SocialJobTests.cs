@@ -137,21 +137,45 @@ public class SocialJobTests : JobTest
 		Server.Send(@"{""e"":""mal.add"",""mls"":[" + BattleReport("b1", 1700000000, BattleMailType.Attacker) + "," + BattleReport("b2", 1700000100, BattleMailType.Spy) + "," + MonsterReport("m1", 1700000200) + "]}");
 		var items = RunUntil(() => list.GetChilds<ReportMailListItem>(true), l => l.Count == 3);
 
-		// A report's row opens it; the server sends it in full and its blocks show.
-		foreach (var key in new[] { "b1", "b2", "m1" })
+		// A report's row opens it and waits; the server sends it in full and its blocks show, with no error logged.
+		var errors = new List<string>();
+		Action<UnityEngine.LogType, string> logged = (type, text) => { if (type != UnityEngine.LogType.Log && type != UnityEngine.LogType.Warning) errors.Add(text); };
+		UnityEngine.Debug.MessageLogged += logged;
+		try
 		{
-			items.Single(i => i.Mail.Key == key).Click();
-			RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
-			RunUntilAnswered();
-			Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
-			var dialog = RunUntilShown<ReportMailDialog>();
-			RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
-			if (key == "b1")
-				Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
-			if (key == "b2")
-				Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
-			PanelManager.Back();
+			var read = new HashSet<string>();
+			foreach (var key in new[] { "b1", "b2", "m1", "b1" })
+			{
+				items.Single(i => i.Mail.Key == key).Click();
+				var dialog = RunUntilShown<ReportMailDialog>();
+				if (read.Add(key))
+				{
+					Assert.Empty(dialog.GetChilds<ReportMailShortInfo>(true));
+					RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
+					RunUntilAnswered();
+					Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
+				}
+				// A report read before shows at once.
+				RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
+				if (key == "b1")
+					Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
+				if (key == "b2")
+					Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
+				if (key == "m1")
+				{
+					Assert.Single(dialog.GetChilds<ReportHeroMonsterAttack>(true));
+					Assert.Equal("Troll", Assert.Single(dialog.GetChilds<ReportMonsterInfoBlock>(true)).MonsterName);
+					Assert.Equal(new[] { "x2", "+50" }, Assert.Single(dialog.GetChilds<ReportMailMonsterPresents>(true)).GetChilds<ReportPresentItem>(true).Select(p => p.Count));
+					Assert.Single(dialog.GetChilds<ReportMailDetailsInformation>(true));
+				}
+				PanelManager.Back();
+			}
 		}
+		finally
+		{
+			UnityEngine.Debug.MessageLogged -= logged;
+		}
+		Assert.True(errors.Count == 0, string.Join("\n", errors));
 	}
 
 	[Fact]
@@ -477,7 +501,8 @@ public class SocialJobTests : JobTest
 
 	private static string MonsterReport(string key, long date)
 	{
-		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{4},""mns"":{{""dmg"":40,""mh"":100,""mns"":{{""mid"":1,""lv"":2,""mh"":100,""nam"":[{{""l"":""en"",""t"":""Troll""}}]}}}}}}", key, (int)MailGroup.Reports, (int)MailType.Monster, date, UserJson(1, "Astrid"));
+		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{4},""mns"":{{""dmg"":40,""mh"":100,""mns"":{{""mid"":1,""lv"":2,""mh"":100,""nam"":[{{""l"":""en"",""t"":""Troll""}}]}},""atk"":{{""usr"":{4},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[{{""k"":1,""v"":1}}],""arm"":[],""set"":[]}},""bns"":[]}},""hsp"":80,""usp"":20,""msp"":100,""th"":5,""ch"":2,""prs"":[{{""pid"":{5},""iid"":58,""v"":2}},{{""pid"":{6},""v"":50}}]}}}}",
+			key, (int)MailGroup.Reports, (int)MailType.Monster, date, UserJson(1, "Astrid"), (int)PresentType.Item, (int)PresentType.Gold);
 	}
 
 	private static string Offers(string e, params string[] offers)
