@@ -57,7 +57,7 @@ public abstract class MailContent : DynamicControl
 
     /// <summary>
     /// Shows the current mail in the dialog, which subclasses create first, and hides the list. A
-    /// report is drawn once it is full; until then its dialog waits for the server's mal.opn.
+    /// report's dialog draws it once it is full; until then it waits for the server's mal.opn.
     /// </summary>
     protected virtual void CreateDialog()
     {
@@ -70,8 +70,7 @@ public abstract class MailContent : DynamicControl
         {
             _list.Visible = false;
         }
-        var report = _current as Data.ReportMailData;
-        if (report == null || report.IsFull)
+        if (!(_dialog is ReportMailDialog) || ((Data.ReportMailData)_current).IsFull)
         {
             _dialog.UpdateMail();
         }
