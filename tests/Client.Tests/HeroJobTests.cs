@@ -178,8 +178,7 @@ public class HeroJobTests : JobTest
 	[Fact]
 	public void CreateRenameResaveActivateAndDeleteAHeroSet()
 	{
-		// The hero holds slot 1 unsaved: it offers create; slot 2, not held, stays locked.
-		Push(Hero.Replace(@"""set"":[]", @"""set"":[{""sid"":1}]"), () => CoreBase.Game.User.GetCity(1).Hero.Sets.ContainsKey(1));
+		// The login's hero holds slot 1 unsaved: it offers create; slot 2, not held, stays locked.
 		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
 		var slots = Rows<HeroCreateUnblockSetBlock>();
 		Assert.True(slots[0].CanCreateSave);
