@@ -144,7 +144,33 @@ namespace GameServerStandIn
             {
                 answer.Add(Echo(request));
             }
+            else if (name != null && name.StartsWith("abc."))
+            {
+                answer.Add(Echo(request));
+                var social = Social(request);
+                if (social != null)
+                    answer.Add(social);
+            }
             return answer;
+        }
+
+        /// <summary>
+        /// The account binding's answer: a link (abc.bfb, abc.bpgv4) shows the account linked to the
+        /// service, an unlink (abc.uba) unlinked from the one its "bs" names; a restore (abc.rfb,
+        /// abc.rpgv4) finds the account whose login id is the service's id of the request.
+        /// </summary>
+        private static JsonObject Social(JsonObject request)
+        {
+            string[] flags = { "fb", "gc", "gp" };
+            switch ((string)request["e"])
+            {
+                case "abc.bfb": return new JsonObject { ["e"] = "usr.bgu", ["fb"] = true };
+                case "abc.bpgv4": return new JsonObject { ["e"] = "usr.bgu", ["gp"] = true };
+                case "abc.uba": return new JsonObject { ["e"] = "usr.bgu", [flags[Number(request["bs"])]] = false };
+                case "abc.rfb": return new JsonObject { ["e"] = "usr.bui", ["lid"] = request["fid"].DeepClone() };
+                case "abc.rpgv4": return new JsonObject { ["e"] = "usr.bui", ["lid"] = request["sac"].DeepClone() };
+            }
+            return null;
         }
 
         /// <summary>Writes an event (a JSON object, or an array of them) to the logged-in client as a frame.</summary>

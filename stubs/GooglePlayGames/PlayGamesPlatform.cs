@@ -1,13 +1,22 @@
-// Stand-in for the Google Play Games plugin for Unity: the platform entry point. Google sign-in
-// is not to be had here: authenticating always reports failure.
+// Stand-in for the Google Play Games plugin for Unity: the platform entry point. It is not Google
+// Play Games: it signs in one stand-in player of its own, with no network. Authenticate signs that
+// player in (its server auth code is the stand-in's token), SignOut signs it out, and the steps
+// reported for an achievement are kept by the stand-in while the platform lives. Nothing is bought
+// or granted through it.
 using System;
+using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
 
 namespace GooglePlayGames
 {
     public class PlayGamesPlatform
     {
+        private const string ServerAuthCode = "stand-in-play-games-token";
+
         private static PlayGamesPlatform _instance;
+
+        private bool _authenticated;
+        private readonly Dictionary<string, int> _steps = new Dictionary<string, int>();
 
         public static bool DebugLogEnabled { get; set; }
 
@@ -32,27 +41,47 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        /// <summary>Sign-in never succeeds: the callback is told false.</summary>
+        /// <summary>Signs the stand-in's player in: the callback is told true.</summary>
         public void Authenticate(Action<bool> callback)
         {
+            _authenticated = true;
             if (callback != null)
-                callback(false);
+                callback(true);
         }
 
-        /// <summary>No one is ever signed in.</summary>
         public bool IsAuthenticated()
         {
-            return false;
+            return _authenticated;
         }
 
         public void SignOut()
         {
+            _authenticated = false;
         }
 
-        /// <summary>Without a signed-in player there is no server auth code.</summary>
+        /// <summary>The signed-in player's server auth code; null when no one is signed in.</summary>
         public string GetServerAuthCode()
         {
-            return null;
+            return _authenticated ? ServerAuthCode : null;
+        }
+
+        /// <summary>
+        /// Raises the player's steps of an incremental achievement to at least steps; the callback
+        /// gets false, and nothing is kept, when no one is signed in.
+        /// </summary>
+        public void SetStepsAtLeast(string achievementId, int steps, Action<bool> callback)
+        {
+            int known;
+            if (_authenticated && (!_steps.TryGetValue(achievementId, out known) || steps > known))
+                _steps[achievementId] = steps;
+            if (callback != null)
+                callback(_authenticated);
+        }
+
+        /// <summary>The steps the stand-in keeps per achievement, for a reader to see.</summary>
+        public IReadOnlyDictionary<string, int> AchievementSteps
+        {
+            get { return _steps; }
         }
     }
 }

@@ -97,6 +97,11 @@ public abstract class JobTest : IDisposable
 			Static(typeof(BankPanelSwiped.BankPanelRefreshOffersControl), "ClickedEvent", null);
 			Static(typeof(IntroManager), "Callback", null);
 			Static(typeof(BaseManager), "TimerDone", null);
+			// The sign-in stand-ins' player (the SDKs' own statics) and what the program kept of its sign-in:
+			Static(typeof(Facebook.Unity.FB), "_initialized", false);
+			Static(typeof(Facebook.Unity.AccessToken), "CurrentAccessToken", null);
+			Static(typeof(GoogleAchievementManager), "IsSignedIn", false);
+			Static(typeof(GoogleAchievementManager), "_steps", null);
 			// Its queues and timers, whose coroutines or objects are gone:
 			Static(typeof(ThreadHelper), "_completions", null);
 			Static(typeof(BaseManager), "_timersData", null);

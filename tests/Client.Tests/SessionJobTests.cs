@@ -150,53 +150,88 @@ public class SessionJobTests : JobTest
 		RunUntil(() => CoreBase.Game.IsStarted, "started again");
 	}
 
-	/// <summary>Taps each service of the open link or restore panel; each sign-in fails with its warning.</summary>
-	private static void EachSignInFails(DynamicPanel panel)
-	{
-		var services = panel.GetChilds<Social.SocialItem>(true);
-		Assert.Equal(2, services.Count);
-		foreach (var service in services)
-		{
-			service.Click();
-			var warning = Opened<AlertDialog>();
-			Assert.Equal((string)Language.GameAccountConnection_Dialog.AuthorizationFailed_WrongInfo, warning.Alert.Text);
-			Assert.NotNull(warning.Alert.Text);
-			Assert.False(Ngui.gui.Waiting.Visible);
-			warning.Alert.NoAction();
-			RunUntil(() => PanelManager.Instance.ActivePanel == panel, "back at " + panel);
-		}
-	}
-
-	[Fact]
-	public void LinkOrRestoreTheAccountRunsToTheFailedSignIn()
+	/// <summary>The social screen as the main menu's SOCIALS opens it, and the services of its link (0) or restore (1) panel.</summary>
+	private static System.Collections.Generic.List<Social.SocialItem> SocialServices(int choice)
 	{
 		MenuItem(17).ClickHandler();
-		var social = Opened<Social.SocialPanel>();
-		var choices = social.GetChilds<Social.ActionItem>(true);
-
-		choices[0].Click();
-		EachSignInFails(Opened<Social.LinkPanel>());
-		PanelManager.Back();
-		RunUntil(() => PanelManager.Instance.ActivePanel == social, "back at the account panel");
-		choices[1].Click();
-		EachSignInFails(Opened<Social.RestorePanel>());
-
-		Assert.DoesNotContain(Server.Requests, r => ((string)r["e"]).StartsWith("abc."));
+		Opened<Social.SocialPanel>().GetChilds<Social.ActionItem>(true)[choice].Click();
+		var panel = choice == 0 ? (DynamicPanel)Opened<Social.LinkPanel>() : Opened<Social.RestorePanel>();
+		var services = panel.GetChilds<Social.SocialItem>(true);
+		Assert.Equal(new[] { Braredex.Vikings.Server.API.BindingService.Facebook, Braredex.Vikings.Server.API.BindingService.PlayGames }, services.Select(i => i.Social.Service));
+		return services;
 	}
 
 	[Fact]
-	public void PlayGamesSignInFailsWithItsWarning()
+	public void LinkUnlinkAndRestoreTheAccountWithFacebookAndPlayGames()
 	{
+		var services = SocialServices(0);
+		// A second tap while the first link signs in starts nothing.
+		services[0].Click();
+		services[0].Click();
+		var link = RunUntilRequest("abc.bfb");
+		Assert.Equal(Facebook.Unity.AccessToken.CurrentAccessToken.UserId, (string)link["fid"]);
+		Assert.Equal(Facebook.Unity.AccessToken.CurrentAccessToken.TokenString, (string)link["fat"]);
+		var done = Opened<AlertDialog>();
+		Assert.Equal((string)Language.Common.Done, done.Alert.Caption);
+		Assert.True(services[0].Active && CoreBase.Game.SocialManager.IsFacebookLinked);
+		Assert.Equal((string)Language.GameAccountConnection_Dialog.UnlinkBtn, services[0].ButtonText);
+		Assert.False(Ngui.gui.Waiting.Visible);
+		done.Alert.NoAction();
+		Opened<Social.LinkPanel>();
+
+		// Unlinked after its dialog's yes.
+		services[0].Click();
+		Opened<AlertDialog>().Alert.YesAction();
+		Assert.Equal(0, (int)RunUntilRequest("abc.uba")["bs"]);
+		RunUntil(() => !services[0].Active && !CoreBase.Game.SocialManager.IsFacebookLinked, "unlinked");
+
+		services[1].Click();
+		var playGames = (string)RunUntilRequest("abc.bpgv4")["sac"];
+		Assert.Equal(GooglePlayGames.PlayGamesPlatform.Instance.GetServerAuthCode(), playGames);
+		Opened<AlertDialog>().Alert.NoAction();
+		Assert.True(services[1].Active && CoreBase.Game.SocialManager.IsPlayGamesLinked);
+		services[1].Click();
+		Opened<AlertDialog>().Alert.YesAction();
+		Assert.Equal(2, (int)RunUntilRequest("abc.uba", 2)["bs"]);
+		RunUntil(() => !services[1].Active, "unlinked");
+		Assert.Equal(1, Count("abc.bfb"));
+
+		// Restored with Facebook: the account it links to, after the warning that this one's progress
+		// is saved nowhere, starts with its login id.
+		PanelManager.CloseAll();
+		SocialServices(1)[0].Click();
+		var found = (string)RunUntilRequest("abc.rfb")["fid"];
+		Opened<Social.RestoreAccountDialog>().GetChilds<CommonButton>(true)[0].Click();
+		Opened<AlertDialog>().Alert.YesAction();
+		Assert.Equal(0, (int)RunUntilRequest("abc.cra")["bs"]);
+		Assert.Equal(found, (string)RunUntilRequest("scl.atn", 2)["lid"]);
+		RunUntil(() => CoreBase.Game.IsStarted, "started again");
+
+		// Restoring it again finds the account already played.
+		SocialServices(1)[0].Click();
+		RunUntilRequest("abc.rfb", 2);
+		Assert.Equal((string)Language.GameAccountConnection_Dialog.YouTryingRestoreTheSameAccount, Opened<AlertDialog>().Alert.Text);
+		PanelManager.Back();
+
+		// Play Games finds its account; cancelled, nothing is restored.
+		var services2 = SocialServices(1);
+		services2[1].Click();
+		Assert.Equal(playGames, (string)RunUntilRequest("abc.rpgv4")["sac"]);
+		Opened<Social.RestoreAccountDialog>().GetChilds<CommonButton>(true)[1].Click();
+		RunUntil(() => PanelManager.Instance.ActivePanel is Social.RestorePanel, "back at the restore panel");
+		Assert.Equal(1, Count("abc.cra"));
+	}
+
+	[Fact]
+	public void PlayGamesSignsInAtTheStart()
+	{
+		// The start signed in, and remembers it for the next.
+		Assert.True(GoogleAchievementManager.IsSignedIn);
+		Assert.Equal("ok", PlayerPrefs.GetString("GoogleSignIn"));
 		MenuItem(16).ClickHandler();
 		var content = Child<GoogleSignInContent>(Opened<GoogleSignInPanel>());
-
-		content.ConnectClick();
-
-		var warning = Opened<AlertDialog>();
-		Assert.NotNull(warning.Alert.Text);
-		Assert.Equal((string)Language.GooglePlay_Dialog.ErrorConnection_Text, warning.Alert.Text);
-		Assert.False(GoogleAchievementManager.IsSignedIn);
-		Assert.NotEqual("ok", PlayerPrefs.GetString("GoogleSignIn"));
+		Assert.Equal((string)Language.GooglePlay_Dialog.PlayerConnectToGP_Text, content.Status);
+		Assert.False(content.ConnectVisible);
 	}
 
 	/// <summary>The language list as the settings' change button opens it, and the tile of one language.</summary>
