@@ -38,7 +38,8 @@ public class GoogleAchievementManager : BaseManager
     }
 
     /// <summary>
-    /// Stores the steps the server counts for an achievement; progress only grows.
+    /// Stores the steps the server counts for an achievement; progress only grows. When signed in,
+    /// the steps kept are reported to Google Play Games.
     /// </summary>
     public static void SetAchivement(string achievementId, int steps)
     {
@@ -50,6 +51,11 @@ public class GoogleAchievementManager : BaseManager
         if (!_steps.TryGetValue(achievementId, out known) || steps > known)
         {
             _steps[achievementId] = steps;
+        }
+        if (IsSignedIn)
+        {
+            PlayGamesPlatform.Instance.SetStepsAtLeast(achievementId, _steps[achievementId],
+                success => CoreBase.Log("Achievement {0} reported: {1}", achievementId, success));
         }
     }
 

@@ -223,7 +223,7 @@ public class SessionJobTests : JobTest
 	}
 
 	[Fact]
-	public void PlayGamesSignsInAtTheStart()
+	public void PlayGamesSignsInAtTheStartAndTakesTheAchievementsProgress()
 	{
 		// The start signed in, and remembers it for the next.
 		Assert.True(GoogleAchievementManager.IsSignedIn);
@@ -232,6 +232,11 @@ public class SessionJobTests : JobTest
 		var content = Child<GoogleSignInContent>(Opened<GoogleSignInPanel>());
 		Assert.Equal((string)Language.GooglePlay_Dialog.PlayerConnectToGP_Text, content.Status);
 		Assert.False(content.ConnectVisible);
+
+		// Progress goes to Play Games.
+		var kept = GooglePlayGames.PlayGamesPlatform.Instance.AchievementSteps;
+		Server.Send(@"{ ""e"": ""ach.upd"", ""gid"": ""achievement_12"", ""ss"": 3, ""cs"": 5, ""v"": 30 }");
+		RunUntil(() => kept.ContainsKey("achievement_12") && kept["achievement_12"] == 3, "3 steps reported");
 	}
 
 	/// <summary>The language list as the settings' change button opens it, and the tile of one language.</summary>
