@@ -2,7 +2,8 @@ using SimpleJson;
 
 /// <summary>
 /// Progress of one achievement ("ach.upd"). Keys: "gid" the Google Play achievement id, "ss" the
-/// steps the server counts, "cs" the steps shown on the client, "v" the value reached.
+/// steps the server counts, "cs" the steps the achievement takes on the client (Play Games), "v"
+/// the value reached. It is unlocked once the server's steps reach the client's.
 /// </summary>
 public class AchievementData
 {
@@ -21,4 +22,9 @@ public class AchievementData
     public int ClientSteps { get; private set; }
 
     public int Value { get; private set; }
+
+    public bool IsUnlocked
+    {
+        get { return ServerSteps >= ClientSteps; }
+    }
 }

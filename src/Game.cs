@@ -218,6 +218,8 @@ public class Game : MonoBehaviour
     {
         CoreBase.Log("SAVE ACHIEVEMENT: " + data.GoogleAchievementID + "server steps: " + data.ServerSteps + "client steps:" + data.ClientSteps + " value:" + data.Value);
         GoogleAchievementManager.SetAchivement(data.GoogleAchievementID, data.ServerSteps);
+        if (data.IsUnlocked)
+            PanelManager.OpenAchievementUnlocked(data.GoogleAchievementID, data.ServerSteps);
     }
 
     /// <summary>

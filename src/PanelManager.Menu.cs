@@ -49,6 +49,14 @@ public partial class PanelManager
 		Open<GoogleSignInPanel>();
 	}
 
+	public static void OpenAchievementUnlocked(string achievement, int steps)
+	{
+		var data = new PanelData();
+		data.Set("achievement", achievement);
+		data.Set("steps", steps);
+		Open<AchievementUnlockedDialog>(data);
+	}
+
 	public static void OpenSocialPanel()
 	{
 		Open<Social.SocialPanel>();

@@ -223,7 +223,7 @@ public class SessionJobTests : JobTest
 	}
 
 	[Fact]
-	public void PlayGamesSignsInAtTheStartAndTakesTheAchievementsProgress()
+	public void PlayGamesSignsInAtTheStartAndTakesTheAchievementsProgressWithItsNotice()
 	{
 		// The start signed in, and remembers it for the next.
 		Assert.True(GoogleAchievementManager.IsSignedIn);
@@ -233,10 +233,15 @@ public class SessionJobTests : JobTest
 		Assert.Equal((string)Language.GooglePlay_Dialog.PlayerConnectToGP_Text, content.Status);
 		Assert.False(content.ConnectVisible);
 
-		// Progress goes to Play Games.
+		// Progress goes to Play Games; the steps that unlock it show the game's notice.
 		var kept = GooglePlayGames.PlayGamesPlatform.Instance.AchievementSteps;
 		Server.Send(@"{ ""e"": ""ach.upd"", ""gid"": ""achievement_12"", ""ss"": 3, ""cs"": 5, ""v"": 30 }");
 		RunUntil(() => kept.ContainsKey("achievement_12") && kept["achievement_12"] == 3, "3 steps reported");
+		Assert.IsAssignableFrom<GoogleSignInPanel>(PanelManager.Instance.ActivePanel);
+		Server.Send(@"{ ""e"": ""ach.upd"", ""gid"": ""achievement_12"", ""ss"": 5, ""cs"": 5, ""v"": 50 }");
+		var notice = Child<AchievementUnlockedContent>(Opened<AchievementUnlockedDialog>());
+		Assert.Equal(5, kept["achievement_12"]);
+		Assert.StartsWith("[838181]" + Language.GooglePlay_Dialog.PlayerGotAchievment, notice.Title);
 	}
 
 	/// <summary>The language list as the settings' change button opens it, and the tile of one language.</summary>
