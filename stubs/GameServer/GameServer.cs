@@ -4,7 +4,7 @@
 // balancer login with its own address, logs the game login in with the account in account.json,
 // and answers every other "act.*" request, and the billing statistics ("bit.*") the client waits
 // on, with an event of the same name carrying the request's own values, which is what the
-// client's waited requests need to go on.
+// client's waited requests need to go on (the alliance name and tag checks also say "free").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -143,6 +143,9 @@ namespace GameServerStandIn
             else if (name != null && (name.StartsWith("act.") || name.StartsWith("bit.")))
             {
                 answer.Add(Echo(request));
+                // It holds no alliances, so every alliance name and tag it is asked about is free.
+                if (name == "act.acn" || name == "act.act")
+                    answer[0]["c"] = true;
             }
             return answer;
         }

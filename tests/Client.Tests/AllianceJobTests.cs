@@ -102,15 +102,13 @@ public class AllianceJobTests : JobTest
 		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).NoClick();
 		Assert.Equal(0, Count("act.acn"));
 
-		// The founding: the name's check, the tag's, then the alliance with the form's values.
+		// The founding: the name's check, the tag's (the server holds no alliances: both free), then the alliance with the form's values.
 		menu.AllyName = "  Iron   Ravens ";
 		menu.AllyTag = "RVN";
 		menu.AllyDesc = "North";
 		confirm.CreateButtonClick();
 		Assert.Equal("Iron Ravens", (string)RunUntilRequest("act.acn")["n"]);
-		Server.Send(@"{""e"":""act.acn"",""c"":true}");
 		Assert.Equal("RVN", (string)RunUntilRequest("act.act")["t"]);
-		Server.Send(@"{""e"":""act.act"",""c"":true}");
 		var create = RunUntilRequest("act.acr");
 		Assert.Equal("Iron Ravens", (string)create["n"]);
 		Assert.Equal("RVN", (string)create["t"]);
