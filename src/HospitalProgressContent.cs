@@ -6,6 +6,8 @@ public class HospitalProgressContent : DynamicControl
     
     protected HospitalUnderProgressBlock _hospitalUnderProgressBlock;
 
+    private HospitalOverProgressBlock _hospitalOverProgressBlock;
+
     public HospitalProgressContent() : base("EmptyControl")
     {
         
@@ -17,6 +19,10 @@ public class HospitalProgressContent : DynamicControl
 
         _hospitalUnderProgressBlock = IoCSetup.Resolve<HospitalUnderProgressBlock>();
         AddChild(_hospitalUnderProgressBlock);
+
+        _hospitalOverProgressBlock = new HospitalOverProgressBlock();
+        _hospitalOverProgressBlock.VisibilityHandler += UpdateVisibility;
+        AddChild(_hospitalOverProgressBlock);
     }
 
     public void UpdateVisibility()
@@ -28,10 +34,11 @@ public class HospitalProgressContent : DynamicControl
     }
     
     /// <summary>
-    /// Inverted: true hides the under-progress block.
+    /// True shows the over-progress block, with its speed-up and cancel, in place of the under-progress block.
     /// </summary>
     public virtual void SetVisibility(bool value)
     {
         _hospitalUnderProgressBlock.Visible = !value;
+        _hospitalOverProgressBlock.Visible = value;
     }
 }

@@ -386,6 +386,37 @@ public class CityJobTests : JobTest
 			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 4 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 3 }) }) });
 		Assert.NotNull(DataHelper.GetRecoveryQueueData(1));
 
+		// The recovery tab shows the healing's progress, with its speed-up and cancel.
+		var progress = hospital.GetChilds<ProgressBlock>(true).Single(b => b.GetType().Name == "HospitalOverProgressBlock");
+		EngineHost.RunFrame();
+		Assert.True(progress.Visible);
+		Assert.False(hospital.GetChilds<HospitalUnderProgressBlock>(true).Single().Visible);
+
+		// Its speed-up with a held item (act.lzs); the time the server then sends shows once the panel closes.
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 1 }) });
+		Tap(progress, "BoostClick");
+		OpenedPanel<HospitalSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 110).Use();
+		Assert.False(progress.Visible);
+		request = RunUntilRequest("act.lzs");
+		Assert.Equal("h1", (string)request["lkk"]);
+		Assert.Equal(110, (int)request["iid"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "lrr.upd", ["cid"] = 1, ["lrr"] = new JsonArray(new JsonObject { ["lkk"] = "h1", ["t"] = 30, ["s"] = 60 }) });
+		PanelManager.Back();
+		EngineHost.RunFrame();
+		Assert.True(progress.Visible);
+		Assert.InRange(progress.ScrollValue, 0.4f, 0.6f);
+
+		// Its cancel, confirmed (act.lzn); the queue the server removes gives the heal block back.
+		Tap(progress, "CancelClick");
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		Assert.Equal("h1", (string)RunUntilRequest("act.lzn")["lkk"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "lrr.del", ["cid"] = 1, ["lrr"] = new JsonArray(new JsonObject { ["lkk"] = "h1" }) });
+		EngineHost.RunFrame();
+		Assert.Null(DataHelper.GetRecoveryQueueData(1));
+		Assert.True(heal.Visible);
+
 		// The fallen: five spearmen on the resurrection tab's slider, raised for gold (act.rcv).
 		Send(new JsonObject { ["e"] = "rcv.add", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 8 }) });
 		hospital.SetTab(2);
