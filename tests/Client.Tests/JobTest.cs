@@ -26,12 +26,23 @@ public abstract class JobTest : IDisposable
 	{
 	}
 
-	protected JobTest(string account)
+	protected JobTest(string account) : this(account, null)
+	{
+	}
+
+	/// <param name="earlierStart">Sets what an earlier start of the program left in PlayerPrefs.</param>
+	protected JobTest(string account, Action earlierStart)
 	{
 		// A test that failed in its start got no Dispose: this start begins as a first one all the same.
 		FirstStart();
 		_folder = Path.Combine(Path.GetTempPath(), "client-job-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(_folder);
+		if (earlierStart != null)
+		{
+			EngineHost.PersistentDataPath = Path.Combine(_folder, "persistent");
+			earlierStart();
+			PlayerPrefs.Save();
+		}
 		var accountFile = Path.Combine(_folder, "account.json");
 		File.WriteAllText(accountFile, account);
 		Server = new GameServer(0, accountFile);

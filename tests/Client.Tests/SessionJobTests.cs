@@ -164,6 +164,9 @@ public class SessionJobTests : JobTest
 	[Fact]
 	public void LinkUnlinkAndRestoreTheAccountWithFacebookAndPlayGames()
 	{
+		// The start signed in to Play Games, not to Facebook.
+		Assert.True(GoogleAchievementManager.IsSignedIn);
+		Assert.False(Facebook.Unity.FB.IsLoggedIn);
 		var services = SocialServices(0);
 		// A second tap while the first link signs in starts nothing.
 		services[0].Click();
@@ -222,26 +225,38 @@ public class SessionJobTests : JobTest
 		Assert.Equal(1, Count("abc.cra"));
 	}
 
-	[Fact]
-	public void PlayGamesSignsInAtTheStartAndTakesTheAchievementsProgressWithItsNotice()
+	/// <summary>A player whose earlier start failed to sign in to Play Games: this start skips it.</summary>
+	public class PlayGamesJobTests : JobTest
 	{
-		// The start signed in, and remembers it for the next.
-		Assert.True(GoogleAchievementManager.IsSignedIn);
-		Assert.Equal("ok", PlayerPrefs.GetString("GoogleSignIn"));
-		MenuItem(16).ClickHandler();
-		var content = Child<GoogleSignInContent>(Opened<GoogleSignInPanel>());
-		Assert.Equal((string)Language.GooglePlay_Dialog.PlayerConnectToGP_Text, content.Status);
-		Assert.False(content.ConnectVisible);
+		public PlayGamesJobTests() : base(Account, () => PlayerPrefs.SetInt("skipGoogleSignIn", 1))
+		{
+		}
 
-		// Progress goes to Play Games; the steps that unlock it show the game's notice.
-		var kept = GooglePlayGames.PlayGamesPlatform.Instance.AchievementSteps;
-		Server.Send(@"{ ""e"": ""ach.upd"", ""gid"": ""achievement_12"", ""ss"": 3, ""cs"": 5, ""v"": 30 }");
-		RunUntil(() => kept.ContainsKey("achievement_12") && kept["achievement_12"] == 3, "3 steps reported");
-		Assert.IsAssignableFrom<GoogleSignInPanel>(PanelManager.Instance.ActivePanel);
-		Server.Send(@"{ ""e"": ""ach.upd"", ""gid"": ""achievement_12"", ""ss"": 5, ""cs"": 5, ""v"": 50 }");
-		var notice = Child<AchievementUnlockedContent>(Opened<AchievementUnlockedDialog>());
-		Assert.Equal(5, kept["achievement_12"]);
-		Assert.StartsWith("[838181]" + Language.GooglePlay_Dialog.PlayerGotAchievment, notice.Title);
+		[Fact]
+		public void ConnectPlayGamesAndItTakesTheAchievementsProgressWithItsNotice()
+		{
+			Assert.False(GoogleAchievementManager.IsSignedIn);
+			MenuItem(16).ClickHandler();
+			var content = Child<GoogleSignInContent>(Opened<GoogleSignInPanel>());
+			Assert.Equal((string)Language.GooglePlay_Dialog.PlayerNoConnectedToGP_Text, content.Status);
+			Assert.True(content.ConnectVisible);
+
+			// Connected, and remembered for the next start.
+			content.ConnectClick();
+			Assert.Equal((string)Language.GooglePlay_Dialog.PlayerConnectToGP_Text, content.Status);
+			Assert.False(content.ConnectVisible);
+			Assert.Equal("ok", PlayerPrefs.GetString("GoogleSignIn"));
+
+			// Progress goes to Play Games; the steps that unlock it show the game's notice.
+			var kept = GooglePlayGames.PlayGamesPlatform.Instance.AchievementSteps;
+			Server.Send(@"{ ""e"": ""ach.upd"", ""gid"": ""achievement_12"", ""ss"": 3, ""cs"": 5, ""v"": 30 }");
+			RunUntil(() => kept.ContainsKey("achievement_12") && kept["achievement_12"] == 3, "3 steps reported");
+			Assert.IsAssignableFrom<GoogleSignInPanel>(PanelManager.Instance.ActivePanel);
+			Server.Send(@"{ ""e"": ""ach.upd"", ""gid"": ""achievement_12"", ""ss"": 5, ""cs"": 5, ""v"": 50 }");
+			var notice = Child<AchievementUnlockedContent>(Opened<AchievementUnlockedDialog>());
+			Assert.Equal(5, kept["achievement_12"]);
+			Assert.StartsWith("[838181]" + Language.GooglePlay_Dialog.PlayerGotAchievment, notice.Title);
+		}
 	}
 
 	/// <summary>The language list as the settings' change button opens it, and the tile of one language.</summary>
