@@ -240,6 +240,13 @@ public partial class PanelManager : MonoBehaviour
 		panel.OrderIndex = _panels.Count - 1;
 
 		panel.Create(data);
+		// A panel that closed itself while it was being created (RemovePanel found it not yet
+		// created) is cleaned now, and covers nothing.
+		if (!_panels.Contains(panel))
+		{
+			panel.Clean();
+			return;
+		}
 		panel.Visible = true;
 		panel.Update();
 

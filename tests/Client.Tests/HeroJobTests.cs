@@ -560,15 +560,22 @@ public class HeroJobTests : JobTest
 	public void CombineJewelsCancelAndFinishTheQueue()
 	{
 		Push(@"{""e"":""jwr.add"",""jwr"":[{""jid"":1,""cls"":[{""cid"":1,""c"":8}]}]}", () => CoreBase.Game.User.Jewels.Count == 1);
-		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":7,""v"":5000}]}", () => DataHelper.GetResourceCount(ResourceType.Jewel) == 5000);
 		// The main menu's workshop.
 		Ngui.gui.BottomPanel.MoreBtnClicked();
 		Rows<MainMenuBlockItem>()[(int)MainMenuElements.WORKSHOP].ClickHandler();
-		Assert.Equal(DictionaryInfo.BuildingType.Jewelry, Control<BuildingPanel>().GetBuildingType());
+		var jewelry = Control<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Jewelry, jewelry.GetBuildingType());
 
-		// Eight simple stones of the first kind make one usual.
+		// Eight simple stones of the first kind make one usual. Refused without the jewel resource:
+		// the resource shop it opens finds the price paid and closes as it is created, and the next
+		// resource update leaves the jewelry on screen.
 		Rows<JewelryElement>().First().MaterialClick();
 		var block = Control<JewelryCombinationBlock>();
+		block.CombineClick();
+		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
+		Assert.Same(jewelry, PanelManager.Instance.ActivePanel);
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":7,""v"":5000}]}", () => DataHelper.GetResourceCount(ResourceType.Jewel) == 5000);
+		Assert.Same(jewelry, PanelManager.Instance.ActivePanel);
 		block.CombineClick();
 		var combine = RunUntilRequest("act.scj");
 		Assert.Equal(1, (int)combine["jid"]);
