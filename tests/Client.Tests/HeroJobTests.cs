@@ -566,15 +566,16 @@ public class HeroJobTests : JobTest
 		var jewelry = Control<BuildingPanel>();
 		Assert.Equal(DictionaryInfo.BuildingType.Jewelry, jewelry.GetBuildingType());
 
-		// Eight simple stones of the first kind make one usual. Refused without the jewel resource:
-		// the resource shop it opens finds the price paid and closes as it is created, and the next
-		// resource update leaves the jewelry on screen.
+		// Eight simple stones of the first kind make one usual, for 200 silver. Refused with 100: the
+		// resource shop opens and closes itself once the silver comes, and the next resource update
+		// leaves the jewelry on screen.
 		Rows<JewelryElement>().First().MaterialClick();
 		var block = Control<JewelryCombinationBlock>();
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":5,""v"":100}]}", () => DataHelper.GetResourceCount(ResourceType.Silver) == 100);
 		block.CombineClick();
-		RunUntil(() => !PanelManager.Instance.IsPanelOpening);
-		Assert.Same(jewelry, PanelManager.Instance.ActivePanel);
-		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":7,""v"":5000}]}", () => DataHelper.GetResourceCount(ResourceType.Jewel) == 5000);
+		Assert.IsAssignableFrom<ResourcesShopPanel>(PanelManager.Instance.ActivePanel);
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":5,""v"":1000}]}", () => PanelManager.Instance.ActivePanel == jewelry);
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":5,""v"":900}]}", () => DataHelper.GetResourceCount(ResourceType.Silver) == 900);
 		Assert.Same(jewelry, PanelManager.Instance.ActivePanel);
 		block.CombineClick();
 		var combine = RunUntilRequest("act.scj");

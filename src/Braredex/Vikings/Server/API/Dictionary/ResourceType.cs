@@ -3,7 +3,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
     /// <summary>
     /// A resource or currency as the server numbers it. Wood 1, Metal 2, Stone 3, Food 4 and Silver 5 follow
     /// the price order of the barracks and the hospital; the other names are other screens' spellings of
-    /// the same resource (the forge shows an armour's price in Silver and checks it as Money).
+    /// the same resource (the forge shows an armour's price in Silver and checks it as Money; the jewelry's
+    /// combine, paid in silver, checks it as Jewel).
     /// </summary>
     public enum ResourceType
     {
@@ -30,6 +31,6 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Mithril = Silver,
         Money = Silver,
         Coins = Money,
-        Jewel = 7
+        Jewel = Silver
     }
 }
