@@ -138,12 +138,16 @@ public class EnemyArmorJewelTile : DynamicControl
     }
 
     /// <summary>
-    /// Empty slots open nothing; otherwise the dialog gets the slot's armor, stone, id and class in
-    /// information mode.
+    /// A slot of the player's own armour (ArmorJewelBlock) goes to its block to set or take out a
+    /// jewel. Otherwise empty slots open nothing, and a filled one gives the dialog the slot's
+    /// armor, stone, id and class in information mode.
     /// </summary>
     public void InfoClick()
     {
-		if (IsEmpty)
+		var own = Parent as ArmorJewelBlock;
+		if (own != null && IsEnabled)
+			own.SlotClick(_id, IsEmpty ? null : _currentJewel, _currentType);
+		if (own != null || IsEmpty)
 			return;
         var data = new PanelData();
         data.Set("state", JewelryInformationDialog.JewelryInformationState.Information);

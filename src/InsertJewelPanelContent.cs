@@ -1,31 +1,29 @@
+using Braredex.Vikings.Server.API.Dictionary;
+
 /// <summary>
-/// The content of InsertJewelPanel: the armour piece (PanelData.ArmorData), its jewel slots and
-/// its bonuses; choosing a jewel for a slot goes on from the slots.
+/// The content of InsertJewelPanel: the jewels the player holds, for the armour and jewel slot of
+/// the panel's data ("armorData", "heroArmor", "jewelSlot"); a tap on one shows it in
+/// JewelryInformationDialog's Insert state, whose button sets it there.
 /// </summary>
-public class InsertJewelPanelContent : DynamicControl
+public class InsertJewelPanelContent : JewelryElementsBlock
 {
-	private Scroll _scroll;
-
-	public InsertJewelPanelContent()
-		: base("EmptyControlWithBackground")
-	{
-	}
-
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		IsFlexibleHeight = IsFlexibleWidth = true;
-		_scroll = AddChild(new Scroll());
-		_scroll.AddChild(IoCSetup.Resolve<EnemyArmorDescriptionBlock>());
-		_scroll.AddChild(new VBorderSpacingControl(5));
-		_scroll.AddChild(new ArmorJewelBlock());
-		_scroll.AddChild(new VBorderSpacingControl(5));
-		_scroll.AddChild(IoCSetup.Resolve<ArmorBonusBlock>());
+		OnJewelClickEvent += JewelClickHandler;
 	}
 
-	public override void Clean()
+	private void JewelClickHandler(int type, MaterialClassType classType, int count)
 	{
-		_scroll = null;
-		base.Clean();
+		var data = new PanelData();
+		data.Set("state", JewelryInformationDialog.JewelryInformationState.Insert);
+		data.Set("armorData", GetData<Data.ArmorData>("armorData"));
+		data.Set("heroArmor", GetData<bool>("heroArmor"));
+		data.Set("jewelSlot", GetData<int>("jewelSlot"));
+		data.Set("jewel", CoreBase.Game.Dictionary.Jewels[type]);
+		data.Set("jewelType", type);
+		data.Set("class", classType);
+		data.Set("classType", classType);
+		PanelManager.Instance.OpenPanel(typeof(JewelryInformationDialog), data);
 	}
 }

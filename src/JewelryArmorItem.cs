@@ -2,8 +2,8 @@ using EZData;
 
 /// <summary>
 /// One armour piece in a list of the player's armour: its name, level and a ribbon in the colour
-/// of its class (the subclass picks it). A tap opens it: in the jewellery to set jewels into it,
-/// elsewhere its details.
+/// of its class (the subclass picks it). A tap opens its details, whose jewel slots set and take
+/// out jewels.
 /// </summary>
 public class JewelryArmorItem : DynamicControl
 {
@@ -49,16 +49,6 @@ public class JewelryArmorItem : DynamicControl
 			return;
 		}
 		SoundManager.Instance.PlaySoundByName("click_base");
-		if (!(ParentPanel is JewelryItemsPanel))
-		{
-			PanelManager.OpenStorehouseArmorPanel(_data, _armor);
-			return;
-		}
-		var data = new PanelData();
-		data.CityId = CoreBase.Game.User.CurrentCityId;
-		data.ArmorData = _data;
-		data.Set("armorData", _data);
-		data.Set("armor", _armor);
-		PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<InsertJewelPanel>(), data);
+		PanelManager.OpenStorehouseArmorPanel(_data, _armor);
 	}
 }

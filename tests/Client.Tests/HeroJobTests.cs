@@ -601,12 +601,35 @@ public class HeroJobTests : JobTest
 		Assert.Equal("j2", (string)RunUntilRequest("act.cjc")["jkk"]);
 		RunUntilAnswered();
 
-		// The inlay tab: the helmets' kind lists the player's own helmet, whose jewel slots open.
-		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":1,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
+		Push(@"{""e"":""jwr.upd"",""jwr"":[{""jid"":1,""cls"":[{""cid"":1,""c"":4},{""cid"":2,""c"":1}]}]}", () => CoreBase.Game.User.Jewels[1].Classes.Count == 2);
+
+		// The inlay tab: the helmets' kind lists the player's own usual helmet, whose details show its
+		// jewel slots. The empty first slot: the jewels the player holds, the usual one set there.
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":2,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
 		Control<BuildingPanel>().SetTab(2);
 		Rows<JewelryInlayCategory>().First(c => c.CategoryType == ProtectionType.Helmet).Click();
 		Control<JewelryInlaySubCategory>().OpenStandartItems();
 		Rows<JewelryArmorItem>().Single().Click();
+		var details = Control<ArmorDetailsPanel>();
+		Rows<EnemyArmorJewelTile>()[0].InfoClick();
 		Assert.IsType<InsertJewelPanel>(PanelManager.Instance.ActivePanel);
+		Rows<JewelryElementContent>().Single(e => e.ClassType == MaterialClassType.Usual).GetChilds<JewelryElement>().Single().MaterialClick();
+		Control<JewleryInsertButtons>().RedBtnClick();
+		var insert = RunUntilRequest("act.inj");
+		Assert.Equal(new[] { "false", "301", "1", "2", "1" }, new[] { "h", "akk", "jsid", "clid", "jid" }.Select(k => insert[k].ToString()));
+		RunUntilAnswered();
+		Assert.Same(details, PanelManager.Instance.ActivePanel);
+		Push(@"{""e"":""arm.upd"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":2,""jwr"":[{""jid"":1,""qid"":2,""sid"":1}]}]}", () => !Rows<EnemyArmorJewelTile>()[0].IsEmpty);
+
+		// The filled slot: the jewel's information to take it out, with an extraction item the player holds.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":13,""c"":1}]}", () => DataHelper.GetUserItem(13) != null);
+		Rows<EnemyArmorJewelTile>()[0].InfoClick();
+		Control<JewleryExtractButtons>().RedBtnClick();
+		Control<JewerlyExtractionShopItem>().Use();
+		var remove = RunUntilRequest("act.rmj");
+		Assert.Equal(new[] { "301", "1", "13" }, new[] { "akk", "jsid", "iid" }.Select(k => remove[k].ToString()));
+		RunUntilAnswered();
+		Push(@"{""e"":""arm.upd"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":2,""jwr"":[]}]}", () => Rows<EnemyArmorJewelTile>()[0].IsEmpty);
+		Assert.Same(details, PanelManager.Instance.ActivePanel);
 	}
 }
