@@ -601,7 +601,9 @@ public class HeroJobTests : JobTest
 		Assert.Equal("j2", (string)RunUntilRequest("act.cjc")["jkk"]);
 		RunUntilAnswered();
 
+		// The usual stone it made is chosen as the next combine's, into an unusual.
 		Push(@"{""e"":""jwr.upd"",""jwr"":[{""jid"":1,""cls"":[{""cid"":1,""c"":4},{""cid"":2,""c"":1}]}]}", () => CoreBase.Game.User.Jewels[1].Classes.Count == 2);
+		Rows<JewelryElementContent>().Single(e => e.ClassType == MaterialClassType.Usual).GetChilds<JewelryElement>().Single().MaterialClick();
 
 		// The inlay tab: the helmets' kind lists the player's own usual helmet, whose details show its
 		// jewel slots. The empty first slot: the jewels the player holds, the usual one set there.
