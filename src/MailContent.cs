@@ -56,7 +56,8 @@ public abstract class MailContent : DynamicControl
     protected abstract void CreateList();
 
     /// <summary>
-    /// Shows the current mail in the dialog, which subclasses create first, and hides the list.
+    /// Shows the current mail in the dialog, which subclasses create first, and hides the list. A
+    /// report's dialog draws it once it is full; until then it waits for the server's mal.opn.
     /// </summary>
     protected virtual void CreateDialog()
     {
@@ -69,7 +70,10 @@ public abstract class MailContent : DynamicControl
         {
             _list.Visible = false;
         }
-        _dialog.UpdateMail();
+        if (!(_dialog is ReportMailDialog) || ((Data.ReportMailData)_current).IsFull)
+        {
+            _dialog.UpdateMail();
+        }
         Update();
     }
 
