@@ -4,7 +4,7 @@
 // balancer login with its own address, logs the game login in with the account in account.json,
 // and answers every other "act.*" request, and the billing statistics ("bit.*") the client waits
 // on, with an event of the same name carrying the request's own values, which is what the
-// client's waited requests need to go on.
+// client's waited requests need to go on (the alliance name and tag checks also say "free").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -143,8 +143,37 @@ namespace GameServerStandIn
             else if (name != null && (name.StartsWith("act.") || name.StartsWith("bit.")))
             {
                 answer.Add(Echo(request));
+                // It holds no alliances, so every alliance name and tag it is asked about is free.
+                if (name == "act.acn" || name == "act.act")
+                    answer[0]["c"] = true;
+            }
+            else if (name != null && name.StartsWith("abc."))
+            {
+                answer.Add(Echo(request));
+                var social = Social(request);
+                if (social != null)
+                    answer.Add(social);
             }
             return answer;
+        }
+
+        /// <summary>
+        /// The account binding's answer: a link (abc.bfb, abc.bpgv4) shows the account linked to the
+        /// service, an unlink (abc.uba) unlinked from the one its "bs" names; a restore (abc.rfb,
+        /// abc.rpgv4) finds the account whose login id is the service's id of the request.
+        /// </summary>
+        private static JsonObject Social(JsonObject request)
+        {
+            string[] flags = { "fb", "gc", "gp" };
+            switch ((string)request["e"])
+            {
+                case "abc.bfb": return new JsonObject { ["e"] = "usr.bgu", ["fb"] = true };
+                case "abc.bpgv4": return new JsonObject { ["e"] = "usr.bgu", ["gp"] = true };
+                case "abc.uba": return new JsonObject { ["e"] = "usr.bgu", [flags[Number(request["bs"])]] = false };
+                case "abc.rfb": return new JsonObject { ["e"] = "usr.bui", ["lid"] = request["fid"].DeepClone() };
+                case "abc.rpgv4": return new JsonObject { ["e"] = "usr.bui", ["lid"] = request["sac"].DeepClone() };
+            }
+            return null;
         }
 
         /// <summary>Writes an event (a JSON object, or an array of them) to the logged-in client as a frame.</summary>

@@ -98,10 +98,14 @@ public class HeroJobTests : JobTest
 		RunUntilAnswered();
 		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""nm"":""Ragnar""}}", () => Control<HeroEquipmentBlock>().Name == "Ragnar");
 
-		// The look: the next skin, paid with the look-changing item the player holds.
+		// The look: the hero's own still chosen, apply uses nothing; the next of the people's looks,
+		// paid with the look-changing item the player holds.
 		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":82,""c"":1}]}", () => DataHelper.GetUserItem(82) != null);
 		Control<HeroEquipmentBlock>().ChangeViewClick();
 		var look = Control<ChangeSkinContent>();
+		look.ApplyClick();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.itu");
 		look.NextClick();
 		look.ApplyClick();
 		Assert.Equal(82, (int)RunUntilRequest("act.itu")["iid"]);
@@ -123,6 +127,8 @@ public class HeroJobTests : JobTest
 		{
 			Control<SkillTreeItem>().Click(skill);
 			var improve = Control<HeroSkillImproveBlock>();
+			// A common skill spends the hero's free points (3): the improve block shows, not "no points".
+			Assert.Equal(new object[] { true, true, "3", false }, new object[] { improve.Visible, improve.CanLearn, improve.PointsPriceText, Control<HeroSkillNoPointsBlock>().Visible });
 			improve.ImproveClick();
 			Assert.Equal(skill, (int)RunUntilRequest("act.hsu")["skl"]);
 			RunUntilAnswered();
@@ -178,11 +184,15 @@ public class HeroJobTests : JobTest
 	[Fact]
 	public void CreateRenameResaveActivateAndDeleteAHeroSet()
 	{
-		Push(Hero, () => CoreBase.Game.User.GetCity(1).Hero.Name == "Astrid");
+		// The login's hero holds slot 1 unsaved: it offers create; slot 2, not held, stays locked.
 		PanelManager.OpenHeroPanel(HeroSectionType.PalaceWarriorPlan);
+		var slots = Rows<HeroCreateUnblockSetBlock>();
+		Assert.True(slots[0].CanCreateSave);
+		Assert.False(slots[1].CanCreateSave);
+		Assert.Empty(Rows<HeroSetListItem>());
 
 		// A blank name is refused; "Defence" is created in the first slot.
-		Control<HeroCreateUnblockSetBlock>().CreateSetBtnClick();
+		slots[0].CreateSetBtnClick();
 		var form = Control<CreateChangeHeroSetDialogContent>();
 		form.SetNameInput = "   ";
 		form.CreateBtnClick();
@@ -227,7 +237,8 @@ public class HeroJobTests : JobTest
 		Yes();
 		Assert.Equal(1, (int)RunUntilRequest("act.hsd")["sid"]);
 		RunUntilAnswered();
-		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[]}}", () => Rows<HeroSetListItem>().Count == 0);
+		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""set"":[{""sid"":1}]}}", () => Rows<HeroSetListItem>().Count == 0);
+		Assert.True(Rows<HeroCreateUnblockSetBlock>()[0].CanCreateSave);
 	}
 
 	[Fact]
@@ -388,14 +399,20 @@ public class HeroJobTests : JobTest
 			Server.Requests.Clear();
 		}
 
-		// The food the player now holds is used from the shop.
-		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":58,""c"":1}]}", () => Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).UseButtonVisible);
-		Rows<ShopItem>().First(i => i.Visible && i.Item.Id == 58).Use();
+		// The food the player now holds is listed alone among the player's own resources and used from there.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":58,""c"":1}]}", () => DataHelper.GetUserItem(58) != null);
+		var modes = Control<ItemShopPanel>().GetChilds<TabsContainer>(true).Single(t => !(t is Scripts.ItemTabsContainer)).GroupTabs.GetChilds<TabButton>();
+		modes[1].Click();
+		var held = Rows<InventoryItem>().Where(i => i.Visible).ToList();
+		Assert.Equal(new[] { 58 }, held.Select(i => i.Item.Id));
+		Assert.True(held[0].UseButtonVisible);
+		held[0].Use();
 		var used = RunUntilRequest("act.itu");
 		Assert.Equal(58, (int)used["iid"]);
 		Assert.Equal(1, (int)used["cid"]);
 		RunUntilAnswered();
 		Server.Requests.Clear();
+		modes[0].Click();
 
 		// Too little gold: the shortfall's bank button opens the bank (the login's offer) and nothing is bought.
 		Push(@"{""e"":""usr.mny"",""mny"":5}", () => CoreBase.Game.User.Money == 5);
@@ -558,15 +575,23 @@ public class HeroJobTests : JobTest
 	public void CombineJewelsCancelAndFinishTheQueue()
 	{
 		Push(@"{""e"":""jwr.add"",""jwr"":[{""jid"":1,""cls"":[{""cid"":1,""c"":8}]}]}", () => CoreBase.Game.User.Jewels.Count == 1);
-		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":7,""v"":5000}]}", () => DataHelper.GetResourceCount(ResourceType.Jewel) == 5000);
 		// The main menu's workshop.
 		Ngui.gui.BottomPanel.MoreBtnClicked();
 		Rows<MainMenuBlockItem>()[(int)MainMenuElements.WORKSHOP].ClickHandler();
-		Assert.Equal(DictionaryInfo.BuildingType.Jewelry, Control<BuildingPanel>().GetBuildingType());
+		var jewelry = Control<BuildingPanel>();
+		Assert.Equal(DictionaryInfo.BuildingType.Jewelry, jewelry.GetBuildingType());
 
-		// Eight simple stones of the first kind make one usual.
+		// Eight simple stones of the first kind make one usual, for 200 silver. Refused with 100: the
+		// resource shop opens and closes itself once the silver comes, and the next resource update
+		// leaves the jewelry on screen.
 		Rows<JewelryElement>().First().MaterialClick();
 		var block = Control<JewelryCombinationBlock>();
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":5,""v"":100}]}", () => DataHelper.GetResourceCount(ResourceType.Silver) == 100);
+		block.CombineClick();
+		Assert.IsAssignableFrom<ResourcesShopPanel>(PanelManager.Instance.ActivePanel);
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":5,""v"":1000}]}", () => PanelManager.Instance.ActivePanel == jewelry);
+		Push(@"{""e"":""rss.upd"",""cid"":1,""rss"":[{""rid"":5,""v"":900}]}", () => DataHelper.GetResourceCount(ResourceType.Silver) == 900);
+		Assert.Same(jewelry, PanelManager.Instance.ActivePanel);
 		block.CombineClick();
 		var combine = RunUntilRequest("act.scj");
 		Assert.Equal(1, (int)combine["jid"]);
@@ -591,12 +616,37 @@ public class HeroJobTests : JobTest
 		Assert.Equal("j2", (string)RunUntilRequest("act.cjc")["jkk"]);
 		RunUntilAnswered();
 
-		// The inlay tab: the helmets' kind lists the player's own helmet, whose jewel slots open.
-		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":1,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
+		// The usual stone it made is chosen as the next combine's, into an unusual.
+		Push(@"{""e"":""jwr.upd"",""jwr"":[{""jid"":1,""cls"":[{""cid"":1,""c"":4},{""cid"":2,""c"":1}]}]}", () => CoreBase.Game.User.Jewels[1].Classes.Count == 2);
+		Rows<JewelryElementContent>().Single(e => e.ClassType == MaterialClassType.Usual).GetChilds<JewelryElement>().Single().MaterialClick();
+
+		// The inlay tab: the helmets' kind lists the player's own usual helmet, whose details show its
+		// jewel slots. The empty first slot: the jewels the player holds, the usual one set there.
+		Push(@"{""e"":""arm.add"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":2,""jwr"":[]}]}", () => CoreBase.Game.User.Armor.Count == 1);
 		Control<BuildingPanel>().SetTab(2);
 		Rows<JewelryInlayCategory>().First(c => c.CategoryType == ProtectionType.Helmet).Click();
 		Control<JewelryInlaySubCategory>().OpenStandartItems();
 		Rows<JewelryArmorItem>().Single().Click();
+		var details = Control<ArmorDetailsPanel>();
+		Rows<EnemyArmorJewelTile>()[0].InfoClick();
 		Assert.IsType<InsertJewelPanel>(PanelManager.Instance.ActivePanel);
+		Rows<JewelryElementContent>().Single(e => e.ClassType == MaterialClassType.Usual).GetChilds<JewelryElement>().Single().MaterialClick();
+		Control<JewleryInsertButtons>().RedBtnClick();
+		var insert = RunUntilRequest("act.inj");
+		Assert.Equal(new[] { "false", "301", "1", "2", "1" }, new[] { "h", "akk", "jsid", "clid", "jid" }.Select(k => insert[k].ToString()));
+		RunUntilAnswered();
+		Assert.Same(details, PanelManager.Instance.ActivePanel);
+		Push(@"{""e"":""arm.upd"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":2,""jwr"":[{""jid"":1,""qid"":2,""sid"":1}]}]}", () => !Rows<EnemyArmorJewelTile>()[0].IsEmpty);
+
+		// The filled slot: the jewel's information to take it out, with an extraction item the player holds.
+		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":13,""c"":1}]}", () => DataHelper.GetUserItem(13) != null);
+		Rows<EnemyArmorJewelTile>()[0].InfoClick();
+		Control<JewleryExtractButtons>().RedBtnClick();
+		Control<JewerlyExtractionShopItem>().Use();
+		var remove = RunUntilRequest("act.rmj");
+		Assert.Equal(new[] { "301", "1", "13" }, new[] { "akk", "jsid", "iid" }.Select(k => remove[k].ToString()));
+		RunUntilAnswered();
+		Push(@"{""e"":""arm.upd"",""arm"":[{""akk"":301,""aid"":1,""uid"":""a301"",""qid"":2,""jwr"":[]}]}", () => Rows<EnemyArmorJewelTile>()[0].IsEmpty);
+		Assert.Same(details, PanelManager.Instance.ActivePanel);
 	}
 }

@@ -137,21 +137,45 @@ public class SocialJobTests : JobTest
 		Server.Send(@"{""e"":""mal.add"",""mls"":[" + BattleReport("b1", 1700000000, BattleMailType.Attacker) + "," + BattleReport("b2", 1700000100, BattleMailType.Spy) + "," + MonsterReport("m1", 1700000200) + "]}");
 		var items = RunUntil(() => list.GetChilds<ReportMailListItem>(true), l => l.Count == 3);
 
-		// A report's row opens it; the server sends it in full and its blocks show.
-		foreach (var key in new[] { "b1", "b2", "m1" })
+		// A report's row opens it and waits; the server sends it in full and its blocks show, with no error logged.
+		var errors = new List<string>();
+		Action<UnityEngine.LogType, string> logged = (type, text) => { if (type != UnityEngine.LogType.Log && type != UnityEngine.LogType.Warning) errors.Add(text); };
+		UnityEngine.Debug.MessageLogged += logged;
+		try
 		{
-			items.Single(i => i.Mail.Key == key).Click();
-			RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
-			RunUntilAnswered();
-			Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
-			var dialog = RunUntilShown<ReportMailDialog>();
-			RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
-			if (key == "b1")
-				Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
-			if (key == "b2")
-				Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
-			PanelManager.Back();
+			var read = new HashSet<string>();
+			foreach (var key in new[] { "b1", "b2", "m1", "b1" })
+			{
+				items.Single(i => i.Mail.Key == key).Click();
+				var dialog = RunUntilShown<ReportMailDialog>();
+				if (read.Add(key))
+				{
+					Assert.Empty(dialog.GetChilds<ReportMailShortInfo>(true));
+					RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
+					RunUntilAnswered();
+					Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
+				}
+				// A report read before shows at once.
+				RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
+				if (key == "b1")
+					Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
+				if (key == "b2")
+					Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
+				if (key == "m1")
+				{
+					Assert.Single(dialog.GetChilds<ReportHeroMonsterAttack>(true));
+					Assert.Equal("Troll", Assert.Single(dialog.GetChilds<ReportMonsterInfoBlock>(true)).MonsterName);
+					Assert.Equal(new[] { "x2", "+50" }, Assert.Single(dialog.GetChilds<ReportMailMonsterPresents>(true)).GetChilds<ReportPresentItem>(true).Select(p => p.Count));
+					Assert.Single(dialog.GetChilds<ReportMailDetailsInformation>(true));
+				}
+				PanelManager.Back();
+			}
 		}
+		finally
+		{
+			UnityEngine.Debug.MessageLogged -= logged;
+		}
+		Assert.True(errors.Count == 0, string.Join("\n", errors));
 	}
 
 	[Fact]
@@ -346,6 +370,7 @@ public class SocialJobTests : JobTest
 		// The left panel's competitions button lists both; a row's tap opens its info.
 		Ngui.gui.LeftPanel.OpenEventsPanel();
 		var rows = RunUntil(() => RunUntilShown<Scroll>().GetChilds<CompetitionListItem>(true), l => l.Count == 2);
+		Assert.Contains(Language.DailyCompetitions_Dialog.Personal, rows.Single(r => r.Name == "Hunters").Caption);
 		rows.Single(r => r.Name == "Hunters").Click();
 
 		Assert.Equal(6, (int)RunUntilRequest("act.evo2")["eid"]);
@@ -360,6 +385,10 @@ public class SocialJobTests : JobTest
 		var rating = RunUntilRequest("act.evr2");
 		Assert.Equal(6, (int)rating["eid"]);
 		RunUntilAnswered();
+		// The players ranked in it, as the server sends them back, are its rows.
+		Server.Send(string.Format(@"{{""e"":""evn.trn"",""rtn"":{{""eid"":6,""tot"":2,""mmb"":[{{""usr"":{0},""p"":80,""pl"":2}},{{""usr"":{1},""p"":95,""pl"":1}}]}}}}", UserJson(42, "Bjorn"), UserJson(43, "Freya")));
+		var ranked = RunUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true), l => l.Count == 2);
+		Assert.Equal(new[] { "Freya", "Bjorn" }, ranked.Select(r => r.Nickname));
 	}
 
 	[Fact]
@@ -389,6 +418,13 @@ public class SocialJobTests : JobTest
 		var panel = (CompetitionInfoPanel)PanelManager.Instance.ActivePanel;
 		var tabs = panel.FindChild<TabControl>();
 		Assert.Equal(4, tabs.TabsCount);
+		// The clans tab asks for the battle's clans (the alliance rating) and lists those sent back.
+		tabs.SetSelectedIndex(2, true);
+		Assert.Equal(1, (int)RunUntilRequest("act.evr2")["ar"]);
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""evn.trn"",""rtn"":{""eid"":9,""tot"":2,""aln"":[{""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""p"":40,""pl"":1},{""aln"":{""aid"":8,""n"":""Sea Wolves"",""t"":""SWF""},""p"":30,""pl"":2}]}}");
+		var clans = RunUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true), l => l.Count == 2);
+		Assert.Equal(new[] { "1", "2" }, clans.Select(c => c.PlaceValue));
 		tabs.SetSelectedIndex(3, true);
 
 		Assert.Equal(9, (int)RunUntilRequest("act.cmm")["eid"]);
@@ -476,7 +512,8 @@ public class SocialJobTests : JobTest
 
 	private static string MonsterReport(string key, long date)
 	{
-		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{4},""mns"":{{""dmg"":40,""mh"":100,""mns"":{{""mid"":1,""lv"":2,""mh"":100,""nam"":[{{""l"":""en"",""t"":""Troll""}}]}}}}}}", key, (int)MailGroup.Reports, (int)MailType.Monster, date, UserJson(1, "Astrid"));
+		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{4},""mns"":{{""dmg"":40,""mh"":100,""mns"":{{""mid"":1,""lv"":2,""mh"":100,""nam"":[{{""l"":""en"",""t"":""Troll""}}]}},""atk"":{{""usr"":{4},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[{{""k"":1,""v"":1}}],""arm"":[],""set"":[]}},""bns"":[]}},""hsp"":80,""usp"":20,""msp"":100,""th"":5,""ch"":2,""prs"":[{{""pid"":{5},""iid"":58,""v"":2}},{{""pid"":{6},""v"":50}}]}}}}",
+			key, (int)MailGroup.Reports, (int)MailType.Monster, date, UserJson(1, "Astrid"), (int)PresentType.Item, (int)PresentType.Gold);
 	}
 
 	private static string Offers(string e, params string[] offers)
