@@ -4,7 +4,8 @@
 // balancer login with its own address, logs the game login in with the account in account.json,
 // and answers every other "act.*" request, and the billing statistics ("bit.*") the client waits
 // on, with an event of the same name carrying the request's own values, which is what the
-// client's waited requests need to go on (the alliance name and tag checks also say "free").
+// client's waited requests need to go on (the alliance name and tag checks also say "free", the
+// kingdoms list asked for is the account's, account binding requests get the account linked or found).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -146,6 +147,9 @@ namespace GameServerStandIn
                 // It holds no alliances, so every alliance name and tag it is asked about is free.
                 if (name == "act.acn" || name == "act.act")
                     answer[0]["c"] = true;
+                // The kingdoms list asked for is the account's.
+                if (name == "act.knd" && _account["kingdoms"] != null)
+                    answer.Add(new JsonObject { ["e"] = "knd.lst", ["knd"] = _account["kingdoms"].DeepClone() });
             }
             else if (name != null && name.StartsWith("abc."))
             {

@@ -121,8 +121,7 @@ public class MapJobTests : JobTest
 		// The map button: the kingdoms list, asked for and shown.
 		Ngui.gui.MapButton.Click();
 		RunUntilRequest("act.knd");
-		Send("{'e':'knd.lst','knd':[{'kid':7,'x':1,'y':1,'sid':1,'n':'Seven','cts':30,'wid':1},{'kid':8,'x':2,'y':1,'sid':1,'n':'Eight','cts':12,'wid':2}]}",
-			() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
 
 		// UpPanel's kingdom search: a number no kingdom has is refused, a known one is looked at.
 		Ngui.gui.UpPanel.FindKingdom();

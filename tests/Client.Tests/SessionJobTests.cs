@@ -517,11 +517,6 @@ public class SessionJobTests : JobTest
 	[Fact]
 	public void SwitchFromTheCityToTheKingdomMapTheKingdomsListAndBack()
 	{
-		// The kingdoms the server lists when asked: the player's own and a neighbour, each with its wonder.
-		int own = CoreBase.Game.User.CurrentCity.KingdomId;
-		string kingdoms = @"{ ""e"": ""knd.lst"", ""knd"": [ { ""kid"": " + own + @", ""x"": 0, ""y"": 0, ""n"": ""North"", ""wid"": 1, ""cts"": 10 },
-			{ ""kid"": " + (own + 1) + @", ""x"": 1, ""y"": 0, ""n"": ""South"", ""wid"": 2, ""cts"": 5 } ] }";
-
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntilView(GUILocationType.World);
 		Assert.Same(ViewSwitcher.Instance.WorldView, ViewSwitcher.Instance.CurrentView);
@@ -529,12 +524,10 @@ public class SessionJobTests : JobTest
 		// The map button asks for the kingdoms again and shows their list.
 		Ngui.gui.MapButton.Click();
 		RunUntilRequest("act.knd");
-		RunUntilAnswered();
-		Server.Send(kingdoms);
 		RunUntilView(GUILocationType.Kingdoms);
 		Assert.Same(ViewSwitcher.Instance.KingdomsView, ViewSwitcher.Instance.CurrentView);
 		Assert.False(CoreBase.Game.KingdomManager.IsKingdomListExpired);
-		Assert.Equal("South", CoreBase.Game.KingdomManager.KingdomsById[own + 1].Name);
+		Assert.Equal("Eight", CoreBase.Game.KingdomManager.KingdomsById[8].Name);
 
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntilView(GUILocationType.City);
