@@ -102,15 +102,13 @@ public class AllianceJobTests : JobTest
 		Find<AlertContentElements>(PanelManager.Instance.ActivePanel).NoClick();
 		Assert.Equal(0, Count("act.acn"));
 
-		// The founding: the name's check, the tag's, then the alliance with the form's values.
+		// The founding: the name's check, the tag's (the server holds no alliances: both free), then the alliance with the form's values.
 		menu.AllyName = "  Iron   Ravens ";
 		menu.AllyTag = "RVN";
 		menu.AllyDesc = "North";
 		confirm.CreateButtonClick();
 		Assert.Equal("Iron Ravens", (string)RunUntilRequest("act.acn")["n"]);
-		Server.Send(@"{""e"":""act.acn"",""c"":true}");
 		Assert.Equal("RVN", (string)RunUntilRequest("act.act")["t"]);
-		Server.Send(@"{""e"":""act.act"",""c"":true}");
 		var create = RunUntilRequest("act.acr");
 		Assert.Equal("Iron Ravens", (string)create["n"]);
 		Assert.Equal("RVN", (string)create["t"]);
@@ -202,8 +200,6 @@ public class AllianceJobTests : JobTest
 
 		// An applicant's info opens the player's statistics (act.stt, usr.stt, in a kingdom the
 		// client knows), whose invite button asks and invites (act.aru).
-		Server.Send(@"{""e"":""knd.lst"",""knd"":[{""kid"":" + CoreBase.Game.User.CurrentCity.KingdomId + @",""n"":""Northmark"",""x"":1,""y"":1}]}");
-		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count > 0);
 		rows[0].ShowInfoClick();
 		Assert.Equal(61, (int)RunUntilRequest("act.stt")["uid"]);
 		Server.Send(@"{""e"":""usr.stt"",""rtn"":[],""stt"":[" + string.Join(",", System.Enum.GetValues<StatisticType>()
@@ -465,6 +461,15 @@ public class AllianceJobTests : JobTest
 		Assert.Equal("c1", (string)asked["ckk"]);
 		Assert.Equal(CoreBase.Game.User.CurrentCityId, (int)asked["cid"]);
 		RunUntilAnswered();
+		// The HUD's progress row of the farm offers help until the server holds the request (hrq.add,
+		// a building's); then its help is off, and its tap asks no second time.
+		var row = Ngui.gui.ProgressWidget.Items.Items.OfType<BuildingProgressItem>().Single();
+		RunUntil(() => row.HelpEnabled);
+		Server.Send(@"{""e"":""hrq.add"",""hrq"":[{""k"":""q1"",""ht"":0,""pk"":""c1"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""bid"":2,""lvl"":2,""hc"":0,""mh"":5,""t"":600,""s"":600}]}");
+		RunUntil(() => !row.HelpEnabled);
+		row.HelpProcess();
+		Frames();
+		Assert.Equal(1, Count("act.hrc"));
 
 		// Two members ask; the HUD's help button counts them and the other tab lists them.
 		Server.Send(@"{""e"":""hur.add"",""hur"":[" + HelpRequest("h1", 61, "Sigrid") + "," + HelpRequest("h2", 62, "Ulf") + "]}");
@@ -572,11 +577,8 @@ public class AllianceJobTests : JobTest
 		OpenAlliancePanel();
 		JoinAlliance(AllianceMemberRoleType.Leader);
 		PanelManager.CloseAll();
-		// The server's word on the user's town and the kingdom, the world view as the bottom
-		// panel's city/world button opens it, and the kingdom's wonder, which Bjorn holds for the
-		// user's alliance.
-		Server.Send(@"[{""e"":""cty.cod"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""x"":100,""y"":300,""kid"":7},{""e"":""knd.lst"",""knd"":[{""kid"":7,""x"":1,""y"":1,""sid"":1,""wid"":1,""n"":""Seven""}]}]");
-		RunUntil(() => CoreBase.Game.KingdomManager.KingdomsById.Count == 1 && CoreBase.Game.User.CurrentCity.KingdomId == 7);
+		// The world view as the bottom panel's city/world button opens it, at the user's town in
+		// kingdom 7, and the kingdom's wonder, which Bjorn holds for the user's alliance.
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
 		var bjorn = @"{""uid"":90,""fn"":""Bjorn"",""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""lcn"":{""x"":120,""y"":300,""kid"":7}}";

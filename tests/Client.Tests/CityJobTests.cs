@@ -45,8 +45,7 @@ public class CityJobTests : JobTest
 	public void UpgradeABuilding()
 	{
 		var city = CoreBase.Game.User.GetCity(1);
-		PanelManager.OpenBuildingPanel(city.Buildings["farm"]);
-		var panel = OpenedPanel<BuildingPanel>();
+		var panel = TapBuilding("farm");
 		var improve = panel.GetChilds<BuildingImproveBlock>(true).Single();
 		improve.ImproveClick();
 
@@ -64,8 +63,8 @@ public class CityJobTests : JobTest
 		Assert.True(panel.GetChilds<BuildingProgressBlock>(true).Single().Visible);
 
 		// A second upgrade while the builder is busy is refused with the busy-builder dialog.
-		PanelManager.OpenBuildingPanel(city.Buildings["castle"]);
-		OpenedPanel<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+		PanelManager.Back();
+		TapBuilding("castle").GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
 		EngineHost.RunFrame();
 		Assert.IsType<BuildingIsInProcessDialog>(PanelManager.Instance.ActivePanel);
 		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.bdu" && (string)r["bkk"] == "castle");
@@ -90,8 +89,7 @@ public class CityJobTests : JobTest
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 2 }) });
 		Send(new JsonObject { ["e"] = "blq.add", ["cid"] = 1, ["blq"] = new JsonArray(new JsonObject
 			{ ["ckk"] = "q1", ["bkk"] = "farm", ["bid"] = 2, ["l"] = 2, ["pid"] = 2, ["t"] = 7200, ["s"] = 7200 }) });
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["farm"]);
-		var progress = OpenedPanel<BuildingPanel>().GetChilds<BuildingProgressBlock>(true).Single();
+		var progress = TapBuilding("farm").GetChilds<BuildingProgressBlock>(true).Single();
 		Assert.True(progress.Visible);
 
 		// The speed-up panel: a five-minute item the user holds, then an hour bought with gold.
@@ -201,8 +199,7 @@ public class CityJobTests : JobTest
 	public void DemolishABuilding()
 	{
 		var city = CoreBase.Game.User.GetCity(1);
-		PanelManager.OpenBuildingPanel(city.Buildings["farm"]);
-		var panel = OpenedPanel<BuildingPanel>();
+		var panel = TapBuilding("farm");
 		panel.GetChilds<BuildingRemoveBlock>(true).Single().RemoveBuilding();
 
 		// No torch held: one is bought with gold (act.itb), then burns the farm down at once (act.bdd).
@@ -254,10 +251,8 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void RelocateTheCity()
 	{
-		// The city stands at 100,300 of kingdom 7, beside kingdom 8; the map button shows the kingdom.
-		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven" },
-			new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight" }) });
-		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 100, ["y"] = 300, ["kid"] = 7 });
+		// The city stands at 100,300 of kingdom 7, beside kingdom 8 (as the login gave them); the map
+		// button shows the kingdom.
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 42, ["c"] = 1 }) });
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		for (var end = DateTime.UtcNow.AddSeconds(10); (ViewSwitcher.Instance.CurrentView != ViewSwitcher.Instance.WorldView || ViewSwitcher.Instance.IsSwitching) && DateTime.UtcNow < end; )
@@ -280,20 +275,26 @@ public class CityJobTests : JobTest
 
 		// Another kingdom's empty tile, the newbie teleport held: confirmed, it moves the city into kingdom 8 (act.ctk).
 		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 192, ["c"] = 1 }) });
-		// The map button's kingdoms list, kingdom 8's marker and its information's go-to, to its king's
-		// town at 41,60; the server's word on the tile beside it, and its tap.
-		Ngui.gui.MapButton.Click();
-		RunUntilRequest("act.knd");
-		var king = new JsonObject { ["uid"] = 60, ["fn"] = "Harald", ["lcn"] = new JsonObject { ["x"] = 41, ["y"] = 60, ["kid"] = 8 } };
-		Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven", ["wid"] = 1 },
-			new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight", ["wid"] = 2, ["usr"] = king }) });
-		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
-		var data = typeof(KingdomsInfoView).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		ViewSwitcher.Instance.KingdomsView.GetComponentsInChildren<KingdomsInfoView>().Single(v => ((Data.KingdomData)data.GetValue(v)).KingdomId == 8).OnClick();
-		RunUntil(() => PanelManager.Instance.ActivePanel is KingdomInfoDialog);
-		OpenedPanel<KingdomInfoDialog>().GetChilds<KingdomInfoControl>(true).Single().GoToClick();
+		// The map button's kingdoms list, a kingdom's marker and its information's go-to, to its king's
+		// town (kingdom 8's at 41,60, 7's at 101,300); the server's word on the tile beside it, and its tap.
 		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
-		RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == 8);
+		void GoToKingdom(int kingdom)
+		{
+			var asked = Requests("act.knd").Count;
+			Ngui.gui.MapButton.Click();
+			RunUntilRequest("act.knd", asked + 1);
+			var king = new JsonObject { ["uid"] = 60, ["fn"] = "Harald", ["lcn"] = new JsonObject { ["x"] = 41, ["y"] = 60, ["kid"] = 8 } };
+			var jarl = new JsonObject { ["uid"] = 61, ["fn"] = "Sigurd", ["lcn"] = new JsonObject { ["x"] = 101, ["y"] = 300, ["kid"] = 7 } };
+			Send(new JsonObject { ["e"] = "knd.lst", ["knd"] = new JsonArray(new JsonObject { ["kid"] = 7, ["x"] = 1, ["y"] = 1, ["sid"] = 1, ["n"] = "Seven", ["wid"] = 1, ["usr"] = jarl },
+				new JsonObject { ["kid"] = 8, ["x"] = 2, ["y"] = 1, ["sid"] = 1, ["n"] = "Eight", ["wid"] = 2, ["usr"] = king }) });
+			RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
+			var data = typeof(KingdomsInfoView).GetField("_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			ViewSwitcher.Instance.KingdomsView.GetComponentsInChildren<KingdomsInfoView>().Single(v => ((Data.KingdomData)data.GetValue(v)).KingdomId == kingdom).OnClick();
+			RunUntil(() => PanelManager.Instance.ActivePanel is KingdomInfoDialog);
+			OpenedPanel<KingdomInfoDialog>().GetChilds<KingdomInfoControl>(true).Single().GoToClick();
+			RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == kingdom);
+		}
+		GoToKingdom(8);
 		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 40, ["y"] = 60, ["kid"] = 8, ["lt"] = (int)LocationType.Standart });
 		Place(40, 60).OnClick();
 		RunUntil(() => PanelManager.Instance.ActivePanel is WorldLocationDialog);
@@ -307,6 +308,41 @@ public class CityJobTests : JobTest
 		RunUntilAnswered();
 		Send(new JsonObject { ["e"] = "cty.cod", ["cid"] = 1, ["x"] = 40, ["y"] = 60, ["kid"] = 8 });
 		Assert.Equal(new Point(40, 60, 8), CoreBase.Game.User.GetCity(1).Point);
+
+		// The kingdoms battle of 8 against 7, the player in a clan holding the battle's move and return:
+		// an empty tile of kingdom 7 moves the city into it (act.ckb) ...
+		Send(new JsonObject { ["e"] = "aln.add", ["aln"] = new JsonObject { ["aid"] = 5, ["n"] = "Ravens", ["t"] = "RVN", ["mc"] = 2, ["mm"] = 50, ["rid"] = 4,
+			["ldr"] = new JsonObject { ["uid"] = 61, ["fn"] = "Sigurd", ["lcn"] = new JsonObject { ["x"] = 101, ["y"] = 300, ["kid"] = 7 } } } });
+		Send(new JsonObject { ["e"] = "evn.add", ["evn"] = new JsonArray(new JsonObject { ["eid"] = 9, ["ik"] = true, ["ctp"] = (int)CompetitionsType.KingdomsBattle,
+			["cst"] = (int)CompetitionStatus.Started, ["t"] = 86400, ["s"] = 86400, ["ft"] = 1700000000, ["et"] = 4000000000, ["ip"] = new JsonObject { ["kid1"] = 8, ["kid2"] = 7 } }) });
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 94, ["c"] = 1 }, new JsonObject { ["iid"] = 89, ["c"] = 1 }) });
+		GoToKingdom(7);
+		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 100, ["y"] = 301, ["kid"] = 7, ["lt"] = (int)LocationType.Standart });
+		Place(100, 301).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is WorldLocationDialog);
+		BattleMove(ItemType.KingdomTeleport).Use();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		request = RunUntilRequest("act.ckb");
+		Assert.Equal(new[] { 1, 100, 301, 7, 9, 0 }, new[] { "cid", "lx", "ly", "kid", "eid", "m" }.Select(k => (int)request[k]));
+		RunUntilAnswered();
+		// ... where the city stands as a phantom, whose tile takes it home (act.ckr).
+		Send(new JsonObject { ["e"] = "cty.phn", ["x"] = 100, ["y"] = 301, ["kid"] = 7 });
+		Send(new JsonObject { ["e"] = "loc.upd", ["x"] = 100, ["y"] = 301, ["kid"] = 7, ["lt"] = (int)LocationType.CityPhantom,
+			["usr"] = new JsonObject { ["uid"] = CoreBase.Game.User.Id, ["fn"] = CoreBase.Game.User.Name } });
+		Place(100, 301).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is WorldLocationDialog);
+		BattleMove(ItemType.ReturnTeleport).Use();
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		request = RunUntilRequest("act.ckr");
+		Assert.Equal(new[] { 1, 9, 0 }, new[] { "cid", "eid", "m" }.Select(k => (int)request[k]));
+		RunUntilAnswered();
+	}
+
+	/// <summary>The open location dialog's kingdoms battle block for that move.</summary>
+	private static WorldKingdomsBattleBlock BattleMove(ItemType move)
+	{
+		var item = typeof(WorldKingdomsBattleBlock).GetField("_itemType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		return OpenedPanel<WorldLocationDialog>().GetChilds<WorldKingdomsBattleBlock>(true).Single(b => (ItemType)item.GetValue(b) == move);
 	}
 
 	[Fact]
@@ -346,7 +382,7 @@ public class CityJobTests : JobTest
 	/// <summary>The castle's profile tab, filled with the statistics the server sends: its town block.</summary>
 	private TownInfoBlock OpenTownInfo()
 	{
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["castle"], 1);
+		TapBuilding("castle").GetChilds<TabControl>(true).First().GetTabButton(1).Click();
 		RunUntilRequest("act.stt");
 		Server.Requests.Clear();
 		Send(new JsonObject { ["e"] = "usr.stt", ["usr"] = new JsonObject { ["uid"] = CoreBase.Game.User.Id, ["fn"] = "Astrid" }, ["stt"] = new JsonArray(new JsonObject
@@ -359,8 +395,8 @@ public class CityJobTests : JobTest
 	{
 		Send(new JsonObject { ["e"] = "lzr.add", ["cid"] = 1, ["unt"] = new JsonArray(
 			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 10 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 6 }) });
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["hospital"], 1);
-		var hospital = OpenedPanel<BuildingPanel>();
+		var hospital = TapBuilding("hospital");
+		hospital.GetChilds<TabControl>(true).First().GetTabButton(1).Click();
 		var heal = hospital.GetChilds<HospitalHealBlock>(true).Single();
 
 		// None chosen: refused with an alert.
@@ -385,6 +421,37 @@ public class CityJobTests : JobTest
 		Send(new JsonObject { ["e"] = "lrr.add", ["cid"] = 1, ["lrr"] = new JsonArray(new JsonObject { ["lkk"] = "h1", ["t"] = 60, ["s"] = 60, ["unt"] = new JsonArray(
 			new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 4 }, new JsonObject { ["uid"] = (int)UnitId.Archer, ["c"] = 3 }) }) });
 		Assert.NotNull(DataHelper.GetRecoveryQueueData(1));
+
+		// The recovery tab shows the healing's progress, with its speed-up and cancel.
+		var progress = hospital.GetChilds<ProgressBlock>(true).Single(b => b.GetType().Name == "HospitalOverProgressBlock");
+		EngineHost.RunFrame();
+		Assert.True(progress.Visible);
+		Assert.False(hospital.GetChilds<HospitalUnderProgressBlock>(true).Single().Visible);
+
+		// Its speed-up with a held item (act.lzs); the time the server then sends shows once the panel closes.
+		Send(new JsonObject { ["e"] = "itm.add", ["itm"] = new JsonArray(new JsonObject { ["iid"] = 110, ["c"] = 1 }) });
+		Tap(progress, "BoostClick");
+		OpenedPanel<HospitalSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 110).Use();
+		Assert.False(progress.Visible);
+		request = RunUntilRequest("act.lzs");
+		Assert.Equal("h1", (string)request["lkk"]);
+		Assert.Equal(110, (int)request["iid"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "lrr.upd", ["cid"] = 1, ["lrr"] = new JsonArray(new JsonObject { ["lkk"] = "h1", ["t"] = 30, ["s"] = 60 }) });
+		PanelManager.Back();
+		EngineHost.RunFrame();
+		Assert.True(progress.Visible);
+		Assert.InRange(progress.ScrollValue, 0.4f, 0.6f);
+
+		// Its cancel, confirmed (act.lzn); the queue the server removes gives the heal block back.
+		Tap(progress, "CancelClick");
+		OpenedPanel<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+		Assert.Equal("h1", (string)RunUntilRequest("act.lzn")["lkk"]);
+		RunUntilAnswered();
+		Send(new JsonObject { ["e"] = "lrr.del", ["cid"] = 1, ["lrr"] = new JsonArray(new JsonObject { ["lkk"] = "h1" }) });
+		EngineHost.RunFrame();
+		Assert.Null(DataHelper.GetRecoveryQueueData(1));
+		Assert.True(heal.Visible);
 
 		// The fallen: five spearmen on the resurrection tab's slider, raised for gold (act.rcv).
 		Send(new JsonObject { ["e"] = "rcv.add", ["cid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Spearman, ["c"] = 8 }) });
@@ -450,7 +517,7 @@ public class CityJobTests : JobTest
 	[Fact]
 	public void TrainUnitsInTheBarracks()
 	{
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 1);
+		TapBuilding("barracks");
 		var train = Train();
 		train.Slider.SetSelectedCount(5);
 		train.ImproveClick();
@@ -486,7 +553,7 @@ public class CityJobTests : JobTest
 
 		// A training of four more is cancelled from the barracks' training tab, confirmed (act.utd).
 		PanelManager.CloseAll();
-		PanelManager.OpenBuildingPanel(CoreBase.Game.User.GetCity(1).Buildings["barracks"], 1);
+		TapBuilding("barracks");
 		train = Train();
 		train.Slider.SetSelectedCount(4);
 		train.ImproveClick();

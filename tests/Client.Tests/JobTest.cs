@@ -26,12 +26,23 @@ public abstract class JobTest : IDisposable
 	{
 	}
 
-	protected JobTest(string account)
+	protected JobTest(string account) : this(account, null)
+	{
+	}
+
+	/// <param name="earlierStart">Sets what an earlier start of the program left in PlayerPrefs.</param>
+	protected JobTest(string account, Action earlierStart)
 	{
 		// A test that failed in its start got no Dispose: this start begins as a first one all the same.
 		FirstStart();
 		_folder = Path.Combine(Path.GetTempPath(), "client-job-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(_folder);
+		if (earlierStart != null)
+		{
+			EngineHost.PersistentDataPath = Path.Combine(_folder, "persistent");
+			earlierStart();
+			PlayerPrefs.Save();
+		}
 		var accountFile = Path.Combine(_folder, "account.json");
 		File.WriteAllText(accountFile, account);
 		Server = new GameServer(0, accountFile);
@@ -42,6 +53,8 @@ public abstract class JobTest : IDisposable
 			var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
 			if (!MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(40)))
 				throw new Xunit.Sdk.XunitException("GameStarted; the server saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
+			// The player's taps begin when the load screen has given way to the loaded city.
+			RunUntil(() => !Ngui.gui.LoadScreenPanel.Visible, "the load screen hid");
 		}
 		catch
 		{
@@ -97,6 +110,11 @@ public abstract class JobTest : IDisposable
 			Static(typeof(BankPanelSwiped.BankPanelRefreshOffersControl), "ClickedEvent", null);
 			Static(typeof(IntroManager), "Callback", null);
 			Static(typeof(BaseManager), "TimerDone", null);
+			// The sign-in stand-ins' player (the SDKs' own statics) and what the program kept of its sign-in:
+			Static(typeof(Facebook.Unity.FB), "_initialized", false);
+			Static(typeof(Facebook.Unity.AccessToken), "CurrentAccessToken", null);
+			Static(typeof(GoogleAchievementManager), "IsSignedIn", false);
+			Static(typeof(GoogleAchievementManager), "_steps", null);
 			// Its queues and timers, whose coroutines or objects are gone:
 			Static(typeof(ThreadHelper), "_completions", null);
 			Static(typeof(BaseManager), "_timersData", null);
@@ -209,6 +227,14 @@ public abstract class JobTest : IDisposable
 		}
 		while (global::Server.BasePlugin.IsWaitCommand && DateTime.UtcNow < end);
 		Assert.False(global::Server.BasePlugin.IsWaitCommand, "answered");
+	}
+
+	/// <summary>The player's tap on the city view's building of that key; runs frames until the building's screen has opened.</summary>
+	protected static BuildingPanel TapBuilding(string key)
+	{
+		CityView_v2.Instance.GetBuildingViewByKey(key).OnClick();
+		RunUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel && !PanelManager.Instance.IsPanelOpening, "the " + key + "'s screen opened");
+		return (BuildingPanel)PanelManager.Instance.ActivePanel;
 	}
 
 	/// <summary>The world view's place (in its block) of the location at x, y of the kingdom it shows.</summary>

@@ -50,8 +50,9 @@ public class MapJobTests : JobTest
 		var sectors = RunUntilRequest("act.kns")["scs"].AsArray();
 		Assert.Contains(sectors, s => (int)s["sx"] == 25 && (int)s["sy"] == 37 && (int)s["kid"] == Kingdom);
 		Send("{'e':'sct.upd','sx':25,'sy':37,'kid':7,'cs':[" + Town(Bjorn, 101).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':300")
-			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301") + "]}",
-			() => CoreBase.Game.User.WorldLocations.Count == 2);
+			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301")
+			+ ",{'x':103,'y':302,'kid':7,'lt':" + (int)LocationType.Mine + ",'lvl':3,'rq':5000}]}",
+			() => CoreBase.Game.User.WorldLocations.Count == 3);
 
 		// The map's own tap on Bjorn's town, standing in the sector's block, shows its owner; one on
 		// an empty place of the sector opens nothing.
@@ -60,8 +61,25 @@ public class MapJobTests : JobTest
 		town.OnClick();
 		Assert.Equal("Bjorn", Find<WorldLocationDialog>().GetChilds<WorldUserInfoBlock>(true).Single().Name);
 		PanelManager.Back();
+		// One on the mine shows how much metal it holds.
+		Place(103, 302).OnClick();
+		var mine = Find<WorldLocationDialog>().GetChilds<WorldLocationInfoBlock>(true).Single();
+		Assert.Equal(new[] { (string)Language.Locations_Dialog.MetalAmount, Helper.ConvertIntNumberToString(5000) }, new[] { mine.ResourcesText, mine.Resources });
+		PanelManager.Back();
 		Place(103, 303).OnClick();
 		RunUntil(() => !PanelManager.Instance.IsPanelOpening && PanelManager.Instance.ActivePanel == null);
+
+		// A finger's drag moves the map.
+		var world = (KingdomView_v2)ViewSwitcher.Instance.WorldView;
+		var offset = world.Offset;
+		foreach (var touch in new[] { (500f, TouchPhase.Began), (450f, TouchPhase.Moved), (300f, TouchPhase.Moved), (300f, TouchPhase.Ended) })
+		{
+			Input.Touches.Clear();
+			Input.Touches.Add(new Touch { position = new Vector2(touch.Item1, 400), phase = touch.Item2 });
+			EngineHost.RunFrame();
+		}
+		Input.Touches.Clear();
+		Assert.NotEqual(offset, world.Offset);
 		Assert.Empty(_errors);
 	}
 
@@ -103,8 +121,7 @@ public class MapJobTests : JobTest
 		// The map button: the kingdoms list, asked for and shown.
 		Ngui.gui.MapButton.Click();
 		RunUntilRequest("act.knd");
-		Send("{'e':'knd.lst','knd':[{'kid':7,'x':1,'y':1,'sid':1,'n':'Seven','cts':30,'wid':1},{'kid':8,'x':2,'y':1,'sid':1,'n':'Eight','cts':12,'wid':2}]}",
-			() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.KingdomsView && !ViewSwitcher.Instance.IsSwitching);
 
 		// UpPanel's kingdom search: a number no kingdom has is refused, a known one is looked at.
 		Ngui.gui.UpPanel.FindKingdom();
@@ -175,14 +192,19 @@ public class MapJobTests : JobTest
 		Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, Find<AlertDialog>().Alert.Text);
 		Find<AlertContentElements>().YesClick();
 
-		// The attack's rows (its warriors), twenty chosen, sent with the hero.
-		Find<WorldSendUnitItem>().SelectUnits(20);
+		// The attack's rows are its warriors, spearmen and archers; twenty and ten chosen (the others
+		// left for the choose-all), sent with the hero.
+		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
+		Assert.Equal(new[] { UnitId.Spearman, UnitId.Archer }, rows.Select(r => r.Unit.Id));
+		rows[0].SelectUnits(20);
+		rows[1].SelectUnits(10);
+		Assert.Equal(1, send.ButtonStateVisibility);
 		send.SendClick();
 
 		var request = RunUntilRequest("act.mra");
 		Assert.Equal((int)MarchType.Attack, (int)request["mid"]);
 		Assert.Equal(120, (int)request["x"]);
-		Assert.Equal("[{\"uid\":1,\"c\":20}]", request["unt"].ToJsonString());
+		Assert.Equal("[{\"uid\":1,\"c\":20},{\"uid\":2,\"c\":10}]", request["unt"].ToJsonString());
 		Assert.Equal("true", (string)request["h"]);
 		RunUntil(() => PanelManager.Instance.ActivePanel == null);
 
@@ -320,9 +342,10 @@ public class MapJobTests : JobTest
 		RunUntilAnswered();
 		PanelManager.CloseAll();
 
-		// The embassy's reinforcements tab: Sven's row, sent back after the question.
-		PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Embassy));
-		var tabs = Find<TabControl>();
+		// Back in the city, the embassy's reinforcements tab: Sven's row, sent back after the question.
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.CityView && !ViewSwitcher.Instance.IsSwitching);
+		var tabs = TapBuilding("embassy").GetChilds<TabControl>(true).First();
 		tabs.GetTabButton(1).Click();
 		Find<EmbassyClassListItem>().Click();
 		Find<EmbassySendBackButton>().Click();
@@ -383,9 +406,9 @@ public class MapJobTests : JobTest
 	{
 		OpenTheMap();
 		JoinBjornsAlliance();
-		// The hunting of level 2 monsters learnt, the hero's last hunt (none), a running hunt whose
-		// troll takes 30 of the hero's 40 energy a hit, and the troll at 126,340.
-		Send("[{'e':'rsc.add','rsc':[{'rid':" + (int)ResearchType.MonsterHunting2 + ",'l':1}]},{'e':'hro.upd','cid':1,'her':{'hla':{}}},{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
+		// The hunting of level 2 monsters learnt, a running hunt whose troll takes 30 of the hero's
+		// 40 energy a hit, and the troll at 126,340.
+		Send("[{'e':'rsc.add','rsc':[{'rid':" + (int)ResearchType.MonsterHunting2 + ",'l':1}]},{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
 			+ "'cap':[{'l':'en','t':'Hunt'}],'mns':[{'mid':3,'lv':2,'ap':30,'mh':1000,'nam':[{'l':'en','t':'Troll'}],'des':[]}]}]},"
 			+ "{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Monster + ",'lvl':2,'mid':3,'mti':5,'mh':800}]",
 			() => CoreBase.Game.User.WorldLocations.Count == 1);
@@ -417,12 +440,15 @@ public class MapJobTests : JobTest
 			() => Find<SentinelContent>().GetChilds<SentinelItemContent>(true).Count == 2);
 		Assert.Equal("2", Find<SentinelSearchFilterBlock>().ResultText);
 
-		// The type button, and another kind of place chosen: searched for.
+		// The type button, and the resource places chosen: searched for, and a wood place found is a row.
 		Server.Requests.Clear();
 		Find<SentinelSearchFilterBlock>().LocationClick();
-		Find<SelectBuildingTypeDialog>().GetChilds<SearchFilterElementControl>(true)[1].Activate();
-		Assert.NotEqual(search["lts"].ToJsonString(), RunUntilRequest("act.wlt")["lts"].ToJsonString());
+		Find<SelectBuildingTypeDialog>().GetChilds<SearchFilterElementControl>(true)[9].Activate();
+		Assert.Contains((int)LocationType.WoodRes, RunUntilRequest("act.wlt")["lts"].AsArray().Select(t => (int)t));
 		RunUntilAnswered();
+		Send("{'e':'wlt.upd','cs':[{'x':130,'y':340,'kid':7,'lt':" + (int)LocationType.WoodRes + ",'lvl':2,'rq':900}]}",
+			() => Find<SentinelContent>().GetChilds<ResourceLocation>(true).Count == 1);
+		Assert.Equal("wood_icon", Find<SentinelContent>().GetChilds<ResourceLocation>(true).Single().ResourceIcon);
 
 		// Marches coming at the city are held, and go when the server says so.
 		var target = ",'lcn':{'x':100,'y':300,'kid':7,'lt':5,'cid':1},'usr':" + Bjorn + "}";
@@ -446,9 +472,9 @@ public class MapJobTests : JobTest
 		var bjorn = Find<SentinelContent>().GetChilds<CityLocation>(true).Single(r => r.Title == "Bjorn");
 		bjorn.GetChilds<SentinelButton>(true).Single(b => b.ButtonText == Language.Common.Attack).OnButtonClick();
 
-		// The send panel's rows are the raid's warriors (the archers stay home); ten spearmen go.
+		// The send panel's rows are the raid's warriors, spearmen and archers; ten spearmen go.
 		var rows = Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true);
-		Assert.Equal(new[] { UnitId.Spearman }, rows.Select(r => r.Unit.Id));
+		Assert.Equal(new[] { UnitId.Spearman, UnitId.Archer }, rows.Select(r => r.Unit.Id));
 		rows[0].SelectUnits(10);
 		Find<WorldSendBlock>().SendClick();
 
@@ -482,13 +508,11 @@ public class MapJobTests : JobTest
 	}
 
 	/// <summary>
-	/// The server's word on where the player's town stands and which kingdoms there are, then the
-	/// world view as BottomPanel's city/world button opens it.
+	/// The world view as BottomPanel's city/world button opens it, at the player's town (100,300 of
+	/// kingdom 7, which the login gave with the kingdoms).
 	/// </summary>
 	private void OpenTheMap()
 	{
-		Send("[{'e':'cty.cod','cid':1,'x':100,'y':300,'kid':7},{'e':'knd.lst','knd':[{'kid':7,'x':1,'y':1,'sid':1,'n':'Seven'},{'kid':8,'x':2,'y':1,'sid':1,'n':'Eight'}]}]",
-			() => CoreBase.Game.KingdomManager.KingdomsById.Count == 2);
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == ViewSwitcher.Instance.WorldView && !ViewSwitcher.Instance.IsSwitching);
 	}
