@@ -32,6 +32,7 @@ namespace UnityEngine
             {
                 var renderer = (Renderer)AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
                 renderer.sharedMaterial = new Material(Shader.Find("Standard"));
+                if (renderer is SpriteRenderer) ((SpriteRenderer)renderer).sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
                 return renderer;
             }
             var fills = Placeholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)

@@ -581,10 +581,14 @@ public class TutorialJobTests : JobTest
 	/// </summary>
 	internal static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
 	{
-		RunUntil(() => blocker.SpotVisible && blocker.TargetObject != null && target(blocker.TargetObject), "the tutorial spotlights " + what + "; logged: " + string.Join(", ", Errors));
+		RunUntil(() => blocker.SpotVisible && (target == null ? blocker.TargetObject == null && blocker.FakeAction != null : blocker.TargetObject != null && target(blocker.TargetObject)), "the tutorial spotlights " + what + "; logged: " + string.Join(", ", Errors));
 		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 		var x = (float)typeof(InputBlockerPanel).GetField("X", flags).GetValue(blocker);
 		var y = (float)typeof(InputBlockerPanel).GetField("Y", flags).GetValue(blocker);
+		// A spot with no target (null) takes what the tap hits there, and the blocker drops a tap on
+		// what it took last within two seconds: the player reads the dialog before that tap.
+		if (target == null)
+			System.Threading.Thread.Sleep(2100);
 		Input.Touches.Add(new Touch { position = Ngui.Camera.ViewportToScreenPoint(new Vector3(x, y)), phase = TouchPhase.Ended });
 		try
 		{
@@ -714,9 +718,37 @@ public class TutorialJobTests : JobTest
 		take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
 		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
 		take.TakeClick();
-		// Its next step spotlights the academy in the city, which needs the building's art (a blank
-		// placeholder while it isn't shipped): the test stops at the dialog before it.
-		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == Language.Tutorial.N4_7AdvantagesOfResearches, "the research dialog");
+		Continue(blocker, Language.Tutorial.N4_7AdvantagesOfResearches);
+		TapTheSpot(blocker, o => o.GetComponent<BuildingView>() != null && o.GetComponent<BuildingView>().Building.Building.Type == DictionaryInfo.BuildingType.Academy, "the academy");
+		var classItem = Opened<BuildingPanel>().GetChilds<ResearchClassListItem>(true).Single(i => i.Class == ResearchClass.AdvancedTechnologies);
+		TapTheSpot(blocker, o => o == classItem.UIWidget.gameObject, "the advanced technologies");
+		classItem.Click();
+		var node = Opened<BuildingPanel>().GetChilds<ResearchTreeItem>(true).Single().UIWidget.GetComponentsInChildren<ResearchContextBinding>().Single(b => b.ResearchType == Braredex.Vikings.Server.API.Dictionary.ResearchType.ArmyTactic);
+		TapTheSpot(blocker, o => o == node.gameObject, "the army tactic");
+		var start = Opened<BuildingPanel>().GetChilds<ResearchImproveBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(start.ImproveButtonGameObject.transform), "the research's start button");
+		start.ImproveClick();
+		var started = RunUntilRequest("act.rsa");
+		Assert.Equal((int)Braredex.Vikings.Server.API.Dictionary.ResearchType.ArmyTactic, (int)started["rid"]);
+		RunUntilAnswered();
+
+		// The server queues it; its free boost finishes it, which completes quest 347, whose reward is
+		// taken from the list (act.qsc).
+		Send("{'e':'rsq.add','rsq':[{'ekk':'r1','rid':98,'l':1,'t':120,'s':120}]}");
+		ResearchProgressBlock boost = null;
+		TapTheSpot(blocker, o => (boost = PanelManager.Instance.ActivePanel.GetChilds<ResearchProgressBlock>(true).SingleOrDefault(p => o.transform.IsChildOf(p.FreeBoostButtonGameObject.transform))) != null, "the research's free boost");
+		boost.FreeBoostClick();
+		Assert.Equal("r1", (string)RunUntilRequest("act.rsm")["ekk"]);
+		RunUntilAnswered();
+		Send("[{'e':'rsq.del','rsq':[{'ekk':'r1','rid':98}]},{'e':'rsc.add','rsc':[{'rid':98,'l':1}]},{'e':'qsc.add','qsc':[{'qid':347}]}]");
+		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 347 && i.ShowAwardButton);
+		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "the research quest's reward");
+		quest.AwardClick();
+		Assert.Equal(347, (int)RunUntilRequest("act.qsc", 3)["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsc.del','qsc':[{'qid':347}]},{'e':'qsd.add','qsd':[{'qid':347}]}]");
 	}
 }
 
@@ -732,6 +764,7 @@ public class TutorialLaterStagesJobTests : JobTest
 		{
 			var account = JsonNode.Parse(Account).AsObject();
 			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347}]");
+			account["items"] = JsonNode.Parse("[{\"iid\":110,\"c\":1}]");
 			return account.ToJsonString();
 		}
 	}
@@ -822,27 +855,72 @@ public class TutorialLaterStagesJobTests : JobTest
 		Build(blocker, 4, DictionaryInfo.BuildingType.Metal, 2);
 		// Stage 6, quest 5: barracks on an empty residential cell.
 		Build(blocker, 5, DictionaryInfo.BuildingType.Barracks, 3);
+
+		// Stage 7, quest 836: warriors trained in the barracks (act.uta), sped up with an item.
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_1TrainWarriors);
+		var train = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836);
+		TutorialJobTests.TapTheSpot(blocker, o => o == train.UIWidget.gameObject, "quest 836");
+		train.Click();
+		var take = TutorialJobTests.Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take.TakeClick();
+		TutorialJobTests.TapTheSpot(blocker, o => o.GetComponent<BuildingView>() != null && o.GetComponent<BuildingView>().Building.Building.Type == DictionaryInfo.BuildingType.Barracks, "the barracks");
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_12BlockedWillBeAvailableAfterResearchUpgrade);
+		var unit = TutorialJobTests.Opened<BuildingPanel>().GetChilds<BarrackUnitListItem>(true).Single(i => i.Unit.Type == Braredex.Vikings.Server.API.Dictionary.UnitType.Legionist);
+		TutorialJobTests.TapTheSpot(blocker, o => o == unit.UIWidget.gameObject, "the warriors");
+		unit.Click();
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_17YouCanChooseNumberOfWarriorsToTrain);
+		var trainBlock = TutorialJobTests.Opened<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(trainBlock.ImproveButtonGameObject.transform), "the train button");
+		// The server queues the warriors (utq.add) as it answers.
+		Action<System.Text.Json.Nodes.JsonObject> queue = r => { if ((string)r["e"] == "act.uta") Send("{'e':'utq.add','cid':1,'unt':[{'tkk':'u1','uid':" + (int)r["uid"] + ",'c':" + (int)r["c"] + ",'t':50,'s':50}]}"); };
+		Server.RequestReceived += queue;
+		trainBlock.ImproveClick();
+		var trained = RunUntilRequest("act.uta");
+		RunUntilAnswered();
+		Server.RequestReceived -= queue;
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_23WatchProgressOfProcessAndSpeedUpItIfYouWant);
+		BarrackTrainingProgressBlock progress = null;
+		TutorialJobTests.TapTheSpot(blocker, o => (progress = PanelManager.Instance.ActivePanel.GetChilds<BarrackTrainingProgressBlock>(true).SingleOrDefault(p => o.transform.IsChildOf(p.BoostButtonGameObject.transform))) != null, "the training's boost");
+		progress.BoostClick();
+		ResourceItem speedup = null;
+		TutorialJobTests.TapTheSpot(blocker, o => (speedup = PanelManager.Instance.ActivePanel.GetChilds<ResourceItem>(true).SingleOrDefault(i => o.transform.IsChildOf(i.UseButtonGameObject.transform))) != null, "the speed-up's use button");
+		speedup.Use();
+		var sped = RunUntilRequest("act.uts");
+		Assert.Equal("u1", (string)sped["tkk"]);
+		RunUntilAnswered();
+		// They are trained, which completes quest 836, whose reward is taken from the list (act.qsc).
+		Send("[{'e':'utq.del','cid':1,'unt':[{'tkk':'u1','uid':" + (int)trained["uid"] + "}]},{'e':'unt.upd','cid':1,'unt':[{'uid':" + (int)trained["uid"] + ",'c':" + (int)trained["c"] + "}]},{'e':'qsc.add','qsc':[{'qid':836}]}]");
+		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		var reward = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836 && i.ShowAwardButton);
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(reward.AwardButtonGameObject.transform), "quest 836's reward");
+		reward.AwardClick();
+		Assert.Equal(836, (int)RunUntilRequest("act.qsc", 4)["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsc.del','qsc':[{'qid':836}]},{'e':'qsd.add','qsd':[{'qid':836}]}]");
 	}
 }
 
 /// <summary>
-/// The tutorial's last stages for an account whose march has completed its quest (974), not yet
-/// rewarded: the report stage, then the VIP stage, to the tutorial's end.
+/// The tutorial's last stages for an account past the warriors' training (836), with ten
+/// spearmen: the march, the report, then the VIP stage, to the tutorial's end.
 /// </summary>
 public class TutorialLastStagesJobTests : JobTest
 {
-	private static string AccountPastTheMarch
+	private static string AccountPastTheTraining
 	{
 		get
 		{
 			var account = JsonNode.Parse(Account).AsObject();
 			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347},{\"qid\":3},{\"qid\":4},{\"qid\":5},{\"qid\":836}]");
-			account["completedQuests"] = JsonNode.Parse("[{\"qid\":974}]");
+			account["units"] = JsonNode.Parse("[{\"uid\":1,\"c\":10}]");
+			account["studyPlace"] = JsonNode.Parse("{\"kid\":7,\"x\":104,\"y\":300}");
 			return account.ToJsonString();
 		}
 	}
 
-	public TutorialLastStagesJobTests() : base(AccountPastTheMarch)
+	public TutorialLastStagesJobTests() : base(AccountPastTheTraining)
 	{
 	}
 
@@ -853,7 +931,7 @@ public class TutorialLastStagesJobTests : JobTest
 	}
 
 	[Fact]
-	public void AnAccountPastTheMarchRunsTheTutorialToItsEnd()
+	public void AnAccountPastTheTrainingRunsTheTutorialToItsEnd()
 	{
 		var finished = 0;
 		EmptyHandler count = () => finished++;
@@ -882,8 +960,43 @@ public class TutorialLastStagesJobTests : JobTest
 		Assert.True(TutorialManager.Instance.IsTutorialActive);
 		var blocker = Ngui.gui.InputBlockerPanel;
 
-		// Stage 8 leaves its completed quest's reward to stage 9, quest 975: the mail button, the
-		// reports tab, the battle's report as it comes (mal.add), tapped and read (act.mlr).
+		// Stage 8, quest 974: the quest taken on, the map button, the study place the map shows, its
+		// attack button, the tutorial's send of all the warriors (act.msq).
+		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_1AttackToGetResources);
+		var attack = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974);
+		TutorialJobTests.TapTheSpot(blocker, o => o == attack.UIWidget.gameObject, "quest 974");
+		attack.Click();
+		var take = TutorialJobTests.Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take.TakeClick();
+		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.CityWorldBtnGameObject, "the map button");
+		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_12TapOnObjectToGetInformation);
+		// The study place's spot stands at the screen's middle, where the map shows it.
+		TutorialJobTests.TapTheSpot(blocker, null, "the study place");
+		var grab = TutorialJobTests.Opened<WorldLocationDialog>().GetChilds<WorldGrabButtonBlock>(true).Single();
+		TutorialJobTests.TapTheSpot(blocker, o => o == grab.ButtonGameObject, "the attack button");
+		grab.ButtonClick();
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_21ChooseWarriorsAndSendAttack);
+		TutorialJobTests.TapTheSpot(blocker, null, "the send button");
+		var sent = RunUntilRequest("act.msq");
+		Assert.Equal(1, (int)sent["unt"][0]["uid"]);
+		Assert.Equal(10, (int)sent["unt"][0]["c"]);
+		RunUntilAnswered();
+
+		// The server sends the march out and back; its return completes quest 974.
+		var toStudy = "{'mkk':'t1','mid':" + (int)Braredex.Vikings.Server.API.MarchType.Attack + ",'did':" + (int)Braredex.Vikings.Server.API.MarchDirection.ToUser + ",'t':60,'s':60," +
+			"'usr':{'uid':0,'fn':'','lcn':{'x':104,'y':300,'kid':7,'lt':" + (int)Braredex.Vikings.Server.API.Dictionary.LocationType.HumanResourceField + "}},'unt':[{'uid':1,'c':10}]}";
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + toStudy + "]}");
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_27WatchYourArmyMoveOnMap);
+		var back = toStudy.Replace("'did':" + (int)Braredex.Vikings.Server.API.MarchDirection.ToUser, "'did':" + (int)Braredex.Vikings.Server.API.MarchDirection.BackToUser);
+		Send("[{'e':'mrq.upd','cid':1,'mrq':[" + back + "]},{'e':'qsc.add','qsc':[{'qid':974}]}]");
+		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_46ResourcesWillBeAddedAfterReturnOfYourArmy);
+
+		// Stage 9, quest 975, back in the city: the mail button, the reports tab, the battle's report
+		// as it comes (mal.add), tapped and read (act.mlr).
 		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_1YouGetReportRightAwayAfterBattle);
 		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.MailsButtonGameObject, "the mail button");
 		Ngui.gui.BottomPanel.MailBtnClicked();
