@@ -221,8 +221,6 @@ namespace GameServerStandIn
                 yield return new JsonObject { ["e"] = "bnk.add", ["bnk"] = _account["bank"].DeepClone() };
             if (_account["quests"] != null)
                 yield return new JsonObject { ["e"] = "qsd.add", ["qsd"] = _account["quests"].DeepClone() };
-            if (_account["units"] != null)
-                yield return new JsonObject { ["e"] = "unt.upd", ["cid"] = city, ["unt"] = _account["units"].DeepClone() };
             if (_account["items"] != null)
                 yield return new JsonObject { ["e"] = "itm.add", ["itm"] = _account["items"].DeepClone() };
             if (_account["studyPlace"] != null)

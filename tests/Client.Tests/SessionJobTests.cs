@@ -540,19 +540,21 @@ public class SessionJobTests : JobTest
 /// </summary>
 public class TutorialJobTests : JobTest
 {
-	internal static T Opened<T>() where T : DynamicPanel
+	private static T Opened<T>() where T : DynamicPanel
 	{
 		RunUntil(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, typeof(T).Name + " opened, not " + PanelManager.Instance.ActivePanel);
 		return (T)PanelManager.Instance.ActivePanel;
 	}
 
-	/// <summary>The example's account with no quest done.</summary>
+	/// <summary>The example's account with no quest done, a speed-up item and the tutorial's study place.</summary>
 	private static string NewAccount
 	{
 		get
 		{
 			var account = JsonNode.Parse(Account).AsObject();
 			account.Remove("quests");
+			account["items"] = JsonNode.Parse("[{\"iid\":110,\"c\":1}]");
+			account["studyPlace"] = JsonNode.Parse("{\"kid\":7,\"x\":104,\"y\":300}");
 			return account.ToJsonString();
 		}
 	}
@@ -562,14 +564,14 @@ public class TutorialJobTests : JobTest
 	}
 
 	/// <summary>The tutorial's errors (TutorialHelper.ErrorHandler's warnings) and the exceptions logged while the test ran.</summary>
-	internal static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
+	private static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
 
-	internal static void Logged(LogType type, string message)
+	private static void Logged(LogType type, string message)
 	{
 		if (type == LogType.Exception || message.StartsWith("Error in tutorial")) Errors.Add(message);
 	}
 
-	internal static void Continue(InputBlockerPanel blocker, string text)
+	private static void Continue(InputBlockerPanel blocker, string text)
 	{
 		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == text, "the dialog says " + text);
 		blocker.DialogContinueClick();
@@ -579,7 +581,7 @@ public class TutorialJobTests : JobTest
 	/// The player's tap on what the tutorial spotlights (target), at the spot's middle, as the
 	/// blocker's screen-wide collider takes it.
 	/// </summary>
-	internal static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
+	private static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
 	{
 		RunUntil(() => blocker.SpotVisible && (target == null ? blocker.TargetObject == null && blocker.FakeAction != null : blocker.TargetObject != null && target(blocker.TargetObject)), "the tutorial spotlights " + what + "; logged: " + string.Join(", ", Errors));
 		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
@@ -609,6 +611,9 @@ public class TutorialJobTests : JobTest
 	[Fact]
 	public void ANewAccountRunsTheTutorial()
 	{
+		var finished = 0;
+		EmptyHandler count = () => finished++;
+		TutorialManager.TutorialFinished += count;
 		Errors.Clear();
 		Debug.MessageLogged += Logged;
 		try
@@ -618,8 +623,13 @@ public class TutorialJobTests : JobTest
 		finally
 		{
 			Debug.MessageLogged -= Logged;
+			TutorialManager.TutorialFinished -= count;
 		}
 		Assert.Empty(Errors);
+		// The tutorial ends once (TutorialFinished), with nothing left to force.
+		Assert.Equal(1, finished);
+		Assert.True(TutorialManager.Instance.ForceTutorialFinished);
+		Assert.False(TutorialManager.Instance.IsTutorialActive);
 	}
 
 	private void RunTheTutorial()
@@ -749,129 +759,29 @@ public class TutorialJobTests : JobTest
 		Assert.Equal(347, (int)RunUntilRequest("act.qsc", 3)["qid"]);
 		RunUntilAnswered();
 		Send("[{'e':'qsc.del','qsc':[{'qid':347}]},{'e':'qsd.add','qsd':[{'qid':347}]}]");
-	}
-}
 
-/// <summary>
-/// The tutorial's later stages for an account that has done its first three quests (the farm, the
-/// lumber mill, the research): the tutorial starts at stage 4.
-/// </summary>
-public class TutorialLaterStagesJobTests : JobTest
-{
-	private static string AccountPastTheResearch
-	{
-		get
-		{
-			var account = JsonNode.Parse(Account).AsObject();
-			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347}]");
-			account["items"] = JsonNode.Parse("[{\"iid\":110,\"c\":1}]");
-			return account.ToJsonString();
-		}
-	}
-
-	public TutorialLaterStagesJobTests() : base(AccountPastTheResearch)
-	{
-	}
-
-	/// <summary>The server sends json (single quotes for double).</summary>
-	private void Send(string json)
-	{
-		Server.Send(json.Replace('\'', '"'));
-	}
-
-	[Fact]
-	public void AnAccountPastTheResearchRunsTheTutorialsLaterStages()
-	{
-		TutorialJobTests.Errors.Clear();
-		Debug.MessageLogged += TutorialJobTests.Logged;
-		try
-		{
-			RunTheLaterStages();
-		}
-		finally
-		{
-			Debug.MessageLogged -= TutorialJobTests.Logged;
-		}
-		Assert.Empty(TutorialJobTests.Errors);
-	}
-
-	/// <summary>
-	/// A quest of the open list taken on, a building of that type put up on an empty cell (act.bda,
-	/// the Tutorial obtain type but for the barracks, which the stage buys as any), its free boost
-	/// (act.bdc), and the quest's reward taken from the list (act.qsc).
-	/// </summary>
-	private void Build(InputBlockerPanel blocker, int questId, DictionaryInfo.BuildingType type, int nth)
-	{
-		var listed = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId);
-		TutorialJobTests.TapTheSpot(blocker, o => o == listed.UIWidget.gameObject, "quest " + questId);
-		listed.Click();
-		var take = TutorialJobTests.Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
-		take.TakeClick();
-		if (type == DictionaryInfo.BuildingType.Barracks)
-			TutorialJobTests.Continue(blocker, Language.Tutorial.N7_7BuildBarrack);
-		TutorialJobTests.TapTheSpot(blocker, o => o.GetComponent<CellView>() != null, "an empty cell");
-		var item = TutorialJobTests.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Type == type);
-		var id = item.Building.Id;
-		TutorialJobTests.TapTheSpot(blocker, o => o == item.UIWidget.gameObject, type + " in the store");
-		item.Click();
-		var improve = TutorialJobTests.Opened<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(improve.ImproveButtonGameObject.transform), "the build button");
-		var build = RunUntilRequest("act.bda", nth);
-		Assert.Equal(id, (int)build["bid"]);
-		var obtain = type == DictionaryInfo.BuildingType.Barracks ? Braredex.Vikings.Server.API.Dictionary.ObtainType.CashPurchase : Braredex.Vikings.Server.API.Dictionary.ObtainType.Tutorial;
-		Assert.Equal((int)obtain, (int)build["oid"]);
-		RunUntilAnswered();
-
-		var data = "'bid':" + id + ",'bkk':'b" + questId + "','pid':" + (int)build["pid"];
-		Send("[{'e':'bld.add','cid':1,'bld':[{" + data + ",'l':0}]},{'e':'blq.add','cid':1,'blq':[{'ckk':'q" + questId + "'," + data + ",'l':1,'t':60,'s':60}]}]");
-		// The stage opens the new building's own panel over the store's.
-		BuildingProgressBlock progress = null;
-		TutorialJobTests.TapTheSpot(blocker, o => (progress = PanelManager.Instance.ActivePanel.GetChilds<BuildingProgressBlock>(true).SingleOrDefault(p => o.transform.IsChildOf(p.FreeBoostButtonGameObject.transform))) != null, "the free boost");
-		progress.FreeBoostClick();
-		Assert.Equal("q" + questId, (string)RunUntilRequest("act.bdc", nth)["ckk"]);
-		RunUntilAnswered();
-		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q" + questId + "','bkk':'b" + questId + "'}]},{'e':'bld.upd','cid':1,'bld':[{" + data + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':" + questId + "}]}]");
-		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		var quest = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId && i.ShowAwardButton);
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "quest " + questId + "'s reward");
-		quest.AwardClick();
-		Assert.Equal(questId, (int)RunUntilRequest("act.qsc", nth)["qid"]);
-		RunUntilAnswered();
-		Send("[{'e':'qsc.del','qsc':[{'qid':" + questId + "}]},{'e':'qsd.add','qsd':[{'qid':" + questId + "}]}]");
-	}
-
-	private void RunTheLaterStages()
-	{
-		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
-		Assert.True(TutorialManager.Instance.IsTutorialActive);
-		var blocker = Ngui.gui.InputBlockerPanel;
-
-		// Stage 4, quest 3: a quarry; stage 5, quest 4: a mine, each on an empty resource cell.
-		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		Build(blocker, 3, DictionaryInfo.BuildingType.Stone, 1);
-		Build(blocker, 4, DictionaryInfo.BuildingType.Metal, 2);
-		// Stage 6, quest 5: barracks on an empty residential cell.
-		Build(blocker, 5, DictionaryInfo.BuildingType.Barracks, 3);
+		// Stage 4, quest 3: a quarry; stage 5, quest 4: a mine, each on an empty resource cell;
+		// stage 6, quest 5: barracks on an empty residential cell.
+		Build(blocker, 3, DictionaryInfo.BuildingType.Stone);
+		Build(blocker, 4, DictionaryInfo.BuildingType.Metal);
+		Build(blocker, 5, DictionaryInfo.BuildingType.Barracks);
 
 		// Stage 7, quest 836: warriors trained in the barracks (act.uta), sped up with an item.
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_1TrainWarriors);
-		var train = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836);
-		TutorialJobTests.TapTheSpot(blocker, o => o == train.UIWidget.gameObject, "quest 836");
+		Continue(blocker, Language.Tutorial.N8_1TrainWarriors);
+		var train = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836);
+		TapTheSpot(blocker, o => o == train.UIWidget.gameObject, "quest 836");
 		train.Click();
-		var take = TutorialJobTests.Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
 		take.TakeClick();
-		TutorialJobTests.TapTheSpot(blocker, o => o.GetComponent<BuildingView>() != null && o.GetComponent<BuildingView>().Building.Building.Type == DictionaryInfo.BuildingType.Barracks, "the barracks");
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_12BlockedWillBeAvailableAfterResearchUpgrade);
-		var unit = TutorialJobTests.Opened<BuildingPanel>().GetChilds<BarrackUnitListItem>(true).Single(i => i.Unit.Type == Braredex.Vikings.Server.API.Dictionary.UnitType.Legionist);
-		TutorialJobTests.TapTheSpot(blocker, o => o == unit.UIWidget.gameObject, "the warriors");
+		TapTheSpot(blocker, o => o.GetComponent<BuildingView>() != null && o.GetComponent<BuildingView>().Building.Building.Type == DictionaryInfo.BuildingType.Barracks, "the barracks");
+		Continue(blocker, Language.Tutorial.N8_12BlockedWillBeAvailableAfterResearchUpgrade);
+		var unit = Opened<BuildingPanel>().GetChilds<BarrackUnitListItem>(true).Single(i => i.Unit.Type == Braredex.Vikings.Server.API.Dictionary.UnitType.Legionist);
+		TapTheSpot(blocker, o => o == unit.UIWidget.gameObject, "the warriors");
 		unit.Click();
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_17YouCanChooseNumberOfWarriorsToTrain);
-		var trainBlock = TutorialJobTests.Opened<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(trainBlock.ImproveButtonGameObject.transform), "the train button");
+		Continue(blocker, Language.Tutorial.N8_17YouCanChooseNumberOfWarriorsToTrain);
+		var trainBlock = Opened<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(trainBlock.ImproveButtonGameObject.transform), "the train button");
 		// The server queues the warriors (utq.add) as it answers.
 		Action<System.Text.Json.Nodes.JsonObject> queue = r => { if ((string)r["e"] == "act.uta") Send("{'e':'utq.add','cid':1,'unt':[{'tkk':'u1','uid':" + (int)r["uid"] + ",'c':" + (int)r["c"] + ",'t':50,'s':50}]}"); };
 		Server.RequestReceived += queue;
@@ -879,130 +789,69 @@ public class TutorialLaterStagesJobTests : JobTest
 		var trained = RunUntilRequest("act.uta");
 		RunUntilAnswered();
 		Server.RequestReceived -= queue;
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N8_23WatchProgressOfProcessAndSpeedUpItIfYouWant);
-		BarrackTrainingProgressBlock progress = null;
-		TutorialJobTests.TapTheSpot(blocker, o => (progress = PanelManager.Instance.ActivePanel.GetChilds<BarrackTrainingProgressBlock>(true).SingleOrDefault(p => o.transform.IsChildOf(p.BoostButtonGameObject.transform))) != null, "the training's boost");
-		progress.BoostClick();
+		Continue(blocker, Language.Tutorial.N8_23WatchProgressOfProcessAndSpeedUpItIfYouWant);
+		BarrackTrainingProgressBlock training = null;
+		TapTheSpot(blocker, o => (training = PanelManager.Instance.ActivePanel.GetChilds<BarrackTrainingProgressBlock>(true).SingleOrDefault(p => o.transform.IsChildOf(p.BoostButtonGameObject.transform))) != null, "the training's boost");
+		training.BoostClick();
 		ResourceItem speedup = null;
-		TutorialJobTests.TapTheSpot(blocker, o => (speedup = PanelManager.Instance.ActivePanel.GetChilds<ResourceItem>(true).SingleOrDefault(i => o.transform.IsChildOf(i.UseButtonGameObject.transform))) != null, "the speed-up's use button");
+		TapTheSpot(blocker, o => (speedup = PanelManager.Instance.ActivePanel.GetChilds<ResourceItem>(true).SingleOrDefault(i => o.transform.IsChildOf(i.UseButtonGameObject.transform))) != null, "the speed-up's use button");
 		speedup.Use();
 		var sped = RunUntilRequest("act.uts");
 		Assert.Equal("u1", (string)sped["tkk"]);
 		RunUntilAnswered();
 		// They are trained, which completes quest 836, whose reward is taken from the list (act.qsc).
 		Send("[{'e':'utq.del','cid':1,'unt':[{'tkk':'u1','uid':" + (int)trained["uid"] + "}]},{'e':'unt.upd','cid':1,'unt':[{'uid':" + (int)trained["uid"] + ",'c':" + (int)trained["c"] + "}]},{'e':'qsc.add','qsc':[{'qid':836}]}]");
-		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
 		Ngui.gui.LeftPanel.OpenQuestList();
-		var reward = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836 && i.ShowAwardButton);
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(reward.AwardButtonGameObject.transform), "quest 836's reward");
+		var reward = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836 && i.ShowAwardButton);
+		TapTheSpot(blocker, o => o.transform.IsChildOf(reward.AwardButtonGameObject.transform), "quest 836's reward");
+		var rewarded = Count("act.qsc");
 		reward.AwardClick();
-		Assert.Equal(836, (int)RunUntilRequest("act.qsc", 4)["qid"]);
+		Assert.Equal(836, (int)RunUntilRequest("act.qsc", rewarded + 1)["qid"]);
 		RunUntilAnswered();
 		Send("[{'e':'qsc.del','qsc':[{'qid':836}]},{'e':'qsd.add','qsd':[{'qid':836}]}]");
-	}
-}
 
-/// <summary>
-/// The tutorial's last stages for an account past the warriors' training (836), with ten
-/// spearmen: the march, the report, then the VIP stage, to the tutorial's end.
-/// </summary>
-public class TutorialLastStagesJobTests : JobTest
-{
-	private static string AccountPastTheTraining
-	{
-		get
-		{
-			var account = JsonNode.Parse(Account).AsObject();
-			account["quests"] = JsonNode.Parse("[{\"qid\":1},{\"qid\":2},{\"qid\":347},{\"qid\":3},{\"qid\":4},{\"qid\":5},{\"qid\":836}]");
-			account["units"] = JsonNode.Parse("[{\"uid\":1,\"c\":10}]");
-			account["studyPlace"] = JsonNode.Parse("{\"kid\":7,\"x\":104,\"y\":300}");
-			return account.ToJsonString();
-		}
-	}
-
-	public TutorialLastStagesJobTests() : base(AccountPastTheTraining)
-	{
-	}
-
-	/// <summary>The server sends json (single quotes for double).</summary>
-	private void Send(string json)
-	{
-		Server.Send(json.Replace('\'', '"'));
-	}
-
-	[Fact]
-	public void AnAccountPastTheTrainingRunsTheTutorialToItsEnd()
-	{
-		var finished = 0;
-		EmptyHandler count = () => finished++;
-		TutorialManager.TutorialFinished += count;
-		TutorialJobTests.Errors.Clear();
-		Debug.MessageLogged += TutorialJobTests.Logged;
-		try
-		{
-			RunTheLastStages();
-		}
-		finally
-		{
-			Debug.MessageLogged -= TutorialJobTests.Logged;
-			TutorialManager.TutorialFinished -= count;
-		}
-		Assert.Empty(TutorialJobTests.Errors);
-		// The tutorial ends once (TutorialFinished), with nothing left to force.
-		Assert.Equal(1, finished);
-		Assert.True(TutorialManager.Instance.ForceTutorialFinished);
-		Assert.False(TutorialManager.Instance.IsTutorialActive);
-	}
-
-	private void RunTheLastStages()
-	{
-		Assert.Equal(6, (int)RunUntilRequest("act.gst")["stp"]);
-		Assert.True(TutorialManager.Instance.IsTutorialActive);
-		var blocker = Ngui.gui.InputBlockerPanel;
-
-		// Stage 8, quest 974: the quest taken on, the map button, the study place the map shows, its
-		// attack button, the tutorial's send of all the warriors (act.msq).
-		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_1AttackToGetResources);
-		var attack = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974);
-		TutorialJobTests.TapTheSpot(blocker, o => o == attack.UIWidget.gameObject, "quest 974");
+		// Stage 8, quest 974, in the open list: the quest taken on, the map button, the study place
+		// the map shows, its attack button, the tutorial's send of all the warriors (act.msq).
+		Continue(blocker, Language.Tutorial.N9_1AttackToGetResources);
+		var attack = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974);
+		TapTheSpot(blocker, o => o == attack.UIWidget.gameObject, "quest 974");
 		attack.Click();
-		var take = TutorialJobTests.Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
 		take.TakeClick();
-		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.CityWorldBtnGameObject, "the map button");
+		TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.CityWorldBtnGameObject, "the map button");
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_12TapOnObjectToGetInformation);
+		Continue(blocker, Language.Tutorial.N9_12TapOnObjectToGetInformation);
 		// The study place's spot stands at the screen's middle, where the map shows it.
-		TutorialJobTests.TapTheSpot(blocker, null, "the study place");
-		var grab = TutorialJobTests.Opened<WorldLocationDialog>().GetChilds<WorldGrabButtonBlock>(true).Single();
-		TutorialJobTests.TapTheSpot(blocker, o => o == grab.ButtonGameObject, "the attack button");
+		TapTheSpot(blocker, null, "the study place");
+		var grab = Opened<WorldLocationDialog>().GetChilds<WorldGrabButtonBlock>(true).Single();
+		TapTheSpot(blocker, o => o == grab.ButtonGameObject, "the attack button");
 		grab.ButtonClick();
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_21ChooseWarriorsAndSendAttack);
-		TutorialJobTests.TapTheSpot(blocker, null, "the send button");
+		Continue(blocker, Language.Tutorial.N9_21ChooseWarriorsAndSendAttack);
+		TapTheSpot(blocker, null, "the send button");
 		var sent = RunUntilRequest("act.msq");
-		Assert.Equal(1, (int)sent["unt"][0]["uid"]);
-		Assert.Equal(10, (int)sent["unt"][0]["c"]);
+		Assert.Equal((int)trained["uid"], (int)sent["unt"][0]["uid"]);
+		Assert.Equal((int)trained["c"], (int)sent["unt"][0]["c"]);
 		RunUntilAnswered();
 
 		// The server sends the march out and back; its return completes quest 974.
 		var toStudy = "{'mkk':'t1','mid':" + (int)Braredex.Vikings.Server.API.MarchType.Attack + ",'did':" + (int)Braredex.Vikings.Server.API.MarchDirection.ToUser + ",'t':60,'s':60," +
-			"'usr':{'uid':0,'fn':'','lcn':{'x':104,'y':300,'kid':7,'lt':" + (int)Braredex.Vikings.Server.API.Dictionary.LocationType.HumanResourceField + "}},'unt':[{'uid':1,'c':10}]}";
+			"'usr':{'uid':0,'fn':'','lcn':{'x':104,'y':300,'kid':7,'lt':" + (int)Braredex.Vikings.Server.API.Dictionary.LocationType.HumanResourceField + "}},'unt':[{'uid':" + (int)trained["uid"] + ",'c':" + (int)trained["c"] + "}]}";
 		Send("{'e':'mrq.add','cid':1,'mrq':[" + toStudy + "]}");
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_27WatchYourArmyMoveOnMap);
+		Continue(blocker, Language.Tutorial.N9_27WatchYourArmyMoveOnMap);
 		var back = toStudy.Replace("'did':" + (int)Braredex.Vikings.Server.API.MarchDirection.ToUser, "'did':" + (int)Braredex.Vikings.Server.API.MarchDirection.BackToUser);
 		Send("[{'e':'mrq.upd','cid':1,'mrq':[" + back + "]},{'e':'qsc.add','qsc':[{'qid':974}]}]");
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N9_46ResourcesWillBeAddedAfterReturnOfYourArmy);
+		Continue(blocker, Language.Tutorial.N9_46ResourcesWillBeAddedAfterReturnOfYourArmy);
 
 		// Stage 9, quest 975, back in the city: the mail button, the reports tab, the battle's report
 		// as it comes (mal.add), tapped and read (act.mlr).
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_1YouGetReportRightAwayAfterBattle);
-		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.MailsButtonGameObject, "the mail button");
+		Continue(blocker, Language.Tutorial.N10_1YouGetReportRightAwayAfterBattle);
+		TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.MailsButtonGameObject, "the mail button");
 		Ngui.gui.BottomPanel.MailBtnClicked();
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_6ReportsAreDisplayedInMail);
-		var tabs = TutorialJobTests.Opened<MailPanel>().FindChild<TabControl>();
-		TutorialJobTests.TapTheSpot(blocker, o => o == tabs.GetTabButton(1).UIWidget.gameObject, "the reports tab");
+		Continue(blocker, Language.Tutorial.N10_6ReportsAreDisplayedInMail);
+		var tabs = Opened<MailPanel>().FindChild<TabControl>();
+		TapTheSpot(blocker, o => o == tabs.GetTabButton(1).UIWidget.gameObject, "the reports tab");
 		tabs.GetTabButton(1).Click();
 		var list = tabs.FindChild<ReportMailContent>().FindChild<ReportMailList>();
 		var user = "{'uid':43,'fn':'Freya','lcn':{'x':10,'y':43,'kid':1},'aln':{'aid':0,'t':'','n':''}}";
@@ -1011,30 +860,31 @@ public class TutorialLastStagesJobTests : JobTest
 			",'btl':{'tid':" + (int)Braredex.Vikings.Server.API.BattleMailType.Attacker + ",'res':" + (int)Braredex.Vikings.Server.API.BattleResultType.Win + ",'atk':" + party + ",'def':" + party + ",'rss':{}}}";
 		Send("{'e':'mal.add','mls':[" + report + "]}");
 		ReportMailListItem item = null;
-		TutorialJobTests.TapTheSpot(blocker, o => (item = list.GetChilds<ReportMailListItem>(true).FirstOrDefault(i => o == i.UIWidget.gameObject)) != null, "the report");
+		TapTheSpot(blocker, o => (item = list.GetChilds<ReportMailListItem>(true).FirstOrDefault(i => o == i.UIWidget.gameObject)) != null, "the report");
 		item.Click();
 		Assert.Equal("b1", (string)RunUntilRequest("act.mlr")["kks"][0]);
 		RunUntilAnswered();
 		Send("{'e':'mal.opn','mls':[" + report + "]}");
 		RunUntil(() => PanelManager.Instance.ActivePanel.GetChilds<ReportMailDialog>(true).Count == 1, "the report opened");
 		// The mail panel closed with its close button, the march's quest's reward is taken (act.qsc).
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_14ExamineAndAnalyseYourReports);
+		Continue(blocker, Language.Tutorial.N10_14ExamineAndAnalyseYourReports);
 		var caption = PanelManager.Instance.ActivePanel.FindChild<PanelCaptionControl>();
 		RunUntil(() => blocker.TargetObject == caption.CloseButtonGameObject, "the tutorial points at the close button");
 		caption.CloseClick();
-		TutorialJobTests.TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
 		Ngui.gui.LeftPanel.OpenQuestList();
-		var march = TutorialJobTests.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974 && i.ShowAwardButton);
-		TutorialJobTests.TapTheSpot(blocker, o => o.transform.IsChildOf(march.AwardButtonGameObject.transform), "the march quest's reward");
+		var march = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974 && i.ShowAwardButton);
+		TapTheSpot(blocker, o => o.transform.IsChildOf(march.AwardButtonGameObject.transform), "the march quest's reward");
+		rewarded = Count("act.qsc");
 		march.AwardClick();
-		Assert.Equal(974, (int)RunUntilRequest("act.qsc")["qid"]);
+		Assert.Equal(974, (int)RunUntilRequest("act.qsc", rewarded + 1)["qid"]);
 		RunUntilAnswered();
 		Send("[{'e':'qsc.del','qsc':[{'qid':974}]},{'e':'qsd.add','qsd':[{'qid':974}]}]");
-		TutorialJobTests.Continue(blocker, Language.Tutorial.N10_26PlunderIsWayToGetResources);
+		Continue(blocker, Language.Tutorial.N10_26PlunderIsWayToGetResources);
 
 		// The player's acquaintance dialog, the name saved (act.unm), then the quest closed (act.cqs).
-		TutorialJobTests.Continue(blocker, Language.Tutorial.BeforeAcquaintanceWithPlayerDialog);
-		var acquaintance = TutorialJobTests.Opened<LetGetAcquaintedDialog>().GetChilds<LetGetAcquaintedContent>(true).Single();
+		Continue(blocker, Language.Tutorial.BeforeAcquaintanceWithPlayerDialog);
+		var acquaintance = Opened<LetGetAcquaintedDialog>().GetChilds<LetGetAcquaintedContent>(true).Single();
 		Assert.Equal(3, (int)RunUntilRequest("act.gst", 2)["stp"]);
 		acquaintance.PlayerNameInput = "Sigrid";
 		acquaintance.SaveClick();
@@ -1047,14 +897,62 @@ public class TutorialLastStagesJobTests : JobTest
 
 		// Stage 10, quest 986: the VIP gift; closing its quest (act.cqs) brings the VIP status, whose
 		// dialog's close button the tutorial spotlights; closing it shows the final dialog.
-		TutorialJobTests.Continue(blocker, Language.Tutorial.LordGodsFavorYouForSuccessfulCompletionOfInitialTasksYouGetASpecialGiftVIPStatusFor1DayUseItWisely);
+		Continue(blocker, Language.Tutorial.LordGodsFavorYouForSuccessfulCompletionOfInitialTasksYouGetASpecialGiftVIPStatusFor1DayUseItWisely);
 		Assert.Equal(TutorialManager.VIP_QUEST_ID, (int)RunUntilRequest("act.cqs", 2)["qid"]);
 		RunUntilAnswered();
 		Send("[{'e':'qsd.add','qsd':[{'qid':986}]},{'e':'vps.add','vps':{'id':1,'p':0,'sid':1,'t':86400,'s':86400}}]");
 		RunUntil(() => PanelManager.Instance.ActivePanel != null && PanelManager.Instance.ActivePanel.GetType().Name == "VipAccountNewLevelDialog" && !PanelManager.Instance.IsPanelOpening, "the VIP dialog opened");
 		var vip = PanelManager.Instance.ActivePanel.GetChilds<VipAccountNewLevelContent>(true).Single();
-		TutorialJobTests.TapTheSpot(blocker, o => o == vip.CloseButtonGameObject, "the VIP dialog's close button");
+		TapTheSpot(blocker, o => o == vip.CloseButtonGameObject, "the VIP dialog's close button");
 		vip.OnCloseClick();
-		TutorialJobTests.Continue(blocker, Language.Tutorial.FinalStep);
+		Continue(blocker, Language.Tutorial.FinalStep);
+	}
+
+	/// <summary>
+	/// A quest of the open list taken on, a building of that type put up on an empty cell (act.bda,
+	/// the Tutorial obtain type but for the barracks, which the stage buys as any), its free boost
+	/// (act.bdc), and the quest's reward taken from the list (act.qsc).
+	/// </summary>
+	private void Build(InputBlockerPanel blocker, int questId, DictionaryInfo.BuildingType type)
+	{
+		int built = Count("act.bda"), boosted = Count("act.bdc"), rewarded = Count("act.qsc");
+		var listed = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId);
+		TapTheSpot(blocker, o => o == listed.UIWidget.gameObject, "quest " + questId);
+		listed.Click();
+		var take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take.TakeClick();
+		if (type == DictionaryInfo.BuildingType.Barracks)
+			Continue(blocker, Language.Tutorial.N7_7BuildBarrack);
+		TapTheSpot(blocker, o => o.GetComponent<CellView>() != null, "an empty cell");
+		var item = Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Type == type);
+		var id = item.Building.Id;
+		TapTheSpot(blocker, o => o == item.UIWidget.gameObject, type + " in the store");
+		item.Click();
+		var improve = Opened<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(improve.ImproveButtonGameObject.transform), "the build button");
+		var build = RunUntilRequest("act.bda", built + 1);
+		Assert.Equal(id, (int)build["bid"]);
+		var obtain = type == DictionaryInfo.BuildingType.Barracks ? Braredex.Vikings.Server.API.Dictionary.ObtainType.CashPurchase : Braredex.Vikings.Server.API.Dictionary.ObtainType.Tutorial;
+		Assert.Equal((int)obtain, (int)build["oid"]);
+		RunUntilAnswered();
+
+		var data = "'bid':" + id + ",'bkk':'b" + questId + "','pid':" + (int)build["pid"];
+		Send("[{'e':'bld.add','cid':1,'bld':[{" + data + ",'l':0}]},{'e':'blq.add','cid':1,'blq':[{'ckk':'q" + questId + "'," + data + ",'l':1,'t':60,'s':60}]}]");
+		// The stage opens the new building's own panel over the store's.
+		BuildingProgressBlock progress = null;
+		TapTheSpot(blocker, o => (progress = PanelManager.Instance.ActivePanel.GetChilds<BuildingProgressBlock>(true).SingleOrDefault(p => o.transform.IsChildOf(p.FreeBoostButtonGameObject.transform))) != null, "the free boost");
+		progress.FreeBoostClick();
+		Assert.Equal("q" + questId, (string)RunUntilRequest("act.bdc", boosted + 1)["ckk"]);
+		RunUntilAnswered();
+		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q" + questId + "','bkk':'b" + questId + "'}]},{'e':'bld.upd','cid':1,'bld':[{" + data + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':" + questId + "}]}]");
+		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
+		Ngui.gui.LeftPanel.OpenQuestList();
+		var quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId && i.ShowAwardButton);
+		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "quest " + questId + "'s reward");
+		quest.AwardClick();
+		Assert.Equal(questId, (int)RunUntilRequest("act.qsc", rewarded + 1)["qid"]);
+		RunUntilAnswered();
+		Send("[{'e':'qsc.del','qsc':[{'qid':" + questId + "}]},{'e':'qsd.add','qsd':[{'qid':" + questId + "}]}]");
 	}
 }
