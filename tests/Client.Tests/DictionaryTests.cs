@@ -15,7 +15,7 @@ public class DictionaryTests : JobTest
 		Assert.Equal(2, dictionary.Buildings[1].Levels.Count);
 		Assert.Equal(2, dictionary.Buildings[1].MaxLevel);
 		Assert.True(dictionary.Units.ContainsKey((UnitId)1));
-		Assert.Equal(18, dictionary.BuildingsPlacement.Count);
+		Assert.Equal(20, dictionary.BuildingsPlacement.Count);
 		// A boost type takes its category from the boost categories read before it.
 		Assert.Equal(BoostCategory.Permanent, dictionary.BoostTypes[BoostType.SpeedupProductionFood].Category);
 	}
