@@ -8,8 +8,8 @@ using Braredex.Vikings.Server.API.Dictionary;
 /// </summary>
 public class ItemShopPanel : CaptionPanel
 {
-	/// <summary>The item group of each tab, in ItemTabsContainer's order.</summary>
-	private static readonly ItemGroup[] TabGroups = { ItemGroup.Gift, ItemGroup.Resource, ItemGroup.Speedups, ItemGroup.Boost, ItemGroup.Weapon };
+	/// <summary>The item group of each tab, in ItemTabsContainer's order (the captions AllianceMarketSeparatorBlock gives the groups).</summary>
+	private static readonly ItemGroup[] TabGroups = { ItemGroup.Jewel, ItemGroup.Resource, ItemGroup.Boost, ItemGroup.Gift, ItemGroup.Weapon };
 
 	private Scripts.ItemTabsContainer _tabs;
 	private Scripts.ItemShopContent _content;

@@ -386,8 +386,13 @@ public class HeroJobTests : JobTest
 	public void BuyTwoItemsUseOneAndLackTheGoldForAThird()
 	{
 		Ngui.gui.BottomPanel.ItemsBtnClicked();
-		// The resources tab.
-		Control<Scripts.ItemTabsContainer>().GroupTabs.GetChilds<TabButton>()[1].Click();
+		// The boosts tab (the speed-up icon) offers the speed-ups beside the boosts; then the resources tab.
+		var groups = Control<Scripts.ItemTabsContainer>().GroupTabs.GetChilds<TabButton>();
+		groups[2].Click();
+		var offered = Rows<ShopItem>().Where(i => i.Visible).Select(i => i.Item.Id).ToList();
+		Assert.Contains(10, offered);
+		Assert.Contains(23, offered);
+		groups[1].Click();
 
 		foreach (var id in new[] { 58, 158 })
 		{

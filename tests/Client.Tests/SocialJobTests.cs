@@ -425,6 +425,7 @@ public class SocialJobTests : JobTest
 		Server.Send(@"{""e"":""evn.trn"",""rtn"":{""eid"":9,""tot"":2,""aln"":[{""aln"":{""aid"":7,""n"":""Iron Ravens"",""t"":""RVN""},""p"":40,""pl"":1},{""aln"":{""aid"":8,""n"":""Sea Wolves"",""t"":""SWF""},""p"":30,""pl"":2}]}}");
 		var clans = RunUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true), l => l.Count == 2);
 		Assert.Equal(new[] { "1", "2" }, clans.Select(c => c.PlaceValue));
+		Assert.Equal(new[] { "[RVN] Iron Ravens", "[SWF] Sea Wolves" }, clans.Select(c => c.Nickname));
 		tabs.SetSelectedIndex(3, true);
 
 		Assert.Equal(9, (int)RunUntilRequest("act.cmm")["eid"]);

@@ -24,7 +24,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
         KingdomWinners = 14,
         Users = Personal,
         Alliances = Alliance,
-        AllianceRating = 17,
+        // The kingdoms battle's clans are rated as the alliance rating (its rating request's "ar").
+        AllianceRating = KingdomsBattle,
         WorldWarAlliances = 18,
         JCSArena = 19,
         BrawlDrom = 20,

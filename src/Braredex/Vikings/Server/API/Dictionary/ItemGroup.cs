@@ -12,7 +12,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Usage = 6,
         Panels = 7,
         Property = 8,
-        Speedups = 9,
+        // The Boost tab shows the speed-up icon: the speed-ups are its group.
+        Speedups = Boost,
         Vip = 10,
         Materials = 11
     }
