@@ -197,10 +197,10 @@ public abstract class JobTest : IDisposable
 		control.GetType().GetMethod(handler).Invoke(control, null);
 	}
 
-	/// <summary>Runs frames until done holds; fails, saying what, if it doesn't in time.</summary>
-	protected static void RunUntil(Func<bool> done, string what = "the client got there")
+	/// <summary>Runs frames until done holds; fails, saying what, if it doesn't in time (seconds).</summary>
+	protected static void RunUntil(Func<bool> done, string what = "the client got there", int seconds = 10)
 	{
-		var end = DateTime.UtcNow + TimeSpan.FromSeconds(10);
+		var end = DateTime.UtcNow + TimeSpan.FromSeconds(seconds);
 		while (!done() && DateTime.UtcNow < end)
 		{
 			EngineHost.RunFrame();

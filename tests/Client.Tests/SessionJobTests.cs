@@ -822,6 +822,8 @@ public class TutorialJobTests : JobTest
 		take.TakeClick();
 		TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.CityWorldBtnGameObject, "the map button");
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
+		// The map pans from the city to the study place for some hundred frames: a slow machine takes long.
+		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == Language.Tutorial.N9_12TapOnObjectToGetInformation, "the pan to the study place", 60);
 		Continue(blocker, Language.Tutorial.N9_12TapOnObjectToGetInformation);
 		// The study place's spot stands at the screen's middle, where the map shows it.
 		TapTheSpot(blocker, null, "the study place");
