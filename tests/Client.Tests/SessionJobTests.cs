@@ -667,14 +667,7 @@ public class TutorialJobTests : JobTest
 		RunUntilAnswered();
 		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q1','bkk':'farm2'}]},{'e':'bld.upd','cid':1,'bld':[{" + farmData + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':1}]}]");
 		Continue(blocker, Language.Tutorial.N2_16TakeYourReward);
-		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		var quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 1);
-		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "the farm quest's reward");
-		quest.AwardClick();
-		Assert.Equal(1, (int)RunUntilRequest("act.qsc")["qid"]);
-		RunUntilAnswered();
-		Send("[{'e':'qsc.del','qsc':[{'qid':1}]},{'e':'qsd.add','qsd':[{'qid':1}]}]");
+		TakeTheReward(blocker, 1);
 		Continue(blocker, Language.Tutorial.N2_23CompleteRecommendedQuests);
 
 		// Stage 2, quest 2: the lumber mill's quest, the recommended one, opened from the list and
@@ -708,14 +701,7 @@ public class TutorialJobTests : JobTest
 		Assert.Equal("q2", (string)RunUntilRequest("act.bdc", 2)["ckk"]);
 		RunUntilAnswered();
 		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q2','bkk':'wood2'}]},{'e':'bld.upd','cid':1,'bld':[{" + millData + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':2}]}]");
-		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 2 && i.ShowAwardButton);
-		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "the lumber mill quest's reward");
-		quest.AwardClick();
-		Assert.Equal(2, (int)RunUntilRequest("act.qsc", 2)["qid"]);
-		RunUntilAnswered();
-		Send("[{'e':'qsc.del','qsc':[{'qid':2}]},{'e':'qsd.add','qsd':[{'qid':2}]}]");
+		TakeTheReward(blocker, 2);
 		// The tutorial's one step (act.gst 6) went at its start; the stages send none.
 		Assert.Equal(1, Count("act.gst"));
 		Continue(blocker, Language.Tutorial.N3_23ComplimentNowThereIsLumber);
@@ -751,14 +737,7 @@ public class TutorialJobTests : JobTest
 		Assert.Equal("r1", (string)RunUntilRequest("act.rsm")["ekk"]);
 		RunUntilAnswered();
 		Send("[{'e':'rsq.del','rsq':[{'ekk':'r1','rid':98}]},{'e':'rsc.add','rsc':[{'rid':98,'l':1}]},{'e':'qsc.add','qsc':[{'qid':347}]}]");
-		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 347 && i.ShowAwardButton);
-		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "the research quest's reward");
-		quest.AwardClick();
-		Assert.Equal(347, (int)RunUntilRequest("act.qsc", 3)["qid"]);
-		RunUntilAnswered();
-		Send("[{'e':'qsc.del','qsc':[{'qid':347}]},{'e':'qsd.add','qsd':[{'qid':347}]}]");
+		TakeTheReward(blocker, 347);
 
 		// Stage 4, quest 3: a quarry; stage 5, quest 4: a mine, each on an empty resource cell;
 		// stage 6, quest 5: barracks on an empty residential cell.
@@ -801,15 +780,7 @@ public class TutorialJobTests : JobTest
 		RunUntilAnswered();
 		// They are trained, which completes quest 836, whose reward is taken from the list (act.qsc).
 		Send("[{'e':'utq.del','cid':1,'unt':[{'tkk':'u1','uid':" + (int)trained["uid"] + "}]},{'e':'unt.upd','cid':1,'unt':[{'uid':" + (int)trained["uid"] + ",'c':" + (int)trained["c"] + "}]},{'e':'qsc.add','qsc':[{'qid':836}]}]");
-		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		var reward = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836 && i.ShowAwardButton);
-		TapTheSpot(blocker, o => o.transform.IsChildOf(reward.AwardButtonGameObject.transform), "quest 836's reward");
-		var rewarded = Count("act.qsc");
-		reward.AwardClick();
-		Assert.Equal(836, (int)RunUntilRequest("act.qsc", rewarded + 1)["qid"]);
-		RunUntilAnswered();
-		Send("[{'e':'qsc.del','qsc':[{'qid':836}]},{'e':'qsd.add','qsd':[{'qid':836}]}]");
+		TakeTheReward(blocker, 836);
 
 		// Stage 8, quest 974, in the open list: the quest taken on, the map button, the study place
 		// the map shows, its attack button, the tutorial's send of all the warriors (act.msq).
@@ -873,15 +844,7 @@ public class TutorialJobTests : JobTest
 		var caption = PanelManager.Instance.ActivePanel.FindChild<PanelCaptionControl>();
 		RunUntil(() => blocker.TargetObject == caption.CloseButtonGameObject, "the tutorial points at the close button");
 		caption.CloseClick();
-		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
-		Ngui.gui.LeftPanel.OpenQuestList();
-		var march = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974 && i.ShowAwardButton);
-		TapTheSpot(blocker, o => o.transform.IsChildOf(march.AwardButtonGameObject.transform), "the march quest's reward");
-		rewarded = Count("act.qsc");
-		march.AwardClick();
-		Assert.Equal(974, (int)RunUntilRequest("act.qsc", rewarded + 1)["qid"]);
-		RunUntilAnswered();
-		Send("[{'e':'qsc.del','qsc':[{'qid':974}]},{'e':'qsd.add','qsd':[{'qid':974}]}]");
+		TakeTheReward(blocker, 974);
 		Continue(blocker, Language.Tutorial.N10_26PlunderIsWayToGetResources);
 
 		// The player's acquaintance dialog, the name saved (act.unm), then the quest closed (act.cqs).
@@ -948,10 +911,20 @@ public class TutorialJobTests : JobTest
 		Assert.Equal("q" + questId, (string)RunUntilRequest("act.bdc", boosted + 1)["ckk"]);
 		RunUntilAnswered();
 		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q" + questId + "','bkk':'b" + questId + "'}]},{'e':'bld.upd','cid':1,'bld':[{" + data + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':" + questId + "}]}]");
+		TakeTheReward(blocker, questId);
+	}
+
+	/// <summary>
+	/// The completed quest's reward taken from the list the quest button opens (act.qsc); the server
+	/// closes the quest.
+	/// </summary>
+	private void TakeTheReward(InputBlockerPanel blocker, int questId)
+	{
 		TapTheSpot(blocker, o => o == Ngui.gui.LeftPanel.QuestButtonGameObject, "the quest button");
 		Ngui.gui.LeftPanel.OpenQuestList();
 		var quest = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId && i.ShowAwardButton);
 		TapTheSpot(blocker, o => o.transform.IsChildOf(quest.AwardButtonGameObject.transform), "quest " + questId + "'s reward");
+		var rewarded = Count("act.qsc");
 		quest.AwardClick();
 		Assert.Equal(questId, (int)RunUntilRequest("act.qsc", rewarded + 1)["qid"]);
 		RunUntilAnswered();
