@@ -417,7 +417,11 @@ public class HeroJobTests : JobTest
 		Assert.Equal(1, (int)used["cid"]);
 		RunUntilAnswered();
 		Server.Requests.Clear();
+		// The hero's experience the login's account holds is among the bonuses.
+		groups[3].Click();
+		Assert.Equal(new[] { 48 }, Rows<InventoryItem>().Where(i => i.Visible).Select(i => i.Item.Id));
 		modes[0].Click();
+		groups[1].Click();
 
 		// Too little gold: the shortfall's bank button opens the bank (the login's offer) and nothing is bought.
 		Push(@"{""e"":""usr.mny"",""mny"":5}", () => CoreBase.Game.User.Money == 5);
