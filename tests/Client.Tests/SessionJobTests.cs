@@ -672,12 +672,7 @@ public class TutorialJobTests : JobTest
 
 		// Stage 2, quest 2: the lumber mill's quest, the recommended one, opened from the list and
 		// taken on; a lumber mill on an empty resource cell, built with the Tutorial obtain type.
-		var lumberMill = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 2);
-		TapTheSpot(blocker, o => o == lumberMill.UIWidget.gameObject, "the lumber mill's quest");
-		lumberMill.Click();
-		var take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
-		take.TakeClick();
+		TakeOn(blocker, 2);
 		TapTheSpot(blocker, o => o.GetComponent<CellView>() != null, "an empty resource cell");
 		var mill = Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(i => i.Building.Type == DictionaryInfo.BuildingType.Wood);
 		var millId = mill.Building.Id;
@@ -708,12 +703,7 @@ public class TutorialJobTests : JobTest
 
 		// Stage 3, quest 347: the research quest in the open list, taken on; the academy's research
 		// of the advanced technologies' army tactic started (act.rsa).
-		var research = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 347);
-		TapTheSpot(blocker, o => o == research.UIWidget.gameObject, "the research quest");
-		research.Click();
-		take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
-		take.TakeClick();
+		TakeOn(blocker, 347);
 		Continue(blocker, Language.Tutorial.N4_7AdvantagesOfResearches);
 		TapTheSpot(blocker, o => o.GetComponent<BuildingView>() != null && o.GetComponent<BuildingView>().Building.Building.Type == DictionaryInfo.BuildingType.Academy, "the academy");
 		var classItem = Opened<BuildingPanel>().GetChilds<ResearchClassListItem>(true).Single(i => i.Class == ResearchClass.AdvancedTechnologies);
@@ -747,12 +737,7 @@ public class TutorialJobTests : JobTest
 
 		// Stage 7, quest 836: warriors trained in the barracks (act.uta), sped up with an item.
 		Continue(blocker, Language.Tutorial.N8_1TrainWarriors);
-		var train = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 836);
-		TapTheSpot(blocker, o => o == train.UIWidget.gameObject, "quest 836");
-		train.Click();
-		take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
-		take.TakeClick();
+		TakeOn(blocker, 836);
 		TapTheSpot(blocker, o => o.GetComponent<BuildingView>() != null && o.GetComponent<BuildingView>().Building.Building.Type == DictionaryInfo.BuildingType.Barracks, "the barracks");
 		Continue(blocker, Language.Tutorial.N8_12BlockedWillBeAvailableAfterResearchUpgrade);
 		var unit = Opened<BuildingPanel>().GetChilds<BarrackUnitListItem>(true).Single(i => i.Unit.Type == Braredex.Vikings.Server.API.Dictionary.UnitType.Legionist);
@@ -785,12 +770,7 @@ public class TutorialJobTests : JobTest
 		// Stage 8, quest 974, in the open list: the quest taken on, the map button, the study place
 		// the map shows, its attack button, the tutorial's send of all the warriors (act.msq).
 		Continue(blocker, Language.Tutorial.N9_1AttackToGetResources);
-		var attack = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == 974);
-		TapTheSpot(blocker, o => o == attack.UIWidget.gameObject, "quest 974");
-		attack.Click();
-		take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
-		take.TakeClick();
+		TakeOn(blocker, 974);
 		TapTheSpot(blocker, o => o == Ngui.gui.BottomPanel.CityWorldBtnGameObject, "the map button");
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		// The map pans from the city to the study place for some hundred frames: a slow machine takes long.
@@ -880,13 +860,8 @@ public class TutorialJobTests : JobTest
 	/// </summary>
 	private void Build(InputBlockerPanel blocker, int questId, DictionaryInfo.BuildingType type)
 	{
-		int built = Count("act.bda"), boosted = Count("act.bdc"), rewarded = Count("act.qsc");
-		var listed = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId);
-		TapTheSpot(blocker, o => o == listed.UIWidget.gameObject, "quest " + questId);
-		listed.Click();
-		var take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
-		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
-		take.TakeClick();
+		int built = Count("act.bda"), boosted = Count("act.bdc");
+		TakeOn(blocker, questId);
 		if (type == DictionaryInfo.BuildingType.Barracks)
 			Continue(blocker, Language.Tutorial.N7_7BuildBarrack);
 		TapTheSpot(blocker, o => o.GetComponent<CellView>() != null, "an empty cell");
@@ -912,6 +887,17 @@ public class TutorialJobTests : JobTest
 		RunUntilAnswered();
 		Send("[{'e':'blq.del','cid':1,'blq':[{'ckk':'q" + questId + "','bkk':'b" + questId + "'}]},{'e':'bld.upd','cid':1,'bld':[{" + data + ",'l':1}]},{'e':'qsc.add','qsc':[{'qid':" + questId + "}]}]");
 		TakeTheReward(blocker, questId);
+	}
+
+	/// <summary>The quest opened from the open list and taken on, which closes nothing.</summary>
+	private static void TakeOn(InputBlockerPanel blocker, int questId)
+	{
+		var listed = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId);
+		TapTheSpot(blocker, o => o == listed.UIWidget.gameObject, "quest " + questId);
+		listed.Click();
+		var take = Opened<QuestPanel>().GetChilds<QuestAwardBlock>(true).Single();
+		TapTheSpot(blocker, o => o.transform.IsChildOf(take.TakeQuestButtonGameObject.transform), "the take-quest button");
+		take.TakeClick();
 	}
 
 	/// <summary>
