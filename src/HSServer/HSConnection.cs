@@ -187,8 +187,8 @@ namespace HSServer
                         continue;
                     }
 
-                    _sendEvent.Reset();
                     _sendEvent.WaitOne();
+                    _sendEvent.Reset();
                 }
             }
         }
@@ -232,8 +232,8 @@ namespace HSServer
                         continue;
                     }
 
-                    _msgEvent.Reset();
                     _msgEvent.WaitOne();
+                    _msgEvent.Reset();
                 }
             }
         }
