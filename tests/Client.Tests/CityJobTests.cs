@@ -26,18 +26,16 @@ public class CityJobTests : JobTest
 	{
 		var name = (string)e["e"];
 		var seen = false;
-		var errors = new List<string>();
+		var from = LoggedCount;
 		ServerController.ServerEventHandler read = d => seen |= d.ActionField == name;
-		Action<LogType, string> logged = (type, message) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(message); };
 		CoreBase.Server.Event += read;
-		Debug.MessageLogged += logged;
 		Server.Send(e.ToJsonString());
 		for (var end = DateTime.UtcNow.AddSeconds(10); !seen && DateTime.UtcNow < end; System.Threading.Thread.Sleep(2))
 			EngineHost.RunFrame();
 		EngineHost.RunFrame();
 		CoreBase.Server.Event -= read;
-		Debug.MessageLogged -= logged;
 		Assert.True(seen, name);
+		var errors = Logged((type, message) => type == LogType.Error || type == LogType.Exception, from);
 		Assert.True(errors.Count == 0, string.Join("\n", errors));
 	}
 

@@ -21,6 +21,7 @@ public abstract class JobTest : IDisposable
 
 	private readonly string _folder;
 	protected readonly GameServer Server;
+	private readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<LogType, string>> _logged = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<LogType, string>>();
 
 	protected JobTest() : this(Account)
 	{
@@ -50,6 +51,7 @@ public abstract class JobTest : IDisposable
 		try
 		{
 			Debug.WriteToConsole = false;
+			Debug.MessageLogged += Log;
 			var game = MainScene.Load(MainScene.FindResources(), Path.Combine(_folder, "persistent"), Server.Port);
 			if (!MainScene.RunUntilStarted(game, TimeSpan.FromSeconds(40)))
 				throw new Xunit.Sdk.XunitException("GameStarted; the server saw " + string.Join(", ", Server.Requests.Select(r => (string)r["e"])));
@@ -72,9 +74,29 @@ public abstract class JobTest : IDisposable
 		finally
 		{
 			Server.Stop();
+			Debug.MessageLogged -= Log;
 			Debug.WriteToConsole = true;
 			Directory.Delete(_folder, true);
 		}
+	}
+
+	private void Log(LogType type, string message)
+	{
+		lock (_logged)
+			_logged.Add(new System.Collections.Generic.KeyValuePair<LogType, string>(type, message));
+	}
+
+	/// <summary>How many messages the client has logged since its start: a mark that Logged reads on from.</summary>
+	protected int LoggedCount
+	{
+		get { lock (_logged) return _logged.Count; }
+	}
+
+	/// <summary>The messages of the kind asked for that the client logged from the mark on (0: since its start).</summary>
+	protected System.Collections.Generic.List<string> Logged(Func<LogType, string, bool> kind, int from = 0)
+	{
+		lock (_logged)
+			return _logged.Skip(from).Where(l => kind(l.Key, l.Value)).Select(l => l.Value).ToList();
 	}
 
 	/// <summary>

@@ -16,15 +16,9 @@ public class MapJobTests : JobTest
 	private const int Kingdom = 7;
 
 	// What the client logs as an error or exception while a job runs: the job broke somewhere.
-	private readonly System.Collections.Generic.List<string> _errors = new System.Collections.Generic.List<string>();
-
-	public MapJobTests()
+	private System.Collections.Generic.List<string> Errors
 	{
-		Debug.MessageLogged += (type, message) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception)
-				_errors.Add(message);
-		};
+		get { return Logged((type, message) => type == LogType.Error || type == LogType.Exception); }
 	}
 
 	// Another player's town at 120,340 and the player, as the server describes them.
@@ -80,7 +74,7 @@ public class MapJobTests : JobTest
 		}
 		Input.Touches.Clear();
 		Assert.NotEqual(offset, world.Offset);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -96,7 +90,7 @@ public class MapJobTests : JobTest
 		var statistics = string.Join(",", Enum.GetValues(typeof(StatisticType)).Cast<int>().Select(t => "{'sid':" + t + ",'c':3}"));
 		Send("{'e':'usr.stt','usr':" + Bjorn + ",'stt':[" + statistics + "],'vl':2,'lv':60,'rtn':[]}", () => PanelManager.Instance.ActivePanel is EnemyPlayerPanel);
 		Assert.Equal("Bjorn", ((EnemyPlayerPanel)PanelManager.Instance.ActivePanel).Caption);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -142,7 +136,7 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { "8", "Eight", "12" }, new[] { info.Number, info.Name, info.Cities });
 		info.GoToClick();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == 8);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -176,7 +170,7 @@ public class MapJobTests : JobTest
 
 		Assert.Equal(120, (int)RunUntilRequest("act.bkd")["bkk"]);
 		Send("{'e':'bkm.del','bkm':[{'bkk':120}]}", () => CoreBase.Game.User.Bookmarks.Count == 1);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -219,7 +213,7 @@ public class MapJobTests : JobTest
 
 		// The march the server queues is the city's, and the map draws it.
 		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "]}", () => MarchOnTheMap("m1") != null);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -237,7 +231,7 @@ public class MapJobTests : JobTest
 		Send("{'e':'knl.upd','kid':7,'x1':256,'x2':257,'y1':512,'y2':513,'cs':[{'x':256,'y':512,'kid':7,'lt':" + (int)LocationType.WorldWonder + ",'lvl':1}]}",
 			() => PanelManager.Instance.ActivePanel is WorldWonderPanel && Find<WonderDignityContent>() != null);
 		Assert.Equal(new Point(256, 512, Kingdom), PanelManager.Instance.ActivePanel.Data.WorldLocation.Point);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -279,7 +273,7 @@ public class MapJobTests : JobTest
 		Assert.Equal(53, (int)speedup["iid"]);
 		RunUntilAnswered();
 		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1 && MarchOnTheMap("m1") == null);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -308,7 +302,7 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { 120, 340 }, new[] { (int)request["x"], (int)request["y"] });
 		Assert.Equal("[{\"rid\":1,\"v\":1000},{\"rid\":4,\"v\":250}]", request["rss"].ToJsonString());
 		Assert.Single(Server.Requests.ToArray(), r => (string)r["e"] == "act.msa");
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -351,7 +345,7 @@ public class MapJobTests : JobTest
 		Find<EmbassySendBackButton>().Click();
 		Find<AlertContentElements>().YesClick();
 		Assert.Equal("d1", (string)RunUntilRequest("act.dfr")["dkk"]);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -398,7 +392,7 @@ public class MapJobTests : JobTest
 		var join = RunUntilRequest("act.aaj");
 		Assert.Equal("a1", (string)join["aid"]);
 		Assert.Equal("[{\"uid\":1,\"c\":5}]", join["unt"].ToJsonString());
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -424,7 +418,7 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { 126, 340 }, new[] { (int)request["x"], (int)request["y"] });
 		Assert.Equal("false", (string)request["p"]);
 		Assert.Null(PanelManager.Instance.ActivePanel);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -455,7 +449,7 @@ public class MapJobTests : JobTest
 		Send("{'e':'mnt.add','mnt':[{'nkk':'f1','mid':3,'t':60,'s':60" + target + ",{'nkk':'f2','mid':25,'t':90,'s':90" + target + "]}",
 			() => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 2);
 		Send("{'e':'mnt.del','mnt':[{'nkk':'f1'" + target + "]}", () => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 1);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -486,7 +480,7 @@ public class MapJobTests : JobTest
 
 		// The raid the server queues is the city's, and the map draws it.
 		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("r1", 10).Replace("'mid':3", "'mid':" + (int)MarchType.Raid) + "]}", () => MarchOnTheMap("r1") != null);
-		Assert.Empty(_errors);
+		Assert.Empty(Errors);
 	}
 
 	/// <summary>The server's word that the user is in Bjorn's alliance.</summary>

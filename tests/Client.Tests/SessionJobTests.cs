@@ -482,31 +482,22 @@ public class SessionJobTests : JobTest
 			{ 9, DictionaryInfo.BuildingType.PalaceWarrior }, { 12, DictionaryInfo.BuildingType.Watchtower },
 			{ 15, DictionaryInfo.BuildingType.Jewelry }
 		};
-		var exceptions = new System.Collections.Generic.List<string>();
-		Action<LogType, string> logged = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
-		Debug.MessageLogged += logged;
-		try
+		var from = LoggedCount;
+		Ngui.gui.BottomPanel.MoreBtnClicked();
+		Assert.Equal(18, Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true).Count);
+		for (int i = 0; i < screens.Length; i++)
 		{
-			Ngui.gui.BottomPanel.MoreBtnClicked();
-			Assert.Equal(18, Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true).Count);
-			for (int i = 0; i < screens.Length; i++)
-			{
-				PanelManager.CloseAll();
-				var item = MenuItem(i);
-				Assert.NotNull(item.Label);
+			PanelManager.CloseAll();
+			var item = MenuItem(i);
+			Assert.NotNull(item.Label);
 
-				item.ClickHandler();
+			item.ClickHandler();
 
-				RunUntil(() => screens[i].IsInstanceOfType(PanelManager.Instance.ActivePanel), item.Label + " opens " + screens[i].Name);
-				if (buildings.ContainsKey(i))
-					Assert.Equal(buildings[i], ((BuildingPanel)PanelManager.Instance.ActivePanel).GetBuildingType());
-			}
+			RunUntil(() => screens[i].IsInstanceOfType(PanelManager.Instance.ActivePanel), item.Label + " opens " + screens[i].Name);
+			if (buildings.ContainsKey(i))
+				Assert.Equal(buildings[i], ((BuildingPanel)PanelManager.Instance.ActivePanel).GetBuildingType());
 		}
-		finally
-		{
-			Debug.MessageLogged -= logged;
-		}
-		Assert.Empty(exceptions);
+		Assert.Empty(Logged((type, text) => type == LogType.Exception, from));
 	}
 
 	private static void RunUntilView(GUILocationType view)
@@ -563,12 +554,10 @@ public class TutorialJobTests : JobTest
 	{
 	}
 
-	/// <summary>The tutorial's errors (TutorialHelper.ErrorHandler's warnings) and the exceptions logged while the test ran.</summary>
-	private static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
-
-	private static void Logged(LogType type, string message)
+	/// <summary>The tutorial's errors (TutorialHelper.ErrorHandler's warnings) and the exceptions logged since the start.</summary>
+	private System.Collections.Generic.List<string> Errors
 	{
-		if (type == LogType.Exception || message.StartsWith("Error in tutorial")) Errors.Add(message);
+		get { return Logged((type, message) => type == LogType.Exception || message.StartsWith("Error in tutorial")); }
 	}
 
 	private static void Continue(InputBlockerPanel blocker, string text)
@@ -581,7 +570,7 @@ public class TutorialJobTests : JobTest
 	/// The player's tap on what the tutorial spotlights (target), at the spot's middle, as the
 	/// blocker's screen-wide collider takes it.
 	/// </summary>
-	private static void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
+	private void TapTheSpot(InputBlockerPanel blocker, Func<GameObject, bool> target, string what)
 	{
 		RunUntil(() => blocker.SpotVisible && (target == null ? blocker.TargetObject == null && blocker.FakeAction != null : blocker.TargetObject != null && target(blocker.TargetObject)), "the tutorial spotlights " + what + "; logged: " + string.Join(", ", Errors));
 		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
@@ -614,15 +603,12 @@ public class TutorialJobTests : JobTest
 		var finished = 0;
 		EmptyHandler count = () => finished++;
 		TutorialManager.TutorialFinished += count;
-		Errors.Clear();
-		Debug.MessageLogged += Logged;
 		try
 		{
 			RunTheTutorial();
 		}
 		finally
 		{
-			Debug.MessageLogged -= Logged;
 			TutorialManager.TutorialFinished -= count;
 		}
 		Assert.Empty(Errors);
@@ -890,7 +876,7 @@ public class TutorialJobTests : JobTest
 	}
 
 	/// <summary>The quest opened from the open list and taken on, which closes nothing.</summary>
-	private static void TakeOn(InputBlockerPanel blocker, int questId)
+	private void TakeOn(InputBlockerPanel blocker, int questId)
 	{
 		var listed = Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Quest != null && i.Quest.Id == questId);
 		TapTheSpot(blocker, o => o == listed.UIWidget.gameObject, "quest " + questId);

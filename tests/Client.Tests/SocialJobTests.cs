@@ -138,43 +138,35 @@ public class SocialJobTests : JobTest
 		var items = RunUntil(() => list.GetChilds<ReportMailListItem>(true), l => l.Count == 3);
 
 		// A report's row opens it and waits; the server sends it in full and its blocks show, with no error logged.
-		var errors = new List<string>();
-		Action<UnityEngine.LogType, string> logged = (type, text) => { if (type != UnityEngine.LogType.Log && type != UnityEngine.LogType.Warning) errors.Add(text); };
-		UnityEngine.Debug.MessageLogged += logged;
-		try
+		var from = LoggedCount;
+		var read = new HashSet<string>();
+		foreach (var key in new[] { "b1", "b2", "m1", "b1" })
 		{
-			var read = new HashSet<string>();
-			foreach (var key in new[] { "b1", "b2", "m1", "b1" })
+			items.Single(i => i.Mail.Key == key).Click();
+			var dialog = RunUntilShown<ReportMailDialog>();
+			if (read.Add(key))
 			{
-				items.Single(i => i.Mail.Key == key).Click();
-				var dialog = RunUntilShown<ReportMailDialog>();
-				if (read.Add(key))
-				{
-					Assert.Empty(dialog.GetChilds<ReportMailShortInfo>(true));
-					RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
-					RunUntilAnswered();
-					Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
-				}
-				// A report read before shows at once.
-				RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
-				if (key == "b1")
-					Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
-				if (key == "b2")
-					Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
-				if (key == "m1")
-				{
-					Assert.Single(dialog.GetChilds<ReportHeroMonsterAttack>(true));
-					Assert.Equal("Troll", Assert.Single(dialog.GetChilds<ReportMonsterInfoBlock>(true)).MonsterName);
-					Assert.Equal(new[] { "x2", "+50" }, Assert.Single(dialog.GetChilds<ReportMailMonsterPresents>(true)).GetChilds<ReportPresentItem>(true).Select(p => p.Count));
-					Assert.Single(dialog.GetChilds<ReportMailDetailsInformation>(true));
-				}
-				PanelManager.Back();
+				Assert.Empty(dialog.GetChilds<ReportMailShortInfo>(true));
+				RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
+				RunUntilAnswered();
+				Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
 			}
+			// A report read before shows at once.
+			RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
+			if (key == "b1")
+				Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
+			if (key == "b2")
+				Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
+			if (key == "m1")
+			{
+				Assert.Single(dialog.GetChilds<ReportHeroMonsterAttack>(true));
+				Assert.Equal("Troll", Assert.Single(dialog.GetChilds<ReportMonsterInfoBlock>(true)).MonsterName);
+				Assert.Equal(new[] { "x2", "+50" }, Assert.Single(dialog.GetChilds<ReportMailMonsterPresents>(true)).GetChilds<ReportPresentItem>(true).Select(p => p.Count));
+				Assert.Single(dialog.GetChilds<ReportMailDetailsInformation>(true));
+			}
+			PanelManager.Back();
 		}
-		finally
-		{
-			UnityEngine.Debug.MessageLogged -= logged;
-		}
+		var errors = Logged((type, text) => type != UnityEngine.LogType.Log && type != UnityEngine.LogType.Warning, from);
 		Assert.True(errors.Count == 0, string.Join("\n", errors));
 	}
 

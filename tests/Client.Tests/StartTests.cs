@@ -12,19 +12,8 @@ public class StartTests : JobTest
   ""buildings"": [ { ""bid"": 1, ""bkk"": ""castle"", ""l"": 2, ""pid"": 1 }, { ""bid"": 2, ""bkk"": ""farm"", ""l"": 1, ""pid"": 2 } ]
 }";
 
-	// What the client logs as an exception from its start on: a field's initializer runs before
-	// JobTest's constructor starts the program.
-	private readonly System.Collections.Generic.List<string> _exceptions = Logged();
-
 	public StartTests() : base(StartAccount)
 	{
-	}
-
-	private static System.Collections.Generic.List<string> Logged()
-	{
-		var exceptions = new System.Collections.Generic.List<string>();
-		UnityEngine.Debug.MessageLogged += (type, message) => { if (type == UnityEngine.LogType.Exception) exceptions.Add(message); };
-		return exceptions;
 	}
 
 	[Fact]
@@ -49,7 +38,9 @@ public class StartTests : JobTest
 		// The city's map art loaded and the load screen gave way to the city (JobTest's start waits for it).
 		Assert.False(Ngui.gui.LoadScreenPanel.Visible);
 		Assert.True(CityView_v2.Instance.IsSpritesExist);
-		Assert.True(_exceptions.Count == 0, string.Join("\n", _exceptions));
+		// No exception logged from the start on.
+		var exceptions = Logged((type, message) => type == UnityEngine.LogType.Exception);
+		Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
 	}
 
 	[Fact]
