@@ -229,6 +229,8 @@ namespace GameServerStandIn
                 study["e"] = "gme.stl";
                 yield return study;
             }
+            if (_account["researches"] != null)
+                yield return new JsonObject { ["e"] = "rsc.add", ["rsc"] = _account["researches"].DeepClone() };
             if (_account["hero"] != null)
                 yield return new JsonObject { ["e"] = "hro.add", ["cid"] = city, ["her"] = _account["hero"].DeepClone() };
             yield return new JsonObject { ["e"] = "gme.str" };

@@ -400,12 +400,17 @@ public class MapJobTests : JobTest
 	{
 		OpenTheMap();
 		JoinBjornsAlliance();
-		// The hunting of level 2 monsters learnt, a running hunt whose troll takes 30 of the hero's
-		// 40 energy a hit, and the troll at 126,340.
-		Send("[{'e':'rsc.add','rsc':[{'rid':" + (int)ResearchType.MonsterHunting2 + ",'l':1}]},{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
-			+ "'cap':[{'l':'en','t':'Hunt'}],'mns':[{'mid':3,'lv':2,'ap':30,'mh':1000,'nam':[{'l':'en','t':'Troll'}],'des':[]}]}]},"
-			+ "{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Monster + ",'lvl':2,'mid':3,'mti':5,'mh':800}]",
-			() => CoreBase.Game.User.WorldLocations.Count == 1);
+		// A running hunt whose troll takes 30 of the hero's 40 energy a hit, a level 1 troll at
+		// 126,340 and a level 2 one at 128,340.
+		Send("[{'e':'evn.add','evn':[{'eid':5,'ctp':" + (int)CompetitionsType.Users + ",'cst':" + (int)CompetitionStatus.Started + ",'ft':1700000000,'et':4000000000,"
+			+ "'cap':[{'l':'en','t':'Hunt'}],'mns':[{'mid':3,'lv':1,'ap':30,'mh':1000,'nam':[{'l':'en','t':'Troll'}],'des':[]}]}]},"
+			+ "{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Monster + ",'lvl':1,'mid':3,'mti':5,'mh':800},"
+			+ "{'e':'loc.upd','x':128,'y':340,'kid':7,'lt':" + (int)LocationType.Monster + ",'lvl':2,'mid':3,'mti':5,'mh':800}]",
+			() => CoreBase.Game.User.WorldLocations.Count == 2);
+
+		// The account has learnt the hunting of level 1 monsters only: the level 2 troll asks for it.
+		Assert.Equal(Language.InvadersReport_Dialog.ForAttackNeedKnowledge, TapLocation(128, 340).GetChilds<WorldMonsterLocationNotHasResearchOrClanBlock>(true).Single().Text);
+		PanelManager.CloseAll();
 		var attack = TapLocation(126, 340).GetChilds<WorldMonsterLocationAttackButtonsBlock>(true).Single();
 
 		// The strong attack's two hits need 60: refused with the energy panel; one hit goes.
