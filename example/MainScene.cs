@@ -83,8 +83,20 @@ public static class MainScene
         var chat = Child(ui, "ChatMiniPanel").AddComponent<ChatMiniPanel>();
         chat.ChatMiniItem = Resources.Load<GameObject>("GUI/ChatPanel/ChatMiniItem");
         chat.MiniChatListBox = Child(chat.gameObject, "MiniChatListBox").AddComponent<MiniChatListBox>();
+        // The toasts' banner, with the NotificationPanel that slides each toast of NotificationsWidget.Items
+        // in and collapses it after its time. Its art is a blank placeholder; its ten present slots
+        // (gold, food, the resources, ...) stand in its table.
+        var banner = Child(ui, "NotificationsWidget");
+        var toastPrefab = Resources.Load<GameObject>("GUI/NotificationPanel");
+        toastPrefab.GetComponent<NotificationPanel>();
+        toastPrefab.AddComponent<NotificationPanelItemsBinding>().Path = "NotificationsWidget.Items";
+        var toast = UnityEngine.Object.Instantiate(toastPrefab, banner.transform).GetComponent<NotificationPanel>();
+        toast.PresentsList = new System.Collections.Generic.List<NotificationPresentItem>();
+        for (var i = 0; i < 10; i++)
+            toast.PresentsList.Add(toast.PresentsTable.transform.Find("Present" + i).GetComponent<NotificationPresentItem>());
         ui.SetActive(true);
         Ngui.gui.ProgressWidget.PanelMovable = progress;
+        Ngui.gui.NotificationsWidget.GameObject = banner;
         // The tutorial's blocker as the scene binds it: its art is a blank placeholder, with the
         // screen-wide collider that takes the taps.
         var blocker = Ngui.gui.InputBlockerPanel;
@@ -151,6 +163,10 @@ public static class MainScene
         block.Config.ForEach(c => c.Location.SharedMaterial = highlight);
         switcher.WorldView = world;
         var kingdoms = View<KingdomsView>(views, "KingdomsView");
+        // The list's camera zooms between these halves of the view's height, in world units (a block
+        // of 20 kingdoms is one): the largest still shows the whole block.
+        kingdoms.MinimumZoom = 0.5f;
+        kingdoms.MaximumZoom = 1f;
         // The kingdoms list's prefabs and its 13 back sprites, which the scene sets: blanks, the
         // prefabs kept under an inactive holder as prefabs don't wake; the marker with its texture.
         var prefabs = Child(views, "KingdomsPrefabs");

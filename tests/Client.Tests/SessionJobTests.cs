@@ -56,13 +56,14 @@ public class SessionJobTests : JobTest
 	{
 		Server.Send(@"[{ ""e"": ""pop.add"", ""t"": 1, ""rid"": 1, ""l"": ""2"" }, { ""e"": ""pop.add"", ""t"": 2, ""iid"": 1, ""c"": ""5"" }]");
 		var toasts = Ngui.gui.NotificationsWidget.Items;
-		RunUntil(() => toasts.Count == 1, "a toast");
-		Assert.Contains((string)Language.Message.Notifications[1], toasts.GetItem(0).Text);
+		var banner = Ngui.gui.NotificationsWidget.GameObject.GetComponentInChildren<NotificationPanel>();
+		RunUntil(() => toasts.Count == 1 && banner.CurrentItem == toasts.GetItem(0), "the banner shows a toast");
+		Assert.Contains((string)Language.Message.Notifications[1], banner.SimpleTextContainer.text);
 
-		// The first toast expires and the second shows.
-		toasts.GetItem(0).DoExpired();
-		RunUntil(() => toasts.Count == 1 && toasts.GetItem(0).Id == 2, "the second toast");
-		Assert.Contains((string)Language.Message.Notifications[2], toasts.GetItem(0).Text);
+		// After its time the banner collapses the first toast, and the second shows.
+		RunUntil(() => banner.transform.localPosition.y == 200, "the first toast collapsed");
+		RunUntil(() => toasts.Count == 1 && toasts.GetItem(0).Id == 2 && banner.CurrentItem == toasts.GetItem(0), "the second toast");
+		Assert.Contains((string)Language.Message.Notifications[2], banner.SimpleTextContainer.text);
 
 		Server.Send(@"{ ""e"": ""pop.add"", ""t"": 77, ""ou"": 1500 }");
 		var warning = Opened<WorldMaxReinforcementWarningDialog>();
@@ -519,6 +520,12 @@ public class SessionJobTests : JobTest
 		Assert.Same(ViewSwitcher.Instance.KingdomsView, ViewSwitcher.Instance.CurrentView);
 		Assert.False(CoreBase.Game.KingdomManager.IsKingdomListExpired);
 		Assert.Equal("Eight", CoreBase.Game.KingdomManager.KingdomsById[8].Name);
+		// Each kingdom's label shows, at a real place of its own.
+		RunUntil(() => LocationUIController.Panel.GetComponentsInChildren<KingdomUILabel>().Length == 2, "both kingdoms' labels");
+		var labels = LocationUIController.Panel.GetComponentsInChildren<KingdomUILabel>();
+		Assert.Equal(new[] { 7, 8 }, labels.Select(l => l.Data.KingdomId).OrderBy(id => id));
+		Assert.All(labels, l => Assert.True(float.IsFinite(l.transform.localPosition.x) && float.IsFinite(l.transform.localPosition.y), l.Data.Name + " at " + l.transform.localPosition));
+		Assert.NotEqual(labels[0].transform.localPosition, labels[1].transform.localPosition);
 
 		Ngui.gui.BottomPanel.CityWorldBtnClicked();
 		RunUntilView(GUILocationType.City);
