@@ -128,7 +128,7 @@ public class BuildingImproveBlock : ImproveBlock
             {
                 if (buildingData != null)
                 {
-                    CoreBase.Server.Building.Upgrade(this.Data.CityId, buildingData.Key, ObtainType.Money);
+                    CoreBase.Server.Building.Upgrade(this.Data.CityId, buildingData.Key, ObtainType.Cost);
                 }
             }
         }
@@ -537,6 +537,6 @@ public class BuildingImproveBlock : ImproveBlock
     protected virtual void Build(Building building)
     {
         CoreBase.Server.Building.Build(this.Data.CityId, building.Id, this.Data.PlacementId, 1, 
-            ObtainType.Money);
+            ObtainType.Cost);
     }
 }

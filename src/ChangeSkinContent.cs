@@ -89,8 +89,8 @@ public class ChangeSkinContent : DynamicControl
 	public void PrevClick() { Select(_skinItemsScroll - 1); }
 
 	/// <summary>
-	/// Uses the player's look-changing item; without one, opens the shop for it. With no look chosen
-	/// (none listed, or the hero's own still selected) it does nothing.
+	/// Uses the player's look-changing item for the look chosen; without one, opens the shop for it.
+	/// With no look chosen (none listed, or the hero's own still selected) it does nothing.
 	/// </summary>
 	public void ApplyClick()
 	{
@@ -109,7 +109,7 @@ public class ChangeSkinContent : DynamicControl
 			var userItem = DataHelper.GetUserItem(item.Id);
 			if (userItem != null && userItem.Count > 0)
 			{
-				CoreBase.Server.Item.UseItem(Data.CityId, item.Id);
+				CoreBase.Server.Item.UseItem(Data.CityId, item.Id, 1, _skins[_skinItemsScroll].Id);
 				PanelManager.Back();
 			}
 			else

@@ -33,6 +33,18 @@ namespace Server
 		}
 
 		/// <summary>
+		/// Uses the hero's look-changing item for the look chosen, its id in "skn" as the hero's.
+		/// </summary>
+		public void UseItem(int cityId, int itemId, int count, int skinId)
+		{
+			SendAndWait(RequestBuilder.Build(ITEM_USE)
+				.AddParam("cid", cityId)
+				.AddParam("iid", itemId)
+				.AddParam("c", count)
+				.AddParam("skn", skinId));
+		}
+
+		/// <summary>
 		/// The money flag goes out as 1 or 0 in "m".
 		/// </summary>
 		public void BuyItem(int itemId, bool money, int count = 1)

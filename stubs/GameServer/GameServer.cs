@@ -5,7 +5,8 @@
 // and answers every other "act.*" request, and the billing statistics ("bit.*") the client waits
 // on, with an event of the same name carrying the request's own values, which is what the
 // client's waited requests need to go on (the alliance name and tag checks also say "free", the
-// kingdoms list asked for is the account's, account binding requests get the account linked or found).
+// kingdoms list asked for is the account's, account binding requests get the account linked or found,
+// an item used for a hero's look gives the hero that look).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -150,6 +151,9 @@ namespace GameServerStandIn
                 // The kingdoms list asked for is the account's.
                 if (name == "act.knd" && _account["kingdoms"] != null)
                     answer.Add(new JsonObject { ["e"] = "knd.lst", ["knd"] = _account["kingdoms"].DeepClone() });
+                // An item used for a hero's look ("skn") gives the city's hero that look.
+                if (name == "act.itu" && request["skn"] != null)
+                    answer.Add(new JsonObject { ["e"] = "hro.upd", ["cid"] = request["cid"].DeepClone(), ["her"] = new JsonObject { ["skn"] = request["skn"].DeepClone() } });
             }
             else if (name != null && name.StartsWith("abc."))
             {

@@ -50,7 +50,8 @@ public class CityJobTests : JobTest
 		var request = RunUntilRequest("act.bdu");
 		Assert.Equal(1, (int)request["cid"]);
 		Assert.Equal("farm", (string)request["bkk"]);
-		Assert.Equal((int)ObtainType.Money, (int)request["oid"]);
+		// Paid in resources: oid 1.
+		Assert.Equal(1, (int)request["oid"]);
 		RunUntilAnswered();
 
 		// The server queues the upgrade: the farm's panel shows its progress, and the builder is busy.
@@ -135,9 +136,17 @@ public class CityJobTests : JobTest
 		var city = CoreBase.Game.User.GetCity(1);
 
 		// A metal mine costs more food than the city holds: its build tap opens the resource shop and sends nothing.
-		Build(3, "Metal").ImproveClick();
+		var metal = Build(3, "Metal");
+		metal.ImproveClick();
 		OpenedPanel<ResourcesShopPanel>();
 		Assert.DoesNotContain(Server.Requests.ToArray(), r => (string)r["e"] == "act.bda");
+
+		// Its gold tap sends the build paid in gold: oid 2.
+		PanelManager.Back();
+		metal.DonateImproveClick();
+		Assert.Equal(2, (int)RunUntilRequest("act.bda")["oid"]);
+		RunUntilAnswered();
+		Server.Requests.Clear();
 
 		// A lumber mill on placement 3, then a quarry on placement 18, each put there by the server.
 		foreach (var (placement, name, key) in new[] { (3, "Wood", "lumbermill"), (18, "Stone", "quarry") })
@@ -149,6 +158,7 @@ public class CityJobTests : JobTest
 			Assert.Equal(1, (int)request["cid"]);
 			Assert.Equal(building.Id, (int)request["bid"]);
 			Assert.Equal(placement, (int)request["pid"]);
+			Assert.Equal(1, (int)request["oid"]);
 			RunUntilAnswered();
 			Server.Requests.Clear();
 			Send(new JsonObject { ["e"] = "bld.add", ["cid"] = 1, ["bld"] = new JsonArray(new JsonObject

@@ -98,8 +98,8 @@ public class HeroJobTests : JobTest
 		RunUntilAnswered();
 		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""nm"":""Ragnar""}}", () => Control<HeroEquipmentBlock>().Name == "Ragnar");
 
-		// The look: the hero's own still chosen, apply uses nothing; the next of the people's looks,
-		// paid with the look-changing item the player holds.
+		// The look: the hero's own (1) still chosen, apply uses nothing; the next of the people's looks (2),
+		// paid with the look-changing item the player holds, goes out with its id.
 		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":82,""c"":1}]}", () => DataHelper.GetUserItem(82) != null);
 		Control<HeroEquipmentBlock>().ChangeViewClick();
 		var look = Control<ChangeSkinContent>();
@@ -108,8 +108,19 @@ public class HeroJobTests : JobTest
 		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.itu");
 		look.NextClick();
 		look.ApplyClick();
-		Assert.Equal(82, (int)RunUntilRequest("act.itu")["iid"]);
+		request = RunUntilRequest("act.itu");
+		Assert.Equal(82, (int)request["iid"]);
+		Assert.Equal(2, (int)request["skn"]);
 		RunUntilAnswered();
+
+		// The server's answer gives the hero look 2: the hero tab's look screen opens on it, and apply sends nothing.
+		RunUntil(() => CoreBase.Game.User.GetCity(1).Hero.SkinId == 2, "the hero's look 2");
+		Server.Requests.Clear();
+		Control<HeroEquipmentBlock>().ChangeViewClick();
+		Control<ChangeSkinContent>().ApplyClick();
+		EngineHost.RunFrame();
+		Assert.DoesNotContain(Server.Requests, r => (string)r["e"] == "act.itu");
+		PanelManager.Back();
 
 		// A new level shows its panel with the level reached.
 		Push(@"{""e"":""hro.upd"",""cid"":1,""her"":{""lvl"":2}}", () => Ngui.gui.NewHeroLevel.Visible);
