@@ -219,6 +219,20 @@ namespace GameServerStandIn
                 yield return new JsonObject { ["e"] = "knd.lst", ["knd"] = _account["kingdoms"].DeepClone() };
             if (_account["bank"] != null)
                 yield return new JsonObject { ["e"] = "bnk.add", ["bnk"] = _account["bank"].DeepClone() };
+            if (_account["products"] != null)
+                yield return new JsonObject { ["e"] = "prd.add", ["bnk"] = _account["products"].DeepClone() };
+            if (_account["bookmarkLimit"] != null)
+                yield return new JsonObject { ["e"] = "bkq.upd", ["bq"] = _account["bookmarkLimit"].DeepClone() };
+            if (_account["vip"] != null)
+                yield return new JsonObject { ["e"] = "vps.add", ["vps"] = _account["vip"].DeepClone() };
+            if (_account["dailyBonus"] != null)
+                yield return new JsonObject { ["e"] = "dbn.upd", ["lct"] = _account["dailyBonus"].DeepClone() };
+            if (_account["helpPoints"] != null)
+            {
+                var points = _account["helpPoints"].DeepClone().AsObject();
+                points["e"] = "cpn.upd";
+                yield return points;
+            }
             if (_account["quests"] != null)
                 yield return new JsonObject { ["e"] = "qsd.add", ["qsd"] = _account["quests"].DeepClone() };
             if (_account["items"] != null)

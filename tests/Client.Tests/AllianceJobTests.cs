@@ -445,9 +445,6 @@ public class AllianceJobTests : JobTest
 		// The farm's upgrade in the city's queue, as the server puts it there.
 		Server.Send(@"{""e"":""blq.add"",""cid"":" + CoreBase.Game.User.CurrentCityId + @",""blq"":[{""bid"":2,""bkk"":""farm"",""l"":2,""pid"":2,""ckk"":""c1"",""t"":600,""s"":600}]}");
 		RunUntil(() => CoreBase.Game.User.CurrentCity.BuildingsQueue.Count == 1);
-		// The help points the user has earned today.
-		Server.Send(@"{""e"":""cpn.upd"",""lp"":10,""vp"":5}");
-		RunUntil(() => CoreBase.Game.User.HelpPointsData != null);
 
 		// The overview's help entry; the own requests' tab asks help for the farm (act.hrc).
 		FindAll<AllianceMenuBlockControl>(Find<TabControl>(panel).GetTab(0)).Single(b => b.Type == AlliancePanel.MenuListType.HELPS).Clicked();
@@ -477,6 +474,8 @@ public class AllianceJobTests : JobTest
 		var others = SelectTab<AllianceHelpForOthersTab>(help, 0);
 		var requests = FindAll<AllianceHelpListItem>(others);
 		Assert.Equal(2, requests.Count);
+		// The help points the login brought, earned today.
+		Assert.StartsWith("10/", Find<AllianceHelpAllContent>(others).LPoints);
 
 		// Help one (act.hrh with its id); once the server drops it, the count follows.
 		requests[0].HelpClick();

@@ -436,10 +436,13 @@ public class HeroJobTests : JobTest
 	[Fact]
 	public void UseTwoVipPointItemsAndReachTheNextVipLevel()
 	{
-		Push(@"{""e"":""vps.add"",""vps"":{""id"":1,""p"":50,""sid"":0,""t"":0,""s"":0}}", () => CoreBase.Game.User.VipStatusData != null);
 		Push(@"{""e"":""itm.add"",""itm"":[{""iid"":84,""c"":1},{""iid"":184,""c"":1}]}", () => DataHelper.GetUserItem(184) != null);
+		// UpPanel's VIP button: the panel shows the login's status, level 1.
 		Ngui.gui.UpPanel.OpenVipStatusPanel();
-		Control<VipLevelsBlock>().OnPointsClick();
+		Assert.IsAssignableFrom<VipAccountPanel>(PanelManager.Instance.ActivePanel);
+		var levels = Control<VipLevelsBlock>();
+		Assert.Equal(new[] { "1", "50/" }, new[] { levels.CurrentLevelText, levels.PointsValueText.Substring(0, 3) });
+		levels.OnPointsClick();
 
 		var items = Rows<VipItem>();
 		Assert.Equal(new[] { 84, 184 }, items.Select(i => i.Item.Id).OrderBy(id => id));
@@ -487,8 +490,7 @@ public class HeroJobTests : JobTest
 	[Fact]
 	public void TakeTheDailyChestAndLoginBonusAndEnterTwoPromoCodes()
 	{
-		// The chest is due: tapped, it opens and the chest's screen asks for it.
-		Push(@"{""e"":""dbn.upd"",""lct"":[{""lti"":1,""cid"":3,""t"":0}]}", () => CoreBase.Game.DailyBonusManager.DailyBonus != null);
+		// The login's chest is due: tapped, it opens and the chest's screen asks for it.
 		Ngui.gui.Common.ChestClick();
 		Assert.Equal((int)CityType.Player, (int)RunUntilRequest("act.dbn")["cid"]);
 		Assert.IsType<ChestPanel>(PanelManager.Instance.ActivePanel);

@@ -143,7 +143,7 @@ public class MapJobTests : JobTest
 	public void BookmarkTwoLocationsAndRemoveOne()
 	{
 		OpenTheMap();
-		Send("[{'e':'bkq.upd','bq':10}," + Town(Bjorn, 120) + "," + Town(Player(43, "Sven", 122), 122) + "]", () => CoreBase.Game.User.WorldLocations.Count == 2);
+		Send("[" + Town(Bjorn, 120) + "," + Town(Player(43, "Sven", 122), 122) + "," + Town(Player(44, "Leif", 124), 124) + "]", () => CoreBase.Game.User.WorldLocations.Count == 3);
 
 		// The location dialog's caption star, a colour and a comment, and the save button, for
 		// two towns.
@@ -163,6 +163,16 @@ public class MapJobTests : JobTest
 			Send("{'e':'bkm.add','bkm':[{'bkk':" + x + ",'bt':3,'n':'bookmark3','m':'raid " + x + "','usr':{'lcn':{'x':" + x + ",'y':340,'kid':7}}}]}",
 				() => CoreBase.Game.User.BookmarksByPoint.ContainsKey(new Point(x, 340, Kingdom)));
 		}
+
+		// The login's limit, two, is reached: a third town's star opens the block with its controls
+		// off, and its button only closes it.
+		TapLocation(124, 340).GetChilds<LocationCaptionControl>(true).Single().BookmarkClick();
+		var full = Find<LocationEditBookmarkBlock>();
+		Assert.True(full.ControlsDisabled);
+		Assert.EndsWith(" 2/2", full.LimitTitle);
+		full.SaveBookmark();
+		RunUntil(() => !(PanelManager.Instance.ActivePanel is WorldLocationEditBookmarkDialog));
+		Assert.Empty(Requests("act.bka"));
 
 		// The town's bookmark again, and its remove button.
 		TapLocation(120, 340).GetChilds<LocationCaptionControl>(true).Single().BookmarkClick();

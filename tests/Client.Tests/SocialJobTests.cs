@@ -307,6 +307,10 @@ public class SocialJobTests : JobTest
 		Assert.Equal(new[] { 13, 12, 11 }, content.GetChilds<BankPanelSwiped.BankOffer>(true).Select(o => o.ProposalData.ProposalId));
 		// The chosen offer's gold and resources show under it.
 		Assert.Equal(2, content.GetChilds<BankPanelSwiped.BankOfferItemsBlock>(true).Single().GetChilds<BankPanelSwiped.BankBonusItem>(true).Count);
+		// The last dot of the indicator: the login's offer, at its product's price.
+		content.GetChilds<BankIndicatorItem>(true)[2].Click();
+		var price = content.GetChilds<BankPanelSwiped.BankOfferPriceBlock>(true).Single();
+		RunUntil(() => price.PriceValue == "4.99USD", "the login's offer's price shown");
 
 		content.GetChilds<BankPanelSwiped.BankPanelRefreshOffersControl>(true).Single().RefreshBtnClick();
 
@@ -321,10 +325,10 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void ABankPurchaseStaysUnpaid()
 	{
-		Server.Send(@"{""e"":""prd.add"",""bnk"":[{""pid"":""gold_1"",""pkk"":""g1"",""p"":""0.99""}]}");
-		// The login's offer, 11.
+		// The login's offer, 11, at its product's price.
 		Ngui.gui.UpPanel.BankBtnClick();
 		var price = RunUntilShown<BankPanelSwiped.BankOfferPriceBlock>();
+		Assert.Equal("4.99USD", price.PriceValue);
 		var gold = CoreBase.Game.User.Money;
 
 		price.BuyBtnClick();
@@ -332,7 +336,8 @@ public class SocialJobTests : JobTest
 		// The billing stand-in answers unpaid: the waiting screen goes, the bank window's
 		// statistics report the chosen offer, and no purchase is confirmed or granted.
 		RunUntil(() => InAppBilling.instance.IsProcessing, p => !p);
-		Assert.Equal("11", (string)RunUntilRequest("bit.dst2")["oid"]);
+		var sent = RunUntilRequest("bit.dst2");
+		Assert.Equal(new[] { "11", "4.99", "USD" }, new[] { (string)sent["oid"], (string)sent["p"], (string)sent["c"] });
 		RunUntilAnswered();
 		Assert.False(Ngui.gui.Waiting.Visible);
 		Assert.Equal(gold, CoreBase.Game.User.Money);
