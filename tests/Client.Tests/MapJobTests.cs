@@ -237,43 +237,99 @@ public class MapJobTests : JobTest
 	[Fact]
 	public void RecallCancelAndSpeedUpOwnMarches()
 	{
-		// Two marches out on the map, a return item and a speed-up held.
+		// Warriors at home, a return item and two speed-ups held, a free mine at 126,340 and
+		// Bjorn's town.
 		OpenTheMap();
-		Send("[{'e':'itm.add','itm':[{'iid':92,'c':1},{'iid':53,'c':1}]},{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 20) + "," + March("m2", 10) + "]}]",
-			() => MarchOnTheMap("m1") != null && MarchOnTheMap("m2") != null);
+		Send("[{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':50}]},{'e':'itm.add','itm':[{'iid':92,'c':1},{'iid':53,'c':2}]},"
+			+ "{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Mine + ",'lvl':3,'rq':5000}," + Town(Bjorn, 120) + "]",
+			() => CoreBase.Game.User.WorldLocations.Count == 2);
 
-		// The HUD's march button opens the command centre's marches; a row's cancel opens the
-		// recall and cancel choices.
+		// The mine's capture button and the town's attack button each send spearmen; the server
+		// queues each march on its way out.
+		TapLocation(126, 340).GetChilds<WorldGrabButtonBlock>(true).Single().ButtonClick();
+		Find<WorldSendUnitItem>().SelectUnits(20);
+		Find<WorldSendBlock>().SendClick();
+		Assert.Equal(126, (int)RunUntilRequest("act.mra")["x"]);
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + MineMarch((int)MarchDirection.Outgoing) + "]}", () => MarchOnTheMap("m1") != null);
+		TapLocation(120, 340).GetChilds<WorldEnemyUserButtonBlock>(true).Single().LeftClick();
+		Find<WorldSendUnitsPanel>().GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(10);
+		Find<WorldSendBlock>().SendClick();
+		Assert.Equal(120, (int)RunUntilRequest("act.mra", 2)["x"]);
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m2", 10) + "]}", () => MarchOnTheMap("m2") != null);
+		// The map draws both on their way, each with its arrow and icon.
+		Assert.All(new[] { "m1", "m2" }, k => Assert.True(MarchOnTheMap(k).arrow.gameObject.activeSelf && MarchOnTheMap(k).icon.activeSelf));
+
+		// The HUD's march button opens the command centre's marches: both rows offer speed-up and
+		// cancel. Bjorn's row's cancel offers the return item's cancel, not the recall.
 		Ngui.gui.UserMarchButton.Click();
-		var rows = Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true);
-		Assert.Equal(2, rows.Count);
-		rows[0].CancelClick();
-		Find<MarchCancelReturnBlock>().Click();
-		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
-		RunUntilAnswered();
-		// The server's answer: the march comes back, drawn on the map with its arrow and icon.
-		Send("{'e':'mrq.upd','cid':1,'mrq':[" + March("m1", 20).Replace("'did':11", "'did':36") + "]}",
-			() => MarchOnTheMap("m1").marchData.Direction == MarchDirection.ReturnJourney);
-		Assert.True(MarchOnTheMap("m1").arrow.gameObject.activeSelf && MarchOnTheMap("m1").icon.activeSelf);
-
-		rows[1].CancelClick();
-		Find<MarchCancelCancelBlock>().Use();
+		var rows = Rows();
+		Assert.Equal(new[] { "m1", "m2" }, rows.Keys.OrderBy(k => k));
+		Assert.All(rows.Values, r => Assert.True(r.SpeedupVisible && r.CancelVisible));
+		rows["m2"].CancelClick();
+		Assert.False(Find<MarchCancelReturnBlock>().Visible);
+		var cancelBlock = Find<MarchCancelCancelBlock>();
+		Assert.True(cancelBlock.Visible);
+		cancelBlock.Use();
 		var cancel = RunUntilRequest("act.mrc");
 		Assert.Equal("m2", (string)cancel["mkk"]);
 		Assert.Equal("false", (string)cancel["m"]);
 		RunUntilAnswered();
-		PanelManager.CloseAll();
+		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m2'}]}", () => MarchOnTheMap("m2") == null);
 
-		// The row's speed-up with the held item; the returning march is no longer listed.
+		// The mine's row's speed-up with the held item.
+		PanelManager.CloseAll();
 		Ngui.gui.UserMarchButton.Click();
-		Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Single().SpeedupClick();
+		Rows()["m1"].SpeedupClick();
 		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
 		var speedup = RunUntilRequest("act.mrs");
-		Assert.Equal("m2", (string)speedup["mkk"]);
+		Assert.Equal("m1", (string)speedup["mkk"]);
 		Assert.Equal(53, (int)speedup["iid"]);
 		RunUntilAnswered();
-		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 1 && MarchOnTheMap("m1") == null);
+		PanelManager.CloseAll();
+
+		// At the mine, collecting, the march is no longer among the marches; the mine's button
+		// offers its recall, not the cancel.
+		Send("{'e':'mrq.upd','cid':1,'mrq':[" + MineMarch((int)MarchDirection.Collecting) + "]}",
+			() => MarchOnTheMap("m1").marchData.Direction == MarchDirection.Collecting);
+		Ngui.gui.UserMarchButton.Click();
+		Assert.Empty(Rows());
+		PanelManager.CloseAll();
+		TapLocation(126, 340).GetChilds<WorldGrabButtonBlock>(true).Single().ButtonClick();
+		Assert.False(Find<MarchCancelCancelBlock>().Visible);
+		var recall = Find<MarchCancelReturnBlock>();
+		Assert.True(recall.Visible);
+		recall.Click();
+		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
+		RunUntilAnswered();
+
+		// The server's answer: the march comes back, drawn with its arrow and icon, and listed
+		// again; its row offers the speed-up and no cancel.
+		Send("{'e':'mrq.upd','cid':1,'mrq':[" + MineMarch((int)MarchDirection.Return) + "]}",
+			() => MarchOnTheMap("m1").marchData.Direction == MarchDirection.Return);
+		Assert.True(MarchOnTheMap("m1").arrow.gameObject.activeSelf && MarchOnTheMap("m1").icon.activeSelf);
+		PanelManager.CloseAll();
+		Ngui.gui.UserMarchButton.Click();
+		var back = Rows().Single().Value;
+		Assert.True(back.SpeedupVisible);
+		Assert.False(back.CancelVisible);
+		back.SpeedupClick();
+		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
+		Assert.Equal("m1", (string)RunUntilRequest("act.mrs", 2)["mkk"]);
+		RunUntilAnswered();
+		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => CoreBase.Game.User.CurrentCity.March.Count == 0 && MarchOnTheMap("m1") == null);
 		Assert.Empty(Errors);
+	}
+
+	/// <summary>The city's march of twenty spearmen on the mine at 126,340, in that direction.</summary>
+	private static string MineMarch(int direction)
+	{
+		return "{'mkk':'m1','mid':3,'did':" + direction + ",'t':60,'s':60,'usr':{'uid':0,'fn':'','lcn':{'x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Mine + "}},'unt':[{'uid':1,'c':20}]}";
+	}
+
+	/// <summary>The rows of the open command centre's marches tab, by march key.</summary>
+	private static System.Collections.Generic.Dictionary<string, global::CommandCenterMarchItem> Rows()
+	{
+		return Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).ToDictionary(r => r.March.Key);
 	}
 
 	[Fact]
@@ -444,11 +500,17 @@ public class MapJobTests : JobTest
 			() => Find<SentinelContent>().GetChilds<ResourceLocation>(true).Count == 1);
 		Assert.Equal("wood_icon", Find<SentinelContent>().GetChilds<ResourceLocation>(true).Single().ResourceIcon);
 
-		// Marches coming at the city are held, and go when the server says so.
-		var target = ",'lcn':{'x':100,'y':300,'kid':7,'lt':5,'cid':1},'usr':" + Bjorn + "}";
+		// Marches coming at the city are held, and the warning's tap shows them in the command
+		// centre's marches tab; one goes when the server says so.
+		var target = ",'lcn':{'x':100,'y':300,'kid':7,'lt':5,'cid':1},'prt':{'usr':" + Bjorn + ",'unt':[{'uid':1,'tot':30}]}}";
 		Send("{'e':'mnt.add','mnt':[{'nkk':'f1','mid':3,'t':60,'s':60" + target + ",{'nkk':'f2','mid':25,'t':90,'s':90" + target + "]}",
 			() => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 2);
+		PanelManager.CloseAll();
+		Ngui.gui.ForeignMarchButton.Click();
+		Func<string[]> incoming = () => Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Select(r => r.MarchBase.TimerKey).OrderBy(k => k).ToArray();
+		Assert.Equal(new[] { "f1", "f2" }, incoming());
 		Send("{'e':'mnt.del','mnt':[{'nkk':'f1'" + target + "]}", () => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 1);
+		Assert.Equal(new[] { "f2" }, incoming());
 		Assert.Empty(Errors);
 	}
 
@@ -492,7 +554,7 @@ public class MapJobTests : JobTest
 	/// <summary>An attack march of the city on Bjorn's town, with that many spearmen.</summary>
 	private static string March(string key, int spearmen)
 	{
-		return "{'mkk':'" + key + "','mid':3,'did':11,'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':" + spearmen + "}]}";
+		return "{'mkk':'" + key + "','mid':3,'did':" + (int)MarchDirection.Outgoing + ",'t':60,'s':60,'usr':" + Bjorn + ",'unt':[{'uid':1,'c':" + spearmen + "}]}";
 	}
 
 	/// <summary>The view the map shows for the city's march of that key, if any.</summary>
