@@ -88,6 +88,7 @@ public static class MainScene
         // (gold, food, the resources, ...) stand in its table.
         var banner = Child(ui, "NotificationsWidget");
         var toastPrefab = Resources.Load<GameObject>("GUI/NotificationPanel");
+        // Asked of the placeholder, the panel is made, before its binding that looks for it.
         toastPrefab.GetComponent<NotificationPanel>();
         toastPrefab.AddComponent<NotificationPanelItemsBinding>().Path = "NotificationsWidget.Items";
         var toast = UnityEngine.Object.Instantiate(toastPrefab, banner.transform).GetComponent<NotificationPanel>();
