@@ -26,10 +26,7 @@ namespace Server
 
 		public void UseItem(int cityId, int itemId, int count = 1)
 		{
-			SendAndWait(RequestBuilder.Build(ITEM_USE)
-				.AddParam("cid", cityId)
-				.AddParam("iid", itemId)
-				.AddParam("c", count));
+			SendAndWait(UseRequest(cityId, itemId, count));
 		}
 
 		/// <summary>
@@ -37,11 +34,15 @@ namespace Server
 		/// </summary>
 		public void UseItem(int cityId, int itemId, int count, int skinId)
 		{
-			SendAndWait(RequestBuilder.Build(ITEM_USE)
+			SendAndWait(UseRequest(cityId, itemId, count).AddParam("skn", skinId));
+		}
+
+		private static RequestBuilder UseRequest(int cityId, int itemId, int count)
+		{
+			return RequestBuilder.Build(ITEM_USE)
 				.AddParam("cid", cityId)
 				.AddParam("iid", itemId)
-				.AddParam("c", count)
-				.AddParam("skn", skinId));
+				.AddParam("c", count);
 		}
 
 		/// <summary>
