@@ -269,11 +269,15 @@ public class MapJobTests : JobTest
 		// The map draws both on their way, each with its arrow and icon.
 		Assert.All(new[] { "m1", "m2" }, k => Assert.True(MarchOnTheMap(k).arrow.gameObject.activeSelf && MarchOnTheMap(k).icon.activeSelf));
 
-		// The HUD's march button opens the command centre's marches: both rows offer speed-up and
-		// cancel. Bjorn's row's cancel offers the return item's cancel, not the recall.
+		// The HUD's march button opens the command centre's marches: both rows are attacks, on the
+		// place and on the jarl's town, and offer speed-up and cancel. Bjorn's row's cancel offers
+		// the return item's cancel, not the recall.
 		Ngui.gui.UserMarchButton.Click();
 		var rows = Rows();
 		Assert.Equal(new[] { "m1", "m2" }, rows.Keys.OrderBy(k => k));
+		Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.YouAttackLocationN, rows["m1"].Description);
+		Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.YouAttackCityOfJarlN, rows["m2"].Description);
+		Assert.All(rows.Values, r => Assert.Equal("icon_67_uspeshnaja_atack", r.CaptionSprite));
 		Assert.All(rows.Values, r => Assert.True(r.SpeedupVisible && r.CancelVisible));
 		rows["m2"].CancelClick();
 		Assert.False(Find<MarchCancelReturnBlock>().Visible);
@@ -387,6 +391,18 @@ public class MapJobTests : JobTest
 		var request = RunUntilRequest("act.mra");
 		Assert.Equal((int)MarchType.Reinforcement, (int)request["mid"]);
 		Assert.Equal("[{\"uid\":1,\"c\":10},{\"uid\":2,\"c\":5}]", request["unt"].ToJsonString());
+		RunUntilAnswered();
+		PanelManager.CloseAll();
+
+		// The server queues it: the map draws the support march, and its row in the marches tab
+		// says reinforcements are sent to the jarl.
+		Send("{'e':'mrq.add','cid':1,'mrq':[" + March("m1", 10).Replace("'mid':3", "'mid':" + (int)MarchType.Reinforcement) + "]}", () => MarchOnTheMap("m1") != null);
+		Assert.Contains("SupportMarchPrefab", MarchOnTheMap("m1").UnitsLoadPoint.GetComponentsInChildren<Transform>(true).Select(t => t.name));
+		Ngui.gui.UserMarchButton.Click();
+		var row = Rows()["m1"];
+		Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.YouSentReinforcementsToJarlN, row.Description);
+		Assert.Equal("icon_06_max_number_of_reinforcements", row.CaptionSprite);
+		Send("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}", () => MarchOnTheMap("m1") == null);
 		PanelManager.CloseAll();
 
 		// The server: the troops stand in Bjorn's town, and Sven's stand in the user's.
@@ -524,6 +540,12 @@ public class MapJobTests : JobTest
 		Ngui.gui.ForeignMarchButton.Click();
 		Func<string[]> incoming = () => Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Select(r => r.MarchBase.TimerKey).OrderBy(k => k).ToArray();
 		Assert.Equal(new[] { "f1", "f2" }, incoming());
+		// The attack's row: its text and icon, red progress in a red frame.
+		var attack = Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Single(r => r.MarchBase.TimerKey == "f1");
+		Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.YouAreAttackedByJarlN, attack.Description);
+		Assert.Equal(new[] { "icon_25_atack", "red" }, new[] { attack.CaptionSprite, attack.ProgressSprite });
+		Assert.True(attack.FrameVisible);
+		Assert.Equal(Color.red, attack.FrameColor);
 		Send("{'e':'mnt.del','mnt':[{'nkk':'f1'" + target + "]}", () => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 1);
 		Assert.Equal(new[] { "f2" }, incoming());
 		Assert.Empty(Errors);

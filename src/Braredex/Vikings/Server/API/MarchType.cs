@@ -1,5 +1,10 @@
 namespace Braredex.Vikings.Server.API
 {
+    /// <summary>
+    /// What a march is for ("mid"). The screens of several versions name one type several ways;
+    /// the names of one type are one value. Names that share one case list can't be one value: the
+    /// one the evidence names joins the type, the others keep values of their own.
+    /// </summary>
     public enum MarchType
     {
         AttackVillage = 0,
@@ -8,10 +13,19 @@ namespace Braredex.Vikings.Server.API
         Attack = 3,
         ATTACK = Attack,
         Assault = 4,
-        PlayerAttackMarch = 5,
+        // The marches tab leaves out an alliance's PlayerAttackMarch (CommandcenterMarchesContent.cs:247)
+        // where the count it shows (CountMarches, :40) leaves out an alliance's Attack
+        // (DataHelper.cs:2554): one filter. Its row's frame is red for it
+        // (CommandcenterMarchItem.cs:210-213); BanditRaidMarch and BanditAttackMarch share that
+        // case list and keep their own.
+        PlayerAttackMarch = Attack,
         BanditRaidMarch = 6,
         BanditAttackMarch = 7,
-        PlayerSupportMarch = 8,
+        // The row's frame of a foreign march of support (CommandcenterMarchItem.cs:215-216); the
+        // foreign reinforcement the code looks for is Reinforcement (DataHelper.cs:2461). A reading
+        // of the name and of the frame's blue, which a Reinforce's progress has too
+        // (MarchInfoBase.cs:667-669).
+        PlayerSupportMarch = Reinforcement,
         ItemDeliveryMarch = 9,
         SlotDeliveryMarch = 10,
         Embassy = 11,
@@ -36,11 +50,24 @@ namespace Braredex.Vikings.Server.API
         WatchTowerInside = 29,
         WatchTowerOutside = 30,
         ChargeGuard = 31,
-        Guard = 32,
+        // The town's attack button and the mine's capture button both send Attack
+        // (WorldEnemyUserButtonBlock.cs:557, WorldGrabButtonBlock.cs:59); the rows know an attack,
+        // red with the attack text and icon, as Guard, AttackResourcesByGuests or
+        // AttackResourcesByGuests_2 (MarchInfoBase.cs:660-664, :694-707), one case list, whose attack
+        // text names a town or any other place (:788-797). Guard is the one that names no kind of
+        // target: a reading of the names.
+        Guard = Attack,
         AttackResourcesByGuests = 33,
         AttackWonderByGuests = 34,
         AttackResourcesByGuests_2 = 35,
-        Reinforce = 36,
+        // An ally's town gets Reinforcement (WorldEnemyUserButtonBlock.cs:557), the wonder Reinforce
+        // (WonderInfoControl.cs:120); the send panel calls it REINFORCEMENT (WorldSendUnitsPanel.cs:125).
+        // The rows give Reinforce and ChargeGuard, one case list, the reinforce text, icon and blue
+        // progress (MarchInfoBase.cs:667-668, :708-714); the map gives Reinforce and Surveillance the
+        // support march (MarchView.cs:170-172); the send block leaves out the load bonus for Reinforce
+        // (WorldSendBlock.cs:518-523). ChargeGuard is the assault's (MarchInfoBase.cs:604-611), so
+        // Reinforce is the reinforcement.
+        Reinforce = Reinforcement,
         // The spy button sends Spy; the send panel's spy rules and the march screens read it as
         // Espionage: one value.
         Espionage = Spy,
