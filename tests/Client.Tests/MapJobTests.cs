@@ -340,10 +340,10 @@ public class MapJobTests : JobTest
 		return "{'mkk':'m1','mid':3,'did':" + direction + ",'t':60,'s':60,'usr':{'uid':0,'fn':'','lcn':{'x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Mine + "}},'unt':[{'uid':1,'c':20}]}";
 	}
 
-	/// <summary>The rows of the open command centre's marches tab, by march key.</summary>
+	/// <summary>The rows of the open command centre's marches tab, the city's and those coming at it, by march key.</summary>
 	private static System.Collections.Generic.Dictionary<string, global::CommandCenterMarchItem> Rows()
 	{
-		return Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).ToDictionary(r => r.March.Key);
+		return Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).ToDictionary(r => r.MarchBase.TimerKey);
 	}
 
 	[Fact]
@@ -538,10 +538,10 @@ public class MapJobTests : JobTest
 			() => CoreBase.Game.User.CurrentCity.ForeignMarch.Count == 2);
 		PanelManager.CloseAll();
 		Ngui.gui.ForeignMarchButton.Click();
-		Func<string[]> incoming = () => Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Select(r => r.MarchBase.TimerKey).OrderBy(k => k).ToArray();
+		Func<string[]> incoming = () => Rows().Keys.OrderBy(k => k).ToArray();
 		Assert.Equal(new[] { "f1", "f2" }, incoming());
 		// The attack's row: its text and icon, red progress in a red frame.
-		var attack = Find<BuildingPanel>().GetChilds<global::CommandCenterMarchItem>(true).Single(r => r.MarchBase.TimerKey == "f1");
+		var attack = Rows()["f1"];
 		Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.YouAreAttackedByJarlN, attack.Description);
 		Assert.Equal(new[] { "icon_25_atack", "red" }, new[] { attack.CaptionSprite, attack.ProgressSprite });
 		Assert.True(attack.FrameVisible);
