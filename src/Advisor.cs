@@ -222,7 +222,7 @@ public class Advisor : IAdvisor
         {
             if (TargetView.SpriteRndr != null)
             {
-                Vector3 viewportPos = Camera.main.WorldToViewportPoint(TargetView.transform.position);
+                Vector4 viewportPos = Camera.main.WorldToViewportPoint(TargetView.transform.position);
 
                 // The sprite size is added to the position to get a second corner. Half the
                 // viewport distance between the two points is sent as the target's half extents in
@@ -235,8 +235,7 @@ public class Advisor : IAdvisor
                 width = Mathf.Abs(bottomRightPoint.x - viewportPos.x)/2.0f;
                 height = Mathf.Abs(bottomRightPoint.y - viewportPos.y) / 2.0f;
                 
-                // The Vector4 becomes a Vector3 on assignment, so z keeps the half width and the
-                // half height is lost before UpdateArrowDirection.
+                // z keeps the half width and w keeps the half height.
                 viewportPos = new Vector4(viewportPos.x, viewportPos.y, width, height);
 
                 UpdateArrowDirection(viewportPos);
@@ -331,8 +330,7 @@ public class Advisor : IAdvisor
     }
 
     /// <summary>
-    /// UnitsManagerChanged, UnitsQueueChanged, ResearchChanged and ViewChanged are not cleared
-    /// here, so handlers added to them stay subscribed across Stop and Start.
+    /// Every step event is cleared here, so no handler stays subscribed across Stop and Start.
     /// </summary>
     private void ClearEvents()
     {
@@ -341,5 +339,9 @@ public class Advisor : IAdvisor
         BuildQueueChanged = null;
         BuildingManagerChanged = null;
         ResearchQueueChanged = null;
+        ResearchChanged = null;
+        UnitsManagerChanged = null;
+        UnitsQueueChanged = null;
+        ViewChanged = null;
     }
 }
