@@ -220,9 +220,10 @@ public class AllianceBattleMailList : DynamicControl
         AllianceBattleMailListItem child = this._scroll.GetChild(index) as AllianceBattleMailListItem;
         if (child != null && list.Contains(child.Mail.Key))
         {
-          // Removing while iterating forward moves the next child into this index, so it is not
-          // checked this pass.
+          // Removing while iterating forward moves the next child into this index, so the index
+          // steps back to check it this pass.
           this.RemoveMailItem(child, index);
+          --index;
           if (this._loadedMail > 0)
             --this._loadedMail;
         }
