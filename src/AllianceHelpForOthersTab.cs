@@ -37,6 +37,7 @@ public class AllianceHelpForOthersTab : DynamicControl
         LockUpdate(true);
 
         CleanChilds();
+        _noBlock = null;
 
         TopBorder();
         AddTopSpacing();
