@@ -358,11 +358,13 @@ public class AllianceInfoSystemMailControl : SystemCommonBlock
     }
 
     /// <summary>
-    /// Successful reply. It removes the muted warning and both subscriptions first, so later
-    /// replies for other alliances do not touch this block.
+    /// Successful reply. Replies for other alliances are ignored; for this clan it removes the
+    /// muted warning and both subscriptions first.
     /// </summary>
     private void AllianceDescriptionHandler(Data.AllianceData aInfo)
     {
+        if (aInfo == null || aInfo.Id != Alliance.Id)
+            return;
         CoreBase.Game.WarningsToIgnore.Remove(AllianceNotFoundError);
         CoreBase.Server.Error.Error -= ErrorHandler;
         CoreBase.Server.Alliance.AllianceInfo -= AllianceDescriptionHandler;
