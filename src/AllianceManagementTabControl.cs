@@ -179,7 +179,10 @@ public class AllianceManagementTabControl : DynamicControl
 				var incominPanel = PanelManager.Instance.GetPanel<AllianceIncomingRequestsPanel>();
 				// Subscribes after opening so the request counter follows changes made in that
 				// panel.
-				incominPanel.UpdateCounters += UpdateIncomingCountersHandler;
+				if (incominPanel != null)
+				{
+					incominPanel.UpdateCounters += UpdateIncomingCountersHandler;
+				}
 				break;
 
 			case 13:
