@@ -406,7 +406,7 @@ public class AllianceManager : BaseManager
     }
 
     /// <summary>
-    /// The timer is removed before helper points are updated and is not added back here.
+    /// The timer is removed before helper points are updated and is added back afterwards.
     /// </summary>
     private void AllianceHelpUpdHandler(AllianceHelpRequestEventData v)
     {
@@ -418,6 +418,7 @@ public class AllianceManager : BaseManager
             {
                 RemoveTimer(data);
                 data.UpdateHelpPoints(req.HelpersCount);
+                AddTimer(data);
                 isNeedEvent = true;
             }
         }
