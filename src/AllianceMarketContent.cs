@@ -8,6 +8,8 @@ using Braredex.Vikings.Server.API.Dictionary;
 /// </summary>
 public class AllianceMarketContent : AllianceCatalogContent
 {
+	private readonly HashSet<int> _shownKeys = new HashSet<int>();
+
 	public AllianceMarketContent()
 	{
 		_layoutType = LayoutType.Vertical;
@@ -55,6 +57,7 @@ public class AllianceMarketContent : AllianceCatalogContent
 		_allianceMarketEmptyBlock.Visible = false;
 		_list.AllowScroll = true;
 		int num = 0;
+		_shownKeys.Clear();
 		List<DictionaryInfo.Item> list = new List<DictionaryInfo.Item>();
 		ItemGroup itemGroup = default(ItemGroup);
 		foreach (KeyValuePair<int, ItemData> allianceMarketItem in CoreBase.Game.User.AllianceMarketItems)
@@ -67,6 +70,7 @@ public class AllianceMarketContent : AllianceCatalogContent
 			if (CoreBase.Game.Dictionary.Items.TryGetValue(allianceMarketItem.Key, out value))
 			{
 				list.Add(value);
+				_shownKeys.Add(allianceMarketItem.Key);
 			}
 		}
 		// Sorted only by SortId, so items of one group that are not adjacent get repeated group
@@ -99,13 +103,22 @@ public class AllianceMarketContent : AllianceCatalogContent
 
 	private void AllianceItemsChangedHandler(List<int> list)
 	{
-		// Only the first changed key is checked; the list is rebuilt only when that item's count
-		// has dropped to zero.
+		// Every changed key is checked; the list is rebuilt when an item's stock state no longer
+		// matches whether it is shown.
+		bool rebuild = false;
+		foreach (int key in list)
+		{
+			ItemData data;
+			bool inStock = CoreBase.Game.User.AllianceMarketItems.TryGetValue(key, out data) && data.Count != 0;
+			if (inStock != _shownKeys.Contains(key))
+			{
+				rebuild = true;
+				break;
+			}
+		}
 		if (list.Count != 0)
 		{
-			int key = list[0];
-			// The indexer throws if the key is missing from AllianceMarketItems.
-			if (CoreBase.Game.User.AllianceMarketItems[key].Count == 0)
+			if (rebuild)
 			{
 				// Position is saved and restored around the rebuild so the user does not lose
 				// their scroll place.
