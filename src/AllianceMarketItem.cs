@@ -313,9 +313,15 @@ public class AllianceMarketItem : BuyableItem
  public override void SetItem(DictionaryInfo.Item item)
  {
   base.SetItem(item);
-  // Subscribes on every SetItem call with no matching unsubscribe here, so setting an item
-  // repeatedly adds more handlers.
+  // Removes any earlier subscription first, so setting an item repeatedly keeps a single handler.
+  CoreBase.Game.AllianceManager.AllianceItemsChanged -= new ParameterHandler<System.Collections.Generic.List<int>>(this.AllianceItemsChangedHandler);
   CoreBase.Game.AllianceManager.AllianceItemsChanged += new ParameterHandler<System.Collections.Generic.List<int>>(this.AllianceItemsChangedHandler);
+ }
+
+ public override void Clean()
+ {
+  base.Clean();
+  CoreBase.Game.AllianceManager.AllianceItemsChanged -= new ParameterHandler<System.Collections.Generic.List<int>>(this.AllianceItemsChangedHandler);
  }
 
  private void AllianceItemsChangedHandler(System.Collections.Generic.List<int> v)
