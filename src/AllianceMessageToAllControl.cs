@@ -324,7 +324,7 @@ public class AllianceMessageToAllControl : DynamicControl
         // Example: caret at y 95 with a line height of 30 gives 3 full lines above the caret.
         var linesCount = (int)(selectionPosition.y / _input.label.lineHeight);
 
-        float selectionTopY = linesCount * 0.5f * _input.label.lineHeight;
+        float selectionTopY = (linesCount + 0.5f) * _input.label.lineHeight;
         float selectionMarginY = _input.label.lineHeight * 0.35f;
 
         // Both edges of the caret line, each ±0.35 line height, must be visible. Otherwise the
