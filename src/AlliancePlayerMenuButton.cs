@@ -178,7 +178,7 @@ public class AlliancePlayerMenuButton : DynamicControl
             case ButtonsIds.SendResources:
                 // Resources need both players in the same kingdom, taken here as the Z of the
                 // member's location point, and a market that has a view in the city.
-                _isEnabled = CoreBase.Game.User.CurrentCity.KingdomId == _allianceMemberData.User.Location.Point.Z;
+                _isEnabled = _allianceMemberData.User.Location != null && CoreBase.Game.User.CurrentCity.KingdomId == _allianceMemberData.User.Location.Point.Z;
                 
                 if (_isEnabled)
                 {
@@ -197,7 +197,7 @@ public class AlliancePlayerMenuButton : DynamicControl
                 }
                 break;
             case ButtonsIds.SendReinforcement:
-                _isEnabled = CoreBase.Game.User.CurrentCity.KingdomId == _allianceMemberData.User.Location.Point.Z;
+                _isEnabled = _allianceMemberData.User.Location != null && CoreBase.Game.User.CurrentCity.KingdomId == _allianceMemberData.User.Location.Point.Z;
                 break;
         }
 
