@@ -273,6 +273,11 @@ public class AlliancePlayerMenuDialogContent : ControlWithAvatar
             PanelManager.Close(ParentPanel);
         }
 
+        if (_allianceMemberData == null)
+        {
+            return;
+        }
+
         bool haveInAlliance = false;
         foreach (AllianceMemberData member in CoreBase.Game.User.AllianceMembers.List)
         {
