@@ -179,12 +179,21 @@ public class AllianceRequestsControl : ControlWithAvatar
         CoreBase.Game.KingdomManager.NavigateToLocation(_request.User.Location.Point);
     }
 
+    private static AllianceRequestsControl _pendingInfoRow;
+
     public void ShowInfoClick()
     {
         if (_request.User == null)
         {
             return;
         }
+
+        // Only the row clicked last stays subscribed, so one reply opens one panel.
+        if (_pendingInfoRow != null)
+        {
+            CoreBase.Game.EnemyManager.StatisticReceived -= _pendingInfoRow.UserStatisticReceivedHandler;
+        }
+        _pendingInfoRow = this;
 
         // Subscribe before sending the request so a fast reply is not missed. The handler unhooks
         // itself after the first reply.
@@ -209,6 +218,10 @@ public class AllianceRequestsControl : ControlWithAvatar
         // Unhook in case the row is discarded before the statistics arrive, so a late reply does
         // not open a panel.
         CoreBase.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
+        if (_pendingInfoRow == this)
+        {
+            _pendingInfoRow = null;
+        }
     }
 	
 	private bool _firstTimeContentVisible = true;
@@ -270,8 +283,15 @@ public class AllianceRequestsControl : ControlWithAvatar
 
     private void UserStatisticReceivedHandler(UserStatistic user)
     {
+        // A reply for another player belongs to an earlier click on another row.
+        if (user != null && user.User != null && user.User.Id != _request.User.Id)
+        {
+            return;
+        }
+
         // Unsubscribe first, so each click opens one panel per statistics reply.
         CoreBase.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
+        _pendingInfoRow = null;
         PanelManager.ShowEnemyPlayerPanel(user, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);
     }
 }
