@@ -81,6 +81,8 @@ public class AllianceRulesPanel : CaptionPanel
 
   private void AllianceRuleUpdatedHandler(AllianceRuleData rule)
   {
+    if (this._rules == null)
+      return;
     for (int index = 0; index < this._rules.Count; ++index)
     {
       if (this._rules[index].Id == rule.Id)
