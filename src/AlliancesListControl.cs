@@ -153,14 +153,14 @@ public class AlliancesListControl : DynamicControl
   }
 
   /// <summary>
-  /// On the first reply the start index jumps past the first page, capped by the total; for example
+  /// On the first reply the start index jumps past the rows received, capped by the total; for example
   /// a total of 7 gives 7.
   /// </summary>
   private void AllianceListHandler(Data.AllianceEventData data)
   {
     this._alliancesCount = data.AlliancesCountInGame;
     if (this._currentStartIndex == 0)
-      this._currentStartIndex += Mathf.Min(20, this._alliancesCount - this._currentStartIndex);
+      this._currentStartIndex += Mathf.Min(data.Alliances.Count, this._alliancesCount - this._currentStartIndex);
     this.LockUpdate(true);
     if (this._loadMore != null)
     {
