@@ -812,8 +812,10 @@ public class AssaultPartyListItem : DynamicControl
 
 		CreateItem();
 
-		// Each call adds the handlers again, and RemoveUser calls CreateControls again, so the
-		// manager can hold duplicate subscriptions until Clean.
+		// RemoveUser calls CreateControls again, so any earlier handlers are removed before
+		// they are added, keeping one subscription each until Clean.
+		CoreBase.Game.AssaultManager.AssaultPartyUpdate -= AssaultPartyUpdateHandler;
+		CoreBase.Game.AssaultManager.AssaultPartyReached -= AssaultPartyReachedHandler;
 		CoreBase.Game.AssaultManager.AssaultPartyUpdate += AssaultPartyUpdateHandler;
 		CoreBase.Game.AssaultManager.AssaultPartyReached += AssaultPartyReachedHandler;
 	}
