@@ -156,6 +156,11 @@ public class AssaultStartChecker : IDisposable
     {
         foreach (var party in partysList)
         {
+            if (party.AssauiltId != AssaultData.Id)
+            {
+                continue;
+            }
+
             if (_partiesDic.ContainsKey(party.User.Id))
             {
                 _partiesDic[party.User.Id].PartyData = party;
