@@ -45,7 +45,7 @@ namespace Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems.Keys
 
         public override bool Equals(object obj)
         {
-            return base.Equals(obj as ReportBonusItemKey);
+            return Equals(obj as ReportBonusItemKey);
         }
 
         public override int GetHashCode()
