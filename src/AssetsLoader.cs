@@ -340,6 +340,14 @@ public class AssetsLoader<T> : MonoBehaviour
             _waiters[bundlePath].Add(waiter);
             yield break;
         }
+        if (_dictionary.ContainsKey(bundlePath))
+        {
+            _unloadingAsset.Remove(bundlePath);
+            var storedRef = _dictionary[bundlePath];
+            storedRef.Counter++;
+            ExecuteWaiter(waiter, storedRef.Asset);
+            yield break;
+        }
         // The slot is taken and waiters registered before the first yield, so later requests for
         // the same path join this load.
         currLoadingCount++;
@@ -347,10 +355,13 @@ public class AssetsLoader<T> : MonoBehaviour
 
 		yield return null;
 
-        // Leaving here does not call ExecuteWaiters, so the slot stays taken and waiters for this
-        // path are not fired.
+        // Leaving here still calls ExecuteWaiters, so the slot is given back and waiters for this
+        // path are fired with no asset.
         if (!Bundles.AllowLoad || !Bundles.Files.ContainsKey(bundlePath))
+        {
+            ExecuteWaiters(bundlePath, default(T));
             yield break;
+        }
         
         var bundleUrl = Bundles.Files[bundlePath].Url;
         var bundle = BundleCaching.BundleCache.Instance.Get(bundleUrl);
@@ -363,6 +374,7 @@ public class AssetsLoader<T> : MonoBehaviour
                 if (!Bundles.AllowLoad)
                 {
                     bundle.Unload(false);
+                    ExecuteWaiters(bundlePath, default(T));
                     yield break;
                 }
                 yield return null;
@@ -371,11 +383,12 @@ public class AssetsLoader<T> : MonoBehaviour
             if (bundle.IsError)
             {
                 bundle.Unload(false);
-                // On a free-space error waiters are not fired and the loading slot is not
+                // On a free-space error waiters are fired with no asset and the loading slot is
                 // released.
                 if (bundle.IsFreeSpaceError)
                 {
                     CoreBase.Game.FreeSpaceError(100);
+                    ExecuteWaiters(bundlePath, default(T));
                     yield break;
                 }
                 CoreBase.LogWarning("WWW download error: '{0}'.\nmodel_path: '{1}'", bundle.Error, bundleUrl);
@@ -409,7 +422,17 @@ public class AssetsLoader<T> : MonoBehaviour
         }
         else if (bundle.IsNativeResource)
         {
-            abRef.Asset = (T)Convert.ChangeType(Resources.Load(bundle.GetNaticeResourcePath()), typeof(T));
+            if (typeof(Array).IsAssignableFrom(typeof(T)))
+            {
+                UnityEngine.Object[] _lLoaded = Resources.LoadAll(bundle.GetNaticeResourcePath(), typeof(T).GetElementType());
+                Array _lRes = Array.CreateInstance(typeof(T).GetElementType(), _lLoaded.Length);
+                Array.Copy(_lLoaded, _lRes, _lLoaded.Length);
+                abRef.Asset = (T)Convert.ChangeType(_lRes, typeof(T));
+            }
+            else
+            {
+                abRef.Asset = (T)Convert.ChangeType(Resources.Load(bundle.GetNaticeResourcePath(), typeof(T)), typeof(T));
+            }
         }
         else if (bundle.Asset != null && bundle.Asset.mainAsset != null && bundle.Asset.mainAsset.GetType() == typeof(T))
         {
@@ -420,9 +443,9 @@ public class AssetsLoader<T> : MonoBehaviour
             abRef.Asset = (T)Convert.ChangeType(objs[0], typeof(T));
         }
         bundle.Unload(false);
-        // The first counted reference belongs to the caller who started the load; waiters that
-        // joined it add none.
-        abRef.Counter++;
+        // Every waiter of this load, including the caller who started it, adds one counted
+        // reference.
+        abRef.Counter += _waiters.ContainsKey(bundlePath) ? _waiters[bundlePath].Count : 1;
 
         ExecuteWaiters(bundlePath, abRef.Asset);
     }
