@@ -6,7 +6,7 @@ public class BackgroundControlWithPanel : DynamicControl
 	private readonly int _paddings;
 
 	public BackgroundControlWithPanel()
-		: base(null)
+		: this(null)
 	{
 	}
 
