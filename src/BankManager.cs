@@ -84,7 +84,7 @@ using T = System.Int32;
         /// <summary>
         /// Rebuilds Proposals in a fixed group order: Special, ExclusivePrice, ExpPack, Hero, Gold.
         /// The first three groups are shuffled, and the last two are sorted by Proposal in
-        /// descending order. Offers of any other type are dropped from the list.
+        /// descending order. Offers of any other type follow last, in their original order.
         /// </summary>
         private void SortProposals()
         {
@@ -95,6 +95,7 @@ using T = System.Int32;
 	        List<ProposalData> packList = new List<ProposalData>();
             List<ProposalData> possibilitiesList = new List<ProposalData>();
             List<ProposalData> heroesList = new List<ProposalData>();
+            List<ProposalData> otherList = new List<ProposalData>();
 
             for (int i = 0; i < offers.Count; i++)
 	        {
@@ -121,6 +122,11 @@ using T = System.Int32;
                 if (offers[i].Type == ProposalType.Gold)
 		        {
                     heroesList.Add(offers[i]);
+                }
+                else if (offers[i].Type != ProposalType.Special && offers[i].Type != ProposalType.ExclusivePrice
+                    && offers[i].Type != ProposalType.ExpPack && offers[i].Type != ProposalType.Hero)
+                {
+                    otherList.Add(offers[i]);
 		        }
 	        }
 
@@ -146,6 +152,7 @@ using T = System.Int32;
 	        CoreBase.Game.User.Proposals.AddRange(packList);  
             CoreBase.Game.User.Proposals.AddRange(possibilitiesList);
             CoreBase.Game.User.Proposals.AddRange(heroesList);
+            CoreBase.Game.User.Proposals.AddRange(otherList);
         }
 
         private void ShuffleList(IList<ProposalData> list)
