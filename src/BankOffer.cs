@@ -812,7 +812,7 @@ public class BankOffer : DynamicControl
 		for (int i = 0; i < presents.Count; i++)
 		{
 			Data.PresentData p = presents[i];
-			BankBonusItem bankBonusItem = layout.AddChild(IoCSetup.Resolve<BankBonusItem>(p));
+			BankBonusItem bankBonusItem = IoCSetup.Resolve<BankBonusItem>(p);
 			layout.AddChild(bankBonusItem);
 			++j;
 			if (j % PRESENTS_COUNT_IN_LINE == 0)
