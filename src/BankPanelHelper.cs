@@ -274,8 +274,8 @@ public class BankPanelHelper : Control
             RemainingTime = string.Empty;
         }
 
-        // IsAnyProposal is always reset to false here, whatever offer is found.
-        IsAnyProposal = false;
+        // IsAnyProposal is true whenever a recognised offer is found.
+        IsAnyProposal = ProposalState > 0;
         UpdateVisibleState();
     }
 
