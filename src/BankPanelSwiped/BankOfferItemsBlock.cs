@@ -199,9 +199,6 @@ namespace BankPanelSwiped
                     var presentData = presentsList[i];
                     var item = layout.AddChild(new BankBonusItem(presentData, prefabName));
                     _items.Add(item);
-                    // The item is passed to AddChild on the same layout a second time after the
-                    // call above.
-                    layout.AddChild(item);
 
                     _hint.RegisterTarget(item.Instance, item.Instance, _scroll, ItemClickHandler, null, 5f);
 
