@@ -97,8 +97,8 @@ namespace BankPanelSwiped
 
 			_offerPriceBlock = _background.AddChild<BankOfferPriceBlock>();
 			_itemsBlock = _background.AddChild<BankOfferItemsBlock>();
-			// Needs the price and items blocks created first; it also dereferences child 0, so an
-			// empty offer list would throw here.
+			// Needs the price and items blocks created first; it also reads child 0, which is
+			// absent when the offer list is empty.
 			OfferSelectedHandler(_currentOfferIndex);
 
 			CoreBase.Game.BankManager.Changed += BankChangedHandler;
@@ -188,9 +188,9 @@ namespace BankPanelSwiped
 				UIRect.AnchorPoint topAnchor = new UIRect.AnchorPoint();
 				topAnchor.target = _swipeListBox.Instance.transform;
 				UIRect.AnchorPoint bottomAnchor = new UIRect.AnchorPoint();
-				topAnchor.target = _swipeListBox.Instance.transform;
+				bottomAnchor.target = _swipeListBox.Instance.transform;
 				offerControl.UIWidget.topAnchor = topAnchor;
-				offerControl.UIWidget.topAnchor = bottomAnchor;
+				offerControl.UIWidget.bottomAnchor = bottomAnchor;
 			}
 		}
 
@@ -283,6 +283,10 @@ namespace BankPanelSwiped
 			// The index is a carousel position, not a proposal id; the cast assumes every child is
 			// a BankOffer.
 			var child = _swipeListBox.GetChild(_currentOfferIndex) as BankOffer;
+			if (child == null)
+			{
+				return;
+			}
 			_currentProposal = child.ProposalData;
 
 			_itemsBlock.UpdateView(_currentProposal);
