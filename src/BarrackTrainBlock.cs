@@ -275,6 +275,7 @@ public class BarrackTrainBlock : ImproveBlock {
         this._keyboardVisibleCoroutine = null;
         this.Slider.Dispose();
         CoreBase.Game.CompetitionsManager.Changed -= this.CompetitionsChangedHandler;
+        KeyboardWrapper.Instance.VisibleChanged -= new ParameterHandler<bool>(this.KeyboardVisibleChangedHandler);
     }
 
     /// <summary>
