@@ -90,7 +90,7 @@ public class BlackListPanel : CaptionPanel
 	/// server.
 	/// </summary>
 	private void UnblockUsersOk() {
-		List<int> list = Enumerable.ToList<int>(Enumerable.Select<BlackListItemControl, int>(Enumerable.Where<BlackListItemControl>(this._scroll.GetChilds<BlackListItemControl>(), (Func<BlackListItemControl, bool>)((BlackListItemControl child) => {
+		List<int> list = this._scroll == null ? new List<int>() : Enumerable.ToList<int>(Enumerable.Select<BlackListItemControl, int>(Enumerable.Where<BlackListItemControl>(this._scroll.GetChilds<BlackListItemControl>(), (Func<BlackListItemControl, bool>)((BlackListItemControl child) => {
 			return child.IsChecked;
 		})), (Func<BlackListItemControl, int>)((BlackListItemControl child) => {
 			return child.UserId;
