@@ -275,10 +275,10 @@ public class BuildingContent : VerticalDynamicContent
             {
                 if (Data.Contain("unitsTrainingSuccess"))
                 {
-                    // After a successful training the fourth tab (index 3) opens; this matches the
-                    // barracks order of info, forces, training only when index counts from zero,
+                    // After a successful training the third tab (index 2) opens; this matches the
+                    // barracks order of info, forces, training with index counting from zero,
                     // so the index must follow any change to that tab list.
-                    _tab.SetSelectedIndex(3, true);
+                    _tab.SetSelectedIndex(2, true);
                 }
                 else
                 {
