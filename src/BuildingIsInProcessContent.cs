@@ -288,6 +288,7 @@ public class BuildingIsInProcessContent : DynamicControl
         {
             TimerVisible = false;
             CompleteVisible = true;
+            HelpEnabled = false;
             return;
         }
 
@@ -343,7 +344,7 @@ public class BuildingIsInProcessContent : DynamicControl
 
     public void HelpClick()
     {
-        if (!IsHelpAvailable)
+        if (_buildingData == null || !IsHelpAvailable)
         {
             return;
         }
