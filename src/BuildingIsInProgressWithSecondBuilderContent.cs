@@ -246,6 +246,12 @@ public class BuildingIsInProgressWithSecondBuilderContent : DynamicControl
             _hireSecondBuilderBlock = null;
         }
 
+        if (_orBlock != null)
+        {
+            _orBlock.Clean();
+            _orBlock = null;
+        }
+
         AddChild(_firstBlock);
 
         if (_twoBlocksSpacing == null)
