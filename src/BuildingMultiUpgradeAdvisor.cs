@@ -51,6 +51,8 @@ public class BuildingMultiUpgradeAdvisor : Advisor
                     Stop();
                     return;
                 }
+
+                BuildingPanelOpenedHandler(buildingPanel);
             }
             else
             {
