@@ -907,7 +907,8 @@ public class BuildingView : InteractiveMapObject
         {
             return;
         }
-        labelObj.transform.parent = _buildingObj.transform.FindChild("lvl");
+        Transform lvlContainer = _buildingObj.transform.FindChild("lvl");
+        labelObj.transform.parent = lvlContainer == null ? gameObject.transform : lvlContainer;
 
         if (!SpriteRndr)
         {
