@@ -205,10 +205,16 @@ namespace BundleCaching
             if (State == BundleState.Error)
                 State = BundleState.Empty;
 
-            // A load already in progress only gets this callback queued if it came before this
-            // check; here the new callback is dropped.
+            // A load already in progress gets this callback queued and calls it when it ends.
             if (State == BundleState.Loading)
+            {
+                _loadCallbacks.Add(new LoadCallback
+                {
+                    Callback = callback,
+                    IsPreload = preload
+                });
                 return;
+            }
 
             // A preload needs only the file on disk, so Loaded is enough for it; a full load needs
             // Created.
@@ -322,6 +328,7 @@ namespace BundleCaching
             // no AssetBundle is opened.
             if (IsOnlyPrealod())
             {
+                State = BundleState.Loaded;
                 FireLoadCallbacks();
                 return true;
             }
