@@ -171,6 +171,7 @@ namespace BundleCaching
                     }
                     yield return null;
                     if (Done != null) Done();
+                    break;
                 }
             }
         }
