@@ -41,6 +41,7 @@ public abstract class CachedScroll<T, D> : Scroll where T: DynamicControl
         {
             RemoveChild(toDelete);
             CleanItem(toDelete);
+            _items.Remove(toDelete);
         }
 
         Update();
