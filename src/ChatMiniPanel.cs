@@ -161,9 +161,12 @@ public class ChatMiniPanel : MonoBehaviour
             MiniChatListBox.ItemSelected += (index) =>
                 {
                     UIChatInput.Current = null;
-                    // Item index 0 means room value 1. Inserted items such as the enemy item at
-                    // index 1 shift this mapping.
-                    CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType) (index + 1);
+                    // Item index 0 means room value 1. While the enemy item sits at index 1, the
+                    // items after it are shifted by one.
+                    int room = index + 1;
+                    if (EnemyKingdomChatWidget && index >= 1)
+                        room = index == 1 ? (int) ChatRoomType.EnemyCity : index;
+                    CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType) room;
                     PlayerPrefs.SetInt("activeChat", (int) CoreBase.Game.ChatManager.SelectedChat);
 
                     // A tap that came in while the list was still moving is finished here, once
@@ -296,7 +299,10 @@ public class ChatMiniPanel : MonoBehaviour
     private void ChatManagerOnChatSelected(ChatRoomType chatType)
     {
         // Reverse of the index + 1 mapping: room value 1 selects item 0.
-        MiniChatListBox.SelectItem((int) chatType - 1);
+        int item = (int) chatType - 1;
+        if (EnemyKingdomChatWidget && item >= 1)
+            item = chatType == ChatRoomType.EnemyCity ? 1 : item + 1;
+        MiniChatListBox.SelectItem(item);
     }
 
     private void ChatManagerOnUpdateAllianceMessages()
