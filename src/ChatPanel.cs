@@ -62,12 +62,18 @@ public class ChatPanel : CaptionPanel
         int activeChat = PlayerPrefs.GetInt("activeChat");
         // The stored selection is applied before the Changed handler is attached, so it does not
         // write back to PlayerPrefs.
-        tabs.SetSelectedIndex(activeChat - 1, false);
+        int activeIndex = activeChat - 1;
+        if (_enemyKingdomTab != null && activeIndex >= 1)
+            activeIndex = activeChat == (int) ChatRoomType.EnemyCity ? 1 : activeIndex + 1;
+        tabs.SetSelectedIndex(activeIndex, false);
 
         tabs.Changed += () =>
             {
                 UIChatInput.Current = null;
-                CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType)(tabs.SelectedIndex + 1);
+                int room = tabs.SelectedIndex + 1;
+                if (_enemyKingdomTab != null && tabs.SelectedIndex >= 1)
+                    room = tabs.SelectedIndex == 1 ? (int) ChatRoomType.EnemyCity : tabs.SelectedIndex;
+                CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType) room;
                 PlayerPrefs.SetInt("activeChat", (int) CoreBase.Game.ChatManager.SelectedChat);
             };
     }
