@@ -164,15 +164,23 @@ namespace City.Walkers
         {
             if (Animation == null) return;
 
-            // Looks up stateAnimation by exact clip name. The separator match of PlayAnimation
-            // does not apply here.
-            if (Animation.GetClip(stateAnimation) == null)
+            // Looks up stateAnimation with the same exact or separator match as PlayAnimation.
+            string clipName = null;
+            foreach (AnimationState state in Animation)
+            {
+                if (state.name.ToLower() == stateAnimation.ToLower() || state.name.ToLower().IndexOf(SEPARATOR + stateAnimation.ToLower() + SEPARATOR) > -1)
+                {
+                    clipName = state.name;
+                    break;
+                }
+            }
+            if (clipName == null)
             {
                 CoreBase.LogWarning("Can't find animation : " + stateAnimation + " on walker : " + gameObject.name);
                 return;
             }
 
-            Animation.CrossFade(stateAnimation, 0.3f);
+            Animation.CrossFade(clipName, 0.3f);
         }
 
         public void ContinueState2()
