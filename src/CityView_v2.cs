@@ -469,7 +469,9 @@ public abstract class CityView_v2 : MapView, ICityView {
 			switch (type) {
 				case UpdateTypes.Add:
 					BuildingView buildingView = this.AddBuildingView(building);
-					buildingView.Init(CoreBase.Game.User.GetCity(this.CurrentCityId), building);
+					if (buildingView != null) {
+						buildingView.Init(CoreBase.Game.User.GetCity(this.CurrentCityId), building);
+					}
 					break;
 				case UpdateTypes.Update:
 					if (!this._buildingViews.ContainsKey(key)) {
@@ -827,11 +829,11 @@ public abstract class CityView_v2 : MapView, ICityView {
 	}
 
 	/// <summary>
-	/// Replacing the whole container drops every cell, while _cellViews still lists them until the
-	/// next callback clears it.
+	/// Replacing the whole container drops every cell, and _cellViews is cleared along with it.
 	/// </summary>
 	public void RemoveZoneCells() {
 		Destroy(this._cellsContainer);
+		_cellViews.Clear();
 		_cellsContainer = new GameObject("CellsContainer");
 		_cellsContainer.transform.parent = base.transform;
 	}
