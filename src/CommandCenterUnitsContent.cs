@@ -146,8 +146,8 @@ public abstract class CommandCenterUnitsContent : DynamicControl
 	}
 
 	/// <summary>
-	/// Returns the total of the first matching unit in the first embassy march with direction T2P
-	/// that holds it; other matching marches are not added.
+	/// Returns the sum, over all embassy marches with direction T2P, of the total of the first
+	/// matching unit in each march.
 	/// </summary>
 	public int GetUnitInAssault(UnitId unitId)
 	{
@@ -157,6 +157,7 @@ public abstract class CommandCenterUnitsContent : DynamicControl
 			return 0;
 		}
 		CityData city = DataHelper.GetCity(Data.CityId);
+		int num = 0;
 		foreach (KeyValuePair<string, Data.MarchData> item in city.March)
 		{
 			if (item.Value.Type != MarchType.Embassy || item.Value.Direction != MarchDirection.T2P)
@@ -167,10 +168,11 @@ public abstract class CommandCenterUnitsContent : DynamicControl
 			{
 				if (unit.Id == unitId)
 				{
-					return unit.Total;
+					num += unit.Total;
+					break;
 				}
 			}
 		}
-		return 0;
+		return num;
 	}
 }
