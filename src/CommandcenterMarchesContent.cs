@@ -180,11 +180,13 @@ public abstract class CommandCenterMarchesContent : MarchControl, ITabProgressCo
         if (!IsCreated || cityId != Data.CityId)
             return;
 
-        // Foreign marches added here skip the alliance and destination filters that AddMarchItems
+        // Foreign marches added here pass the same alliance and destination filters that AddMarchItems
         // applies.
         if (type == UpdateTypes.Create)
         {
-            AddMarch(Data.City.ForeignMarch[key]);
+            var march = Data.City.ForeignMarch[key];
+            if (!(march.Type == MarchType.PlayerAttackMarch && DataHelper.IsUserAllianceMarch(march)) && DataHelper.IsForeignMarchComeToMe(march))
+                AddMarch(march);
         }
 
         UpdateContent();
