@@ -98,9 +98,21 @@ public class CompetitionChatTab : BaseChatTab
 
         if (data != null)
         {
-            // _chatHeader is assumed to exist while the competition is not over.
+            // If no live header exists yet, the controls are rebuilt with one.
             if (data.CompetitionStatus != CompetitionStatus.Over)
-                _chatHeader.UpdateCompetitionData(data);
+            {
+                if (_chatHeader != null)
+                    _chatHeader.UpdateCompetitionData(data);
+                else
+                {
+                    RemoveChatControls();
+                    _chatHeader = new CompetitionChatHeader(data);
+                    AddChild(_chatHeader);
+
+                    AddChatControls();
+                    ParentPanel.Update();
+                }
+            }
             else
             {
                 // When the competition ends, the controls are rebuilt with the end header in place
