@@ -107,10 +107,10 @@ public class CompetitionInfoPanel : CaptionPanel
 		{
 			return;
 		}
-		// Four tabs means the clansmen tab is present; leaving the clan removes index 2.
+		// Four tabs means the clansmen tab is present; leaving the clan removes index 3.
 		if (type == UpdateTypes.Remove && CoreBase.Game.User.Alliance == null && _tabs.TabsCount == 4)
 		{
-			_tabs.RemoveTab(2);
+			_tabs.RemoveTab(3);
 		}
 		else if (type == UpdateTypes.Add || type == UpdateTypes.Update)
 		{
