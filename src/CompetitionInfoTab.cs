@@ -200,7 +200,12 @@ public class CompetitionInfoTab : DynamicControl
             return;
         }
 
-        // The indexer throws if the timer id has been removed since the tab opened.
+        // The timer id may have been removed since the tab opened.
+        if (!CoreBase.Game.User.Competitions.ContainsKey(_competitionData.TimerId))
+        {
+            return;
+        }
+
         var data = CoreBase.Game.User.Competitions[_competitionData.TimerId];
 
         if (data == null)
