@@ -16,6 +16,9 @@ public class CompetitionLeagueInfoContent : DynamicControl
 	private int _from;
 	private int _membersPerPage;
 
+	private bool _ratingPending;
+	private int _staleReplies;
+
 	private Scroll _scroll;
 	private CompetitionLoadMoreControl _loadMore;
 	
@@ -94,8 +97,9 @@ public class CompetitionLeagueInfoContent : DynamicControl
 
 		Update();
 
-		// The handler is attached just before the request and detaches itself on the first reply,
-		// so each request is answered once.
+		// The handler is attached just before the request and detaches itself on the reply to the
+		// latest request, so each request is answered once.
+		_ratingPending = true;
 		CoreBase.Server.Competitions.EventRating += EventRatingHandler;
 		CoreBase.Server.Competitions.GetRatingInfo(_competitionData.TimerId, _leagueType, _from, _membersPerPage, true, _competitionData.TimerId == CoreBase.Game.CompetitionsManager.KingdomBattleCompetitionId);
 	}
@@ -155,7 +159,14 @@ public class CompetitionLeagueInfoContent : DynamicControl
 	/// </summary>
 	private void EventRatingHandler(CompetitionData competitionData)
 	{
+		if (_staleReplies > 0)
+		{
+			_staleReplies--;
+			return;
+		}
+
 		CoreBase.Server.Competitions.EventRating -= EventRatingHandler;
+		_ratingPending = false;
 
 		_competitionData = competitionData;
 
@@ -197,6 +208,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
 			_loadMore.IsWaiting = true;
 		}
 
+		_ratingPending = true;
 		CoreBase.Server.Competitions.EventRating += EventRatingHandler;
 		// The page is cut at the total: offset 20, page 10 and total 25 asks for 5 entries.
 		CoreBase.Server.Competitions.GetRatingInfo(_competitionData.TimerId, _leagueType, _from, _from + _membersPerPage <= _competitionData.Total ? _membersPerPage : _competitionData.Total - _from, true, _competitionData.TimerId == CoreBase.Game.CompetitionsManager.KingdomBattleCompetitionId);
@@ -228,7 +240,15 @@ public class CompetitionLeagueInfoContent : DynamicControl
 
 		Helper.Wait1Frame(Update);
 
-		CoreBase.Server.Competitions.EventRating += EventRatingHandler;
+		if (_ratingPending)
+		{
+			_staleReplies++;
+		}
+		else
+		{
+			CoreBase.Server.Competitions.EventRating += EventRatingHandler;
+		}
+		_ratingPending = true;
 		CoreBase.Server.Competitions.GetRatingInfo(_competitionData.TimerId, _leagueType, _from, _membersPerPage, true, _competitionData.TimerId == CoreBase.Game.CompetitionsManager.KingdomBattleCompetitionId);
 	}
 
