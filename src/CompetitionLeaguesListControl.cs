@@ -506,7 +506,7 @@ public class CompetitionLeaguesListControl : DynamicControl
 
         LeagueName = (string)Language.DailyCompetitions_Dialog.LeagueName[Selected];
 
-        CompetitionData competitionData = CoreBase.Game.User.Competitions[_competitionData.TimerId];
+        CompetitionData competitionData = _competitionData != null ? CoreBase.Game.User.Competitions[_competitionData.TimerId] : null;
         if (competitionData == null)
         {
             return;
