@@ -71,8 +71,13 @@ public class CompetitionSimpleDescriptionControl : DynamicControl
             return;
         }
 
-        // The indexer throws if the opened competition's timer id is missing from the user's
+        // Nothing to show if the opened competition's timer id is missing from the user's
         // competitions.
+        if (!CoreBase.Game.User.Competitions.ContainsKey(_competitionData.TimerId))
+        {
+            return;
+        }
+
         var data = CoreBase.Game.User.Competitions[_competitionData.TimerId];
 
         if (data == null)
