@@ -134,7 +134,8 @@ public class CompetitionsListPanel : CaptionPanel
 			}
 			if (this._messageBlock != null)
 			{
-				return;
+				this._messageBlock.Clean();
+				this._messageBlock = null;
 			}
 
 			if (this._background != null)
@@ -207,8 +208,7 @@ public class CompetitionsListPanel : CaptionPanel
 		});
 		list3.Sort(delegate(CompetitionData x, CompetitionData y)
 		{
-			float remainingTime = x.RemainingTime;
-			return remainingTime.CompareTo((float)y.FinishTime.Ticks);
+			return x.FinishTime.CompareTo(y.FinishTime);
 		});
 		list5.Sort(delegate(CompetitionData x, CompetitionData y)
 		{
