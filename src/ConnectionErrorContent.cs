@@ -204,9 +204,12 @@ public class ConnectionErrorContent : DynamicControl
 		string text = base.Data.Get<string>("errorCode");
 		this.ErrorCodeVisible = !string.IsNullOrEmpty(text);
 		string text2 = base.Data.Get<string>("additionalMessage");
-		// Throws if "additionalMessage" is missing, since Replace is called on the value before
-		// any null check. Line breaks become spaces so the message stays on one line.
-		text2 = text2.Replace('\n', ' ');
+		// A missing "additionalMessage" is left null. Line breaks become spaces so the message
+		// stays on one line.
+		if (text2 != null)
+		{
+			text2 = text2.Replace('\n', ' ');
+		}
 		this.ErrorMessageVisible = !string.IsNullOrEmpty(text2);
 		// The code label sits at y -47 when a message line is shown and drops to y -75 when it is
 		// not, taking the message's place.
