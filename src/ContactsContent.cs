@@ -83,6 +83,7 @@ public class ContactsContent : DynamicControl
 
     public override void Clean()
     {
+        CoreBase.Game.ContactsManager.ContactsChanged -= ContactsChangedHandler;
         RemoveControls();
         base.Clean();
     }
@@ -182,6 +183,11 @@ public class ContactsContent : DynamicControl
         // search or bottom bar is created.
         if (CoreBase.Game.User.Contacts.Count == 0)
         {
+            if (_noBlock != null)
+            {
+                _noBlock.Clean();
+                _noBlock = null;
+            }
             RemoveControls();
             _control = new DynamicControl(null);
             AddChild(_control);
