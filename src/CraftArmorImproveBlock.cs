@@ -203,6 +203,8 @@ public class CraftArmorImproveBlock : DynamicControl
     public override void Clean()
     {
         base.Clean();
+        CoreBase.Game.CraftManager.CraftChanged -= CraftManagerOnCraftChanged;
+        CoreBase.Server.Error.Error -= ErrorHandler;
         if (_hint != null)
         {
             _hint.Clean();
