@@ -999,9 +999,9 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
 
 	public void BuySilver()
 	{
-		// Opens the buy panel only when silver is short. The .Value read throws for an armour with
-		// no resource price, unlike the checks elsewhere that treat it as "0".
-		if (!DataHelper.IsResourcesEnough(ResourceType.Silver, _armor.ResourcePrice.Value, CoreBase.Game.User.CurrentCity.Id))
+		// Opens the buy panel only when silver is short. An armour with no resource price is
+		// treated as costing 0, like the checks elsewhere that show it as "0".
+		if (!DataHelper.IsResourcesEnough(ResourceType.Silver, (_armor.ResourcePrice == null) ? 0L : _armor.ResourcePrice.Value, CoreBase.Game.User.CurrentCity.Id))
 		{
 			PanelManager.OpenResourceBuyPanel(CoreBase.Game.User.CurrentCityId, _armor.Obtains, 1);
 		}
