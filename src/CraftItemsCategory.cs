@@ -152,13 +152,13 @@ public class CraftItemsCategory : DynamicControl
 
 	public void RemoveProgress()
 	{
+		// The data is cleared whether the entry is open or closed.
+		_craftData = null;
 		if (_subCategoies == null)
 		{
 			return;
 		}
 		_subCategoies.RemoveProgress();
-		// The data is cleared only when the entry is open; while closed, a stored craft is kept.
-		_craftData = null;
 		UpdateRect();
 		Update();
 		ProgressEnabled = false;
