@@ -24,7 +24,8 @@ namespace Data
         {
             Products = new List<ProductData>();
             var products = data.GetArray("bnk");
-            // Nothing here checks for a missing "bnk" array the way BankEventData does.
+            // A missing "bnk" array leaves the list empty, the way BankEventData does.
+            if (products == null) return;
             foreach (SimpleJson.JSONNode n in products)
             {
                 Products.Add(new ProductData(n));
