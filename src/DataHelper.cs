@@ -79,7 +79,7 @@ public static class DataHelper
                 }
                 return String.Empty;
             case PresentType.Unit:
-                string unitName = GetUnitName((UnitId)present.MaterialId);
+                string unitName = GetUnitName((UnitId)present.UnitId);
                 if (String.IsNullOrEmpty(unitName))
                 {
                     unitName = CoreBase.Game.Dictionary.Units[present.UnitId].Name.ToString();
@@ -425,7 +425,7 @@ public static class DataHelper
     public static float GetBuildingBonus(DictionaryInfo.BuildingType type, DictionaryInfo.BuildingBonusType bonus, int cityId = 0)
     {
         var city = CoreBase.Game.User.CurrentCity;
-        if(city.Id != cityId)
+        if(cityId > 0 && city.Id != cityId)
         {
             return 0;
         }
@@ -2207,7 +2207,16 @@ public static class DataHelper
 
     public static int GetUserItemValue(ItemType type)
     {
-        return !User.Items.ContainsKey((int)type) ? 0 : CoreBase.Game.Dictionary.Items[(int)type].Value;
+        foreach (var p in User.Items)
+        {
+            DictionaryInfo.Item item = GetItemInfo(p.Key);
+            if (item != null && item.Type == type)
+            {
+                return item.Value;
+            }
+        }
+
+        return 0;
     }
 
     public static List<ItemData> GetUserItems(ItemType type)
