@@ -38,7 +38,6 @@ namespace DictionaryInfo
                     MaxLevel = level.Id;
                 }
             }
-            MaxLevel = 1;
             // A missing key gives enum value 0.
             ConvertResource = (ResourceType)(data.ContainsKey("convertResource") ? data["convertResource"].AsInt : 0);
             ResultResource = (AllianceResourceType)(data.ContainsKey("resultResource") ? data["resultResource"].AsInt : 0);
