@@ -73,7 +73,8 @@ public class DignityListContent : DynamicControl
 
 	private void DignityAddHandler(DignityInfoEventData dignityInfo)
 	{
-		this._scroll.CleanChilds();
+		if(this._scroll != null)
+			this._scroll.CleanChilds();
 
 		if(this._fullList)
 		{
