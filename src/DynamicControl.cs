@@ -459,6 +459,11 @@ public class DynamicControl : EZData.Context
     {
         // If beforeControl is not a child, IndexOf gives -1 and the control is appended at the
         // end.
+        if (control != null && control.Parent != null)
+        {
+            control.Parent.RemoveChild(control);
+        }
+
         AddChild(control, beforeControl == null ? -1 : _childs.IndexOf(beforeControl));
         return control;
     }
@@ -570,7 +575,7 @@ public class DynamicControl : EZData.Context
         {
             // An index taken before removal points one slot further right, so moving an item
             // forward reduces the index by one.
-            _childs.Insert(index, child);
+            AddChild(child, index);
         }
         else
         {
