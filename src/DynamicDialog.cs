@@ -73,7 +73,7 @@ public class DynamicDialog : DynamicPanel
 		{
 			// Example: rect height 1000 and keyboard 400 give y -300, centring the dialog in the
 			// space above the keyboard.
-			num = -(rect.height - (float)KeyboardWrapper.Instance.KeyboardHeight) / 2f;
+			num = -(rect.height - (float)KeyboardWrapper.Instance.KeyboardHeight / PanelManager.Instance.Scale) / 2f;
 		}
 		else
 		{
@@ -117,7 +117,7 @@ public class DynamicDialog : DynamicPanel
 
 	private IEnumerator KeyboardChangeCoroutine2(bool keyboardVisible)
 	{
-		int keyboardCheck = 10;
+		int keyboardCheck = (!keyboardVisible) ? 0 : 10;
 		int keyboardHeight = 0;
 		float moveSpeed = (float)Screen.height / PanelManager.Instance.Scale;
 		// Chosen once at the start and kept for the whole run.
