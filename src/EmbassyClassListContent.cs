@@ -248,7 +248,7 @@ public class EmbassyClassListContent : DynamicControl
         }
 
         // Entries without a user come first; the rest run from highest to lowest power. Equal
-        // power returns -1, so the comparer is not symmetric for ties.
+        // power returns 0, so ties compare as equal.
         defences.Sort((a, b) =>
         {
             if (a.User == null && b.User == null)
@@ -260,7 +260,7 @@ public class EmbassyClassListContent : DynamicControl
             if (b.User == null)
                 return 1;
 
-            return !(b.User.PowerTotal - a.User.PowerTotal > 0) ? -1 : 1;
+            return b.User.PowerTotal > a.User.PowerTotal ? 1 : b.User.PowerTotal < a.User.PowerTotal ? -1 : 0;
         });
         for (var i = 0; i < defences.Count; ++i)
         {
