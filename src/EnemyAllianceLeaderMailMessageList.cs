@@ -163,14 +163,16 @@ public class EnemyAllianceLeaderMailMessageList : DynamicControl
 		foreach (DialogMailData dialogmail in data.List)
 		{
 			CoreBase.LogVerbose2("Key: " + dialogmail.Key);
+			// Before the dialog's key is known, its messages are those of the dialog's player.
+			if (!string.IsNullOrEmpty(_dialogKey) ? dialogmail.Key != _dialogKey : dialogmail.User.Id != GetData<UserStatistic>("user").User.Id) continue;
 			MailMessageBlock control = IoCSetup.Resolve<MailMessageBlock>(dialogmail.Message, GetData<UserStatistic>("user").User);
 
 			control.Type = MailMessageBlock.MessageType.IsNotEnemyDialog;
 
 			_listBox.AddChild<MailMessageBlock>(control);
-			// Only the first entry of an update is shown, and the break stops the loop there. The
+			// Only the first entry of an update for this dialog is shown, and the break stops the loop there. The
 			// dialog is marked read right away because it is open.
-			CoreBase.Server.Mail.MarkRead(MailGroup.Friends, _dialogKey);
+			CoreBase.Server.Mail.MarkRead(MailGroup.Friends, dialogmail.Key);
 			break;
 		}
 		UpdateLoadMore();
