@@ -43,11 +43,13 @@ public class EnemyPlayerPanel : CaptionPanel
 
         _tabs.AddTab(IoCSetup.Resolve<EnemyPlayerStatsControl>(), TabButtonIcons.Player, null).Text = Language.Information_AboutOtherPlayers_Dialog.Tab_Player;
 
-        // Viewing oneself gives only two tabs, info and own hero, with no mail tab.
-        if (userData.Id != CoreBase.Game.User.Id)
+        // Viewing oneself gives only two tabs, info and own hero, with no mail tab. A player whose
+        // user is unknown gets no mail tab either: there is nobody to write to.
+        if (userData == null || userData.Id != CoreBase.Game.User.Id)
         {
 			_tabs.AddTab(IoCSetup.Resolve<EnemyHeroTabControl>(userStatistic), TabButtonIcons.Hero, null).Text = Language.Information_AboutOtherPlayers_Dialog.Tab_Hero;
-            _tabs.AddTab(IoCSetup.Resolve<EnemyPlayerMailControl>(userStatistic), TabButtonIcons.Mail, null).Text = Language.Information_AboutOtherPlayers_Dialog.Tab_Mail;
+            if (userData != null)
+                _tabs.AddTab(IoCSetup.Resolve<EnemyPlayerMailControl>(userStatistic), TabButtonIcons.Mail, null).Text = Language.Information_AboutOtherPlayers_Dialog.Tab_Mail;
         }
         else
         {
@@ -68,7 +70,7 @@ public class EnemyPlayerPanel : CaptionPanel
             case EnemyPlayerPanelTab.Mail:
                 // The mail tab exists only for other players, so viewing oneself falls back to the
                 // info tab.
-                if (userData.Id != CoreBase.Game.User.Id)
+                if (userData != null && userData.Id != CoreBase.Game.User.Id)
                 {
                     SetTab(2);
                 }
