@@ -10,6 +10,8 @@ public class EnterCityButtonBlock : OneButtonBlock
 {
     private Data.WonderStateData _wonderState;
     private DignityId _dignityId;
+    private object _dignityLocation;
+    private DignityId _dignityLocationId;
 
     private readonly Property<bool> _privateCenterButtonVisibleProperty = new Property<bool>();
     private readonly Property<Vector3> _privateCenterBtnPositionProperty = new Property<Vector3>();
@@ -74,7 +76,13 @@ public class EnterCityButtonBlock : OneButtonBlock
     /// </summary>
     protected override void UpdateControls()
     {
-        _dignityId = Data.WorldLocation.Data.DignityId;
+        var location = Data.WorldLocation.Data;
+        if (!ReferenceEquals(location, _dignityLocation) || location.DignityId != _dignityLocationId)
+        {
+            _dignityLocation = location;
+            _dignityLocationId = location.DignityId;
+            _dignityId = location.DignityId;
+        }
 
         base.UpdateControls();
 
