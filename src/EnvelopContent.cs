@@ -22,7 +22,19 @@ public class EnvelopContent : MonoBehaviour
 	public void Execute()
 	{
 
-		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform.parent, transform);
+		Bounds b = new Bounds();
+		bool found = false;
+
+		for (int i = 0; i < transform.childCount; ++i)
+		{
+			Transform child = transform.GetChild(i);
+			if (child.GetComponentInChildren<UIWidget>() == null) continue;
+			Bounds cb = NGUIMath.CalculateRelativeWidgetBounds(transform.parent, child);
+			if (!found) { b = cb; found = true; }
+			else b.Encapsulate(cb);
+		}
+
+		if (!found) b = NGUIMath.CalculateRelativeWidgetBounds(transform.parent, transform);
 
 		float x0 = b.min.x + padLeft;
 		float y0 = b.min.y + padBottom;

@@ -17,6 +17,13 @@ namespace UnityEngine
         public Vector3 min { get { return _center - _extents; } }
         public Vector3 max { get { return _center + _extents; } }
 
+        public void Encapsulate(Bounds other)
+        {
+            Vector3 lo = Vector3.Min(min, other.min), hi = Vector3.Max(max, other.max);
+            _center = (lo + hi) * 0.5f;
+            _extents = (hi - lo) * 0.5f;
+        }
+
         public static bool operator ==(Bounds a, Bounds b) { return a._center == b._center && a._extents == b._extents; }
         public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
         public override bool Equals(object other) { return other is Bounds && this == (Bounds)other; }
