@@ -240,7 +240,7 @@ public class ExtendArmourInventoryBlock : DialogControl
 
         var item = DataHelper.GetUserItem(ItemType.ArmorInventoryDoubleSlot);
         // With no item in stock the click does nothing.
-        if (item.Count < 1)
+        if (item == null || item.Count < 1)
         {
             return;
         }
