@@ -611,6 +611,7 @@ public class Game : MonoBehaviour
 		if (CoreBase.Socket.IsGameConnected)
 		{
 			CoreBase.Socket.DisconnectGame(true);
+			ConnectToBalancerServer();
 		}
         else
         {
