@@ -78,6 +78,11 @@ namespace HSServer
                 throw new ObjectDisposedException("HSConnection");
             }
 
+            lock (_msgQueue)
+            {
+                _msgQueue.Clear();
+            }
+
             try
             {
                 Disconnect(true);
@@ -96,8 +101,10 @@ namespace HSServer
                 return false;
             }
 
-            _sendQueue.Clear();
-            _msgQueue.Clear();
+            lock (_sendQueue)
+            {
+                _sendQueue.Clear();
+            }
 
             // Connection params
             Host = host;
@@ -265,6 +272,8 @@ namespace HSServer
                 catch (SocketException e)
                 {
                     Error(e);
+                    CleanConnection();
+                    continue;
                 }
                 catch (Exception e)
                 {
