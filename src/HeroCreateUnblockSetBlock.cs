@@ -103,10 +103,10 @@ public class HeroCreateUnblockSetBlock : DynamicControl
 		// as next.
 		int lastCreatedSetId = hSets.Count > 0 ? hSets[hSets.Count - 1].Value.SetId : hSetsDict[0].Value.SetId - 1;
 
+		CanCreateSave = false;
 		foreach (var hSet in hero.Sets)
 		{
-			// CanCreateSave is only ever set to true here, never reset, so a slot stays available
-			// once seen owned.
+			// CanCreateSave is recomputed on every update, so a slot is available only while owned.
 			if (hSet.Value.SetId == _heroSet.SetId)
 			{
 				CanCreateSave = true;
