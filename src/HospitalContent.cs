@@ -250,6 +250,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 						continue;
 					}
 					this._hospitalUnitItems[unit.Id].MaxRecoverUnitsNumber += queueUnits[unit.Id];
+					this._availableUnitsNumber += queueUnits[unit.Id];
 					this._hospitalUnitItems[unit.Id].Slider.SetSelectedCount(queueUnits[unit.Id]);
 				}
 				else if (queueUnits.ContainsKey(unit.Id))
