@@ -19,7 +19,7 @@ public class HospitalSpeedupBlock : SpeedupBlock {
             if (func != null) func(false);
             return;
         }
-        if (func != null) func(false);
+        if (func != null) func(true);
         // The count is read for Data.CityId while the queue was read for the current city; both
         // are expected to be the same.
         Description = String.Format(Language.SpeedUpProcess_Dialog.RecoveringWarriorInProgress, 
