@@ -245,7 +245,8 @@ public class HospitalUnitItem : BaseBlock
     {
         base.Clean();
 
-        Slider.Dispose();
+        if (Slider != null)
+            Slider.Dispose();
 
         UnitsValueChanged = null;
 
