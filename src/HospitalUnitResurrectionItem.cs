@@ -239,10 +239,14 @@ public class HospitalUnitResurrectionItem : BaseBlock
         CoreBase.Game.CompetitionsManager.Changed -= CompetitionChangedHandler;
         // Hint targets use the unit id for the unit-price icon and 10000 plus the id for the total
         // icon; ids must stay below 10000 to avoid clashes.
-        _hint.UnregisterTarget((int)_unit.Id);
-        _hint.UnregisterTarget(10000 + (int)_unit.Id);
+        if (_hint != null && _unit != null)
+        {
+            _hint.UnregisterTarget((int)_unit.Id);
+            _hint.UnregisterTarget(10000 + (int)_unit.Id);
+        }
 
-        Slider.Dispose();
+        if (Slider != null)
+            Slider.Dispose();
 
         UnitsValueChanged = null;
 
