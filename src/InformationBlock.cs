@@ -234,10 +234,10 @@ public class InformationBlock : DynamicControl
 	private void OnClickTarget()
 	{
 		var data = new PanelData();
-		// The keys and properties are crossed here (epic gets legendary and the reverse); the hint
+		// Each key gets the property of the same quality; the hint
 		// template reads these exact key names.
-		data.Set("epicPercent", _percentageBlock.LegendaryPercent);
-		data.Set("legendaryPercent", _percentageBlock.EpicPercent);
+		data.Set("epicPercent", _percentageBlock.EpicPercent);
+		data.Set("legendaryPercent", _percentageBlock.LegendaryPercent);
 		data.Set("magicPercent", _percentageBlock.Magic);
 		data.Set("unusualPercent", _percentageBlock.UnusualPercent);
 		data.Set("usualPercent", _percentageBlock.UsualPercen);
