@@ -265,7 +265,7 @@ public class InputController_v2 : MonoBehaviour {
 		// keeps the touch position current, so a later drag does not jump.
 		if (!_mapDragging && UICamera.hoveredObject != null) {
 			if (Input.touchCount == 1) {
-				_mapDragged = false;
+				autoScrollEndTime = Time.time;
 				_previousTouchPosition = _previousMousePosition = Input.GetTouch(0).position;
 			}
 			AutoScroll();
