@@ -28,7 +28,7 @@ public class IoCSetup {
         Type itemType = typeof(T);
         // Interface names map to their class by dropping the leading "I" of the last segment, e.g.
         // "UI.IFoo" becomes "UI.Foo".
-        if (itemType.IsInterface && typeName.StartsWith("I")) {
+        if (itemType.IsInterface && typeName.Substring(typeName.LastIndexOf('.') + 1).StartsWith("I")) {
             if (!typeName.Contains(".")) {
                 typeName = typeName.Substring(1);
             } else {
@@ -101,8 +101,8 @@ public class IoCSetup {
             if (t.Namespace == "Veltelix") {
                 nameForDictionary = t.Name;
             } else if (t.Namespace != null && t.Namespace.StartsWith("Veltelix.")) { // strip the namespace
-                // 10 is the length of "Veltelix.".
-                nameForDictionary = t.FullName.Substring(10);//"Veltelix.".Length
+                // 9 is the length of "Veltelix.".
+                nameForDictionary = t.FullName.Substring(9);//"Veltelix.".Length
             } else {
                 continue;
             }
