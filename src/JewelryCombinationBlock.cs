@@ -443,9 +443,9 @@ public class JewelryCombinationBlock : DynamicControl
         var jewel = CoreBase.Game.Dictionary.Jewels[data.Type];
         
         var targetClasses = data.Classes;
-        // Ignored when the added jewel still has an entry for the source class. The subscription
+        // Ignored when the added jewel has no entry for the target class. The subscription
         // remains until a later event passes this check.
-        if (targetClasses.ContainsKey(_currentClassType))
+        if (!targetClasses.ContainsKey(_currentClassType + 1))
         {
             return;
         }
