@@ -1498,7 +1498,7 @@ public class KingdomView_v2 : MapView
                         break;
                     }
                 }
-                if (!ignore)
+                if (ignore)
                 {
                     continue;
                 }
@@ -1581,8 +1581,8 @@ public class KingdomView_v2 : MapView
             }
 
             // If the view was hidden before the asset arrived, the asset is unloaded straight
-            // away. The path then stays in loadingSkins, so later requests only queue up until a
-            // new load is started.
+            // away. The path is then removed from loadingSkins, so the next request starts a
+            // new load.
             if (!this.gameObject.activeSelf)
             {
                 //Ассет не будет отображаться, сразу выгружаем
@@ -1590,6 +1590,7 @@ public class KingdomView_v2 : MapView
                 {
                     Bundles.Prefabs.UnloadAsset(path, UnloadType.Immediately);
                 }
+                loadingSkins.Remove(path);
                 return;
             }
 
@@ -1796,6 +1797,7 @@ public class KingdomView_v2 : MapView
             StopCoroutine(_coroutine);
         }
         _coroutine = null;
+        _delayedDecorUpdate = null;
 
         Ngui.gui.KingdomMapLoadingBar.Reset();
 
