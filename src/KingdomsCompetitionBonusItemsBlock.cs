@@ -94,14 +94,17 @@ public class KingdomsCompetitionBonusItemsBlock : DynamicControl
 		_competition = CoreBase.Game.CompetitionsManager.KingdomBattleCompetition;
 
 		// Icons, text and update handlers are set up only when unclaimed presents exist; otherwise
-		// the block stays empty. Presents[1] is read too, so this path needs at least two entries.
+		// the block stays empty. The second icon and the text need a second entry.
 		if (_competition != null && !_competition.ReceivedPresents && _competition.Presents != null && _competition.Presents.Count > 0)
 		{
 			var item0 = _competition.Presents[0];
 			SetImage(ItemIcon1Property, CoreBase.Game.Dictionary.Items[item0.ItemId].IconURL);
-			var item1 = _competition.Presents[1];
-			SetImage(ItemIcon2Property, CoreBase.Game.Dictionary.Items[item1.ItemId].IconURL);
-			SetText(item0, item1);
+			if (_competition.Presents.Count > 1)
+			{
+				var item1 = _competition.Presents[1];
+				SetImage(ItemIcon2Property, CoreBase.Game.Dictionary.Items[item1.ItemId].IconURL);
+				SetText(item0, item1);
+			}
 
 			TakeBtnClickText = Language.Common.Take;
 
