@@ -264,7 +264,11 @@ public class KingdomsCompetitionPointsBlock : DynamicControl
 		{
 			return;
 		}
-		// Unlike the icon and name in CreateControls, this lookup is not guarded by ContainsKey.
+		// As with the icon and name in CreateControls, this lookup is guarded by ContainsKey.
+		if (!CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(this._enemyKingdom.Id))
+		{
+			return;
+		}
 		Data.KingdomData kingdomData = CoreBase.Game.KingdomManager.KingdomsById[this._enemyKingdom.Id];
 		PanelManager.ShowKingdomLocationDialog(kingdomData);
 	}
