@@ -309,6 +309,10 @@ public class KingdomsCompetitionRatingInfoBlock : DynamicControl
 			return;
 		}
 		// This relies on _myId being 0 or 1, so that 1 - _myId indexes the other pair.
+		if (!CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(this._competitionData.OwnKingdomsPair[1 - this._myId].KingdomId2))
+		{
+			return;
+		}
 		Data.KingdomData kingdomData = CoreBase.Game.KingdomManager.KingdomsById[this._competitionData.OwnKingdomsPair[1 - this._myId].KingdomId2];
 		PanelManager.ShowKingdomLocationDialog(kingdomData);
 	}
