@@ -51,7 +51,7 @@ public class LocationCaptionControl : DialogCaptionControl
             }
             // The player's own kingdoms-war location shows its type name. Anyone else's shows an
             // occupied caption.
-            if (string.IsNullOrEmpty(_text) && location.Data != null && location.Data.Type == LocationType.KingdomsWarLocation)
+            if (string.IsNullOrEmpty(_text) && location != null && location.Data != null && location.Data.Type == LocationType.KingdomsWarLocation)
             {
                 Text = location.Data.User != null && location.Data.User.Id == CoreBase.Game.User.Id
                            ? Language.Locations.Name[(int)LocationType.KingdomsWarLocation]
@@ -87,7 +87,7 @@ public class LocationCaptionControl : DialogCaptionControl
                 }
                 else
                 {
-                    var point = location.Point;
+                    var point = Data.WorldLocationPoint;
                     var kindom = CoreBase.Game.KingdomManager.KingdomsById[point.Z].GetSkin();
                     // A cell type of 0 gets the generic name and disables bookmarks. Type 2 is
                     // shown as the millennial forest.
@@ -102,7 +102,7 @@ public class LocationCaptionControl : DialogCaptionControl
                                    : Language.Locations.Name[1];
                 }
             }
-            if (DataHelper.IsSpecialRevengeLocation(location.Data))
+            if (location != null && DataHelper.IsSpecialRevengeLocation(location.Data))
             {
                 Text = Language.KingdomsWar.LocationName[(int)location.Data.Type];
             }
