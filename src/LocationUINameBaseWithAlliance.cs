@@ -16,6 +16,9 @@ public abstract class LocationUINameBaseWithAlliance : MonoBehaviour
 	/// </summary>
 	private string lastAllyBackPath;
 	private string lastAllyDecorPath;
+	// Paths of the loads most recently requested and not yet applied.
+	private string pendingAllyBackPath;
+	private string pendingAllyDecorPath;
 	
 	private Transform _transform;
 	
@@ -59,12 +62,14 @@ public abstract class LocationUINameBaseWithAlliance : MonoBehaviour
 			Bundles.Textures.UnloadAsset(lastAllyBackPath, UnloadType.NormalSkipUnload);
 		}
 		lastAllyBackPath = null;
+		pendingAllyBackPath = null;
 
 		if(!string.IsNullOrEmpty(lastAllyDecorPath))
 		{
 			Bundles.Textures.UnloadAsset(lastAllyDecorPath, UnloadType.NormalSkipUnload);
 		}
 		lastAllyDecorPath = null;
+		pendingAllyDecorPath = null;
 
 		AllyBack.gameObject.SetActive(false);
 		AllyDecor.gameObject.SetActive(false);
@@ -133,15 +138,17 @@ public abstract class LocationUINameBaseWithAlliance : MonoBehaviour
 		{
 			var icon = CoreBase.Game.Dictionary.AllianceCrestsIcons[decorIndex];
 			// The same asset is not reloaded, so an unchanged crest costs no bundle load.
-			if(icon.AssetId != lastAllyDecorPath)
+			if(icon.AssetId != lastAllyDecorPath && icon.AssetId != pendingAllyDecorPath)
 			{
 				AllyDecor.mainTexture = null;
 				// The previous texture is released before the new load starts; lastAllyDecorPath
-				// is only updated when the load finishes.
+				// is set again only when the load finishes.
 				if(!string.IsNullOrEmpty(lastAllyDecorPath))
 				{
 					Bundles.Textures.UnloadAsset(lastAllyDecorPath, UnloadType.NormalSkipUnload);
 				}
+				lastAllyDecorPath = null;
+				pendingAllyDecorPath = icon.AssetId;
 				SetImageDecor(AllyDecor, icon.AssetId);
 			}
 		}
@@ -161,13 +168,15 @@ public abstract class LocationUINameBaseWithAlliance : MonoBehaviour
 			if(color.Forms.ContainsKey(backIndex))
 			{
 				var form = color.Forms[backIndex];
-				if(form.AssetId != lastAllyBackPath)
+				if(form.AssetId != lastAllyBackPath && form.AssetId != pendingAllyBackPath)
 				{
 					AllyBack.mainTexture = null;
 					if(!string.IsNullOrEmpty(lastAllyBackPath))
 					{
 						Bundles.Textures.UnloadAsset(lastAllyBackPath, UnloadType.NormalSkipUnload);
 					}
+					lastAllyBackPath = null;
+					pendingAllyBackPath = form.AssetId;
 					SetImageBack(AllyBack, form.AssetId);
 				}
 			}
@@ -200,10 +209,17 @@ public abstract class LocationUINameBaseWithAlliance : MonoBehaviour
 						return;
 					}
 
+					if(pendingAllyDecorPath != iconURL)
+					{
+						Bundles.Textures.UnloadAsset(iconURL, UnloadType.NormalSkipUnload);
+						return;
+					}
+
 					texture.mainTexture = tx;
 					// The path is recorded only after the texture is applied, so Clear unloads
 					// only what was actually loaded.
 					lastAllyDecorPath = iconURL;
+					pendingAllyDecorPath = null;
 				}
 		}, iconURL);
 	}
@@ -222,8 +238,15 @@ public abstract class LocationUINameBaseWithAlliance : MonoBehaviour
 						return;
 					}
 
+					if(pendingAllyBackPath != iconURL)
+					{
+						Bundles.Textures.UnloadAsset(iconURL, UnloadType.NormalSkipUnload);
+						return;
+					}
+
 					texture.mainTexture = tx;
 					lastAllyBackPath = iconURL;
+					pendingAllyBackPath = null;
 				}
 		}, iconURL);
 	}
