@@ -150,7 +150,7 @@ public class MailList : DynamicControl
 					mailListItem.Mail.Unread = false;
 					// Only items still marked unread are reported to the server, so reopening a
 					// read mail sends nothing.
-					CoreBase.Server.Mail.MarkRead(MailGroup.Read, mailListItem.Mail.Key);
+					CoreBase.Server.Mail.MarkRead(MailGroup, mailListItem.Mail.Key);
 				}
 				mailListItem.Unread = false;
 				break;
