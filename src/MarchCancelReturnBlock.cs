@@ -13,8 +13,6 @@ public class MarchCancelReturnBlock : MarchControl
 
     public virtual void Click()
     {
-        // Ignored once the march is already in FinishReturn.
-        if (MarchBase.Direction == MarchDirection.FinishReturn) return;
         CoreBase.Server.March.Return(this.Data.CityId, MarchBase.TimerKey);
         // The dialog closes right after the request without waiting for the server reply.
         PanelManager.Back();
