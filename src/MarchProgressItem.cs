@@ -148,7 +148,7 @@ public class MarchProgressItem : ProgressItem
         if (string.IsNullOrEmpty(QueueData.AssaultId))
             return QueueData;
 
-        if (QueueData.Type != MarchType.Attack)
+        if (QueueData.Type != MarchType.Attack || QueueData.Direction == MarchDirection.Return)
             return QueueData;
 
         AssaultData assault = GetAssaultData();
