@@ -112,6 +112,11 @@ public class MaterialsBlock : VerticalDynamicContent
 		}
 		int lineCapacity = this.GetLineCapacity();
 		List<MaterialModel> listOfMaterials = this.GetListOfMaterials();
+		if (listOfMaterials.Count == 0)
+		{
+			this.ResetMaterials();
+			return;
+		}
 		int column = 0;
 		for (int i = 0; i < listOfMaterials.Count; i++)
 		{
@@ -340,6 +345,7 @@ public class MaterialsBlock : VerticalDynamicContent
 			this._scroll = null;
 		}
 		this._container.CleanChilds();
+		this.currentLine = null;
 		this._layouts.Clear();
 		this._spacings.Clear();
 		this._materialTiles.Clear();
