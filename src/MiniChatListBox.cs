@@ -399,8 +399,9 @@ public class MiniChatListBox : UIWidget
             _needScrollToItem = false;
 
             // Sums the widths of the items before _scrollItemIndex. Each of the first index-1
-            // items adds its spacing, and the final item adds only its width. The result is added
-            // to the current position, not assigned.
+            // items adds its spacing, and the final item adds only its width. The result replaces
+            // the current position.
+            _scrollAbsolutePosition = 0;
             var index = _scrollItemIndex - 1;
             var lastIndex = _childs.Count - 1;
             int i = 0;
