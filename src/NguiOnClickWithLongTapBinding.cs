@@ -238,7 +238,7 @@ public class NguiOnClickWithLongTapBinding : NguiCommandBinding
 			_longTapCommand.DynamicInvoke();
 		}
 	}
-    private static bool _coroutineStarted = false;
+    private bool _coroutineStarted = false;
 	IEnumerator WaitAndLongTap(float time)
 	{
 		yield return new WaitForSeconds(time);

@@ -156,7 +156,6 @@ public abstract class JobTest : IDisposable
 			Static(typeof(BuyableItem), "WaitingForUse", false);
 			Static(typeof(PanelControl), "CurrentPanel", null);
 			Static(typeof(PanelControl), "IsInputControllerBlocked", false);
-			Static(typeof(NguiOnClickWithLongTapBinding), "_coroutineStarted", false);
 			Game.ClosingGame = false;
 		}
 	}
