@@ -146,13 +146,19 @@ public class NguiTextWithInputBinding : NguiBinding
 	{
 		// NGUI 2.x
 		if(_UiInputReceiver != null)
+		{
 			_UiInputReceiver.value = newValue;
+			_prevFrameInputText = _UiInputReceiver.value;
+		}
 		if(_UiLabelReceiver != null)
 			_UiLabelReceiver.text = newValue;
 		
 		// Support for Text3D, etc.
 		if(_UiInputExReceiver != null)
+		{
 			_UiInputExReceiver.value = newValue;
+			_prevFrameInputText = _UiInputExReceiver.value;
+		}
 		if(_UiLabelExReceiver != null)
 			_UiLabelExReceiver.text = newValue;
 	}
