@@ -201,7 +201,7 @@ public class NotificationPanel : MonoBehaviour
         PresentsTrimPanel.clipping = UIDrawCall.Clipping.None;
 
         bool presentsOverflow = true;
-        while (presentsOverflow)
+        while (presentsOverflow && PresentsTable.columns > 1)
         {
             PresentsTable.columns--;
             PresentsTable.repositionNow = true;
