@@ -22,6 +22,7 @@ public class NotificationsWidget : WidgetControl
     /// type drops the old list.
     /// </summary>
     private readonly Dictionary<int, List<Server.PopupEventData>> _queue = new Dictionary<int, List<Server.PopupEventData>>();
+    private Server.PopupEventData _shownData;
     
     public EZData.Collection<NotificatonItem> Items { get { return this._privateItems; } }
     public EZData.Property<bool> PanelOpenedProperty { get { return this._privatePanelOpenedProperty; } }
@@ -100,6 +101,7 @@ public class NotificationsWidget : WidgetControl
         }
         
         Server.PopupEventData data = _queue[CurrentNotificationId][0];
+        _shownData = data;
         Items.Add(new NotificatonItem
         {
             Text = data.NotificationText,
@@ -119,7 +121,8 @@ public class NotificationsWidget : WidgetControl
         if (Items.Count > 0)
         {
             Items.GetItem(0).Expired -= this.RemoveItem;
-            RemoveItemFromQueue(Items.GetItem(0).Id, 0);
+            if (_queue.ContainsKey(Items.GetItem(0).Id) && _queue[Items.GetItem(0).Id][0] == _shownData)
+                RemoveItemFromQueue(Items.GetItem(0).Id, 0);
             Items.Remove(0);
         }
         AddItem();
