@@ -164,7 +164,7 @@ public class PreferableSizeController : MonoBehaviour
 					}
 				}
 
-				// Only int and float results are used; any other result type gives 0.
+				// Only int, float and double results are used; any other result type gives 0.
 				object value = size.FunctionExpression.Evaluate();
 				int nativeValue = 0;
 				if (value is int)
@@ -174,6 +174,10 @@ public class PreferableSizeController : MonoBehaviour
 				else if (value is float)
 				{
 					nativeValue = Mathf.RoundToInt((float)value);
+				}
+				else if (value is double)
+				{
+					nativeValue = Mathf.RoundToInt((float)(double)value);
 				}
 				return nativeValue;
 			}
