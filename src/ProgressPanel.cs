@@ -11,6 +11,8 @@ public class ProgressPanel : MonoBehaviour
 
     private State _state;
 
+    private TweenPosition _tweener;
+
     public GameObject Caption;
     public GameObject Items;
     public GameObject UpArrow;
@@ -120,8 +122,14 @@ public class ProgressPanel : MonoBehaviour
         // No tweens are created while the game is shutting down, so callbacks such as arrow swaps
         // are skipped too.
         if (Game.ClosingGame) return;
-        // Each call adds a new TweenPosition that removes itself when done.
+        // Each call adds a new TweenPosition that removes itself when done, replacing any still running.
+        if (_tweener != null)
+        {
+            _tweener.enabled = false;
+            Destroy(_tweener);
+        }
         var tweener = gameObject.AddComponent<TweenPosition>();
+        _tweener = tweener;
         tweener.duration = Duration;
         tweener.animationCurve = curve;
         tweener.from = from;
@@ -148,7 +156,7 @@ public class ProgressPanel : MonoBehaviour
 
         float itemsHeight = GetItemsHeight();
         float captionHeight = GetCaptionHeight();
-        Tween(new Vector3(0, itemsHeight + captionHeight + _itemsBackgroundOffset, 0), CollapseCurve);
+        Tween(new Vector3(0, itemsHeight + captionHeight + _itemsBackgroundOffset, 0), CollapseCurve, ShowDownArrow);
     }
 
     private void ShowUpArrow()
