@@ -58,6 +58,7 @@ public class ReportArmyDetailsInformation : DynamicControl
         this._targetSize = 0;
         this.AddSeparatorSpacing();
         this.AddBlocks();
+        this._targetSize = (int)NGUIMath.CalculateRelativeWidgetBounds(this.ContentTransform).size.y;
         this.Visible = this.Forward;
     }
 
@@ -68,14 +69,13 @@ public class ReportArmyDetailsInformation : DynamicControl
             return;
         }
         // Each frame moves the height by a fifth of the target, so a full fold takes about five
-        // frames. With a target of 0 the step is 0 and the height only stops on reaching the
-        // limit.
+        // frames. The step is at least 1, so the height always reaches the limit.
         int num = (int)this.UIWidget.height;
         if (!this.Forward)
         {
-            // Once the height drops below zero it is clamped and the animation stops.
-            num -= this._targetSize / 5;
-            if (num < 0)
+            // Once the height reaches zero it is clamped and the animation stops.
+            num -= Mathf.Max(1, this._targetSize / 5);
+            if (num <= 0)
             {
                 num = 0;
                 this._collapsing = false;
@@ -83,8 +83,8 @@ public class ReportArmyDetailsInformation : DynamicControl
         }
         else
         {
-            num += this._targetSize / 5;
-            if (num > this._targetSize)
+            num += Mathf.Max(1, this._targetSize / 5);
+            if (num >= this._targetSize)
             {
                 num = this._targetSize;
                 this._collapsing = false;
