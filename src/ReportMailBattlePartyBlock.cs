@@ -228,8 +228,9 @@ public class ReportMailBattlePartyBlock : ReportMailBattleBlock
 			return;
 		}
 
-		// Unlike the alliance variant, this does not remove before adding, so repeated clicks
-		// before a reply add the handler more than once.
+		// Like the alliance variant, this removes before adding, so repeated clicks
+		// before a reply keep a single handler.
+		CoreBase.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
 		CoreBase.Game.EnemyManager.StatisticReceived += UserStatisticReceivedHandler;
 		CoreBase.Game.EnemyManager.RequestStatistic(_user.Id);
 	}
