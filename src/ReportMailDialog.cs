@@ -23,6 +23,8 @@ public class ReportMailDialog : MailDialog
 	/// </summary>
 	private bool _nexIsEnabled;
 
+	private bool _nextRequested;
+
 	public ReportMailDialog(string prefab = "EmptyControlWithBackgroundAndSpace") : base(prefab)
 	{
 	}
@@ -98,6 +100,7 @@ public class ReportMailDialog : MailDialog
 
 		base.Clean();
 		CoreBase.Server.Mail.MailAdd -= MailAddHandler;
+		_nextRequested = false;
 		CoreBase.Server.Mail.MailOpen -= MailOpenHandler;
 	}
 
@@ -263,6 +266,9 @@ public class ReportMailDialog : MailDialog
 	{
 		if(!_nexIsEnabled)
 		{
+			if (_nextRequested)
+				return;
+			_nextRequested = true;
 			CoreBase.Server.Mail.MailAdd += MailAddHandler;
 			// Requests one report by offset counted from the end; with 40 reports and start index
 			// 0 the offset is 39, and the index is bumped so the next press asks for 38.
@@ -307,6 +313,7 @@ public class ReportMailDialog : MailDialog
 	private void MailAddHandler(Data.MailReportEventData data)
 	{
 		CoreBase.Server.Mail.MailAdd -= MailAddHandler;
+		_nextRequested = false;
 		FireNextClicked();
 	}
 }
