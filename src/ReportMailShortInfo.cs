@@ -96,9 +96,12 @@ public class ReportMailShortInfo : ReportMailBattleBlock
         }
         else if (Mail.Type == Braredex.Vikings.Server.API.MailType.Reinforce)
         {
-            locationX = Mail.Reinforce.Receiver.User.Location.Point.X;
-            locationY = Mail.Reinforce.Receiver.User.Location.Point.Y;
-            locationKingdomId = Mail.Reinforce.Receiver.User.Location.KingdomId;
+            if (Mail.Reinforce != null)
+            {
+                locationX = Mail.Reinforce.Receiver.User.Location.Point.X;
+                locationY = Mail.Reinforce.Receiver.User.Location.Point.Y;
+                locationKingdomId = Mail.Reinforce.Receiver.User.Location.KingdomId;
+            }
         }
         else if (Mail.Type == p.MailType.Present)
         {
