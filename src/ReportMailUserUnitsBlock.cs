@@ -32,7 +32,7 @@ public class ReportMailUserUnitsBlock : ReportMailUserBonusesBlock
 
     private void AddUnits()
     {
-        var list = Mail.Battle.Attacker.Units.List;
+        var list = _attacker ? Mail.Battle.Attacker.Units.List : Mail.Battle.Defender.Units.List;
         // Sorts the list in place by losses, most lost first.
         list.Sort((it1, it2) => (it2.Lost - it1.Lost));
 
