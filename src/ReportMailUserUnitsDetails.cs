@@ -108,7 +108,7 @@ public class ReportMailUserUnitsDetails : ReportMailBattlePartyBlock
             // alliance, or when the player reinforced this battle.
             var isKnown = (party.User != null) &&
                            ((party.User.Id == CoreBase.Game.User.Id) ||
-                             ((CoreBase.Game.User.Alliance != null) &&
+                             ((CoreBase.Game.User.Alliance != null) && (party.User.Alliance != null) &&
                               (party.User.Alliance.Id == CoreBase.Game.User.Alliance.Id)));
 
             if (!isKnown)
