@@ -260,7 +260,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 		                             true,
 		                            false,
 		                             false,
-		                             count: (_unitTotal - _unitLost),
+		                             count: ((_unitTotal != -1 ? _unitTotal : _unit.Total) - (_unitLost != -1 ? _unitLost : _unit.Lost)),
 									 expectedCount: 0);
 	}
 
@@ -382,7 +382,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 
 			var unitLost = _unit.Total != -1 && _unitLost != -1 ? _unitLost : _unit.Lost;
 
-			Value = Helper.FormatNumberWithSeparator(_unitTotal - unitLost);
+			Value = Helper.FormatNumberWithSeparator((_unitTotal != -1 ? _unitTotal : _unit.Total) - unitLost);
 		}
 		else
 		{
@@ -453,7 +453,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 
 			unitLost = _unit.Total != -1 && _unitLost != -1 ? _unitLost : _unit.Lost;
 			
-			Value = Helper.FormatNumberWithSeparator(_unitTotal - unitLost);
+			Value = Helper.FormatNumberWithSeparator((_unitTotal != -1 ? _unitTotal : _unit.Total) - unitLost);
 			return;
 		}
 
