@@ -91,6 +91,11 @@ public class ReportMonsterInfoBlock : ReportMailBattlePartyBlock
 
 	private void MonsterLocationDataRecieved(Data.KingdomsLocationData data)
 	{
+		if (!_isInfoClicked)
+		{
+			return;
+		}
+
 		Ngui.gui.Waiting.IsVisibleLocked = false;
 		Ngui.gui.Waiting.Visible = false;
 		
