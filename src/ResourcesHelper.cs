@@ -45,15 +45,15 @@ public class ResourcesHelper
         Data.ItemData it2Data;
         CoreBase.Game.User.Items.TryGetValue(it2.Id, out it2Data);
 
-        // Returns 1 even when both items are unowned, so this does not keep the symmetry a
-        // comparer needs. The order within that group is not stable.
-        if (it1Data == null && it2Data == null) return 1;
+        if (it1Data == null && it2Data == null) return 0;
 
         if (it1Data != null && it2Data == null) return -1;
 
-        if (it1Data != null && it1.AccessType == ItemAccessTypes.NeedToBuy) return -1;
+        if (it1Data == null) return 1;
 
-        if (it2.AccessType == ItemAccessTypes.NeedToBuy) return 1;
+        bool it1Buy = it1.AccessType == ItemAccessTypes.NeedToBuy;
+        bool it2Buy = it2.AccessType == ItemAccessTypes.NeedToBuy;
+        if (it1Buy != it2Buy) return it1Buy ? -1 : 1;
 
         return 0;
     }
