@@ -12,6 +12,14 @@ public class RightButtonsEnableSwitcher : MonoBehaviour
 		PanelManager.Instance.PanelClosed += Switch;
 	}
 
+	private void OnDestroy()
+	{
+		if (PanelManager.Instance == null)
+			return;
+		PanelManager.Instance.PanelOpened -= Switch;
+		PanelManager.Instance.PanelClosed -= Switch;
+	}
+
 	/// <summary>
 	/// Called on every panel open or close, it shows this object only while the scene is visible.
 	/// </summary>
