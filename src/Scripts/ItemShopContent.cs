@@ -201,7 +201,11 @@ namespace Scripts
             var itemsCount = 0;
             foreach (KeyValuePair<int, Data.ItemData> item in CoreBase.Game.User.Items)
             {
-                // This indexer lookup has no ContainsKey guard, unlike FillMyItems.
+                // Owned items missing from the dictionary are skipped, as in FillMyItems.
+                if (!CoreBase.Game.Dictionary.Items.ContainsKey(item.Key))
+                {
+                    continue;
+                }
                 var dictItem = CoreBase.Game.Dictionary.Items[item.Key];
 
                 if (dictItem.ItemGroup != _group)
@@ -270,6 +274,8 @@ namespace Scripts
                 var def = items[i];
                 AddShopItem(def, i, ref index);
             }
+            // Re-read so the list also holds the newly added rows; hint ids index into it.
+            _shopItems = _list.GetChilds<ShopItem>();
 
             // Pre-creation runs only once at a time; a rebuild stops it beforehand, so it restarts
             // here.
