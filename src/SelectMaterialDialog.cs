@@ -841,10 +841,10 @@ public class SelectMaterialDialog : DynamicControl
 
 			foreach (KeyValuePair<MaterialSlot, CraftSelectedMaterial> s in _selected)
 			{
-				// Counts other slots holding the same material at this tier. The tier already
-				// chosen for this slot is never counted, because this slot's own use of it returns
-				// to the pool. Example: 3 owned, two other slots use it, gives x1.
-				if (s.Value.MaterialId == _selected[_slot].MaterialId && s.Value.ClassType == classAndCount.Key && _selected[_slot].ClassType != classAndCount.Key)
+				// Counts other slots holding the same material at this tier. This slot's own use
+				// of its chosen tier is never counted, because it returns to the pool.
+				// Example: 3 owned, two other slots use it, gives x1.
+				if (s.Value.MaterialId == _selected[_slot].MaterialId && s.Value.ClassType == classAndCount.Key && s.Key != _slot)
 				{
 					++selectedInMaterialSlotsCount;
 				}
