@@ -302,8 +302,8 @@ public class SentinelItem : DynamicControl
         CreateLocationContent();
         UpdateLinkText();
         UpdateDistanceText(_worldLocationData);
-        // Towns show the owner's city level, so a Town with a null User throws here.
-        if (_worldLocationData.Data.Type == LocationType.Town)
+        // Towns show the owner's city level when the owner is known.
+        if (_worldLocationData.Data.Type == LocationType.Town && _worldLocationData.Data.User != null)
         {
             LevelText = _worldLocationData.Data.User.CityLevel.ToString(CultureInfo.InvariantCulture);
         }
@@ -315,8 +315,11 @@ public class SentinelItem : DynamicControl
         UpdateIcon();
 
         // CreateLocationContent returns without a child for unlisted types, so _locationContent
-        // can be null here and throw.
-        LocationOwnerState = (int)_locationContent.State;
+        // can be null here.
+        if (_locationContent != null)
+        {
+            LocationOwnerState = (int)_locationContent.State;
+        }
     }
 
     public void GoToPoint()
