@@ -15,6 +15,7 @@ namespace Server
         #region Private fields
 
         private static readonly Queue<RequestBuilder> _queueCommandData = new Queue<RequestBuilder>();
+        private static BasePlugin _waitingPlugin;
 
         #endregion //fields
 
@@ -100,6 +101,7 @@ namespace Server
                 return;
             }
             WaitingCommand = command;
+            _waitingPlugin = this;
             CoreBase.Server.Event += EventHandler;
             CoreBase.Server.AddServerEventListener("act.err", ErrorHandler);
 
@@ -120,8 +122,10 @@ namespace Server
                 return;
             }
 
-            CoreBase.Server.Event -= EventHandler;
-            CoreBase.Server.RemoveServerEventListener("act.err", ErrorHandler);
+            BasePlugin plugin = _waitingPlugin ?? this;
+            _waitingPlugin = null;
+            CoreBase.Server.Event -= plugin.EventHandler;
+            CoreBase.Server.RemoveServerEventListener("act.err", plugin.ErrorHandler);
             
             // The name is kept before the state is cleared, so listeners still receive it.
             string command = WaitingCommand;
