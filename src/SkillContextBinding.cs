@@ -240,6 +240,8 @@ public class SkillContextBinding : NguiCommandBinding
 		if (_initedOnUpdate)
 			return;
 		_initedOnUpdate = true;
+		if (_dictionarySkill == null)
+			return;
 		UpdateView();
 		CoreBase.Game.HeroManager.HeroChanged += HeroChangedHandler;
 		CoreBase.Game.HeroManager.HeroLevelChanged += HeroChangedHandler;
