@@ -282,7 +282,11 @@ namespace Social
 			Server.BasePlugin.Waiting -= this.WaitingConfirmCommand;
 
 			if (type == CommandWaitingType.Error)
+			{
+				this.ToggleWaiter(false);
+				this.Clean(false);
 				return;
+			}
 
 			CoreBase.Instance.BeginGame();
 		}
@@ -442,6 +446,10 @@ namespace Social
 					this.Clean(false);
 
 					this.ShowError(Language.GameAccountConnection_Dialog.AuthorizationFailed_AccountDetailsNotFound);
+				}
+				else
+				{
+					this.Clean(false);
 				}
 			}
 			else
