@@ -262,6 +262,7 @@ public  class SoundManager
         set
         {
             _isMusicOn = value;
+            _isMusicFadeIn = false;
             _music.Volume = _isMusicOn ? _maxMusicVolume : 0f;
 
             // Insertion music follows the main music volume only in the city view.
