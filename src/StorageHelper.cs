@@ -179,6 +179,9 @@ public class StorageHelper
 
         PlayerPrefs.DeleteAll();
 
+        _memoryCache.Clear();
+        _filesToWrite.Clear();
+
         try
         {
             string[] files = Directory.GetFiles(CoreBase.PersistentDataPath);
