@@ -334,7 +334,11 @@ public class SystemMailDialog : MailDialog
 			{
 				Caption = this.GetRewardCaptionText()
 			}, -1);
-			// Presents is not null-checked here, unlike the other competition subtypes.
+			// Presents is null-checked here, like the other competition subtypes.
+			if (this.Mail.System.CompetitionMessage.Presents == null)
+			{
+				break;
+			}
 			for (int i = 0; i < this.Mail.System.CompetitionMessage.Presents.List.Count; i++)
 			{
 				Data.PresentData presentData = this.Mail.System.CompetitionMessage.Presents[i];
