@@ -213,10 +213,14 @@ public class TabButton : DynamicControl {
     }
 
     /// <summary>
-    /// Sets which counter display is shown. When both counters are 0 nothing changes, so the last
-    /// flags stay set.
+    /// Sets which counter display is shown. When both counters are 0 all counter flags are cleared.
     /// </summary>
     public void UpdateCounter() {
+        if (Counter == 0 && AdditionalCounter == 0) {
+            IsOnlyCounter = false;
+            IsOnlyAdditional = false;
+            IsBothCounters = false;
+        }
         if (Counter > 0 && AdditionalCounter == 0) {
             IsOnlyCounter = true;
             IsOnlyAdditional = false;
