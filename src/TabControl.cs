@@ -265,8 +265,8 @@ public class TabControl : DynamicControl
 	}
 
 	/// <summary>
-	/// Moves a header button to newIndex and swaps the two pages. This keeps the lists aligned only
-	/// when the button move is itself a swap. Returns early when there is no button at tabIndex.
+	/// Moves a header button to newIndex and moves its page the same way, so the lists stay
+	/// aligned. Returns early when there is no button at tabIndex.
 	/// </summary>
 	public void InsertTab(int tabIndex, int newIndex)
 	{
@@ -277,8 +277,9 @@ public class TabControl : DynamicControl
 		_tabsControl.SetChildPosition(tabButton, newIndex);
 
 		var tab = _tabs[tabIndex];
-		_tabs[tabIndex] = _tabs[newIndex];
-		_tabs[newIndex] = tab;
+		_tabs.RemoveAt(tabIndex);
+		// SetChildPosition counts newIndex before the removal, so a forward move lands one lower.
+		_tabs.Insert(newIndex > tabIndex ? newIndex - 1 : newIndex, tab);
 	}
 
 	/// <summary>
