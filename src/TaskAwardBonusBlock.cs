@@ -150,9 +150,9 @@ public class TaskAwardBonusBlock : DynamicControl
 				break;
 			case Braredex.Vikings.Server.API.Dictionary.PresentType.Unit:
 				valuePrefixString = "x";
-				// The unit name is looked up by MaterialId; when that yields nothing the
+				// The unit name is looked up by UnitId; when that yields nothing the
 				// dictionary name for UnitId is used instead.
-				string name = DataHelper.GetUnitName((Braredex.Vikings.Server.API.Dictionary.UnitId)_present.MaterialId, 0);
+				string name = DataHelper.GetUnitName((Braredex.Vikings.Server.API.Dictionary.UnitId)_present.UnitId, 0);
 				if (string.IsNullOrEmpty(name))
 				{
 					name = CoreBase.Game.Dictionary.Units[_present.UnitId].Name;
