@@ -399,7 +399,8 @@ public abstract class TasksByClassContent : DynamicControl, ITabProgressContent
                 continue;
             }
             if (jTask.Class == TaskClass.VIP && _taskClass == TaskClass.VIP &&
-                CoreBase.Game.User.VipStatus == VipStatusType.InActive)
+                CoreBase.Game.User.VipStatus == VipStatusType.InActive &&
+                !_taskBlocks.ContainsKey(jTask.Id))
             {
                 continue;
             }
