@@ -11,6 +11,7 @@ using NetworkManager;
 public class TrainUnitsTutorialStage : TutorialStage
 {
     private ResourceItem _item;
+    private bool _awaitingQueueChange;
 
     public override int QuestId
     {
@@ -165,10 +166,13 @@ public class TrainUnitsTutorialStage : TutorialStage
         TutorialManager.Instance.PanelClosed -= ShowSpeedUpTrainDialog;
         // Subscribed before the dialog so a queue change while it is showing still leads to the
         // reward step.
+        _awaitingQueueChange = true;
         TutorialManager.Instance.UnitsQueueChanged += FocusOnQuestButton;
         TutorialScreenManager.Show(TutorialScreenManager.ShadedTutorialScreen);
         TutorialScreenManager.DialogTutorialScreen.Update(Language.Tutorial.N8_23WatchProgressOfProcessAndSpeedUpItIfYouWant, Language.Common.GoOn, () =>
         {
+            if (!_awaitingQueueChange)
+                return;
             TutorialScreenManager.Show(TutorialScreenManager.ShadedTutorialScreen);
             TutorialHelper.FocusOnBoostButtonInUnitTrainProgressBlock(PanelManager.Instance.ActivePanel);
             TutorialManager.Instance.PanelOpened += FocusOnSpeedUpListItem;
@@ -247,9 +251,8 @@ public class TrainUnitsTutorialStage : TutorialStage
         var scroll = listBox as Scroll;
         scroll.ScrollPositionChanged -= ScrollPositionChangedHandler;
 
-        // _item stays null when no item has a positive count, and this dereference assumes one was
-        // found.
-        if (_item.UseButtonGameObject == null)
+        // _item stays null when no item has a positive count; that case is reported as an error.
+        if (_item == null || _item.UseButtonGameObject == null)
         {
             TutorialHelper.ErrorHandler(
                 "Use button was not found on speed up units training process item in train units tutorial stage");
@@ -272,6 +275,7 @@ public class TrainUnitsTutorialStage : TutorialStage
     private void FocusOnQuestButton(UpdateTypes type, int cityId, List<string> list)
     {
         TutorialManager.Instance.UnitsQueueChanged -= FocusOnQuestButton;
+        _awaitingQueueChange = false;
         // Also drops the speed-up handler so opening the quest list is not mistaken for the
         // speed-up panel.
         TutorialManager.Instance.PanelOpened -= FocusOnSpeedUpListItem;
