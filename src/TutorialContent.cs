@@ -8,6 +8,8 @@ public class TutorialContent : DynamicControl
 {
     public event System.Action ContinueClicked;
 
+    private System.Action _boundAction;
+
     private readonly EZData.Property<string> _privateContinueCaptionProperty = new EZData.Property<string>();
 
     public TutorialContent()
@@ -60,8 +62,9 @@ public class TutorialContent : DynamicControl
         DescriptionText = Data.Get<string>("text");
         ContinueCaption = Data.Get<string>("btnCaption");
 
-        // Adds the handler on every update, so repeated updates stack the same action and one
-        // click calls it several times.
-        ContinueClicked += Data.Get<System.Action>("action");
+        // Replaces the handler bound by the previous update, so one click calls the action once.
+        ContinueClicked -= _boundAction;
+        _boundAction = Data.Get<System.Action>("action");
+        ContinueClicked += _boundAction;
     }
 }
