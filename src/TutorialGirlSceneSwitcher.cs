@@ -23,6 +23,16 @@ public class TutorialGirlSceneSwitcher : MonoBehaviour
         Ngui.gui.InputBlockerPanel.TutorialDialogVisibleChanged += TutorialDialogVisibleChangedHandler;
     }
 
+    private void OnDestroy()
+    {
+        TutorialManager.TutorialStarted -= TutorialStartedHandler;
+        TutorialManager.TutorialFinished -= TutorialFinishedHandler;
+        if (Ngui.gui != null && Ngui.gui.InputBlockerPanel != null)
+        {
+            Ngui.gui.InputBlockerPanel.TutorialDialogVisibleChanged -= TutorialDialogVisibleChangedHandler;
+        }
+    }
+
     private void TutorialStartedHandler()
     {
         if (girl == null)
