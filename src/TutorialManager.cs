@@ -248,7 +248,7 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// MarchQueueChanged is not reset here, so its subscribers outlive a call to ClearEvents.
+    /// Every stage-facing event is reset here, so no subscriber outlives a call to ClearEvents.
     /// </summary>
     private void ClearEvents()
     {
@@ -258,6 +258,7 @@ public class TutorialManager : MonoBehaviour
         ResearchQueueChanged = null;
         UnitsQueueChanged = null;
         MailAdd = null;
+        MarchQueueChanged = null;
         ViewChanged = null;
     }
     #endregion
