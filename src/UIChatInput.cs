@@ -15,13 +15,13 @@ public class UIChatInput : UIInput
 
     /// <summary>
     /// This only reacts to gaining selection by a new field, so reselecting the same field fires
-    /// nothing.
+    /// nothing; the previous field is deselected through Current.
     /// </summary>
     protected override void OnSelect(bool isSelected)
     {
         if (isSelected && _current != this)
         {
-            _current = this;
+            Current = this;
             OnSelectEvent();
         }
     }
