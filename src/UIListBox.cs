@@ -590,11 +590,11 @@ public class UIListBox : UIWidget
             _needScrollToPageIndex = false;
             _needScrollRelative = false;
             _needScrollToItem = false;
-            // The offset is accumulated onto the current ScrollAbsolutePosition, not reset from
-            // zero.
+            // For a non-negative index the offset is computed again starting from zero.
             bool reverse = _scrollItemIndex >= 0;
             if (reverse)
             {
+                ScrollAbsolutePosition = 0;
                 int targetIndex = _scrollItemIndex - 1;
                 int nWidgets = _childs.Count - 1;
 
@@ -693,12 +693,13 @@ public class UIListBox : UIWidget
                 for (int i = 0; i < _childs.Count; i++)
                 {
                     DynamicControl child = _childs[i];
-                    Vector3 currentPosition = child.Instance.transform.localPosition;
 
                     if (!child.Instance)
                     {
                         continue;
                     }
+
+                    Vector3 currentPosition = child.Instance.transform.localPosition;
 
                     if (!child.Visible)
                     {
@@ -747,6 +748,12 @@ public class UIListBox : UIWidget
                 for (int i = _childs.Count - 1; i >= 0; i--)
                 {
                     DynamicControl child = _childs[i];
+
+                    if (!child.Instance)
+                    {
+                        continue;
+                    }
+
                     Vector3 currentPosition = child.Instance.transform.localPosition;
 
                     if (child.Visible)
@@ -777,6 +784,12 @@ public class UIListBox : UIWidget
                         hasPrevVisibleWidget = true;
                         
                         continue;
+                    }
+
+                    Vector3 hiddenPlace = new Vector3(5000f, 0f, 0f);
+                    if (!NGUIMath.IsEqual(currentPosition, hiddenPlace))
+                    {
+                        child.Instance.transform.localPosition = hiddenPlace;
                     }
                 }
             }
