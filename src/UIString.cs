@@ -364,10 +364,14 @@ public class UIString {
                     }
                     currentColor = symbolInfo.Color;
                     tintColor = symbolInfo.TintColor;
-                    if (!tintColor)
+                    if (!tintColor && currentColor.a == 0)
                     {
-                        // Written as RRGGBB hex. Colour alpha is not written, so the transparent
-                        // colour from [a] comes back as [000000].
+                        // The transparent colour is written as [a]; [-] closes it on reparse.
+                        StringBuilder.Append("[a]");
+                    }
+                    else if (!tintColor)
+                    {
+                        // Written as RRGGBB hex. Colour alpha is not written.
                         StringBuilder.Append("[").Append(currentColor.r. ToString("X2")).Append(currentColor.g.ToString("X2")).Append(currentColor.b.ToString("X2")).Append("]");
                     }
                 }
@@ -481,7 +485,11 @@ public class UIString {
             }
             bool extendedSymbol = prevCharacter >= 0xD800 && prevCharacter <= 0xdbff;
             // Combines a high surrogate with the next char into one code point. A high surrogate
-            // in the last position reads past the end of the string.
+            // without a following low surrogate is dropped.
+            if (extendedSymbol && (i + 1 >= textLength || !char.IsLowSurrogate(text[i + 1]))) {
+                prevCharacter = lastChar;
+                continue;
+            }
             if (extendedSymbol) 
                 prevCharacter = char.ConvertToUtf32((char)prevCharacter, text[i + 1]);
             var lastExtended = prevExtended;
