@@ -425,7 +425,7 @@ public static class UIStringHangul
             return 1;
         }
         // 종성 다음 낱자가 종성이고 조합할 수 없으면
-        if (!SearchPair(symbols, x))
+        if (!SearchPair(symbols, x) || !IsFinal(CombinePair(c1.Character, c2.Character)))
         {
             return 1;
         }
