@@ -57,7 +57,7 @@ public class UITextureTiling : MonoBehaviour
 	public void ForceInit()
 	{
 		_texture = GetComponent<UITexture>();
-		if (_texture == null)
+		if (_texture == null || _texture.mainTexture == null)
 		{
 			return;
 		}
