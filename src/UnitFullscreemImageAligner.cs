@@ -13,6 +13,11 @@ public class UnitFullscreemImageAligner : MonoBehaviour
     private const float XMaxOffset = 54f;
 
     private UIWidget _widget;
+    private bool _baseCaptured;
+    private int _baseWidgetHeight;
+    private int _baseWidgetWidth;
+    private float _baseAspectRatio;
+    private float _baseLocalX;
     public UIWidget Widget
     {
         get { return _widget ?? (_widget = GetComponent<UIWidget>()); }
@@ -32,13 +37,21 @@ public class UnitFullscreemImageAligner : MonoBehaviour
         // Example: at aspect 0.75 the image shrinks by 122 px in height; at 0.5625 it does not
         // shrink.
         var imageScaler = (1f - lerpParamter) * (MaxImageHeight - BaseImageHeight);
-        var imageAspectRatio = Widget.aspectRatio;
+        if (!_baseCaptured)
+        {
+            _baseCaptured = true;
+            _baseWidgetHeight = Widget.height;
+            _baseWidgetWidth = Widget.width;
+            _baseAspectRatio = Widget.aspectRatio;
+            _baseLocalX = Widget.transform.localPosition.x;
+        }
+        var imageAspectRatio = _baseAspectRatio;
 
-        Widget.height -= (int)imageScaler;
-        Widget.width -= Mathf.RoundToInt(imageScaler * imageAspectRatio);
+        Widget.height = _baseWidgetHeight - (int)imageScaler;
+        Widget.width = _baseWidgetWidth - Mathf.RoundToInt(imageScaler * imageAspectRatio);
 
         // The clamp means the shift only ever moves left, by at most 54 within the calibrated
         // range.
-        this.Widget.transform.localPosition = new Vector3(this.Widget.transform.localPosition.x - Mathf.Clamp(Mathf.RoundToInt(lerpParamter * XMaxOffset), 0, int.MaxValue), this.Widget.transform.localPosition.y, this.Widget.transform.localPosition.z);
+        this.Widget.transform.localPosition = new Vector3(_baseLocalX - Mathf.Clamp(Mathf.RoundToInt(lerpParamter * XMaxOffset), 0, int.MaxValue), this.Widget.transform.localPosition.y, this.Widget.transform.localPosition.z);
     }
 }
