@@ -1165,7 +1165,8 @@ public abstract class UpPanel : OutdoorMapControl
 
     private void Instance_KingdomChanged(int kingdomId)
     {
-        KingdomViewHomeKingdom = true;
+        var user = Game.User;
+        KingdomViewHomeKingdom = user != null && user.CurrentCity != null && user.CurrentCity.KingdomId == kingdomId;
         // An id that KingdomManager does not know shows "Undefined" instead of throwing.
         CurrentKingdomName = Game.KingdomManager.KingdomsById.ContainsKey(kingdomId) ? Game.KingdomManager.KingdomsById[kingdomId].Name : "Undefined";
     }
