@@ -550,7 +550,7 @@ public class UserReinforceDetails : ReportMailBattlePartyBlock
     /// </summary>
     private void AddUnits()
     {
-        List<Data.UnitData> list = this._data.Units.List;
+        List<Data.UnitData> list = this._data.Units.List ?? new List<Data.UnitData>();
         list.Sort((Data.UnitData it1, Data.UnitData it2) => it2.Lost - it1.Lost);
         int num = 0;
         HorizontalLayout horizontalLayout = this.CreateLine();
