@@ -239,7 +239,7 @@ public class ViewSwitcher : MonoBehaviour
 
         // Views that keep their clouds end the switch here, leaving IsSwitching and the waiting
         // indicator set for the view to clear.
-        if (!CurrentView.HideClouds)
+        if (CurrentView != null && !CurrentView.HideClouds)
         {
             _activeSwitchCoroutine = null;
             yield break;
