@@ -19,23 +19,26 @@ public class
     /// tutorial is active, even with no rise.
     /// </summary>
     private void VipStatusChangedHandler( UpdateTypes type, VipStatusEventData data ) {
+        var statusData = data != null ? data.VipStatusData : null;
         var state = false;
-        if (type == UpdateTypes.Update) {
+        if (type == UpdateTypes.Update && statusData != null && User.VipStatusData != null) {
             // Compared before the stored data is replaced below, so it sees the old id.
-            state = User.VipStatusData.Id < data.VipStatusData.Id;
+            state = User.VipStatusData.Id < statusData.Id;
         }
 
-        User.VipStatusData = data.VipStatusData;
-        User.VipPoints = data.VipStatusData.Points;
-        User.VipStatus = data.VipStatusData.Status;
+        if (statusData != null) {
+            User.VipStatusData = statusData;
+            User.VipPoints = statusData.Points;
+        }
+        User.VipStatus = statusData != null ? statusData.Status : VipStatusType.InActive;
 
-        if (User.VipStatus == VipStatusType.Active) {
+        if (statusData != null && User.VipStatus == VipStatusType.Active) {
             // A timer is added only for an active status; inactive states add none.
             AddTimer(User.VipStatusData);
         }
 
         if( Changed != null ) {
-            Changed( data.VipStatusData );
+            Changed( User.VipStatusData );
         }
         
         if (state) {
