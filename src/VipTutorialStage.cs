@@ -72,10 +72,14 @@ public class VipTutorialStage : TutorialStage
     {
         DictionaryInfo.QuestBase quest;
 
-        // A missing or disabled quest still returns true, so this stage holds control instead of
-        // letting the tutorial end silently.
-        if (!CoreBase.Game.Dictionary.Quests.TryGetValue(QuestId, out quest) || !quest.Enabled)
+        // A missing or disabled quest that is not closed yet shows the final step, whose button
+        // finishes the tutorial, and returns true, so this stage holds control until then.
+        if ((!CoreBase.Game.Dictionary.Quests.TryGetValue(QuestId, out quest) || !quest.Enabled)
+            && CoreBase.Game.User.Quests.GetQuestStatus(QuestId) != QuestStatus.Closed)
         {
+            TutorialScreenManager.DialogTutorialScreen.Update(Language.Tutorial.FinalStep, Language.Common.Complete,
+                                 () => { TutorialScreenManager.Show(TutorialScreenManager.ShadedTutorialScreen); Finish(); });
+            TutorialScreenManager.Show(TutorialScreenManager.DialogTutorialScreen);
             return true;
         }
 
