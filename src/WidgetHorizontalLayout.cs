@@ -57,6 +57,7 @@ public class WidgetHorizontalLayout : MonoBehaviour
         // changed.
         if (force || _widths.Count != List.Length)
         {
+            force = true;
             _widths.Clear();
 
             for (int i = 0; i < List.Length; i++)
@@ -74,6 +75,11 @@ public class WidgetHorizontalLayout : MonoBehaviour
 
         for (int i = 0; i < List.Length; i++)
         {
+            if (List[i] == null)
+            {
+                return;
+            }
+
             if (_widths[i] == List[i].width)
             {
                 continue;
