@@ -153,8 +153,8 @@ public class WorldMonsterDenLocationMaterialsBlock : DialogControl
                 return (string)Language.Items.Name[present.ItemId];
 
             case PresentType.Unit:
-                var item = DataHelper.GetUnitName(present.MaterialId, 0);
-                // If no unit name is found for the material id, the name is taken from the unit
+                var item = DataHelper.GetUnitName(present.UnitId, 0);
+                // If no unit name is found for the unit id, the name is taken from the unit
                 // dictionary by unit id instead.
                 if (string.IsNullOrEmpty(item))
                 {
