@@ -223,9 +223,11 @@ public class WorldSendUnitItem : DynamicControl
     {
         base.Clean();
         Changed = null;
-        // Slider is disposed without a null check, so Clean must only run after CreateControls has
-        // created it.
-        Slider.Dispose();
+        // Slider exists only once CreateControls has created it.
+        if (Slider != null)
+        {
+            Slider.Dispose();
+        }
 
         if (_keyboardVisibleCoroutine != null)
         {
@@ -240,7 +242,7 @@ public class WorldSendUnitItem : DynamicControl
         base.CreateControls();
 
         // An id missing from the dictionary leaves the row without UnitInfo or a slider;
-        // UpdateCount and Clean would then fail.
+        // UpdateCount would then fail.
         if (!CoreBase.Game.Dictionary.Units.ContainsKey(Unit.Id))
         {
             return;
