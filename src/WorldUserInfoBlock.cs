@@ -321,13 +321,12 @@ public class WorldUserInfoBlock : DialogControl
     }
 
     /// <summary>
-    /// The "missing" text is shown only for an empty name; a user without an alliance yields null
-    /// here, and .Name then throws.
+    /// The "missing" text is shown for an empty name and for a user without an alliance.
     /// </summary>
     protected virtual string SetAllianceName()
     {
         return string.Format(AllianceStringPattern,
-            GetLocationAlliance().Name != string.Empty
+            GetLocationAlliance() != null && GetLocationAlliance().Name != string.Empty
                 ? GetLocationAlliance().Name
                 : Language.Locations_Dialog.IsMissing);
     }
