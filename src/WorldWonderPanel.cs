@@ -38,6 +38,8 @@ public class WorldWonderPanel : CaptionPanel
 
 	private void ApplyLocationData(LocationData obj)
 	{
+		if (Data.WorldLocation != null || obj.Point.Z != Data.Get<int>("kingdomId"))
+			return;
 		Data.WorldLocation = new WorldLocationData(obj.Point, obj);
 		PrepareTabs();
 	}
