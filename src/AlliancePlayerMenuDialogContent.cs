@@ -234,7 +234,7 @@ public class AlliancePlayerMenuDialogContent : ControlWithAvatar
         UserName = DataHelper.GetUserName(_allianceMemberData.User);
         InitAvatar(_allianceMemberData.User.Photo);
 
-        if (CoreBase.Game.User.CurrentCity.KingdomId != _allianceMemberData.User.Location.Point.Z)
+        if (_allianceMemberData.User.Location != null && CoreBase.Game.User.CurrentCity.KingdomId != _allianceMemberData.User.Location.Point.Z)
         {
             AddDialogInfoBlock();
         }
