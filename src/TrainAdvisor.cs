@@ -31,6 +31,10 @@ public class TrainAdvisor : Advisor
                 {
                     Stop();
                 }
+                else
+                {
+                    BarracksOpenedHandler(panel);
+                }
             }
             else
             {
