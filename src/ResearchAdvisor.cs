@@ -27,7 +27,8 @@ public class ResearchAdvisor : Advisor
         }
 
         // The callback runs once the placement is shown: an open panel other than the Academy ends
-        // the advisor, otherwise the arrow moves to the building itself.
+        // the advisor, an open Academy panel is handled as if just opened, and with no panel the
+        // arrow moves to the building itself.
         CityView_v2.Instance.TutorialShowPlacement(buildingView.Building.PlacementId, () =>
         {
             if (PanelManager.Instance.IsAnyPanelVisible)
@@ -37,6 +38,10 @@ public class ResearchAdvisor : Advisor
                 if (panel == null || panel.GetBuildingType() != DictionaryInfo.BuildingType.Academy)
                 {
                     Stop();
+                }
+                else
+                {
+                    OraculOpenedHandler(panel);
                 }
             }
             else
