@@ -342,8 +342,7 @@ public class ListBox : DynamicControl
 		
 		if (oldIndex == -1)
 		{
-			_childs.Insert(index, child);
-			_uiList._childs.Insert(index, child);
+			AddChild(child, index);
 		}
 		else
 		{
