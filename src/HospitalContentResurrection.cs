@@ -232,6 +232,7 @@ public abstract class HospitalContentResurrection : DynamicControl
                         continue;
 
                     _hospitalUnitItems[unit.Id].MaxRecoverUnitsNumber += queuesUnitsList[unit.Id];
+                    _availableUnitsNumber += queuesUnitsList[unit.Id];
                     _hospitalUnitItems[unit.Id].Slider.SetSelectedCount(queuesUnitsList[unit.Id]);
                 }
                 else if (queuesUnitsList.ContainsKey(unit.Id))
