@@ -385,8 +385,9 @@ public abstract class ArmyBaseBlock : DynamicControl
 
     private void ShowUserHero(int userId)
     {
-        // The handler removes itself on the first answer; clicking several times before then adds
-        // it several times.
+        // The handler removes itself on the first answer; it is removed before adding, so clicking
+        // several times before then keeps a single handler.
+        CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
         CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
 
         CoreBase.Game.EnemyManager.RequestStatistic(userId);
