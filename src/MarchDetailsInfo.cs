@@ -137,9 +137,10 @@ public abstract class MarchDetailsInfo : MarchInfoBase
         if (_march.User == null)
             return;
 
-        // The handler unsubscribes itself in EnemyManager_StatisticReceived, so every click adds
-        // one subscription that lasts for one reply; Clean also drops it if the block closes
-        // before the reply arrives.
+        // The handler unsubscribes itself in EnemyManager_StatisticReceived and is removed before
+        // adding, so repeated clicks keep a single subscription; Clean also drops it if the block
+        // closes before the reply arrives.
+        CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
         CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
         CoreBase.Game.EnemyManager.RequestStatistic(_march.User.Id);
     }
