@@ -52,7 +52,7 @@ namespace Braredex.Vikings.Server.API
         FinishReturn = 17,
         // Collecting at the target: the status text TillEndOfCollectingResourcesLeft
         // (MarchCancelStatusBlock.cs:65-67) and the recall block's AbortCollectingResources...
-        // (MarchCancelReturnBlock.cs:49,63), whose recall FinishReturn ignores (:17).
+        // (MarchCancelReturnBlock.cs:47,61).
         OutboundReturn = Collecting,
         Finish = 19,
         Returned = 20,
