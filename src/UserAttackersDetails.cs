@@ -460,7 +460,7 @@ public class UserAttackersDetails : ReportMailBattlePartyBlock
   }
 
   private void AddUnits() {
-    List<UnitData> unitDataList = _data.Units.List;
+    List<UnitData> unitDataList = _data.Units.List ?? new List<UnitData>();
     // Kinds with the most losses come first.
     unitDataList.Sort((it1, it2) => it2.Lost - it1.Lost);
     int lineItems = 0;
