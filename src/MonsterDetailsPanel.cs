@@ -321,9 +321,9 @@ public class MonsterDetailsBlock : DialogControl
                 }
             case PresentType.unit:
                 {
-                    // The unit name is looked up by MaterialId; when it is empty, the name comes
+                    // The unit name is looked up by UnitId; when it is empty, the name comes
                     // from the dictionary by UnitId.
-                    var unitName = DataHelper.GetUnitName(present.MaterialId, 0);
+                    var unitName = DataHelper.GetUnitName(present.UnitId, 0);
                     if (string.IsNullOrEmpty(unitName))
                     {
                         unitName = CoreBase.Game.Dictionary.Units[present.UnitId].Name;
