@@ -896,10 +896,10 @@ public class BankOffer : DynamicControl
 			case PresentType.Unit:
 			{
 				
-				var unitName = DataHelper.GetUnitName(present.MaterialId);
+				var unitName = DataHelper.GetUnitName(present.UnitId);
 				if (string.IsNullOrEmpty(unitName))
 				{
-					// When no unit name is found by the material id, the name falls back to the
+					// When no unit name is found by the unit id, the name falls back to the
 					// dictionary entry for the unit id.
 					unitName = CoreBase.Game.Dictionary.Units[present.UnitId].Name;
 				}
