@@ -264,9 +264,9 @@ public class ReportMailGainItem : ReportMailBattleBlock
             case PresentType.Unit:
                 {
                     text = "x";
-                    // Prefers the name found by MaterialId and falls back to the dictionary unit
+                    // Prefers the name found by UnitId and falls back to the dictionary unit
                     // name when that lookup returns null or empty.
-                    string unitName = DataHelper.GetUnitName(_present.MaterialId);
+                    string unitName = DataHelper.GetUnitName(_present.UnitId);
                     if (string.IsNullOrEmpty(unitName))
                     {
                         unitName = CoreBase.Game.Dictionary.Units[_present.UnitId].Name;
