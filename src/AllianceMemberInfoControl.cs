@@ -102,6 +102,7 @@ public class AllianceMemberInfoControl : DynamicControl
 		SoundManager.Instance.PlaySoundByName("click_base");
 		if (_isEnemy)
 		{
+			CoreBase.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
 			CoreBase.Game.EnemyManager.StatisticReceived += UserStatisticReceivedHandler;
 			CoreBase.Game.EnemyManager.RequestStatistic(_member.User.Id);
 			return;
