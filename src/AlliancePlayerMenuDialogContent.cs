@@ -167,8 +167,9 @@ public class AlliancePlayerMenuDialogContent : ControlWithAvatar
             return;
         }
                         
-        // The handler removes itself after the first reply, so each tap opens the enemy panel only
-        // once.
+        // The handler is removed before adding and removes itself after the first reply, so
+        // repeated taps before the reply open the enemy panel only once.
+        CoreBase.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
         CoreBase.Game.EnemyManager.StatisticReceived += UserStatisticReceivedHandler;
         CoreBase.Game.EnemyManager.RequestStatistic(_allianceMemberData.User.Id);
     } 
