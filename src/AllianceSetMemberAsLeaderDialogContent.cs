@@ -206,6 +206,7 @@ public class AllianceSetMemberAsLeaderDialogContent : ControlWithAvatar
     AllianceMemberData data = this.Data.Get<AllianceMemberData>("userData");
     if (data == null)
       return;
+    CoreBase.Game.EnemyManager.StatisticReceived -= new ParameterHandler<UserStatistic>(this.UserStatisticReceivedHandler);
     CoreBase.Game.EnemyManager.StatisticReceived += new ParameterHandler<UserStatistic>(this.UserStatisticReceivedHandler);
     CoreBase.Game.EnemyManager.RequestStatistic(data.User.Id);
   }
