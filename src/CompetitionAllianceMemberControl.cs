@@ -144,6 +144,7 @@ public class CompetitionAllianceMemberControl : DynamicControl
 		SoundManager.Instance.PlaySoundByName("kb_player_info", false, "click_base");
 		// Subscribe before requesting so a quick reply is not missed; the handler removes itself
 		// after the first reply.
+		CoreBase.Game.EnemyManager.StatisticReceived -= new ParameterHandler<UserStatistic>(this.UserStatisticReceivedHandler);
 		CoreBase.Game.EnemyManager.StatisticReceived += new ParameterHandler<UserStatistic>(this.UserStatisticReceivedHandler);
 		CoreBase.Game.EnemyManager.RequestStatistic((this._member != null) ? this._member.User.Id : this._allianceMember.User.Id);
 	}
