@@ -149,11 +149,12 @@ public class DignityListItem : DynamicControl
 	}
 
 	/// <summary>
-	/// Requires _dignityData with a user. The handler removes itself after the first reply, so each
-	/// tap produces one panel.
+	/// Requires _dignityData with a user. The handler is removed before adding and removes itself
+	/// after the first reply, so repeated taps before the reply produce one panel.
 	/// </summary>
 	public void InfoBtnClick()
 	{
+		CoreBase.Game.EnemyManager.StatisticReceived -= StatisticReceived;
 		CoreBase.Game.EnemyManager.StatisticReceived += StatisticReceived;
 		CoreBase.Game.EnemyManager.RequestStatistic(this._dignityData.User.Id);
 	}
