@@ -149,7 +149,8 @@ public class UserInfoSystemMailControl : SystemCommonBlock
 
 	public void InfoBtnClick()
 	{
-		// Each click adds the handler again; it removes itself once a statistic arrives.
+		// Each click removes the handler before adding it; it removes itself once a statistic arrives.
+		CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
 		CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
 		CoreBase.Game.EnemyManager.RequestStatistic(this.System.User.Id);
 	}
