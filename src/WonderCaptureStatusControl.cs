@@ -204,6 +204,7 @@ public class WonderCaptureStatusControl : DynamicControl
   {
     // The handler is added before the request so a fast reply is not missed; StatisticReceived
     // removes it again, and Clean removes it if no reply came.
+    CoreBase.Game.EnemyManager.StatisticReceived -= this.StatisticReceived;
     CoreBase.Game.EnemyManager.StatisticReceived += this.StatisticReceived;
     CoreBase.Game.EnemyManager.RequestStatistic(this.UserInLocation.Id);
   }
