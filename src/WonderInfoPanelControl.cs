@@ -363,6 +363,7 @@ public class WonderInfoPanelControl : DynamicControl
     /// </summary>
     public void InfoBtnClick()
     {
+        CoreBase.Game.EnemyManager.StatisticReceived -= StatisticReceived;
         CoreBase.Game.EnemyManager.StatisticReceived += StatisticReceived;
         CoreBase.Game.EnemyManager.RequestStatistic(this.UserInLocation.Id);
     }
@@ -563,7 +564,7 @@ public class WonderInfoPanelControl : DynamicControl
     }
 
     /// <summary>
-    /// Unsubscribes first, so each InfoBtnClick opens at most one enemy panel.
+    /// Unsubscribes first; InfoBtnClick removes it before adding, so repeated taps open one panel.
     /// </summary>
     private void StatisticReceived(UserStatistic v)
     {
