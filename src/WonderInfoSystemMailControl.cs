@@ -127,6 +127,7 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl
 
 	public void AvatarClick()
 	{
+		CoreBase.Game.EnemyManager.StatisticReceived -= StatisticReceived;
 		CoreBase.Game.EnemyManager.StatisticReceived += StatisticReceived;
 		// The statistic is requested for DignityApplyLeader, the same user whose avatar is shown.
 		CoreBase.Game.EnemyManager.RequestStatistic(Mail.System.DignityApplyLeader.Id);
