@@ -177,6 +177,7 @@ public class WorldUserInfoBlock : DialogControl
     /// </summary>
     public void DetailBtnClick()
     {
+        CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
         CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
         CoreBase.Game.EnemyManager.RequestStatistic(Data.WorldLocation.Data.User.Id);
     }
