@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 using ArmorCategory = Braredex.Vikings.Server.API.Dictionary.ArmorCategory;
 
-using CraftQueigType = System.Collections.Generic.Dictionary<string, Data.CraftData>;
+using CraftQueueType = System.Collections.Generic.Dictionary<string, Data.CraftData>;
 using CraftArmorItemType = CraftArmorItem;
 
 using Assets.Scripts.NGUIScripts.Dynamic.Controls.Common.Hint.Craft;
@@ -172,7 +172,7 @@ public class CraftItemsBlock : BaseBlock
 
 	private void CheckCraft()
 	{
-		CraftQueigType queue = CoreBase.Game.User.CraftQueue;
+		CraftQueueType queue = CoreBase.Game.User.CraftQueue;
 		var iterator = queue.GetEnumerator();
 		while (iterator.MoveNext())
 		{
