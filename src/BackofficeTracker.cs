@@ -2,7 +2,7 @@ using System;
 using com.adjust.sdk;
 using UnityEngine;
 using SimpleJson;
-using MyJson = Firebase.Analytics.FirebaseAnalytics;
+using FirebaseAnalytics = Firebase.Analytics.FirebaseAnalytics;
 using Firebase;
 using Ionic.Zlib;
 using System.IO;
@@ -216,11 +216,11 @@ public class BackofficeTracker : MonoBehaviour
         // non-empty.
         if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(value))
         {
-            MyJson.LogEvent(name, key, value);
+            FirebaseAnalytics.LogEvent(name, key, value);
         }
         else
         {
-            MyJson.LogEvent(name);
+            FirebaseAnalytics.LogEvent(name);
         }
 
         CoreBase.Log("Firebase track event " + name);
