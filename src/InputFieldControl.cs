@@ -1,5 +1,5 @@
 using UnityEngine;
-using ValueType = EZData;
+using EZData;
 
 /// <summary>
 /// Chat input that grows with its text up to LineCount lines and reserves room for the on-screen
@@ -13,8 +13,8 @@ public class InputFieldControl : DynamicControl
 		CurrentText = string.Empty;
 	}
 
-	private readonly ValueType.Property<string> _privateCurrentTextProperty = new ValueType.Property<string>();
-	public ValueType.Property<string> CurrentTextProperty
+	private readonly Property<string> _privateCurrentTextProperty = new Property<string>();
+	public Property<string> CurrentTextProperty
 	{
 		get { return _privateCurrentTextProperty; }
 	}

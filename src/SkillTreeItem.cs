@@ -1,7 +1,7 @@
 using System;
 using Data;
 using UnityEngine;
-using ValueType = EZData;
+using EZData;
 
 /// <summary>
 /// Skill-tree panel that shows free points for either the monster or the common tree, for the hero
@@ -18,8 +18,8 @@ public class SkillTreeItem : DynamicControl
 	/// </summary>
 	readonly int _setId;
 
-	private readonly ValueType.Property<string> _privateSkillPointsProperty = new ValueType.Property<string>();
-	public ValueType.Property<string> SkillPointsProperty
+	private readonly Property<string> _privateSkillPointsProperty = new Property<string>();
+	public Property<string> SkillPointsProperty
 	{
 		get { return _privateSkillPointsProperty; }
 	}
@@ -29,8 +29,8 @@ public class SkillTreeItem : DynamicControl
 		set { SkillPointsProperty.SetValue(value); }
 	}
 
-	private readonly ValueType.Property<string> _privateSkillsBlockNameProperty = new ValueType.Property<string>();
-	public ValueType.Property<string> SkillsBlockNameProperty
+	private readonly Property<string> _privateSkillsBlockNameProperty = new Property<string>();
+	public Property<string> SkillsBlockNameProperty
 	{
 		get { return _privateSkillsBlockNameProperty; }
 	}

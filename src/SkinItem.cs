@@ -1,7 +1,7 @@
 using System;
 using Data;
 using UnityEngine;
-using ValueType = EZData;
+using EZData;
 
 /// <summary>
 /// Skin picker entry. A null skin makes a locked slot with no icon and no click handler.
@@ -24,8 +24,8 @@ public class SkinItem : DynamicControl
 		}
 	}
 
-	private readonly ValueType.Property<Texture2D> _privateIconProperty = new ValueType.Property<Texture2D>();
-	public ValueType.Property<Texture2D> IconProperty
+	private readonly Property<Texture2D> _privateIconProperty = new Property<Texture2D>();
+	public Property<Texture2D> IconProperty
 	{
 		get { return _privateIconProperty; }
 	}
@@ -35,8 +35,8 @@ public class SkinItem : DynamicControl
 		set { IconProperty.SetValue(value); }
 	}
 
-	private readonly ValueType.Property<bool> _privateIsSelectedProperty = new ValueType.Property<bool>();
-	public ValueType.Property<bool> IsSelectedProperty
+	private readonly Property<bool> _privateIsSelectedProperty = new Property<bool>();
+	public Property<bool> IsSelectedProperty
 	{
 		get { return _privateIsSelectedProperty; }
 	}
@@ -46,8 +46,8 @@ public class SkinItem : DynamicControl
 		set { IsSelectedProperty.SetValue(value); }
 	}
 
-	private readonly ValueType.Property<bool> _privateClickEffectEnableProperty = new ValueType.Property<bool>();
-	public ValueType.Property<bool> ClickEffectEnableProperty
+	private readonly Property<bool> _privateClickEffectEnableProperty = new Property<bool>();
+	public Property<bool> ClickEffectEnableProperty
 	{
 		get { return _privateClickEffectEnableProperty; }
 	}
@@ -57,8 +57,8 @@ public class SkinItem : DynamicControl
 		set { ClickEffectEnableProperty.SetValue(value); }
 	}
 
-	private readonly ValueType.Property<bool> _privateIsLockProperty = new ValueType.Property<bool>();
-	public ValueType.Property<bool> IsLockProperty
+	private readonly Property<bool> _privateIsLockProperty = new Property<bool>();
+	public Property<bool> IsLockProperty
 	{
 		get { return _privateIsLockProperty; }
 	}
