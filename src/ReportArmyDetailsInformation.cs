@@ -187,8 +187,7 @@ public class ReportArmyDetailsInformation : DynamicControl
                         }
                         if (dictionary2.ContainsKey(keyValuePair2.Key))
                         {
-                            Dictionary<CharacterType, float> dictionary3 = dictionary2;
-                            dictionary3[keyValuePair2.Key] = dictionary3[keyValuePair2.Key] + num;
+                            dictionary2[keyValuePair2.Key] = dictionary2[keyValuePair2.Key] + num;
                         }
                         else
                         {
