@@ -10,7 +10,7 @@ public abstract class CityView_v2 : MapView, ICityView {
 	#region Fields
 
 	private bool _resetZoom = true;
-	private const float HIDE_OBJECT_TIMEOUT = ((float)0.8f);
+	private const float HIDE_OBJECT_TIMEOUT = 0.8f;
 	private const string IS_ANIMATION_KEY = "Vikings.CityAnimation";
 	private const string IS_DYNAMICSHADOWS_KEY = "Vikings.CityShadows";
 	private const string IS_EFFECTS_KEY = "Vikings.CityEffects";
@@ -35,9 +35,9 @@ public abstract class CityView_v2 : MapView, ICityView {
 	private GameObject cityEffects;
 	private Transform cityWater;
 	private Transform cityWalkers;
-	[UnityEngine.RangeAttribute(((float)0.01f), ((float)1))]
+	[UnityEngine.RangeAttribute(0.01f, ((float)1))]
 	public float MinimumZoom= (float)0.25;
-	[UnityEngine.RangeAttribute(((float)0.01f), ((float)1))]
+	[UnityEngine.RangeAttribute(0.01f, ((float)1))]
 	public float MaximumZoom= (float)0.75;
 	public float ClickDelta= (float)10;
 	private float LeftMargine;
@@ -104,7 +104,7 @@ public abstract class CityView_v2 : MapView, ICityView {
 				PlayerPrefs.SetInt(CityView_v2.IS_EFFECTS_KEY, (this._showEffects ? 1 : 0));
 				if ((cityEffects != ((UnityEngine.Object)null))) {
 					{
-						int i = (int)0;
+						int i = 0;
 						for (; (i < cityEffects.transform.childCount); i = (int)((i + 1))) {
 							Transform effect = cityEffects.transform.GetChild(i);
 							// Water and walkers have their own switches, so the effects toggle
@@ -598,7 +598,7 @@ public abstract class CityView_v2 : MapView, ICityView {
 	}
 	
 	private void ToggleSkins(bool visible) {
-		int i = (int)0;
+		int i = 0;
 		for (; (i < base.transform.childCount); i = (int)((i + 1))) {
 			Transform child = base.transform.GetChild(i);
 			if ((child.name == "SkinContainer")) {
@@ -650,7 +650,7 @@ public abstract class CityView_v2 : MapView, ICityView {
 	/// child, so with several materials the effects reference points at the last one.
 	/// </summary>
 	private void CitySkinLoadCallback(CityData city) {
-		int i = (int)0;
+		int i = 0;
 		for (; (i < city.Skin.Materials.Count); i = (int)((i + 1))) {
 			CitySkinMaterial material = city.Skin.Materials[i];
 			_citySkinMaterial = new GameObject("CitySkinMaterial_" + i.ToString());
@@ -749,7 +749,7 @@ public abstract class CityView_v2 : MapView, ICityView {
 				cityWater.GetComponent<Renderer>().sharedMaterial.renderQueue = 2001;
 			}
 			{
-				int i = (int)0;
+				int i = 0;
 				for (; (i < cityEffects.transform.childCount); i = (int)((i + 1))) {
 					Transform effect = cityEffects.transform.GetChild(i);
 					if (((effect != this.cityWater) && (effect != this.cityWalkers))) {
