@@ -471,9 +471,9 @@ public static class IntroManager
             }
         }
 
-        foreach(Transform hater in DracarMarkers)
+        foreach(Transform dracar in DracarMarkers)
         {
-            CreateDracar(hater);
+            CreateDracar(dracar);
         }
 
         foreach(Transform march in MarchMarkers)
