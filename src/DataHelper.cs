@@ -4182,8 +4182,8 @@ public static class DataHelper
                 level = bookmark.User.Location.Level;
                 break;
             case LocationType.Wonder:
-                var wondeo = DataHelper.GetWonderByKingdom(bookmark.Point.Z);
-                return wondeo.EmailIconSmall;
+                var wonder = DataHelper.GetWonderByKingdom(bookmark.Point.Z);
+                return wonder.EmailIconSmall;
             default:
                 level = bookmark.User.CityLevel;
                 break;
