@@ -235,14 +235,14 @@ public class DeleteBuildingDestroyBlock : DynamicControl
 		SetImage(TorchIconProperty, item.IconURL);
 	}
 
-	protected virtual void UpdateDescriptions(DictionaryInfo.Item tourch)
+	protected virtual void UpdateDescriptions(DictionaryInfo.Item torch)
 	{
 		Data.ItemData userItem = DataHelper.GetUserItem(ItemType.TorchDestroyGod);
 		int num = ((userItem != null) ? userItem.Count : 0);
 		string playerHas = Language.BuildingInfo.PlayerHas;
 		// The bracketed codes are colour and bold markup around the text.
 		YouHaveText = "[DCA563]" + playerHas + "[-][FFE49C] x" + Helper.FormatNumberWithSeparator(num) + "[-]";
-		Description = "[DCA563]" + string.Format(Language.BuildingInfo.UseTorchToDestroyBuildingImmediately, "[ffe49c][b]" + (string)Language.Items.Name[tourch.Id] + "[/b][-]") + "[-]";
+		Description = "[DCA563]" + string.Format(Language.BuildingInfo.UseTorchToDestroyBuildingImmediately, "[ffe49c][b]" + (string)Language.Items.Name[torch.Id] + "[/b][-]") + "[-]";
 	}
 
 	/// <summary>
