@@ -55,11 +55,11 @@ public abstract class CommandCenterMarchDetails : MarchControl
         // attack with a watchtower below level 21 it also points the player to the watchtower.
         if (!DataHelper.CanShowMarchValue(MarchBase, 7))
         {
-            var watchValut = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Watchtower, data.CityId);
+            var watchtower = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Watchtower, data.CityId);
             // This assumes the city has a watchtower; a null result would throw when Level is
             // read.
             bool goToWatchTower = DataHelper.IsIncomingAttackMarch(MarchBase.Type) && MarchBase as Data.ForeignMarchData != null &&
-                                  watchValut.Level < 21;
+                                  watchtower.Level < 21;
             MarchDetailsNoArmy detailsNoArmy = IoCSetup.Resolve<MarchDetailsNoArmy>(goToWatchTower);
             _scroll.AddChild(detailsNoArmy);
             if (goToWatchTower)
