@@ -76,11 +76,11 @@ public static class StatisticItemHelper
     /// Red marks adverse values: a negative value on a positive-is-good scale, or a positive one on
     /// a negative-is-good scale. Values near zero are never red.
     /// </summary>
-    public static string FormatValue(double value, ValueInfo valuiInfo)
+    public static string FormatValue(double value, ValueInfo valueInfo)
     {
-        if (Mathf.Approximately((float)value, 0f) || !((value < 0) ^ (!valuiInfo.IsPositive)))
-            return valuiInfo.ToString(value);
+        if (Mathf.Approximately((float)value, 0f) || !((value < 0) ^ (!valueInfo.IsPositive)))
+            return valueInfo.ToString(value);
         // NGUI colour markup; [-] restores the previous colour.
-        return string.Format("[{0}]{1}[-]", "ff0000", valuiInfo.ToString(value));
+        return string.Format("[{0}]{1}[-]", "ff0000", valueInfo.ToString(value));
     }
 }
