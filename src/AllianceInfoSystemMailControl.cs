@@ -35,7 +35,7 @@ public class AllianceInfoSystemMailControl : SystemCommonBlock
 
     private readonly EZData.Property<string> _privateClanNotExistsTextProperty = new EZData.Property<string>();
 
-    private readonly EZData.Property<string> _privatevLanguageTextProperty = new EZData.Property<string>();
+    private readonly EZData.Property<string> _privateLanguageTextProperty = new EZData.Property<string>();
 
     private readonly EZData.Property<string> _privateLanguageIcon = new EZData.Property<string>();
 
@@ -245,7 +245,7 @@ public class AllianceInfoSystemMailControl : SystemCommonBlock
     {
         get
         {
-            return _privatevLanguageTextProperty;
+            return _privateLanguageTextProperty;
         }
     }
 
