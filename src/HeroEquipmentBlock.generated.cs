@@ -32,7 +32,7 @@ public class HeroEquipmentBlock : DynamicControl
 	private readonly EZData.Property<Texture2D> _privateWearedArmorClassTypeProperty = new EZData.Property<Texture2D>();
 	private readonly EZData.Property<Texture2D> _privateWearedBootsImageProperty = new EZData.Property<Texture2D>();
 	private readonly EZData.Property<bool> _privateWearedBootsBackVisibleProperty = new EZData.Property<bool>();
-	private readonly EZData.Property<Texture2D> _privateWearedBottsClassTypeProperty = new EZData.Property<Texture2D>();
+	private readonly EZData.Property<Texture2D> _privateWearedBootsClassTypeProperty = new EZData.Property<Texture2D>();
 	private readonly EZData.Property<Texture2D> _privateWearedWeaponImageProperty = new EZData.Property<Texture2D>();
 	private readonly EZData.Property<bool> _privateWearedWeaponBackVisibleProperty = new EZData.Property<bool>();
 	private readonly EZData.Property<Texture2D> _privateWearedWeaponClassTypeProperty = new EZData.Property<Texture2D>();
@@ -302,7 +302,7 @@ public class HeroEquipmentBlock : DynamicControl
 
 	public EZData.Property<Texture2D> WearedBootsClassTypeProperty
 	{
-		get { return _privateWearedBottsClassTypeProperty; }
+		get { return _privateWearedBootsClassTypeProperty; }
 	}
 
 	public Texture2D WearedBootsClassType

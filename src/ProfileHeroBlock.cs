@@ -17,10 +17,10 @@ public class ProfileHeroBlock : DynamicControl {
 		set { this.HeroNameProperty.SetValue(value); }
 	}
 
-	private readonly Property<string> _privateheroLevelProperty = new Property<string>();
+	private readonly Property<string> _privateHeroLevelProperty = new Property<string>();
 	public Property<string> HeroLevelProperty
 	{
-		get { return this._privateheroLevelProperty; }
+		get { return this._privateHeroLevelProperty; }
 	}
 
 	public string HeroLevel

@@ -185,11 +185,11 @@ public class ResourcesPanel : Context {
     /// The doubled "Animated" in the field name does not matter. The field is reached only through
     /// AnimatedDonateProperty.
     /// </summary>
-    private readonly Property<string> _privateAnimatedAnimatedDonateProperty = new Property<string>();
+    private readonly Property<string> _privateAnimatedDonateProperty = new Property<string>();
     private readonly Property<bool> _privateAnimatedDonateEnabledProperty = new Property<bool>();
 
     public Property<string> AnimatedDonateProperty {
-        get { return _privateAnimatedAnimatedDonateProperty; }
+        get { return _privateAnimatedDonateProperty; }
     }
 
     public string AnimatedDonate {
