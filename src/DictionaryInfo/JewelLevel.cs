@@ -23,11 +23,11 @@ namespace DictionaryInfo
 
             // With no obtains the prices stay null and Time is 0, so both conditions hold a null
             // price.
-            var realObtain = new Condition((int)this.Time, new List<PriceBase> { this.ResourcePrice }, new List<RequirementBase>());
-            var virtualObtain = new Condition(0, new List<PriceBase> { this.MoneyPrice }, new List<RequirementBase>());
-            // Obtains takes the real condition first, so the resource cost becomes Real and the
-            // money cost Virtual.
-            this.Obtains = new Obtains(virtualObtain, realObtain);
+            var resourceObtain = new Condition((int)this.Time, new List<PriceBase> { this.ResourcePrice }, new List<RequirementBase>());
+            var moneyObtain = new Condition(0, new List<PriceBase> { this.MoneyPrice }, new List<RequirementBase>());
+            // Obtains takes the real condition first: the money cost is Real (ObtainType.Money) and
+            // the resource cost with its time Virtual (ObtainType.CombineForResources).
+            this.Obtains = new Obtains(moneyObtain, resourceObtain);
 
             this.Icon = (string)data["icon"];
         }
