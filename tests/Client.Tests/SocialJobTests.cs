@@ -147,14 +147,27 @@ public class SocialJobTests : JobTest
 			if (read.Add(key))
 			{
 				Assert.Empty(dialog.GetChilds<ReportMailShortInfo>(true));
-				RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
+				var marked = RunUntil(() => Requests("act.mlr").Where(r => (string)r["kks"][0] == key).ToList(), l => l.Count == 1);
+				// It is marked read in its own group, the reports'.
+				Assert.Equal((int)MailGroup.Reports, (int)marked[0]["grp"]);
 				RunUntilAnswered();
 				Server.Send(@"{""e"":""mal.opn"",""mls"":[" + (key == "m1" ? MonsterReport(key, 1700000200) : BattleReport(key, 1700000000, key == "b1" ? BattleMailType.Attacker : BattleMailType.Spy)) + "]}");
 			}
 			// A report read before shows at once.
 			RunUntil(() => dialog.GetChilds<ReportMailShortInfo>(true).Count, n => n == 1);
 			if (key == "b1")
-				Assert.Equal(2, dialog.GetChilds<ReportMailUserUnitsBlock>(true).Count);
+			{
+				var blocks = dialog.GetChilds<ReportMailUserUnitsBlock>(true);
+				Assert.Equal(2, blocks.Count);
+				// The defender's losses show the defender's archers; a cell's tap opens the unit with
+				// those left, 30 less 10 lost.
+				blocks[1].GetChilds<ReportMailUserUnitsItem>(true)[0].Click();
+				var unit = RunUntil(() => PanelManager.Instance.ActivePanel as UnitPanel, p => p != null);
+				Assert.Equal(UnitId.Archer, unit.unitId);
+				Assert.Equal(20, unit.Data.Get<int>("count"));
+				PanelManager.Back();
+				RunUntil(() => PanelManager.Instance.ActivePanel, p => p.GetChilds<ReportMailDialog>(true).Count == 1);
+			}
 			if (key == "b2")
 				Assert.Single(dialog.GetChilds<ReportMailSpyUnitsInfoBlock>(true));
 			if (key == "m1")
@@ -410,6 +423,17 @@ public class SocialJobTests : JobTest
 
 		Assert.Equal(9, (int)RunUntilRequest("act.csp")["eid"]);
 		RunUntilAnswered();
+		// Opened again with a single present, the block builds with its take button, which takes it.
+		PanelManager.Back();
+		Ngui.gui.LeftPanel.OpenKingdomsBattle();
+		RunUntilRequest("act.evo2", 2);
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""evn.opn"",""evn"":" + battle.Replace(@",{""pid"":2,""iid"":2,""v"":3}", "") + "}");
+		var one = RunUntilShown<KingdomsCompetitionBonusItemsBlock>();
+		Assert.Equal(Language.Common.Take, one.TakeBtnClickText);
+		one.TakeBtnClick();
+		Assert.Equal(9, (int)RunUntilRequest("act.csp", 2)["eid"]);
+		RunUntilAnswered();
 
 		// The clansmen tab asks for the alliance members' points.
 		var panel = (CompetitionInfoPanel)PanelManager.Instance.ActivePanel;
@@ -503,9 +527,9 @@ public class SocialJobTests : JobTest
 
 	private static string BattleReport(string key, long date, BattleMailType type)
 	{
-		var party = @"{{""usr"":{0},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[],""arm"":[],""set"":[]}},""unt"":[{{""uid"":1,""tot"":50,""lst"":5,""srv"":45}},{{""uid"":2,""tot"":20,""lst"":2,""srv"":18}}],""bns"":[],""prs"":[]}}";
+		var party = @"{{""usr"":{0},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[],""arm"":[],""set"":[]}},""unt"":[{1}],""bns"":[],""prs"":[]}}";
 		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{6},""btl"":{{""tid"":{4},""res"":{5},""atk"":{7},""def"":{8},""rss"":{{}}}}}}",
-			key, (int)MailGroup.Reports, (int)MailType.Battle, date, (int)type, (int)BattleResultType.Win, UserJson(43, "Freya"), string.Format(party, UserJson(1, "Astrid")), string.Format(party, UserJson(43, "Freya")));
+			key, (int)MailGroup.Reports, (int)MailType.Battle, date, (int)type, (int)BattleResultType.Win, UserJson(43, "Freya"), string.Format(party, UserJson(1, "Astrid"), @"{""uid"":1,""tot"":50,""lst"":5,""srv"":45},{""uid"":2,""tot"":20,""lst"":2,""srv"":18}"), string.Format(party, UserJson(43, "Freya"), @"{""uid"":2,""tot"":30,""lst"":10,""srv"":20}"));
 	}
 
 	private static string MonsterReport(string key, long date)
