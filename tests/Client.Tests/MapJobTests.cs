@@ -44,7 +44,7 @@ public class MapJobTests : JobTest
 		var sectors = RunUntilRequest("act.kns")["scs"].AsArray();
 		Assert.Contains(sectors, s => (int)s["sx"] == 25 && (int)s["sy"] == 37 && (int)s["kid"] == Kingdom);
 		Send("{'e':'sct.upd','sx':25,'sy':37,'kid':7,'cs':[" + Town(Bjorn, 101).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':300")
-			+ "," + Town(Player(43, "Sven", 102), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301")
+			+ "," + Town(Player(43, "Sven", 102).Replace("'aln':{'aid':5,'n':'Ravens'},", ""), 102).Replace("'e':'loc.upd',", "").Replace("'y':340", "'y':301")
 			+ ",{'x':103,'y':302,'kid':7,'lt':" + (int)LocationType.Mine + ",'lvl':3,'rq':5000}]}",
 			() => CoreBase.Game.User.WorldLocations.Count == 3);
 
@@ -54,6 +54,10 @@ public class MapJobTests : JobTest
 		Assert.True(town.gameObject.activeInHierarchy);
 		town.OnClick();
 		Assert.Equal("Bjorn", Find<WorldLocationDialog>().GetChilds<WorldUserInfoBlock>(true).Single().Name);
+		PanelManager.Back();
+		// Sven's, who has no alliance, says it is missing.
+		Place(102, 301).OnClick();
+		Assert.EndsWith((string)Language.Locations_Dialog.IsMissing + "[-]", Find<WorldLocationDialog>().GetChilds<WorldUserInfoBlock>(true).Single().Alliance);
 		PanelManager.Back();
 		// One on the mine shows how much metal it holds.
 		Place(103, 302).OnClick();
@@ -136,6 +140,8 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { "8", "Eight", "12" }, new[] { info.Number, info.Name, info.Cities });
 		info.GoToClick();
 		RunUntil(() => ViewSwitcher.Instance.CurrentView == world && !ViewSwitcher.Instance.IsSwitching && world.CurrentKingdomId == 8);
+		// Not the home kingdom: the distance to the home town is off.
+		Assert.False(Ngui.gui.UpPanel.KingdomViewHomeKingdom);
 		Assert.Empty(Errors);
 	}
 
@@ -314,6 +320,14 @@ public class MapJobTests : JobTest
 		Assert.True(recall.Visible);
 		recall.Click();
 		Assert.Equal("m1", (string)RunUntilRequest("act.mrr")["mkk"]);
+		RunUntilAnswered();
+		// Opened again, and the collecting over while it is open (FinishReturn): the recall still goes and closes it.
+		TapLocation(126, 340).GetChilds<WorldGrabButtonBlock>(true).Single().ButtonClick();
+		Send("{'e':'mrq.upd','cid':1,'mrq':[" + MineMarch((int)MarchDirection.FinishReturn) + "]}",
+			() => MarchOnTheMap("m1").marchData.Direction == MarchDirection.FinishReturn);
+		Find<MarchCancelReturnBlock>().Click();
+		Assert.Equal("m1", (string)RunUntilRequest("act.mrr", 2)["mkk"]);
+		RunUntil(() => !(PanelManager.Instance.ActivePanel is MarchCancelDialog));
 		RunUntilAnswered();
 
 		// The server's answer: the march comes back, drawn with its arrow and icon, and listed
