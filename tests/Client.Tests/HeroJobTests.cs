@@ -468,6 +468,12 @@ public class HeroJobTests : JobTest
 		}
 
 		Push(@"{""e"":""vps.upd"",""vps"":{""id"":2,""p"":1150,""sid"":0,""t"":0,""s"":0}}", () => PanelManager.Instance.ActivePanel.GetType().Name == "VipAccountNewLevelDialog");
+
+		// The status, active, taken away by the server: inactive, and the VIP screen still shows its level.
+		Push(@"{""e"":""vps.upd"",""vps"":{""id"":2,""p"":1150,""sid"":1,""t"":3600,""s"":3600}}", () => CoreBase.Game.User.VipStatus == VipStatusType.Active);
+		Push(@"{""e"":""vps.del""}", () => CoreBase.Game.User.VipStatus == VipStatusType.InActive);
+		Ngui.gui.UpPanel.OpenVipStatusPanel();
+		Assert.Equal("2", Control<VipLevelsBlock>().CurrentLevelText);
 	}
 
 	[Fact]
