@@ -57,21 +57,7 @@ public class AssetsLoader<T> : MonoBehaviour
             if (System.IO.Path.HasExtension(bundlePath))
                 bundlePath = bundlePath.Replace(System.IO.Path.GetExtension(bundlePath), string.Empty);
             
-            T loadedAsset;
-
-            // For array types every object of the element type at the path is loaded and copied
-            // into a typed array.
-            if (typeof (Array).IsAssignableFrom(typeof (T)))
-            {
-                UnityEngine.Object[] _lLoadedAssets = Resources.LoadAll(bundlePath, typeof(T).GetElementType());
-                Array _lRes = Array.CreateInstance(typeof(T).GetElementType(), _lLoadedAssets.Length);
-                Array.Copy(_lLoadedAssets, _lRes, _lLoadedAssets.Length);
-                loadedAsset = (T)Convert.ChangeType(_lRes, typeof(T));
-            }
-            else
-            {
-                loadedAsset = (T)Convert.ChangeType(Resources.Load(bundlePath, typeof(T)), typeof(T));
-            }
+            T loadedAsset = LoadResource(bundlePath);
             // Built-in resources are not counted or stored, so UnloadAsset has no effect on them.
             ExecuteWaiter(waiter, loadedAsset);
             return;
@@ -422,17 +408,7 @@ public class AssetsLoader<T> : MonoBehaviour
         }
         else if (bundle.IsNativeResource)
         {
-            if (typeof(Array).IsAssignableFrom(typeof(T)))
-            {
-                UnityEngine.Object[] _lLoaded = Resources.LoadAll(bundle.GetNaticeResourcePath(), typeof(T).GetElementType());
-                Array _lRes = Array.CreateInstance(typeof(T).GetElementType(), _lLoaded.Length);
-                Array.Copy(_lLoaded, _lRes, _lLoaded.Length);
-                abRef.Asset = (T)Convert.ChangeType(_lRes, typeof(T));
-            }
-            else
-            {
-                abRef.Asset = (T)Convert.ChangeType(Resources.Load(bundle.GetNaticeResourcePath(), typeof(T)), typeof(T));
-            }
+            abRef.Asset = LoadResource(bundle.GetNaticeResourcePath());
         }
         else if (bundle.Asset != null && bundle.Asset.mainAsset != null && bundle.Asset.mainAsset.GetType() == typeof(T))
         {
@@ -478,6 +454,22 @@ public class AssetsLoader<T> : MonoBehaviour
         waiters.Clear();
         _waiters.Remove(bundlePath);
 	}
+
+    /// <summary>
+    /// Loads a built-in resource. For array types every object of the element type at the path is
+    /// loaded and copied into a typed array.
+    /// </summary>
+    private static T LoadResource(string path)
+    {
+        if (typeof (Array).IsAssignableFrom(typeof (T)))
+        {
+            UnityEngine.Object[] _lLoadedAssets = Resources.LoadAll(path, typeof(T).GetElementType());
+            Array _lRes = Array.CreateInstance(typeof(T).GetElementType(), _lLoadedAssets.Length);
+            Array.Copy(_lLoadedAssets, _lRes, _lLoadedAssets.Length);
+            return (T)Convert.ChangeType(_lRes, typeof(T));
+        }
+        return (T)Convert.ChangeType(Resources.Load(path, typeof(T)), typeof(T));
+    }
 
 	private static void ExecuteWaiter(LoadWaiter<T> waiter, T asset)
 	{
