@@ -103,28 +103,23 @@ using T = System.Int32;
 		        {
                     salesList.Add(offers[i]);
 		        }
-
-                if (offers[i].Type == ProposalType.ExclusivePrice)
+                else if (offers[i].Type == ProposalType.ExclusivePrice)
                 {
                     limitedSalesList.Add(offers[i]);
                 }
-
-                if (offers[i].Type == ProposalType.ExpPack)
+                else if (offers[i].Type == ProposalType.ExpPack)
 		        {
                     packList.Add(offers[i]);
 		        }
-
-                if (offers[i].Type == ProposalType.Hero)
+                else if (offers[i].Type == ProposalType.Hero)
                 {
                     possibilitiesList.Add(offers[i]);
                 }
-
-                if (offers[i].Type == ProposalType.Gold)
+                else if (offers[i].Type == ProposalType.Gold)
 		        {
                     heroesList.Add(offers[i]);
                 }
-                else if (offers[i].Type != ProposalType.Special && offers[i].Type != ProposalType.ExclusivePrice
-                    && offers[i].Type != ProposalType.ExpPack && offers[i].Type != ProposalType.Hero)
+                else
                 {
                     otherList.Add(offers[i]);
 		        }
