@@ -74,17 +74,7 @@ namespace City.Walkers
             stateAnimation = animationName;
             if (Animation == null) return;
 
-            AnimationState anim = null;
-            foreach (AnimationState state in Animation)
-            {
-                // Case-insensitive exact match, or a name containing "__name__", e.g. "walk"
-                // matches "man__walk__01".
-                if (state.name.ToLower() == stateAnimation.ToLower() || state.name.ToLower().IndexOf(SEPARATOR + stateAnimation.ToLower() + SEPARATOR) > -1)
-                {
-                    anim = state;
-                    break;
-                }
-            }
+            AnimationState anim = FindState(stateAnimation);
 
             if (anim == null)
             {
@@ -165,22 +155,28 @@ namespace City.Walkers
             if (Animation == null) return;
 
             // Looks up stateAnimation with the same exact or separator match as PlayAnimation.
-            string clipName = null;
-            foreach (AnimationState state in Animation)
-            {
-                if (state.name.ToLower() == stateAnimation.ToLower() || state.name.ToLower().IndexOf(SEPARATOR + stateAnimation.ToLower() + SEPARATOR) > -1)
-                {
-                    clipName = state.name;
-                    break;
-                }
-            }
-            if (clipName == null)
+            AnimationState anim = FindState(stateAnimation);
+            if (anim == null)
             {
                 CoreBase.LogWarning("Can't find animation : " + stateAnimation + " on walker : " + gameObject.name);
                 return;
             }
 
-            Animation.CrossFade(clipName, 0.3f);
+            Animation.CrossFade(anim.name, 0.3f);
+        }
+
+        private AnimationState FindState(string animationName)
+        {
+            foreach (AnimationState state in Animation)
+            {
+                // Case-insensitive exact match, or a name containing "__name__", e.g. "walk"
+                // matches "man__walk__01".
+                if (state.name.ToLower() == animationName.ToLower() || state.name.ToLower().IndexOf(SEPARATOR + animationName.ToLower() + SEPARATOR) > -1)
+                {
+                    return state;
+                }
+            }
+            return null;
         }
 
         public void ContinueState2()
