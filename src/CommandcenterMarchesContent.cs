@@ -184,9 +184,7 @@ public abstract class CommandCenterMarchesContent : MarchControl, ITabProgressCo
         // applies.
         if (type == UpdateTypes.Create)
         {
-            var march = Data.City.ForeignMarch[key];
-            if (!(march.Type == MarchType.PlayerAttackMarch && DataHelper.IsUserAllianceMarch(march)) && DataHelper.IsForeignMarchComeToMe(march))
-                AddMarch(march);
+            AddForeignMarch(Data.City.ForeignMarch[key]);
         }
 
         UpdateContent();
@@ -243,18 +241,25 @@ public abstract class CommandCenterMarchesContent : MarchControl, ITabProgressCo
             AddMarch(item.Value);
         }
 
-        // Alliance attack marches and marches not aimed at this city are left out.
         foreach (var item in cityData.ForeignMarch)
         {
-            if (item.Value.Type == MarchType.PlayerAttackMarch && DataHelper.IsUserAllianceMarch(item.Value))
-                continue;
-            
-            if (!DataHelper.IsForeignMarchComeToMe(item.Value))
-                continue;
-            AddMarch(item.Value);
+            AddForeignMarch(item.Value);
         }
         _scroll.ResetPosition(Vector2.zero);
         UpdateContent();
+    }
+
+    /// <summary>
+    /// Alliance attack marches and marches not aimed at this city are left out.
+    /// </summary>
+    private void AddForeignMarch(Data.ForeignMarchData march)
+    {
+        if (march.Type == MarchType.PlayerAttackMarch && DataHelper.IsUserAllianceMarch(march))
+            return;
+        
+        if (!DataHelper.IsForeignMarchComeToMe(march))
+            return;
+        AddMarch(march);
     }
 
     private void AddMarch(Data.MarchBaseData data)
