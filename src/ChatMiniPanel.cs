@@ -163,10 +163,7 @@ public class ChatMiniPanel : MonoBehaviour
                     UIChatInput.Current = null;
                     // Item index 0 means room value 1. While the enemy item sits at index 1, the
                     // items after it are shifted by one.
-                    int room = index + 1;
-                    if (EnemyKingdomChatWidget && index >= 1)
-                        room = index == 1 ? (int) ChatRoomType.EnemyCity : index;
-                    CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType) room;
+                    CoreBase.Game.ChatManager.SelectedChat = ChatPanel.RoomOfTab(index, EnemyKingdomChatWidget);
                     PlayerPrefs.SetInt("activeChat", (int) CoreBase.Game.ChatManager.SelectedChat);
 
                     // A tap that came in while the list was still moving is finished here, once
@@ -299,10 +296,7 @@ public class ChatMiniPanel : MonoBehaviour
     private void ChatManagerOnChatSelected(ChatRoomType chatType)
     {
         // Reverse of the index + 1 mapping: room value 1 selects item 0.
-        int item = (int) chatType - 1;
-        if (EnemyKingdomChatWidget && item >= 1)
-            item = chatType == ChatRoomType.EnemyCity ? 1 : item + 1;
-        MiniChatListBox.SelectItem(item);
+        MiniChatListBox.SelectItem(ChatPanel.TabOfRoom(chatType, EnemyKingdomChatWidget));
     }
 
     private void ChatManagerOnUpdateAllianceMessages()

@@ -62,19 +62,33 @@ public class ChatPanel : CaptionPanel
         int activeChat = PlayerPrefs.GetInt("activeChat");
         // The stored selection is applied before the Changed handler is attached, so it does not
         // write back to PlayerPrefs.
-        int activeIndex = activeChat - 1;
-        if (_enemyKingdomTab != null && activeIndex >= 1)
-            activeIndex = activeChat == (int) ChatRoomType.EnemyCity ? 1 : activeIndex + 1;
-        tabs.SetSelectedIndex(activeIndex, false);
+        tabs.SetSelectedIndex(TabOfRoom((ChatRoomType) activeChat, _enemyKingdomTab != null), false);
 
         tabs.Changed += () =>
             {
                 UIChatInput.Current = null;
-                int room = tabs.SelectedIndex + 1;
-                if (_enemyKingdomTab != null && tabs.SelectedIndex >= 1)
-                    room = tabs.SelectedIndex == 1 ? (int) ChatRoomType.EnemyCity : tabs.SelectedIndex;
-                CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType) room;
+                CoreBase.Game.ChatManager.SelectedChat = RoomOfTab(tabs.SelectedIndex, _enemyKingdomTab != null);
                 PlayerPrefs.SetInt("activeChat", (int) CoreBase.Game.ChatManager.SelectedChat);
             };
+    }
+
+    /// <summary>
+    /// The room of a tab, here or in the mini panel's list: index 0 is room 1. While the enemy
+    /// kingdom's entry sits at index 1, it is EnemyCity and the entries after it are shifted by one.
+    /// </summary>
+    public static ChatRoomType RoomOfTab(int index, bool withEnemyTab)
+    {
+        if (withEnemyTab && index >= 1)
+            return index == 1 ? ChatRoomType.EnemyCity : (ChatRoomType) index;
+        return (ChatRoomType) (index + 1);
+    }
+
+    /// <summary>The reverse of RoomOfTab: room value 1 selects index 0.</summary>
+    public static int TabOfRoom(ChatRoomType room, bool withEnemyTab)
+    {
+        int index = (int) room - 1;
+        if (withEnemyTab && index >= 1)
+            return room == ChatRoomType.EnemyCity ? 1 : index + 1;
+        return index;
     }
 }
