@@ -2207,16 +2207,8 @@ public static class DataHelper
 
     public static int GetUserItemValue(ItemType type)
     {
-        foreach (var p in User.Items)
-        {
-            DictionaryInfo.Item item = GetItemInfo(p.Key);
-            if (item != null && item.Type == type)
-            {
-                return item.Value;
-            }
-        }
-
-        return 0;
+        var userItem = GetUserItem(type);
+        return userItem == null ? 0 : CoreBase.Game.Dictionary.Items[userItem.Id].Value;
     }
 
     public static List<ItemData> GetUserItems(ItemType type)
