@@ -101,8 +101,7 @@ public class IoCSetup {
             if (t.Namespace == "Veltelix") {
                 nameForDictionary = t.Name;
             } else if (t.Namespace != null && t.Namespace.StartsWith("Veltelix.")) { // strip the namespace
-                // 9 is the length of "Veltelix.".
-                nameForDictionary = t.FullName.Substring(9);//"Veltelix.".Length
+                nameForDictionary = t.FullName.Substring("Veltelix.".Length);
             } else {
                 continue;
             }
