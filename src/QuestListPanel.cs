@@ -84,17 +84,15 @@ public class QuestListPanel : CaptionPanel
 
     private void UpdateQuests()
     {
-        // This check reads CoreBase.Game.User before the null check below, so it guards against a
-        // null game or user itself.
-        if (CoreBase.Game != null && CoreBase.Game.User != null && CoreBase.Game.User.Quests.IsAllQuestsFinished)
-        {
-            _scroll.Visible = false;
-            _message.Visible = true;
+        if (CoreBase.Game == null || CoreBase.Game.User == null)
+        { 
             return;
         }
 
-        if (CoreBase.Game == null || CoreBase.Game.User == null)
-        { 
+        if (CoreBase.Game.User.Quests.IsAllQuestsFinished)
+        {
+            _scroll.Visible = false;
+            _message.Visible = true;
             return;
         }
 
