@@ -29,6 +29,12 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 
 	protected readonly bool _isMyUnit;
 
+	/// <summary>The total given, or the unit data's when none was (-1).</summary>
+	private int Total { get { return _unitTotal != -1 ? _unitTotal : _unit.Total; } }
+
+	/// <summary>The losses given, or the unit data's when none were (-1).</summary>
+	private int Lost { get { return _unitLost != -1 ? _unitLost : _unit.Lost; } }
+
 	/// <summary>
 	/// A value of -1 for unitTotal or unitLost means not given, and the counts on the unit data are
 	/// used instead.
@@ -260,7 +266,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 		                             true,
 		                            false,
 		                             false,
-		                             count: ((_unitTotal != -1 ? _unitTotal : _unit.Total) - (_unitLost != -1 ? _unitLost : _unit.Lost)),
+		                             count: (Total - Lost),
 									 expectedCount: 0);
 	}
 
@@ -311,7 +317,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 	private void AllianceBattleMail()
 	{
 		// The lost count passed to the constructor wins over the unit's own count.
-		var lost = _unitLost != -1 ? _unitLost : _unit.Lost;
+		var lost = Lost;
 
 		// When the whole unit was lost the total is already known, so the "?" cases are skipped.
 		if (_unit.Total != lost)
@@ -382,16 +388,16 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 
 			var unitLost = _unit.Total != -1 && _unitLost != -1 ? _unitLost : _unit.Lost;
 
-			Value = Helper.FormatNumberWithSeparator((_unitTotal != -1 ? _unitTotal : _unit.Total) - unitLost);
+			Value = Helper.FormatNumberWithSeparator(Total - unitLost);
 		}
 		else
 		{
-			Value = GetFirstColor() + FormatLost(lost) + "[-]" + GetSecondColor() + "/" + Helper.ConvertIntNumberToString(_unitTotal != -1 ? _unitTotal : _unit.Total) + "[-]";
+			Value = GetFirstColor() + FormatLost(lost) + "[-]" + GetSecondColor() + "/" + Helper.ConvertIntNumberToString(Total) + "[-]";
 			var unitLost = _unit.Total != -1 && _unitLost != -1 ? _unitLost : _unit.Lost;
 
 			if (Battle != null && (Battle.Type == BattleMailType.AvMAttackerSummary || Battle.Type == BattleMailType.AvMTargetSummary))
 			{
-				var total = _unitTotal != -1 ? _unitTotal : _unit.Total;
+				var total = Total;
 				// AvM battles take the total given to the constructor when there is one; other
 				// types divide by the unit's own total.
 				ScrollValue = total > 0 ? (float)unitLost / total : 0f;
@@ -403,7 +409,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 
 	private void SimpleBattleMail()
 	{
-		var lost = _unitLost != -1 ? _unitLost : _unit.Lost;
+		var lost = Lost;
 
 		if (_unit.Total != lost)
 		{
@@ -453,11 +459,11 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
 
 			unitLost = _unit.Total != -1 && _unitLost != -1 ? _unitLost : _unit.Lost;
 			
-			Value = Helper.FormatNumberWithSeparator((_unitTotal != -1 ? _unitTotal : _unit.Total) - unitLost);
+			Value = Helper.FormatNumberWithSeparator(Total - unitLost);
 			return;
 		}
 
-		var total = _unitTotal != -1 ? _unitTotal : _unit.Total;
+		var total = Total;
 
 		// Collect mails have no losses and show only "x" with the count.
 		if (Mail.Type == MailType.COLLECT)
