@@ -703,13 +703,7 @@ public class UIListBox : UIWidget
 
                     if (!child.Visible)
                     {
-                        // Hidden items are parked far off to the side instead of being
-                        // deactivated.
-                        Vector3 hiddenPlace = new Vector3(5000f, 0f, 0f);
-                        if (!NGUIMath.IsEqual(currentPosition, hiddenPlace) && !child.Visible)
-                        {
-                            child.Instance.transform.localPosition = hiddenPlace;
-                        }
+                        ParkHidden(child, currentPosition);
                         continue;
                     }
                     Vector3 localPosition = child.Instance.transform.localPosition;
@@ -786,11 +780,7 @@ public class UIListBox : UIWidget
                         continue;
                     }
 
-                    Vector3 hiddenPlace = new Vector3(5000f, 0f, 0f);
-                    if (!NGUIMath.IsEqual(currentPosition, hiddenPlace))
-                    {
-                        child.Instance.transform.localPosition = hiddenPlace;
-                    }
+                    ParkHidden(child, currentPosition);
                 }
             }
         }
@@ -799,6 +789,18 @@ public class UIListBox : UIWidget
         // momentum or bounce rather than from code.
         FireScrollPositionChanged(_scrollByUser);
         _scrollByUser = false;
+    }
+
+    /// <summary>
+    /// Hidden items are parked far off to the side instead of being deactivated.
+    /// </summary>
+    private static void ParkHidden(DynamicControl child, Vector3 currentPosition)
+    {
+        Vector3 hiddenPlace = new Vector3(5000f, 0f, 0f);
+        if (!NGUIMath.IsEqual(currentPosition, hiddenPlace))
+        {
+            child.Instance.transform.localPosition = hiddenPlace;
+        }
     }
 
     private void UpdateWidgetPosition(DynamicControl control, ref Vector3 position)
