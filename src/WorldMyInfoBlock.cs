@@ -30,9 +30,8 @@ public class WorldMyInfoBlock : WorldUserInfoBlock
 
         Name = DataHelper.GetUserName(locationData.Data.User);
         Power = string.Format("[dca563]" + Language.Locations_Dialog.Power + "[-] [FFe49c]{0}[-]", Helper.FormatNumberWithSeparator(locationData.Data.User.PowerTotal, ",", false));
-        // GetLocationAlliance is called several times here; no alliance or an empty alliance name
-        // falls back to the "missing" label.
-        Alliance = string.Format("[dca563]" + Language.Bookmarks_Dialog.Alliance + ": [-] [FFe49c]{0}[-]", GetLocationAlliance() != null && GetLocationAlliance().Name != string.Empty ? GetLocationAlliance().Name : Language.Locations_Dialog.IsMissing);
+        // No alliance or an empty alliance name falls back to the "missing" label.
+        Alliance = SetAllianceName();
 
         DignityIconVisible = HasDignity;
         if (HasDignity)

@@ -326,9 +326,10 @@ public class WorldUserInfoBlock : DialogControl
     /// </summary>
     protected virtual string SetAllianceName()
     {
+        var alliance = GetLocationAlliance();
         return string.Format(AllianceStringPattern,
-            GetLocationAlliance() != null && GetLocationAlliance().Name != string.Empty
-                ? GetLocationAlliance().Name
+            alliance != null && alliance.Name != string.Empty
+                ? alliance.Name
                 : Language.Locations_Dialog.IsMissing);
     }
 
