@@ -45,10 +45,9 @@ public class UnitFullscreemImageAligner : MonoBehaviour
             _baseAspectRatio = Widget.aspectRatio;
             _baseLocalX = Widget.transform.localPosition.x;
         }
-        var imageAspectRatio = _baseAspectRatio;
 
         Widget.height = _baseWidgetHeight - (int)imageScaler;
-        Widget.width = _baseWidgetWidth - Mathf.RoundToInt(imageScaler * imageAspectRatio);
+        Widget.width = _baseWidgetWidth - Mathf.RoundToInt(imageScaler * _baseAspectRatio);
 
         // The clamp means the shift only ever moves left, by at most 54 within the calibrated
         // range.
