@@ -98,32 +98,29 @@ public class CompetitionChatTab : BaseChatTab
 
         if (data != null)
         {
-            // If no live header exists yet, the controls are rebuilt with one.
+            // A live header that exists is updated in place.
+            if (data.CompetitionStatus != CompetitionStatus.Over && _chatHeader != null)
+            {
+                _chatHeader.UpdateCompetitionData(data);
+                return;
+            }
+
+            // Otherwise the controls are rebuilt with a header: a live one when none exists yet,
+            // and the end header in place of the live one when the competition ends.
+            RemoveChatControls();
             if (data.CompetitionStatus != CompetitionStatus.Over)
             {
-                if (_chatHeader != null)
-                    _chatHeader.UpdateCompetitionData(data);
-                else
-                {
-                    RemoveChatControls();
-                    _chatHeader = new CompetitionChatHeader(data);
-                    AddChild(_chatHeader);
-
-                    AddChatControls();
-                    ParentPanel.Update();
-                }
+                _chatHeader = new CompetitionChatHeader(data);
+                AddChild(_chatHeader);
             }
             else
             {
-                // When the competition ends, the controls are rebuilt with the end header in place
-                // of the live header.
-                RemoveChatControls();
                 _chatEndHeader = new CompetitionChatEndHeader();
                 AddChild(_chatEndHeader);
-
-                AddChatControls();
-                ParentPanel.Update();
             }
+
+            AddChatControls();
+            ParentPanel.Update();
         }
     }
 
