@@ -116,18 +116,15 @@ public class AllianceMarketContent : AllianceCatalogContent
 				break;
 			}
 		}
-		if (list.Count != 0)
+		if (rebuild)
 		{
-			if (rebuild)
-			{
-				// Position is saved and restored around the rebuild so the user does not lose
-				// their scroll place.
-				_list.SavePosition();
-				_list.CleanChilds();
-				FillShopItems();
-				_list.RestorePosition();
-				_list.ErasePosition();
-			}
+			// Position is saved and restored around the rebuild so the user does not lose
+			// their scroll place.
+			_list.SavePosition();
+			_list.CleanChilds();
+			FillShopItems();
+			_list.RestorePosition();
+			_list.ErasePosition();
 		}
 	}
 }
