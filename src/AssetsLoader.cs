@@ -72,11 +72,7 @@ public class AssetsLoader<T> : MonoBehaviour
         // asset and adds one reference for this caller.
         if (_dictionary.ContainsKey(bundlePath)) // i.e. if the asset bundle is currently being loaded or is already loaded
         {
-            // Reusing an asset cancels any pending delayed unload of it.
-            _unloadingAsset.Remove(bundlePath);
-            var abRef = _dictionary[bundlePath];
-            abRef.Counter++;
-            ExecuteWaiter(waiter, abRef.Asset);
+            GiveStoredAsset(waiter, bundlePath);
         }
         else
         {
@@ -328,10 +324,7 @@ public class AssetsLoader<T> : MonoBehaviour
         }
         if (_dictionary.ContainsKey(bundlePath))
         {
-            _unloadingAsset.Remove(bundlePath);
-            var storedRef = _dictionary[bundlePath];
-            storedRef.Counter++;
-            ExecuteWaiter(waiter, storedRef.Asset);
+            GiveStoredAsset(waiter, bundlePath);
             yield break;
         }
         // The slot is taken and waiters registered before the first yield, so later requests for
@@ -454,6 +447,18 @@ public class AssetsLoader<T> : MonoBehaviour
         waiters.Clear();
         _waiters.Remove(bundlePath);
 	}
+
+    /// <summary>
+    /// Hands back the stored asset and adds one reference for this caller.
+    /// </summary>
+    private void GiveStoredAsset(LoadWaiter<T> waiter, string bundlePath)
+    {
+        // Reusing an asset cancels any pending delayed unload of it.
+        _unloadingAsset.Remove(bundlePath);
+        var abRef = _dictionary[bundlePath];
+        abRef.Counter++;
+        ExecuteWaiter(waiter, abRef.Asset);
+    }
 
     /// <summary>
     /// Loads a built-in resource. For array types every object of the element type at the path is
