@@ -67,7 +67,7 @@ namespace City.Walkers
                 if (_endDelay > EndDelay)
                 {
                     _playEnd = false;
-                    PlayAnimation(StartAnimation);
+                    PlayAnimation(EndAnimation);
                 }
             }
             if (_playStart)
@@ -76,7 +76,7 @@ namespace City.Walkers
                 if (_startDelay > StartDelay)
                 {
                     _playStart = false;
-                    PlayAnimation(EndAnimation);
+                    PlayAnimation(StartAnimation);
                 }
             }
         }
