@@ -18,9 +18,9 @@ namespace City.Walkers
         private bool _playEnd;
 
         /// <summary>
-        /// Static, so one count is shared by every instance of this state rather than per stop.
+        /// Per instance, so each stop counts its own walkers, as its start and end flags are its own.
         /// </summary>
-        private static int _walkersCount = 0;
+        private int _walkersCount = 0;
 
         protected override void ExecuteInternal(Walker walker, Action<Walker> finishAction)
         {
