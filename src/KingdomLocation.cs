@@ -234,7 +234,8 @@ public class KingdomLocation : MonoBehaviour
     /// <summary>
     /// If the tile held a monster, its model is kept as _destroyingMonster and detached from
     /// _lastModel so RequestNewSkin cannot destroy it. It plays "death" and is removed 2 seconds
-    /// later by DestroyMonster, which then requests the lair skin.
+    /// later by DestroyMonster, which then requests the lair skin. Without a loaded monster model
+    /// the lair skin is requested at once.
     /// </summary>
     protected void SetLairLocation(ref string modelPath, ref bool delayedInit)
     {
@@ -247,8 +248,8 @@ public class KingdomLocation : MonoBehaviour
             if (_destroyingMonster != null)
             {
                 Invoke("DestroyMonster", 2f);
+                delayedInit = true;
             }
-            delayedInit = true;
         }
         modelPath = _locationData.LairModel;
     }

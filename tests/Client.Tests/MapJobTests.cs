@@ -519,6 +519,10 @@ public class MapJobTests : JobTest
 		Assert.Equal(new[] { 126, 340 }, new[] { (int)request["x"], (int)request["y"] });
 		Assert.Equal("false", (string)request["p"]);
 		Assert.Null(PanelManager.Instance.ActivePanel);
+
+		// The troll, whose model never loaded, falls and leaves a lair: the lair's model shows.
+		Send("{'e':'loc.upd','x':126,'y':340,'kid':7,'lt':" + (int)LocationType.Lair + ",'lvl':1,'lm':'resources/buildings/academy_1.unity3d'}",
+			() => Place(126, 340).GetComponentsInChildren<Transform>(true).Any(t => t.name.EndsWith("(Clone)")));
 		Assert.Empty(Errors);
 	}
 
