@@ -114,17 +114,18 @@ public class MarchSpeedupPanel : SpeedupPanel
     {
         switch (direction)
         {
-            case MarchDirection.Mining:
-            case MarchDirection.Bringback:
+            case MarchDirection.Attack:
+            case MarchDirection.Siege:
+            case MarchDirection.Return:
                 _background.Visible = true;
                 _mining.Visible = _fighting.Visible = false;
                 break;
-            case MarchDirection.Attack:
-            case MarchDirection.Siege:
+            case MarchDirection.Mining:
+            case MarchDirection.Bringback:
                 _background.Visible = _fighting.Visible = false;
                 _mining.Visible = true;
                 break;
-            case MarchDirection.Return:
+            case MarchDirection.Fighting:
                 _background.Visible = _mining.Visible = false;
                 _fighting.Visible = true;
                 break;

@@ -300,6 +300,7 @@ public class MapJobTests : JobTest
 		PanelManager.CloseAll();
 		Ngui.gui.UserMarchButton.Click();
 		Rows()["m1"].SpeedupClick();
+		Assert.True(Find<MarchSpeedupBlock>().WeakVisible);
 		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
 		var speedup = RunUntilRequest("act.mrs");
 		Assert.Equal("m1", (string)speedup["mkk"]);
@@ -341,6 +342,7 @@ public class MapJobTests : JobTest
 		Assert.True(back.SpeedupVisible);
 		Assert.False(back.CancelVisible);
 		back.SpeedupClick();
+		Assert.True(Find<MarchSpeedupBlock>().WeakVisible);
 		Find<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(i => i.Item.Id == 53).Use();
 		Assert.Equal("m1", (string)RunUntilRequest("act.mrs", 2)["mkk"]);
 		RunUntilAnswered();
