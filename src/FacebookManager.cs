@@ -27,12 +27,12 @@ public class FacebookManager
 
     private static readonly DateTime _unixStartDate = new DateTime(1970, 1, 1);
 
-    public string FullUserName { get; set; }
+    public string FullUserName { get; set; } = string.Empty;
 
     public string UserName
     {
-        // Truncates to at most 20 characters; throws if FullUserName is still null, which it is
-        // until a successful "/me" call sets it.
+        // Truncates to at most 20 characters; FullUserName is empty until a successful "/me" call
+        // sets it.
         get { return FullUserName.Length > 20 ? FullUserName.Substring(0, 20) : FullUserName; }
     }
 

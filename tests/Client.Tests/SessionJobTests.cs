@@ -467,6 +467,20 @@ public class SessionJobTests : JobTest
 	}
 
 	[Fact]
+	public void TheRenameAfterAFacebookLinkOpensBeforeFacebookGaveAName()
+	{
+		// The link signs in to Facebook without asking it for the player's profile.
+		SocialServices(0)[0].Click();
+		RunUntilRequest("abc.bfb");
+		Opened<AlertDialog>().Alert.NoAction();
+		PanelManager.CloseAll();
+		OpenProfile("[]").ClickChangeName();
+		var rename = Child<ChangePlayerNameBlock>(Opened<ChangePlayerNamePanel>());
+		Assert.True(rename.FBConnected);
+		Assert.Equal("", rename.PlayerFBName);
+	}
+
+	[Fact]
 	public void TheMainMenuOpensEachItemsScreen()
 	{
 		var screens = new[]
