@@ -601,14 +601,13 @@ public class LetGetAcquaintedContent : DynamicControl
             if (!CoreBase.Game.User.Name.Equals(name))
             {
                 CoreBase.Server.User.ChangeName(name);
+                // Only a rename waits for the server's profile-change reply to close the panel.
+                CoreBase.Server.User.UserProfileChanged += ClosePanel;
             }
             else
             {
                 ClosePanel(null);
             }
-            // Subscribes after the call. If the name is unchanged, ClosePanel has already run and
-            // this leaves a subscription that a later profile change will fire.
-            CoreBase.Server.User.UserProfileChanged += ClosePanel;
         }
 
         /// <summary>

@@ -432,6 +432,19 @@ public class SessionJobTests : JobTest
 	}
 
 	[Fact]
+	public void FirstMeetingSavedUnchangedClosesOnceAndALaterProfileChangeLeavesTheNextScreen()
+	{
+		PanelManager.LetGetAcquainted();
+		Child<LetGetAcquaintedContent>(Opened<LetGetAcquaintedDialog>()).SaveClick();
+		RunUntil(() => !(PanelManager.Instance.ActivePanel is LetGetAcquaintedDialog), "the dialog closed");
+		MenuItem(3).ClickHandler();
+		var settings = Opened<SettingsPanel>();
+		Server.Send(@"{ ""e"": ""usr.prf"", ""usr"": { ""uid"": " + CoreBase.Game.User.Id + @", ""fn"": ""Bjorn Iron"" } }");
+		RunUntil(() => CoreBase.Game.User.Name == "Bjorn Iron", "the renamed profile");
+		Assert.Same(settings, PanelManager.Instance.ActivePanel);
+	}
+
+	[Fact]
 	public void ChangeTheNameAndTheAvatarFromTheProfile()
 	{
 		var profile = OpenProfile("[]");
