@@ -35,11 +35,10 @@ public abstract class KeyboardWrapper : MonoBehaviour
         {
             if (_instance == null)
             {
-                var go = new GameObject("KeyboardWrapper");
-
                 switch (Application.platform)
                 {
                     case RuntimePlatform.Android:
+                        var go = new GameObject("KeyboardWrapper");
                         _instance = go.AddComponent<AndroidKeyboardWrapper>();
                         break;
                 }
