@@ -134,7 +134,6 @@ public class BankPanelContent : DynamicControl
     protected virtual void AddControlsBeforeSimpleOffers()
     {
         _scroll.AddChild(new VBorderSpacingControl(10));
-        _scroll.AddChild(new BankRefreshOffersControl());
     }
 
     protected virtual void AddTopBorder()
@@ -272,8 +271,7 @@ public class BankPanelContent : DynamicControl
 
         _sortedOffers = new List<ProposalData>();
 
-        // The refresh control sits above all offers; the default AddControlsBeforeSimpleOffers
-        // adds a second one before the simple offers.
+        // The refresh control sits above all offers.
         _scroll.AddChild(new BankRefreshOffersControl());
 
         AddOffers();
