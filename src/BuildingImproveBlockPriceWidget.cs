@@ -61,7 +61,8 @@ public class BuildingImproveBlockPriceWidget : DynamicControl
 	public BuildingImproveBlockPriceWidget(AllianceResourceType type, long value, string prefabPath, bool forAllianceCity = false)
 		: base(prefabPath)
 	{
-		// Built through this constructor, _type keeps its default value and no icon is set.
+		// Built through this constructor, _type keeps its default value and no icon is set; the
+		// count is read by the alliance resource's id.
 		this._allianceResourceType = type;
 		this._value = value;
 		this._forAllianceCity = forAllianceCity;
@@ -162,10 +163,11 @@ public class BuildingImproveBlockPriceWidget : DynamicControl
         {
             this._value = 0;
         }
-        long resourceCount = DataHelper.GetResourceCount(this._type, this.Data.CityId);
+        long resourceCount = DataHelper.GetResourceCount(this.IsAllianceResource ? (ResourceType)this._allianceResourceType : this._type, this.Data.CityId);
 
 
-        // Needs Data with a CityId; the count is always read by _type, even for alliance widgets.
+        // Needs Data with a CityId; an alliance resource is read by its own id, the way the
+        // city's resources keep it ("rid", see CityResourceData.AllianceResourceId).
         this._isResourceRequired = this._value > resourceCount;
 
         this.Value = string.Format("[{1}]{0}[-]", Helper.ConvertIntNumberToString(this._value),
