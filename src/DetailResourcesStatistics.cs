@@ -357,9 +357,8 @@ public abstract class DetailResourcesStatistics : DetailStatistics
                 false);
         }
 
-        // This row is checked for every resource type, not only silver.
         researchType = Braredex.Vikings.Server.API.Dictionary.ResearchType.SilverProduction;
-        if (DataHelper.GetUserResearchValue(researchType) > 0f)
+        if (Type == StatisticsItemType.Silver && DataHelper.GetUserResearchValue(researchType) > 0f)
         {
             DrawSeparatorLine(groupType, ref isSeparatorAdded);
             float value = DataHelper.GetUserResearchValue(researchType);
