@@ -28,9 +28,9 @@ public class ReportMonsterBonusItem : DynamicControl
 			suffix = string.Empty;
 
 
-		// Percent values are shown to hundredths, e.g. -12.5 gives "-12.50"; counts use plain
-		// formatting. The "%" is never added to the text.
-		Value = suffix == "%" ? string.Format("{0}{1}", sign, Helper.FormatNumberWithSeparator(Mathf.Abs(value), hundredths: true)) : string.Format("{0}{1}{2}", sign, Helper.FormatNumberWithSeparator(Mathf.Abs(value)), suffix);
+		// Percent values are shown to hundredths with their "%", e.g. -12.5 gives "-12.5%"; counts
+		// use plain formatting.
+		Value = suffix == "%" ? string.Format("{0}{1}{2}", sign, Helper.FormatNumberWithSeparator(Mathf.Abs(value), hundredths: true), suffix) : string.Format("{0}{1}{2}", sign, Helper.FormatNumberWithSeparator(Mathf.Abs(value)), suffix);
 	}
 
 	private readonly Property<string> _privateTitleProperty = new Property<string>();

@@ -176,6 +176,8 @@ public class SocialJobTests : JobTest
 				Assert.Equal("Troll", Assert.Single(dialog.GetChilds<ReportMonsterInfoBlock>(true)).MonsterName);
 				Assert.Equal(new[] { "x2", "+50" }, Assert.Single(dialog.GetChilds<ReportMailMonsterPresents>(true)).GetChilds<ReportPresentItem>(true).Select(p => p.Count));
 				Assert.Single(dialog.GetChilds<ReportMailDetailsInformation>(true));
+				// The hero's march speed bonus is a percentage and shows with its "%".
+				Assert.Equal("+12.5%", Assert.Single(dialog.GetChilds<ReportMonsterBonusItem>(true)).Value);
 			}
 			PanelManager.Back();
 		}
@@ -534,8 +536,8 @@ public class SocialJobTests : JobTest
 
 	private static string MonsterReport(string key, long date)
 	{
-		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{4},""mns"":{{""dmg"":40,""mh"":100,""mns"":{{""mid"":1,""lv"":2,""mh"":100,""nam"":[{{""l"":""en"",""t"":""Troll""}}]}},""atk"":{{""usr"":{4},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[{{""k"":1,""v"":1}}],""arm"":[],""set"":[]}},""bns"":[]}},""hsp"":80,""usp"":20,""msp"":100,""th"":5,""ch"":2,""prs"":[{{""pid"":{5},""iid"":58,""v"":2}},{{""pid"":{6},""v"":50}}]}}}}",
-			key, (int)MailGroup.Reports, (int)MailType.Monster, date, UserJson(1, "Astrid"), (int)PresentType.Item, (int)PresentType.Gold);
+		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{4},""mns"":{{""dmg"":40,""mh"":100,""mns"":{{""mid"":1,""lv"":2,""mh"":100,""nam"":[{{""l"":""en"",""t"":""Troll""}}]}},""atk"":{{""usr"":{4},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[{{""k"":1,""v"":1}}],""arm"":[],""set"":[]}},""bns"":[{{""bid"":{7},""v"":12.5}}]}},""hsp"":80,""usp"":20,""msp"":100,""th"":5,""ch"":2,""prs"":[{{""pid"":{5},""iid"":58,""v"":2}},{{""pid"":{6},""v"":50}}]}}}}",
+			key, (int)MailGroup.Reports, (int)MailType.Monster, date, UserJson(1, "Astrid"), (int)PresentType.Item, (int)PresentType.Gold, (int)BonusType.HeroSpeedBoost);
 	}
 
 	private static string Offers(string e, params string[] offers)
