@@ -265,12 +265,19 @@ public class MailListItem : ControlWithAvatar
 	}
 
 	/// <summary>
-	/// Deactivates the whole game object, so hidden rows cost no rendering while the scroll keeps
-	/// their slots.
+	/// Deactivates only the row's "Content" child, so hidden rows cost no rendering while the scroll
+	/// keeps their slots.
 	/// </summary>
 	public void SetContentVisible(bool visible)
 	{
-		base.Instance.gameObject.SetActive(visible);
+		if (_content == null)
+		{
+			_content = base.Instance.transform.Find("Content");
+		}
+		if (_content != null)
+		{
+			_content.gameObject.SetActive(visible);
+		}
 	}
 
 	public override void Clean()

@@ -50,6 +50,20 @@ public class SocialJobTests : JobTest
 	}
 
 	[Fact]
+	public void AListLongerThanItsViewKeepsEveryRowInItsLayout()
+	{
+		Ngui.gui.BottomPanel.MailBtnClicked();
+		var list = RunUntilShown<PrivateMailList>();
+		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":40,""ur"":40}]}");
+		RunUntilRequest("act.mll");
+		RunUntilAnswered();
+		Server.Send(Dialogs(Enumerable.Range(0, 40).Select(i => Dialog("d" + i, 42, "Bjorn", 1700000000 + i, 1)).ToArray()));
+		var items = RunUntil(() => list.GetChilds<PrivateMailListItem>(true), l => l.Count == 40);
+		// A row out of view hides only its content: the row itself stays in the list's layout.
+		Assert.All(items, i => Assert.True(i.Instance.gameObject.activeSelf));
+	}
+
+	[Fact]
 	public void ReadAndWriteAPrivateConversation()
 	{
 		Ngui.gui.BottomPanel.MailBtnClicked();
