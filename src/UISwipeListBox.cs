@@ -253,7 +253,7 @@ public class UISwipeListBox : UIWidget
         }
 
         // Dragged is raised even when disabled; only the scroll itself is blocked.
-        if(_enabled)ScrollInternall(Direction == ListDirection.LeftToRight ? delta.x : -delta.x);
+        if(_enabled)ScrollInternall(Direction == ListDirection.LeftToRight ? -delta.x : delta.x);
     }
 
     protected override void OnUpdate()

@@ -336,6 +336,15 @@ public class SocialJobTests : JobTest
 		Assert.Equal(new[] { 13, 12, 11 }, content.GetChilds<BankPanelSwiped.BankOffer>(true).Select(o => o.ProposalData.ProposalId));
 		// The chosen offer's gold and resources show under it.
 		Assert.Equal(2, content.GetChilds<BankPanelSwiped.BankOfferItemsBlock>(true).Single().GetChilds<BankPanelSwiped.BankBonusItem>(true).Count);
+		// A drag to the right moves the carousel's offers with the finger.
+		var swipe = content.GetChilds<SwipeListBox>(true).Single().ListBox;
+		var first = content.GetChilds<BankPanelSwiped.BankOffer>(true)[0].UIWidget.transform;
+		var x = first.localPosition.x;
+		swipe.OnPress(true);
+		swipe.OnDrag(new UnityEngine.Vector2(30, 0));
+		RunUntil(() => first.localPosition.x != x, "the offers moved");
+		Assert.True(first.localPosition.x > x);
+		swipe.OnPress(false);
 		// The last dot of the indicator: the login's offer, at its product's price.
 		content.GetChilds<BankIndicatorItem>(true)[2].Click();
 		var price = content.GetChilds<BankPanelSwiped.BankOfferPriceBlock>(true).Single();
