@@ -58,6 +58,7 @@ public class AllianceChangeRulePanel : CaptionPanel
 
         CoreBase.Game.AllianceManager.AllianceRuleAdded -= AllianceRuleAddedHandler;
         CoreBase.Game.AllianceManager.AllianceRuleUpdated -= AllianceRuleUpdatedHandler;
+        CoreBase.Server.Error.Error -= ErrorHandler;
     }
 
     protected virtual void AddTopSpacing(DynamicControl back)
@@ -80,10 +81,19 @@ public class AllianceChangeRulePanel : CaptionPanel
         PanelManager.Back();
     }
 
+    // A refused add or update sends no success event: the panel may be left, or saved again.
+    private void ErrorHandler(int errorCode)
+    {
+        _saving = false;
+        CoreBase.Game.AllianceManager.AllianceRuleAdded -= AllianceRuleAddedHandler;
+        CoreBase.Game.AllianceManager.AllianceRuleUpdated -= AllianceRuleUpdatedHandler;
+        CoreBase.Server.Error.Error -= ErrorHandler;
+    }
+
     private void SaveHandler()
     {
         // _saving blocks repeated sends and cancel prompts until the server reply closes the
-        // panel.
+        // panel or refuses the request.
         if (_saving || IsCleaning || PanelManager.Instance.IsPanelOpening)
             return;
 
@@ -126,6 +136,7 @@ public class AllianceChangeRulePanel : CaptionPanel
         // answered.
         CoreBase.Game.AllianceManager.AllianceRuleAdded += AllianceRuleAddedHandler;
         CoreBase.Game.AllianceManager.AllianceRuleUpdated += AllianceRuleUpdatedHandler;
+        CoreBase.Server.Error.Error += ErrorHandler;
 
         if (_rule != null)
         {

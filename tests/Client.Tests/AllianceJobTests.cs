@@ -435,6 +435,17 @@ public class AllianceJobTests : JobTest
 		Find<AllianceChangeRuleButtons>(part).SaveClick();
 		var changed = RunUntilRequest("act.arp");
 		Assert.Equal(new object[] { "r2", "Raids", "Only at night" }, new object[] { (string)changed["id"], (string)changed["ttl"], (string)changed["txt"] });
+		// Refused, the part can be saved again; the answer to that backs out to the rules.
+		RunUntilAnswered();
+		Server.Send(@"{""e"":""act.err"",""eid"":1050}");
+		RunUntil(() => PanelManager.Instance.ActivePanel is AlertDialog, "the warning opened");
+		AssertRefused(Language.Message.Warnings[50]);
+		Find<AllianceChangeRuleButtons>(part).SaveClick();
+		RunUntilRequest("act.arp", 2);
+		Server.Send(@"{""e"":""aln.aru"",""id"":""r2"",""pos"":1,""ttl"":""Raids"",""txt"":""Only at night""}");
+		RunUntil(() => PanelManager.Instance.ActivePanel == editor);
+		Frames();
+		Assert.Same(editor, PanelManager.Instance.ActivePanel);
 	}
 
 	[Fact]
