@@ -36,13 +36,13 @@ public class AllianceSearchItemControlContainer : FixedSizeDynamicContent {
      }
 
     /// <summary>
-    /// With no live entry the new state is dropped, so a later Enable builds the entry with the
-    /// previously stored flag.
+    /// With no live entry the new state is only stored, so a later Enable builds the entry with
+    /// it.
     /// </summary>
     public void BlockSendRequest(bool block) {
+        _alreadySendRequest = block;
         if (_allianceSearchItem == null)
             return;
-        _alreadySendRequest = block;
         _allianceSearchItem.BlockSendRequest(block);
     }
 

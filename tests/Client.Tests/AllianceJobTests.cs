@@ -63,6 +63,14 @@ public class AllianceJobTests : JobTest
 		Assert.Equal(7, (int)RunUntilRequest("act.asr")["aid"]);
 		Frames();
 		Assert.Equal(1, Count("act.asr"));
+		// Scrolled out of view as the server lists the request sent, the row comes back with it.
+		containers.ForEach(c => c.Disable());
+		var listed = false;
+		CoreBase.Server.Alliance.Requests += (type, requests) => listed = true;
+		Server.Send(@"{""e"":""ral.upd"",""req"":[{""tid"":" + (int)MessageType.ALLIANCE_REQUEST_WAS_SENT + @",""ids"":[7]}]}");
+		RunUntil(() => listed, "the requests listed");
+		containers.ForEach(c => c.Enable());
+		Assert.False(FindAll<AllianceSearchItemControl>(list).Single(r => r.Name == "[RVN] Iron Ravens").SendRequestIsEnabled);
 
 		// The requests tab's outbox lists the request; its cancel asks, and yes withdraws it.
 		var outbox = SelectTab<AllianceUserRequestsControl>(SelectTab<RequestsTabControl>(panel, 2), 1);
