@@ -86,9 +86,8 @@ public class AllianceSearchControl : DynamicControl
         SearchBtnTitle = Language.Common.Search;
         AllyName = string.Empty;
         
-        // Takes the first UIInputEx found anywhere in the scene, not one known to be inside this
-        // control. If none exists, change events are never raised.
-        _input = UnityEngine.Object.FindObjectOfType<UIInputEx>();
+        // Takes this control's own UIInputEx. If none exists, change events are never raised.
+        _input = Instance.GetComponentInChildren<UIInputEx>();
         if (_input == null)
         {
             return;

@@ -22,6 +22,11 @@ public class AllianceJobTests : JobTest
 		Server.Send(@"{""e"":""rqu.add"",""lst"":true,""req"":[]}");
 		RunUntilRequest("act.all");
 		var search = Find<AllianceSearchControl>(list);
+		// Typing in the box and clearing it lists all alliances again.
+		var box = search.Instance.GetComponentInChildren<UIInputEx>();
+		box.value = "Rav";
+		box.value = string.Empty;
+		RunUntilRequest("act.all", 2);
 
 		search.AllyName = string.Empty;
 		search.SearchClick();
