@@ -45,6 +45,18 @@ public class NotEnoughMoneyDialog : DynamicDialog
         }
     }
 
+    public override void Clean()
+    {
+        base.Clean();
+
+        // A dialog closed through its content no longer follows the parent control.
+        DynamicControl parentControl = Data.Get<DynamicControl>("parentControl");
+        if (parentControl != null)
+        {
+            parentControl.Cleaned -= ParentControlCleanedHandler;
+        }
+    }
+
     private void ParentControlCleanedHandler()
     {
         PanelManager.Back();
