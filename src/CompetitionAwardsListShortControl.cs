@@ -51,13 +51,14 @@ public class CompetitionAwardsListShortControl : DynamicControl
     }
 
     /// <summary>
-    /// With no opened competition the block stays empty and does not subscribe to point updates.
+    /// With no opened competition, or no check point (a list that its caller titles), the block
+    /// keeps its title and does not subscribe to point updates.
     /// </summary>
     protected override void CreateControls()
     {
         base.CreateControls();
         var competition = CoreBase.Game.User.CompetitionOpened;
-        if (competition == null) return;
+        if (competition == null || _checkPoint == null) return;
         Title = _checkPoint.Value + " " + Language.DailyCompetitions_Dialog.NPoints;
         // Reaching exactly the goal counts as achieved, e.g. a goal of 500 with 500 points.
         Achieved = _checkPoint.Value <= competition.Points;
