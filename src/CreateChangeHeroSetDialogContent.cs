@@ -123,9 +123,8 @@ public class CreateChangeHeroSetDialogContent : DynamicControl
 			? Language.Common.Apply
 			: Language.SetHero.SaveSetBtn;
 
-		// Takes the first UIInputEx in the scene, assuming this dialog's field is the only one
-		// present.
-		_input = UnityEngine.Object.FindObjectOfType<UIInputEx>();
+		// Takes this dialog's own UIInputEx.
+		_input = Instance.GetComponentInChildren<UIInputEx>();
 		_input.InputSelected += InputSelectedHandler;
 		_input.InputDeselected += InputDeselectedHandler;
 	}

@@ -638,9 +638,9 @@ public class LocationEditBookmarkBlock : DialogControl
 		}
 		// Button state 1 is for editing an existing bookmark (with delete), 0 is for adding one.
 		this.ButtonsBlockState = ((this._bookmark != null) ? 1 : 0);
-		// Uses the first UIInputEx in the scene and expects one to exist, because the next line
+		// Uses this block's own UIInputEx and expects one to exist, because the next line
 		// dereferences it.
-		this._input = UnityEngine.Object.FindObjectOfType<UIInputEx>();
+		this._input = this.Instance.GetComponentInChildren<UIInputEx>();
 		this._input.InputSelected += this.InputSelectedHandler;
 		this._input.InputDeselected += this.InputDeselectedHandler;
 		// At the limit with no bookmark here, the controls are disabled and Save turns into Close.
