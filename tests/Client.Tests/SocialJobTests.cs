@@ -52,12 +52,7 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void AListLongerThanItsViewKeepsEveryRowInItsLayout()
 	{
-		Ngui.gui.BottomPanel.MailBtnClicked();
-		var list = RunUntilShown<PrivateMailList>();
-		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":40,""ur"":40}]}");
-		RunUntilRequest("act.mll");
-		RunUntilAnswered();
-		Server.Send(Dialogs(Enumerable.Range(0, 40).Select(i => Dialog("d" + i, 42, "Bjorn", 1700000000 + i, 1)).ToArray()));
+		var list = OpenPrivateMail(Enumerable.Range(0, 40).Select(i => Dialog("d" + i, 42, "Bjorn", 1700000000 + i, 1)).ToArray());
 		var items = RunUntil(() => list.GetChilds<PrivateMailListItem>(true), l => l.Count == 40);
 		// A row out of view hides only its content: the row itself stays in the list's layout.
 		Assert.All(items, i => Assert.True(i.Instance.gameObject.activeSelf));
@@ -66,12 +61,7 @@ public class SocialJobTests : JobTest
 	[Fact]
 	public void ReadAndWriteAPrivateConversation()
 	{
-		Ngui.gui.BottomPanel.MailBtnClicked();
-		var list = RunUntilShown<PrivateMailList>();
-		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":1,""ur"":1}]}");
-		RunUntilRequest("act.mll");
-		RunUntilAnswered();
-		Server.Send(Dialogs(Dialog("d1", 42, "Bjorn", 1700000000, 2)));
+		var list = OpenPrivateMail(Dialog("d1", 42, "Bjorn", 1700000000, 2));
 		var item = RunUntil(() => list.GetChilds<PrivateMailListItem>(true).FirstOrDefault(), i => i != null);
 
 		// The row's tap marks the conversation read and opens it, which asks for its last messages.
@@ -555,6 +545,19 @@ public class SocialJobTests : JobTest
 		var party = @"{{""usr"":{0},""her"":{{""nm"":""Hero"",""lvl"":3,""skl"":[],""arm"":[],""set"":[]}},""unt"":[{1}],""bns"":[],""prs"":[]}}";
 		return string.Format(@"{{""mkk"":""{0}"",""gid"":{1},""tid"":{2},""ur"":true,""dt"":{3},""usr"":{6},""btl"":{{""tid"":{4},""res"":{5},""atk"":{7},""def"":{8},""rss"":{{}}}}}}",
 			key, (int)MailGroup.Reports, (int)MailType.Battle, date, (int)type, (int)BattleResultType.Win, UserJson(43, "Freya"), string.Format(party, UserJson(1, "Astrid"), @"{""uid"":1,""tot"":50,""lst"":5,""srv"":45},{""uid"":2,""tot"":20,""lst"":2,""srv"":18}"), string.Format(party, UserJson(43, "Freya"), @"{""uid"":2,""tot"":30,""lst"":10,""srv"":20}"));
+	}
+
+	// The bottom panel's mail button opens the private tab; the server counts the dialogs, the
+	// list asks for them and the server sends them.
+	private PrivateMailList OpenPrivateMail(params string[] dialogs)
+	{
+		Ngui.gui.BottomPanel.MailBtnClicked();
+		var list = RunUntilShown<PrivateMailList>();
+		Server.Send(@"{""e"":""mlc.upd"",""cnt"":[{""gid"":4,""c"":" + dialogs.Length + @",""ur"":" + dialogs.Length + "}]}");
+		RunUntilRequest("act.mll");
+		RunUntilAnswered();
+		Server.Send(Dialogs(dialogs));
+		return list;
 	}
 
 	private static string MonsterReport(string key, long date)
