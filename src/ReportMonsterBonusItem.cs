@@ -30,7 +30,7 @@ public class ReportMonsterBonusItem : DynamicControl
 
 		// Percent values are shown to hundredths with their "%", e.g. -12.5 gives "-12.5%"; counts
 		// use plain formatting.
-		Value = suffix == "%" ? string.Format("{0}{1}{2}", sign, Helper.FormatNumberWithSeparator(Mathf.Abs(value), hundredths: true), suffix) : string.Format("{0}{1}{2}", sign, Helper.FormatNumberWithSeparator(Mathf.Abs(value)), suffix);
+		Value = string.Format("{0}{1}{2}", sign, Helper.FormatNumberWithSeparator(Mathf.Abs(value), hundredths: suffix == "%"), suffix);
 	}
 
 	private readonly Property<string> _privateTitleProperty = new Property<string>();
