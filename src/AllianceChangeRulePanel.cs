@@ -56,6 +56,11 @@ public class AllianceChangeRulePanel : CaptionPanel
     {
         base.Clean();
 
+        StopWaitingForAnswer();
+    }
+
+    private void StopWaitingForAnswer()
+    {
         CoreBase.Game.AllianceManager.AllianceRuleAdded -= AllianceRuleAddedHandler;
         CoreBase.Game.AllianceManager.AllianceRuleUpdated -= AllianceRuleUpdatedHandler;
         CoreBase.Server.Error.Error -= ErrorHandler;
@@ -85,9 +90,7 @@ public class AllianceChangeRulePanel : CaptionPanel
     private void ErrorHandler(int errorCode)
     {
         _saving = false;
-        CoreBase.Game.AllianceManager.AllianceRuleAdded -= AllianceRuleAddedHandler;
-        CoreBase.Game.AllianceManager.AllianceRuleUpdated -= AllianceRuleUpdatedHandler;
-        CoreBase.Server.Error.Error -= ErrorHandler;
+        StopWaitingForAnswer();
     }
 
     private void SaveHandler()
