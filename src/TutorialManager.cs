@@ -313,8 +313,8 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the first later stage whose CheckAndRun returns true; when every remaining stage
-    /// returns false, the counter reaches the last index and the next call ends the tutorial.
+    /// Runs the first later stage whose CheckAndRun returns true; when the last stage already ran,
+    /// or every remaining stage returns false, the tutorial ends.
     /// </summary>
     public void NextStage()
     {
@@ -324,18 +324,16 @@ public class TutorialManager : MonoBehaviour
             {
                 stageCounter++;
                 if (Stages[i].CheckAndRun())
-                    break;
+                    return;
             }
         }
-        else
-        {
-            // Final branch: the last stage already ran, so the hero-level hook is removed and the
-            // tutorial is closed.
-            Ngui.gui.NewHeroLevel.VisibleChanged -= HeroLevelPanelShowed;
-            TutorialScreenManager.Show(TutorialScreenManager.EmptyTutorialScreen);
-            ForceTutorialFinished = true;
-            _isTutorialActive = false;
-        }
+
+        // Final branch: no stage is left to run, so the hero-level hook is removed and the
+        // tutorial is closed.
+        Ngui.gui.NewHeroLevel.VisibleChanged -= HeroLevelPanelShowed;
+        TutorialScreenManager.Show(TutorialScreenManager.EmptyTutorialScreen);
+        ForceTutorialFinished = true;
+        _isTutorialActive = false;
     }
 
     private void HeroLevelPanelShowed()

@@ -565,7 +565,7 @@ public class SessionJobTests : JobTest
 /// </summary>
 public class TutorialJobTests : JobTest
 {
-	private static T Opened<T>() where T : DynamicPanel
+	internal static T Opened<T>() where T : DynamicPanel
 	{
 		RunUntil(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, typeof(T).Name + " opened, not " + PanelManager.Instance.ActivePanel);
 		return (T)PanelManager.Instance.ActivePanel;
@@ -594,7 +594,7 @@ public class TutorialJobTests : JobTest
 		get { return Logged((type, message) => type == LogType.Exception || message.StartsWith("Error in tutorial")); }
 	}
 
-	private static void Continue(InputBlockerPanel blocker, string text)
+	internal static void Continue(InputBlockerPanel blocker, string text)
 	{
 		RunUntil(() => blocker.TutorialDialogVisible && blocker.DescriptionText == text, "the dialog says " + text);
 		blocker.DialogContinueClick();
@@ -935,5 +935,45 @@ public class TutorialJobTests : JobTest
 		Assert.Equal(questId, (int)RunUntilRequest("act.qsc", rewarded + 1)["qid"]);
 		RunUntilAnswered();
 		Send("[{'e':'qsc.del','qsc':[{'qid':" + questId + "}]},{'e':'qsd.add','qsd':[{'qid':" + questId + "}]}]");
+	}
+}
+
+/// <summary>
+/// The tutorial on an account whose tutorial quests are all closed but the report stage's own
+/// (975), so it starts at that stage's acquaintance, with the VIP gift's stage left to decline.
+/// </summary>
+public class TutorialLastStagesJobTests : JobTest
+{
+	private static string ReportQuestOpen
+	{
+		get
+		{
+			var account = JsonNode.Parse(Account).AsObject();
+			var quests = account["quests"].AsArray();
+			quests.Remove(quests.Single(q => (int)q["qid"] == 975));
+			return account.ToJsonString();
+		}
+	}
+
+	public TutorialLastStagesJobTests() : base(ReportQuestOpen)
+	{
+	}
+
+	[Fact]
+	public void TheTutorialEndsWhenNoLaterStageTakesOver()
+	{
+		var blocker = Ngui.gui.InputBlockerPanel;
+		TutorialJobTests.Continue(blocker, Language.Tutorial.BeforeAcquaintanceWithPlayerDialog);
+		var acquaintance = TutorialJobTests.Opened<LetGetAcquaintedDialog>().GetChilds<LetGetAcquaintedContent>(true).Single();
+		acquaintance.PlayerNameInput = "Sigrid";
+		acquaintance.SaveClick();
+		RunUntilRequest("act.unm");
+		RunUntilAnswered();
+		Server.Send("{\"e\":\"usr.prf\",\"usr\":{\"ul\":1,\"cl\":1,\"pwr\":345,\"vl\":0,\"fn\":\"Sigrid\",\"f\":\"\",\"p\":\"\",\"ph\":\"\"}}");
+		// The dialog's close closes the quest (act.cqs); the VIP gift's quest is closed already, so
+		// no stage is left and the tutorial ends.
+		Assert.Equal(975, (int)RunUntilRequest("act.cqs")["qid"]);
+		RunUntil(() => TutorialManager.Instance.ForceTutorialFinished, "the tutorial ended");
+		Assert.False(TutorialManager.Instance.IsTutorialActive);
 	}
 }
