@@ -108,20 +108,9 @@ public class UISwipeListBox : UIWidget
             _childs.Insert(beforePosition, item);
         }
 
-        if (beforePosition == -1)
-        {
-            // Appending while scrolled past the start advances the scroll position, as it does for
-            // an insert at or before the view.
-            if (_scrollAbsolutePosition > 0)
-            {
-                _scrollAbsolutePosition += item.width;
-                if (_childs.Count > 1)
-                {
-                    _scrollAbsolutePosition += ItemSpacing;
-                }
-            }
-        }
-        else
+        // Positions count from the first item, so an appended item moves none of the others and
+        // leaves the scroll position; only an insert at or before the view shifts it.
+        if (beforePosition != -1)
         {
             int x = 0;
             bool fix = true;
