@@ -518,9 +518,14 @@ public class UISwipeListBox : UIWidget
         {
             if (ItemVisible != null)
             {
-                // Compares real indices with possibly virtual bounds, so in cyclic mode items
-                // visible only as wrapped copies may be reported hidden.
-                ItemVisible(i, (i >= _leftItem) && (i <= _rightItem));
+                // In cyclic mode the bounds are virtual indices, so an item counts as visible when
+                // any of its copies in that range does.
+                bool visible = false;
+                for (int v = _leftItem; v <= _rightItem && !visible; v++)
+                {
+                    visible = GetRealIndex(v) == i;
+                }
+                ItemVisible(i, visible);
             }
         }
     }

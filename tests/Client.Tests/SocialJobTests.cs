@@ -330,10 +330,16 @@ public class SocialJobTests : JobTest
 		var swipe = content.GetChilds<SwipeListBox>(true).Single().ListBox;
 		var first = content.GetChilds<BankPanelSwiped.BankOffer>(true)[0].UIWidget.transform;
 		var x = first.localPosition.x;
+		var visible = new System.Collections.Generic.Dictionary<int, bool>();
+		Parameter2Handler<int, bool> seen = (i, v) => visible[i] = v;
+		swipe.ItemVisible += seen;
 		swipe.OnPress(true);
 		swipe.OnDrag(new UnityEngine.Vector2(30, 0));
 		RunUntil(() => first.localPosition.x != x, "the offers moved");
 		Assert.True(first.localPosition.x > x);
+		// The first offer, still on screen as the copy that follows the last one, is told visible.
+		swipe.ItemVisible -= seen;
+		Assert.True(visible[0]);
 		swipe.OnPress(false);
 		// The last dot of the indicator: the login's offer, at its product's price.
 		content.GetChilds<BankIndicatorItem>(true)[2].Click();
