@@ -5,8 +5,8 @@ using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 /// <summary>
-/// Lists the membership items of the item type taken from the screen data, with a header chosen by
-/// that type.
+/// Lists the membership items of the item type taken from the screen data and of the group that
+/// RebuildItems is given, with a header chosen by that type.
 /// </summary>
 public class VipItemsContent : VerticalDynamicContent
 {
@@ -27,7 +27,7 @@ public class VipItemsContent : VerticalDynamicContent
         // to the top.
         LockUpdate(true);
         HideAll();
-        FillItems();
+        FillItems(group);
         LockUpdate(false);
         _list.ScrollToPosition(0);
     }
@@ -96,7 +96,7 @@ public class VipItemsContent : VerticalDynamicContent
         
     }
 
-    private void FillItems()
+    private void FillItems(ItemGroup group)
     {
         _list.AllowScroll = true;
         var itemType = Data.Get<ItemType>("itemType");
@@ -105,7 +105,7 @@ public class VipItemsContent : VerticalDynamicContent
         
         foreach (var pair in CoreBase.Game.Dictionary.Items)
         {
-            if(pair.Value.Type != itemType) {continue;}
+            if(pair.Value.Type != itemType || pair.Value.ItemGroup != group) {continue;}
             sorted.Add(pair.Value);
         }
         
